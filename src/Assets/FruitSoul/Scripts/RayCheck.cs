@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class RayCheck : MonoBehaviour {
+
+	public Camera camera_;
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetMouseButtonDown (0)) {
+			Ray ray = camera_.ScreenPointToRay(Input.mousePosition);
+			
+			RaycastHit hit;
+			
+			//判断射线与物体是否碰撞  
+			if (Physics.Raycast(ray, out hit)) {
+
+				PlayMovePathAnimation isClick = hit.transform.GetComponent<PlayMovePathAnimation>();
+				
+				if (isClick != null) {
+					isClick.OnClickThis();
+				}
+			}
+		}
+	}
+
+	public void playAnimation(){
+		StartLoading.sl.load ("AnimationScene");
+	}
+}

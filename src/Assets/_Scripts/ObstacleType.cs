@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObstacleType : MonoBehaviour {
+
+	public FrozenCountType frozenCount ;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GetNewPlayerGift : MonoBehaviour {
+	
+	public void getTheGift () {
+        GlobeData_UI.GetInstance.UICtrl.getTheGift();
+    }
+}

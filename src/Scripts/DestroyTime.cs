@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DestroyTime : MonoBehaviour {
+
+	public float time_destroy=2f;
+
+	void Start () {
+	
+		Destroy(gameObject,time_destroy);
+	
+	
+	}
+
+}
