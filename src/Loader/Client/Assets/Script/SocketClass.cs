@@ -55,8 +55,8 @@ public class SocketClass
 
     #endregion
 
-    private static String ipAddress = "203.0.113.10";
-    private static int port = 7001;
+    private static String ipAddress = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "203.0.113.10";
+    private static int port = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "7001");
     private static int timeoutMSec =  15000;
 
     private static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
