@@ -1,0 +1,199 @@
+// Stands in for the Unity 4 engine (UnityEngine.dll): Application, scene loading, Debug, WWW, SystemInfo and the script attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+        WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, LinuxPlayer = 13, FlashPlayer = 15,
+        MetroPlayerX86 = 18, WP8Player = 20, BB10Player = 22, TizenPlayer = 23, PSP2 = 24, PS4 = 25, PSM = 26, XboxOne = 27
+    }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal bool m_done;
+        public bool isDone { get { return m_done; } }
+        public float progress { get { return m_done ? 1f : 0f; } }
+        public int priority;
+        public bool allowSceneActivation = true;
+    }
+
+    public static class Application
+    {
+        internal static int m_loadedLevel = -1;
+        internal static string m_loadedLevelName = "";
+        static RuntimePlatform? m_platform;
+        static NetworkReachability? m_reachability;
+
+        public static int loadedLevel { get { return m_loadedLevel; } }
+        public static string loadedLevelName { get { return m_loadedLevelName; } }
+        public static bool isLoadingLevel { get { return Engine.pendingLevel >= 0; } }
+        public static int levelCount { get { return Engine.scenes.Count; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; } }
+        // GAME_PLATFORM: a RuntimePlatform name (default Android).
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (m_platform == null)
+                {
+                    RuntimePlatform p;
+                    m_platform = Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM") ?? "", true, out p) ? p : RuntimePlatform.Android;
+                }
+                return m_platform.Value;
+            }
+        }
+        // GAME_REACHABILITY: a NetworkReachability name (default ReachableViaLocalAreaNetwork); the host may change it.
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                if (m_reachability == null)
+                {
+                    NetworkReachability r;
+                    m_reachability = Enum.TryParse(Environment.GetEnvironmentVariable("GAME_REACHABILITY") ?? "", true, out r) ? r : NetworkReachability.ReachableViaLocalAreaNetwork;
+                }
+                return m_reachability.Value;
+            }
+            internal set { m_reachability = value; }
+        }
+        public static int targetFrameRate = -1;
+        public static bool runInBackground;
+        public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
+        public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.path)); } }
+        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+        public static string unityVersion { get { return "4.6.1f1"; } }
+        public static string bundleIdentifier = "com.game.cat";
+        public static string version = "1.0";
+
+        public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
+        public static void LoadLevel(string name) { Engine.RequestLoad(Engine.scenes.FindIndex(s => s.Key == name), null); }
+        public static AsyncOperation LoadLevelAsync(int index) { AsyncOperation op = new AsyncOperation(); Engine.RequestLoad(index, op); return op; }
+        public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Engine.scenes.FindIndex(s => s.Key == name)); }
+        public static void Quit() { Engine.quitting = true; }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+        public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
+        public static void ExternalCall(string functionName, params object[] args) { Debug.Log("ExternalCall " + functionName); }
+    }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return true; } }
+        public static void Log(object message) { Write("", message); }
+        public static void Log(object message, Object context) { Write("", message); }
+        public static void LogWarning(object message) { Write("Warning: ", message); }
+        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
+        public static void LogError(object message) { Write("Error: ", message); }
+        public static void LogError(object message, Object context) { Write("Error: ", message); }
+        public static void LogException(Exception e)
+        {
+            Engine.exceptions.Add(e);
+            Write("Exception: ", e);
+        }
+        static void Write(string kind, object message) { if (Engine.log) Console.WriteLine(kind + (message ?? "Null")); }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void Break() { Write("", "Debug.Break"); }
+    }
+
+    // An HTTP request that runs in the background; a coroutine may yield it and goes on once it is done.
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        readonly Task task;
+        byte[] m_bytes;
+        string m_error;
+        public readonly string url;
+
+        public WWW(string url) : this(url, (byte[])null) { }
+        public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data) { }
+        public WWW(string url, byte[] postData)
+        {
+            this.url = url;
+            task = Fetch(postData);
+        }
+        async Task Fetch(byte[] postData)
+        {
+            try
+            {
+                HttpResponseMessage r = postData == null ? await client.GetAsync(url).ConfigureAwait(false)
+                    : await client.PostAsync(url, new ByteArrayContent(postData)).ConfigureAwait(false);
+                m_bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                if (!r.IsSuccessStatusCode) m_error = (int)r.StatusCode + " " + r.ReasonPhrase;
+            }
+            catch (Exception e) { m_error = e.Message; m_bytes = new byte[0]; }
+        }
+        public bool isDone { get { return task.IsCompleted; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
+        public string error { get { return isDone ? m_error : null; } }
+        public byte[] bytes { get { return isDone ? m_bytes : new byte[0]; } }
+        public string text { get { return isDone && m_bytes != null ? System.Text.Encoding.UTF8.GetString(m_bytes) : ""; } }
+        public Texture2D texture { get { return new Texture2D(2, 2) { name = url }; } }
+        public void Dispose() { }
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
+    }
+
+    public sealed class WWWForm
+    {
+        readonly List<string> fields = new List<string>();
+        public void AddField(string fieldName, string value) { fields.Add(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value)); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
+        public static string deviceModel { get { return "PC"; } }
+        public static string deviceName { get { return Environment.MachineName; } }
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        public static int systemMemorySize { get { return 2048; } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+    }
+
+    public enum iPhoneGeneration { Unknown = 0, iPhone = 1, iPhone3G = 2, iPhone3GS = 3, iPodTouch1Gen = 4, iPodTouch2Gen = 5, iPodTouch3Gen = 6, iPad1Gen = 7, iPhone4 = 8, iPodTouch4Gen = 9, iPad2Gen = 10, iPhone4S = 11, iPad3Gen = 12, iPhone5 = 13, iPodTouch5Gen = 14, iPadMini1Gen = 15, iPad4Gen = 16, iPhone5C = 17, iPhone5S = 18, iPhoneUnknown = 10001, iPadUnknown = 10002, iPodTouchUnknown = 10003 }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { Debug.Log("Vibrate"); }
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
+    }
+
+    // Script attributes: they only mark code, as in the editor-less player.
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+    }
+}
