@@ -58,26 +58,10 @@ public static class NGUITools {
 	}
 }
 
-/// Time that runs on while Time.timeScale is 0 or changed: the real time between frames.
+/// Time that runs on while Time.timeScale is 0 or changed.
 public static class RealTime {
-
-	static int mFrame = -1;
-	static float mLast;
-	static float mDelta;
 
 	public static float time { get { return Time.realtimeSinceStartup; } }
 
-	/// The real time a frame took, averaged over the frames since it was last asked for.
-	public static float deltaTime {
-		get {
-			int frame = Time.frameCount;
-			if (frame != mFrame) {
-				float now = Time.realtimeSinceStartup;
-				mDelta = mFrame < 0 || frame < mFrame ? 0f : Mathf.Max(0f, now - mLast) / (frame - mFrame);
-				mLast = now;
-				mFrame = frame;
-			}
-			return mDelta;
-		}
-	}
+	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }

@@ -21,20 +21,20 @@ public class iTween : MonoBehaviour {
 
 	enum Kind { Move, Scale, Rotate, Color, ShakePosition, ShakeScale }
 
-	Kind kind;
-	float time;
-	float delay;
-	bool isLocal;
-	bool ignoreTimeScale;
-	EaseType easeType;
-	Vector3 target;
-	Vector3[] path;
-	Color color;
+	// what to do (kept in a copy of the object); a copy starts it again from where the copy is
+	[SerializeField] Kind kind;
+	[SerializeField] float time;
+	[SerializeField] float delay;
+	[SerializeField] bool isLocal;
+	[SerializeField] bool ignoreTimeScale;
+	[SerializeField] EaseType easeType;
+	[SerializeField] Vector3 target;
+	[SerializeField] Vector3[] path;
+	[SerializeField] Color color;
 
 	bool running;
 	float waited;
 	float elapsed;
-	float lastRealTime;
 	Vector3 start;
 	Vector3[] points;
 	Renderer[] renderers;
@@ -137,7 +137,6 @@ public class iTween : MonoBehaviour {
 		foreach (string key in new string[] { "position", "scale", "rotation", "amount" }) {
 			if (a[key] is Vector3) it.target = (Vector3)a[key];
 		}
-		it.lastRealTime = Time.realtimeSinceStartup;
 		if (from) {
 			// the object jumps to the value given and goes back to where it is
 			Vector3 now = it.read();
@@ -158,9 +157,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	void Update() {
-		float now = Time.realtimeSinceStartup;
-		float delta = ignoreTimeScale ? now - lastRealTime : Time.deltaTime;
-		lastRealTime = now;
+		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (!running) {
 			waited += delta;
 			if (waited < delay) return;
