@@ -218,7 +218,7 @@ public class UIToggle : MonoBehaviour {
 
 	public bool value {
 		get { return mStarted ? mIsActive : startsActive; }
-		set { set(value); }
+		set { setValue(value); }
 	}
 
 	void OnEnable() {
@@ -243,7 +243,7 @@ public class UIToggle : MonoBehaviour {
 		value = !value;
 	}
 
-	void set(bool state) {
+	void setValue(bool state) {
 		if (!mStarted) {
 			startsActive = state;
 			return;
@@ -252,7 +252,7 @@ public class UIToggle : MonoBehaviour {
 		if (state && group > 0) {
 			UIToggle[] all = list.ToArray();
 			for (int i = 0; i < all.Length; i++) {
-				if (all[i] != this && all[i].group == group) all[i].set(false);
+				if (all[i] != this && all[i].group == group) all[i].setValue(false);
 			}
 		}
 		mIsActive = state;
