@@ -84,4 +84,61 @@ public class ServerJobs
         TestServer.runUntil(() => error != null);
         Assert.Equal(0, ticks);
     }
+
+    // Until the screens that call ConnectServer compile: the requests go through the game's SocketClass.
+    static SocketClass connected(bool expected)
+    {
+        SocketClass sc = new SocketClass();
+        bool isConnected = !expected;
+        sc.connectEvent = (c, msg) => isConnected = c;
+        sc.Connect();
+        Assert.Equal(expected, isConnected);
+        return sc;
+    }
+
+    [Fact]
+    public void signInCodesAndTasksComeBackFromTheServer()
+    {
+        TestServer.freshGame();
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            SignInfo sign = null;
+            SocketClass sc = connected(true);
+            sc.signEvent = i => sign = i;
+            sc.init("1.0", "player1", ConnectType.SIGN);
+            sc.run();
+            Assert.Equal(new sbyte[] { 1, 1 }, new sbyte[] { sign.VersionResult, sign.SignResult });
+            Assert.Equal(1, sign.TotalTimes30);
+
+            CodeInfo code = null;
+            string results = "";
+            foreach (string c in new[] { "CATCOIN100", "CATCOIN100", "WRONGCODE1" })
+            {
+                sc = connected(true);
+                sc.codeEvent = i => code = i;
+                sc.init("1.0", "player1", c, ConnectType.CODE);
+                sc.run();
+                results += code.CodeResult + ":" + code.ItemId + ":" + code.ItemCount + " ";
+            }
+            Assert.Equal("1:-1:100 2:0:0 0:0:0 ", results);
+
+            TaskInfo tasks = null;
+            sc = connected(true);
+            sc.taskEvent = i => tasks = i;
+            sc.init("1.0", "player1", ConnectType.TASK);
+            sc.run();
+            Assert.Equal(1, tasks.DayIndex);
+            Assert.Equal(7, tasks.TaskSize);
+
+            TaskTodayInfo today = null;
+            sc = connected(true);
+            sc.taskTodayEvent = i => today = i;
+            sc.init("1.0", "player1", tasks.Task[0].taskId, ConnectType.TASKTODAY);
+            sc.run();
+            Assert.Equal(1, today.Result);
+        }
+        finally { server.stop(); }
+        connected(false);
+    }
 }
