@@ -76,7 +76,7 @@ public class RewardCode : MonoBehaviour {
     }
 
     public void sendException(String text) {
-        startPromptingOnce("兑换失败 ：" + text);
+        StartCoroutine(startPromptingOnce("兑换失败 ：" + text));
         Debug.Log("send error : " + text);
     }
 

@@ -453,9 +453,6 @@ public class FindTarget : MonoBehaviour {
 
         for (int k = 0; k < count_total;k++)
         {
-            int i = pis[index_move].i;
-            int j = pis[index_move].j;
-
             if (index_move >= length_path)
             {
 
@@ -467,6 +464,9 @@ public class FindTarget : MonoBehaviour {
 
                 yield break;
             }
+
+            int i = pis[index_move].i;
+            int j = pis[index_move].j;
 
             if (index_move == length_path - 2)
             {
