@@ -267,7 +267,7 @@ public class BossFuntion : MonoBehaviour {
         int i=(int)index_vec2[index_v].x; int j=(int)index_vec2[index_v].y;
         int length = count;
         bool[] isSpecial = new bool[count];
-        while (length>1&&calS.calControl.elements_self[i, j] != null && calS.calControl.elements_self[i, j].effect != CalSelf.Effect.NONE
+        while (length>1&&calS.calControl.elements_self[i, j] != null && calS.calControl.elements_self[i, j].effect != Effect.Defualt
                 && !isSpecial[index_v])
         {
             //判断是否需要再次随机

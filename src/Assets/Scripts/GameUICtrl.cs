@@ -1811,7 +1811,7 @@ public class GameUICtrl : MonoBehaviour {
 		changeTheColliderOfTools (index, false, UIButtonColor.State.Disabled);
 		toolsLockTipsOnCenter.alpha = 1; 
 		toolsLockTipsOnCenter.text = str;
-		StartCoroutine ("endShowTips", index);
+		StartCoroutine ("endShowTips");
 	}
 
 

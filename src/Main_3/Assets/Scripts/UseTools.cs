@@ -330,7 +330,7 @@ public class UseTools : MonoBehaviour {
 		//点击第二次后改变
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO , false);
 		toolsType = ToolsType.NULL;
-		calControl.soundControl.playToolsJiaoHuan_SY();
+		calControl.soundControl.playToolsJiaoHuan_use();
 		calProcedure.exchangeElementPos(exchangeVec2[0],exchangeVec2[1],0.5f);
 		yield return null;
 	}

@@ -242,7 +242,7 @@ public class GuidetNovice : MonoBehaviour {
 					gdu.changeIntData(KeyType.TOOLS_CHUIZI, 1);
 					calScore.gameUICtrl.isToolsCanUse();
 					gdu.setString("key_lead_tools_chuizi", "1");
-					calScore.gameUICtrl.changeTheColliderOfTools(i, true);
+					calScore.gameUICtrl.changeTheColliderOfTools(i, true, UIButtonColor.State.Normal);
 					UmengStatistics.getTools(UmengStatistics.tools_chuizi, 1);
 				}
 			}
@@ -300,7 +300,7 @@ public class GuidetNovice : MonoBehaviour {
 		this.enabled = false;
 		guidetSuccessfull();
 		for (int i = 0; i < 5; ++i) {
-			calScore.gameUICtrl.changeTheColliderOfTools(i, true);
+			calScore.gameUICtrl.changeTheColliderOfTools(i, true, UIButtonColor.State.Normal);
 		}
 		
 		calScore.gameUICtrl.trueTheCollider();

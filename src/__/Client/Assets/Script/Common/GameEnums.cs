@@ -57,6 +57,7 @@ public enum DCTaskType{
 
 public enum Effect{
 	Defualt=0,
+	Normal=0,
 	ReMoveElementH=1,
 	ReMoveElementV=2,
 	ExplodeElement=3,
