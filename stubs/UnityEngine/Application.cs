@@ -31,6 +31,7 @@ namespace UnityEngine
         internal static string m_loadedLevelName = "";
         static RuntimePlatform? m_platform;
         static NetworkReachability? m_reachability;
+        internal static void ReadSettings() { m_platform = null; m_reachability = null; }
 
         public static int loadedLevel { get { return m_loadedLevel; } }
         public static string loadedLevelName { get { return m_loadedLevelName; } }
@@ -64,7 +65,6 @@ namespace UnityEngine
                 }
                 return m_reachability.Value;
             }
-            internal set { m_reachability = value; }
         }
         public static int targetFrameRate = -1;
         public static bool runInBackground;

@@ -13,7 +13,7 @@ namespace UnityEngine
         public int sortingOrder, sortingLayerID;
         public string sortingLayerName = "Default";
         internal Material[] m_shared = new Material[0];
-        bool m_instanced;
+        [NonSerialized] bool m_instanced;
 
         public Material sharedMaterial
         {
@@ -217,9 +217,9 @@ namespace UnityEngine
         public float volume = 1f, pitch = 1f, panLevel = 1f, minDistance = 1f, maxDistance = 500f;
         public bool mute, loop, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause, bypassEffects;
         public int priority = 128;
-        float m_started = -1f;
+        [NonSerialized] float m_started = -1f;
         // The clips given to PlayOneShot, oldest first (the last few only).
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+        [NonSerialized] public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
         public bool isPlaying
         {
@@ -406,7 +406,7 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public bool applyRootMotion;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetBool(string name, bool v) { parameters[name] = v; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void SetFloat(string name, float v) { parameters[name] = v; }
@@ -421,8 +421,8 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        float m_started = -1f;
-        int m_count;
+        [NonSerialized] float m_started = -1f;
+        [NonSerialized] int m_count;
         public float duration = 5f, startDelay, startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation, gravityModifier, playbackSpeed = 1f, emissionRate = 10f;
         public Color startColor = Color.white;
         public bool loop = true, playOnAwake = true, enableEmission = true;

@@ -68,9 +68,10 @@ namespace UnityEngine
             exceptions.Clear();
             pendingLevel = -1; pendingOp = null; building = false; phase = 0; quitting = false;
             Application.m_loadedLevel = -1; Application.m_loadedLevelName = "";
+            Application.ReadSettings();
+            Screen.m_width = 0;
             Time.Reset();
             Input.Reset();
-            Camera.Reset();
             PlayerPrefs.Load();
         }
 
@@ -160,17 +161,18 @@ namespace UnityEngine
         public static void TouchEnd(int fingerId, float x, float y) { Input.SetTouch(fingerId, new Vector2(x, y), TouchPhase.Ended); if (fingerId == 0) MouseUp(0, x, y); }
 
         // --- finding and calling script methods by name, as Unity does (any access, any declaring class) ---
-        static Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+            Dictionary<string, MethodInfo> known;
+            if (!methods.TryGetValue(type, out known)) methods[type] = known = new Dictionary<string, MethodInfo>();
             MethodInfo m;
-            if (methods.TryGetValue(key, out m)) return m;
+            if (known.TryGetValue(name, out m)) return m;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
                 foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition) { m = mi; break; }
-            methods[key] = m;
+            known[name] = m;
             return m;
         }
 
@@ -234,11 +236,23 @@ namespace UnityEngine
             if (!building && c.m_gameObject.activeInHierarchy) mb.DoAwake();
         }
 
+        // What Unity starts by itself when an object becomes active: Animation.playAutomatically, AudioSource.playOnAwake, ParticleSystem.playOnAwake.
+        static void AutoPlay(Component c)
+        {
+            Animation a = c as Animation;
+            if (a != null && a.playAutomatically && a.clip != null && a.enabled) a.Play();
+            AudioSource s = c as AudioSource;
+            if (s != null && s.playOnAwake && s.clip != null && s.enabled) s.Play();
+            ParticleSystem p = c as ParticleSystem;
+            if (p != null && p.playOnAwake) p.Play(false);
+        }
+
         internal static void ActivationChanged(GameObject go, bool active)
         {
             foreach (Component c in go.components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
+                if (active && !building && mb == null) AutoPlay(c);
                 if (mb == null || mb.destroyed) continue;
                 if (active)
                 {
@@ -309,7 +323,10 @@ namespace UnityEngine
             foreach (GameObject go in AllObjects())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray())
-                        if (c is MonoBehaviour && !((MonoBehaviour)c).awoken) ((MonoBehaviour)c).DoAwake();
+                    {
+                        if (c is MonoBehaviour) ((MonoBehaviour)c).DoAwake();
+                        else AutoPlay(c);
+                    }
             foreach (MonoBehaviour mb in scripts.ToArray())
                 if (!mb.destroyed && mb.m_gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded", index, true);
             if (op != null) op.m_done = true;
@@ -330,6 +347,7 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+            if (original is Material) return new Material((Material)original) { name = original.m_name + "(Clone)" };
             if (srcGo == null)
             {
                 Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
@@ -374,7 +392,7 @@ namespace UnityEngine
         static void AwakeTree(GameObject go)
         {
             if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) ((MonoBehaviour)c).DoAwake();
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) ((MonoBehaviour)c).DoAwake(); else AutoPlay(c);
             foreach (Transform t in go.transform.children.ToArray()) AwakeTree(t.gameObject);
         }
 

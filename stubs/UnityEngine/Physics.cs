@@ -67,7 +67,6 @@ namespace UnityEngine
         public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled); } }
         public static int allCamerasCount { get { return allCameras.Length; } }
-        internal static void Reset() { }
 
         public Rect pixelRect
         {
