@@ -14,14 +14,12 @@ namespace UnityEngine
         MetroPlayerX86 = 18, WP8Player = 20, BB10Player = 22, TizenPlayer = 23, PSP2 = 24, PS4 = 25, PSM = 26, XboxOne = 27
     }
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_done;
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_done ? 1f : 0f; } }
-        public int priority;
         public bool allowSceneActivation = true;
     }
 
@@ -68,14 +66,8 @@ namespace UnityEngine
         }
         public static int targetFrameRate = -1;
         public static bool runInBackground;
-        public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.path)); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-        public static string unityVersion { get { return "4.6.1f1"; } }
-        public static string bundleIdentifier = "com.game.cat";
-        public static string version = "1.0";
 
         public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
         public static void LoadLevel(string name) { Engine.RequestLoad(Engine.scenes.FindIndex(s => s.Key == name), null); }
@@ -84,7 +76,6 @@ namespace UnityEngine
         public static void Quit() { Engine.quitting = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
         public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
-        public static void ExternalCall(string functionName, params object[] args) { Debug.Log("ExternalCall " + functionName); }
     }
 
     public static class Debug
@@ -157,37 +148,11 @@ namespace UnityEngine
         public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
     }
 
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return 2048; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-    }
-
-    public enum iPhoneGeneration { Unknown = 0, iPhone = 1, iPhone3G = 2, iPhone3GS = 3, iPodTouch1Gen = 4, iPodTouch2Gen = 5, iPodTouch3Gen = 6, iPad1Gen = 7, iPhone4 = 8, iPodTouch4Gen = 9, iPad2Gen = 10, iPhone4S = 11, iPad3Gen = 12, iPhone5 = 13, iPodTouch5Gen = 14, iPadMini1Gen = 15, iPad4Gen = 16, iPhone5C = 17, iPhone5S = 18, iPhoneUnknown = 10001, iPadUnknown = 10002, iPodTouchUnknown = 10003 }
-
-    public static class Handheld
-    {
-        public static void Vibrate() { Debug.Log("Vibrate"); }
-        public static void StartActivityIndicator() { }
-        public static void StopActivityIndicator() { }
-    }
-
     // Script attributes: they only mark code, as in the editor-less player.
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {

@@ -40,8 +40,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-    public class ParticleRenderer : Renderer { }
 
     public sealed class SpriteRenderer : Renderer
     {
@@ -63,36 +61,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-    }
-
-    public sealed class TrailRenderer : Renderer
-    {
-        public float time = 5f, startWidth = 1f, endWidth = 1f;
-        public bool autodestruct;
-    }
-
-    public sealed class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
-    }
-
-    public sealed class Mesh : Object
-    {
-        public Vector3[] vertices = new Vector3[0];
-        public Vector2[] uv = new Vector2[0];
-        public Color[] colors = new Color[0];
-        public int[] triangles = new int[0];
-        public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            Bounds b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void RecalculateNormals() { }
     }
 
     public sealed class Shader : Object
@@ -158,19 +126,11 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        Color[] pixels;
         public TextureFormat format = TextureFormat.ARGB32;
-        public Texture2D(int width, int height) { m_width = width; m_height = height; pixels = new Color[width * height]; }
+        public Texture2D(int width, int height) { m_width = width; m_height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, m_height - 1) * m_width + Mathf.Clamp(x, 0, m_width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) pixels[y * m_width + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
         public void Apply() { }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public bool Resize(int w, int h) { m_width = w; m_height = h; pixels = new Color[w * h]; return true; }
     }
 
     public sealed class Sprite : Object
@@ -204,10 +164,6 @@ namespace UnityEngine
         public float length = 1f;
         public int samples = 44100, channels = 1, frequency = 44100;
         public bool isReadyToPlay { get { return true; } }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-        {
-            return new AudioClip { m_name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
-        }
     }
 
     // Keeps what is played; playing ends after the clip's length unless it loops.
@@ -237,7 +193,6 @@ namespace UnityEngine
             oneShots.Add(c);
             if (oneShots.Count > 16) oneShots.RemoveAt(0);
         }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
 
     public sealed class AudioListener : Behaviour
@@ -481,7 +436,6 @@ namespace UnityEngine
 
     public class GUIElement : Behaviour
     {
-        public bool HitTest(Vector3 screenPosition) { return false; }
     }
 
     public sealed class GUIText : GUIElement

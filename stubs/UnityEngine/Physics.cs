@@ -47,7 +47,6 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
         public Rect rect = new Rect(0, 0, 1, 1);
-        public RenderTexture targetTexture;
         public bool useOcclusionCulling = true;
         float m_aspect = -1f;
 
@@ -124,11 +123,6 @@ namespace UnityEngine
         public void Render() { }
     }
 
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; }
-    }
-
     public struct LayerMask
     {
         int m_Mask;
@@ -195,21 +189,12 @@ namespace UnityEngine
             hits.Sort((a, b) => a.m_Distance.CompareTo(b.m_Distance));
             return hits.ToArray();
         }
-        public static bool Linecast(Vector3 start, Vector3 end)
-        {
-            return Raycast(new Ray(start, end - start), (end - start).magnitude);
-        }
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.enabled && (c.bounds.center - position).magnitude <= radius + c.bounds.extents.magnitude);
-        }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public PhysicMaterial material, sharedMaterial;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         // The world box of the local box given by center and size.
         internal Bounds WorldBox(Vector3 center, Vector3 size)
@@ -259,28 +244,10 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;
-        public override Bounds bounds
-        {
-            get { Vector3 s = new Vector3(radius * 2f, radius * 2f, radius * 2f); s[direction] = Mathf.Max(height, radius * 2f); return WorldBox(center, s); }
-        }
-    }
-
-    // Without meshes, a mesh collider covers the unit box of its mesh's bounds (the unit cube when there is none).
+    // Without meshes, a mesh collider covers the unit box of its object.
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh;
         public bool convex;
-        public override Bounds bounds { get { return sharedMesh != null ? WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size) : WorldBox(Vector3.zero, Vector3.one); } }
-    }
-
-    public class PhysicMaterial : Object
-    {
-        public float bounciness, dynamicFriction, staticFriction;
     }
 
     // Keeps velocity and forces; the stand-in runs no physics simulation.
