@@ -64,8 +64,9 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in Engine.all.ToArray())
+            for (int i = 0; i < Engine.all.Count; i++)
             {
+                GameObject go = Engine.all[i];
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
@@ -244,8 +245,13 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.all.ToArray())
-                if (!go.destroyed && go.activeInHierarchy && go.m_transform.MatchesPath(name)) return go;
+            bool rooted = name.StartsWith("/");
+            string[] parts = name.Trim('/').Split('/');
+            for (int i = 0; i < Engine.all.Count; i++)
+            {
+                GameObject go = Engine.all[i];
+                if (!go.destroyed && go.m_transform.MatchesPath(parts, rooted) && go.activeInHierarchy) return go;
+            }
             return null;
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -442,10 +448,8 @@ namespace UnityEngine
         }
         public Transform FindChild(string name) { return Find(name); }
 
-        internal bool MatchesPath(string path)
+        internal bool MatchesPath(string[] parts, bool rooted)
         {
-            bool rooted = path.StartsWith("/");
-            string[] parts = path.Trim('/').Split('/');
             Transform t = this;
             for (int i = parts.Length - 1; i >= 0; i--)
             {

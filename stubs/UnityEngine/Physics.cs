@@ -54,8 +54,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Engine.all.ToArray())
-                    if (!go.destroyed && go.tag == "MainCamera" && go.activeInHierarchy)
+                foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
                     {
                         Camera c = go.GetComponent<Camera>();
                         if (c != null && c.enabled) return c;
