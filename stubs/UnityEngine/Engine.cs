@@ -112,8 +112,9 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in now) if (Live(mb) && mb.started) Call(mb, "LateUpdate");
             phase = 2;
             RunCoroutines(true);
-            foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
-                if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
+            List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(d => d.Value <= Time.time);
+            destroyQueue.RemoveAll(d => d.Value <= Time.time);
+            foreach (KeyValuePair<Object, float> d in due) DestroyNow(d.Key);
             scripts.RemoveAll(s => s.destroyed);
             coroutines.RemoveAll(c => c.done);
             all.RemoveAll(g => g.destroyed);
