@@ -17,7 +17,7 @@ public static class CSVReader{
 			Debug.LogError("csv is not found : " + path);
 			return list;
 		}
-		List<List<string>> rows = readRows(textAsset.text.TrimStart('\uFEFF'));
+		List<List<string>> rows = readRows(textAsset.text);
 		if(rows.Count == 0){
 			return list;
 		}
