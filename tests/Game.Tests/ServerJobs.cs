@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The game server stand-in on free ports of 127.0.0.1; the game's settings point at it for the whole test run.
+public static class TestServer
+{
+    static int port, timePort;
+
+    [ModuleInitializer]
+    internal static void pointTheGameAtIt()
+    {
+        port = freePort();
+        timePort = freePort();
+        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port.ToString());
+        Environment.SetEnvironmentVariable("GAME_TIME_URL", "http://127.0.0.1:" + timePort + "/");
+    }
+
+    static int freePort()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int p = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return p;
+    }
+
+    public static GameServer.Server start()
+    {
+        GameServer.Server s = new GameServer.Server(port, timePort, AppContext.BaseDirectory);
+        s.start();
+        return s;
+    }
+
+    // A fresh engine and an empty PlayerPrefs file.
+    public static void freshGame()
+    {
+        Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
+        Engine.Reset();
+    }
+
+    // Runs frames until the answer is there (or 10 s have passed).
+    public static void runUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done() && DateTime.Now < end)
+        {
+            Engine.Step();
+            Thread.Sleep(5);
+        }
+    }
+}
+
+public class ServerJobs
+{
+    [Fact]
+    public void networkTimeComesAsLocalTicksAndFailsWithNoServer()
+    {
+        TestServer.freshGame();
+        CheckNetWorkTime cnwt = new GameObject("DontDestroyObj").AddComponent<CheckNetWorkTime>();
+        long ticks = 0;
+        string error = null;
+        cnwt.succeed = t => ticks = t;
+        cnwt.fail = e => error = e;
+
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            cnwt.getNetWorkTime();
+            TestServer.runUntil(() => ticks != 0);
+        }
+        finally { server.stop(); }
+        Assert.InRange(new TimeSpan(ticks - DateTime.Now.Ticks).TotalSeconds, -5, 0);
+        Assert.Null(error);
+
+        ticks = 0;
+        cnwt.getNetWorkTime();
+        TestServer.runUntil(() => error != null);
+        Assert.Equal(0, ticks);
+    }
+
+    // Until the screens that call ConnectServer compile: the requests go through the game's SocketClass.
+    static SocketClass connected(bool expected)
+    {
+        SocketClass sc = new SocketClass();
+        bool isConnected = !expected;
+        sc.connectEvent = (c, msg) => isConnected = c;
+        sc.Connect();
+        Assert.Equal(expected, isConnected);
+        return sc;
+    }
+
+    [Fact]
+    public void signInCodesAndTasksComeBackFromTheServer()
+    {
+        TestServer.freshGame();
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            SignInfo sign = null;
+            SocketClass sc = connected(true);
+            sc.signEvent = i => sign = i;
+            sc.init("1.0", "player1", ConnectType.SIGN);
+            sc.run();
+            Assert.Equal(new sbyte[] { 1, 1 }, new sbyte[] { sign.VersionResult, sign.SignResult });
+            Assert.Equal(1, sign.TotalTimes30);
+
+            CodeInfo code = null;
+            string results = "";
+            foreach (string c in new[] { "CATCOIN100", "CATCOIN100", "WRONGCODE1" })
+            {
+                sc = connected(true);
+                sc.codeEvent = i => code = i;
+                sc.init("1.0", "player1", c, ConnectType.CODE);
+                sc.run();
+                results += code.CodeResult + ":" + code.ItemId + ":" + code.ItemCount + " ";
+            }
+            Assert.Equal("1:-1:100 2:0:0 0:0:0 ", results);
+
+            TaskInfo tasks = null;
+            sc = connected(true);
+            sc.taskEvent = i => tasks = i;
+            sc.init("1.0", "player1", ConnectType.TASK);
+            sc.run();
+            Assert.Equal(1, tasks.DayIndex);
+            Assert.Equal(7, tasks.TaskSize);
+
+            TaskTodayInfo today = null;
+            sc = connected(true);
+            sc.taskTodayEvent = i => today = i;
+            sc.init("1.0", "player1", tasks.Task[0].taskId, ConnectType.TASKTODAY);
+            sc.run();
+            Assert.Equal(1, today.Result);
+        }
+        finally { server.stop(); }
+        connected(false);
+    }
+}
