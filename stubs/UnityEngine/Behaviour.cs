@@ -56,7 +56,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            System.Reflection.MethodInfo m = Engine.FindMethod(GetType(), methodName);
+            System.Reflection.MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
             IEnumerator routine;

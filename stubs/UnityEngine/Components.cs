@@ -457,14 +457,20 @@ namespace UnityEngine
         public Rect pixelInset;
     }
 
-    // OnGUI is never called here (nothing is drawn), so immediate-mode GUI calls only answer "not pressed".
+    // OnGUI runs once a frame; nothing is drawn. A button is pressed when the mouse went down and up inside it
+    // (GUI rects count from the top left of the screen).
     public static class GUI
     {
         public static Color color = Color.white;
         public static int depth;
         public static bool enabled = true;
-        public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, Texture image) { return false; }
+        public static bool Button(Rect position, string text)
+        {
+            if (!enabled || !Input.GetMouseButtonUp(0)) return false;
+            Vector2 up = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), down = new Vector2(Input.pressAt[0].x, Screen.height - Input.pressAt[0].y);
+            return position.Contains(up) && position.Contains(down);
+        }
+        public static bool Button(Rect position, Texture image) { return Button(position, ""); }
         public static void Label(Rect position, string text) { }
         public static void Box(Rect position, string text) { }
         public static void DrawTexture(Rect position, Texture image) { }

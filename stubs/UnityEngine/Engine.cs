@@ -45,6 +45,7 @@ namespace UnityEngine
         internal static List<Invocation> invokes = new List<Invocation>();
         internal static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         internal static HashSet<Animation> animations = new HashSet<Animation>();
+        internal static List<Rigidbody> bodies = new List<Rigidbody>();
         internal static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         internal static int pendingLevel = -1;
         internal static AsyncOperation pendingOp;
@@ -64,7 +65,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in AllObjects()) if (go.transform.parent == null) DestroyNow(go);
-            all.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); animations.Clear();
+            all.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); animations.Clear(); bodies.Clear();
             exceptions.Clear();
             pendingLevel = -1; pendingOp = null; building = false; phase = 0; quitting = false;
             Application.m_loadedLevel = -1; Application.m_loadedLevelName = "";
@@ -82,7 +83,7 @@ namespace UnityEngine
             for (int i = 0; i < n && !quitting; i++) Step();
         }
 
-        // One frame: Start for new scripts, Update, coroutines, Invokes, LateUpdate, end-of-frame coroutines, destroys, scene load.
+        // One frame: Start for new scripts, Update, rigidbodies, coroutines, Invokes, LateUpdate, OnGUI, end-of-frame coroutines, destroys, scene load.
         public static void Step()
         {
             if (pendingLevel >= 0) LoadPending();
@@ -100,6 +101,7 @@ namespace UnityEngine
                     Call(mb, "Start");
                 }
             foreach (MonoBehaviour mb in now) if (Live(mb) && mb.started) { Call(mb, "FixedUpdate"); Call(mb, "Update"); }
+            StepBodies();
             RunCoroutines(false);
             foreach (Invocation inv in invokes.ToArray())
             {
@@ -110,6 +112,7 @@ namespace UnityEngine
             }
             foreach (Animation a in new List<Animation>(animations)) if (!a.Advance(Time.deltaTime)) animations.Remove(a);
             foreach (MonoBehaviour mb in now) if (Live(mb) && mb.started) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in now) if (Live(mb) && mb.started) Call(mb, "OnGUI");
             phase = 2;
             RunCoroutines(true);
             List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(d => d.Value <= Time.time);
@@ -121,6 +124,21 @@ namespace UnityEngine
             Input.EndFrame();
             phase = 0;
             if (pendingLevel >= 0) LoadPending();
+        }
+
+        // Bodies move in world space, each by its own velocity (a parent's move does not carry a body along).
+        static void StepBodies()
+        {
+            bodies.RemoveAll(b => b.destroyed);
+            List<Rigidbody> live = bodies.FindAll(b => b.gameObject.activeInHierarchy);
+            Vector3[] to = live.ConvertAll(b => b.Advance(Time.deltaTime)).ToArray();
+            for (int depth = 0, done = 0; done < live.Count; depth++)
+                for (int i = 0; i < live.Count; i++)
+                {
+                    int d = 0;
+                    for (Transform t = live[i].transform.parent; t != null; t = t.parent) d++;
+                    if (d == depth) { live[i].transform.position = to[i]; done++; }
+                }
         }
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.m_enabled && mb.m_gameObject.activeInHierarchy; }
@@ -151,7 +169,7 @@ namespace UnityEngine
 
         // --- input, as the device reports it: Down/Up states last the next frame only ---
         public static void MouseMove(float x, float y) { Input.m_mouse = new Vector3(x, y, 0f); }
-        public static void MouseDown(int button, float x, float y) { MouseMove(x, y); Input.held[button] = true; Input.down[button] = true; }
+        public static void MouseDown(int button, float x, float y) { MouseMove(x, y); Input.held[button] = true; Input.down[button] = true; Input.pressAt[button] = Input.m_mouse; }
         public static void MouseUp(int button, float x, float y) { MouseMove(x, y); Input.held[button] = false; Input.up[button] = true; }
         public static void Scroll(float delta) { Input.m_scroll = delta; }
         public static void KeyDown(KeyCode key) { Input.keysHeld.Add(key); Input.keysDown.Add(key); }
@@ -162,18 +180,24 @@ namespace UnityEngine
         public static void TouchEnd(int fingerId, float x, float y) { Input.SetTouch(fingerId, new Vector2(x, y), TouchPhase.Ended); if (fingerId == 0) MouseUp(0, x, y); }
 
         // --- finding and calling script methods by name, as Unity does (any access, any declaring class) ---
-        static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        // [0] for calls without an argument, [1] with one
+        static Dictionary<Type, Dictionary<string, MethodInfo>>[] methods = { new Dictionary<Type, Dictionary<string, MethodInfo>>(), new Dictionary<Type, Dictionary<string, MethodInfo>>() };
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        // Of overloads, the one that takes the argument given (one) or none is preferred.
+        internal static MethodInfo FindMethod(Type type, string name, bool hasArg)
         {
             Dictionary<string, MethodInfo> known;
-            if (!methods.TryGetValue(type, out known)) methods[type] = known = new Dictionary<string, MethodInfo>();
-            MethodInfo m;
+            if (!methods[hasArg ? 1 : 0].TryGetValue(type, out known)) methods[hasArg ? 1 : 0][type] = known = new Dictionary<string, MethodInfo>();
+            MethodInfo m, other = null;
             if (known.TryGetValue(name, out m)) return m;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
                 foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition) { m = mi; break; }
-            known[name] = m;
+                    if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition)
+                    {
+                        if (mi.GetParameters().Length == (hasArg ? 1 : 0)) { m = mi; break; }
+                        if (other == null) other = mi;
+                    }
+            known[name] = m = m ?? other;
             return m;
         }
 
@@ -181,7 +205,7 @@ namespace UnityEngine
         internal static bool Call(MonoBehaviour mb, string name) { return Call(mb, name, null, false); }
         internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg)
         {
-            MethodInfo m = FindMethod(mb.GetType(), name);
+            MethodInfo m = FindMethod(mb.GetType(), name, hasArg);
             if (m == null) return false;
             object[] args = null;
             if (m.GetParameters().Length == 1)
@@ -231,6 +255,7 @@ namespace UnityEngine
         // --- life cycle ---
         internal static void Added(Component c)
         {
+            if (c is Rigidbody) bodies.Add((Rigidbody)c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null) return;
             scripts.Add(mb);

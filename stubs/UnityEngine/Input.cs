@@ -37,6 +37,7 @@ namespace UnityEngine
         internal static Vector3 m_mouse;
         internal static float m_scroll;
         internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+        internal static Vector3[] pressAt = new Vector3[3];
         internal static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         internal static List<Touch> m_touches = new List<Touch>();
 
@@ -82,7 +83,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             m_mouse = Vector3.zero; m_scroll = 0f;
-            for (int i = 0; i < 3; i++) held[i] = down[i] = up[i] = false;
+            for (int i = 0; i < 3; i++) { held[i] = down[i] = up[i] = false; pressAt[i] = Vector3.zero; }
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); m_touches.Clear();
         }
 

@@ -249,7 +249,7 @@ namespace UnityEngine
         public bool convex;
     }
 
-    // Keeps velocity and forces; the stand-in runs no physics simulation.
+    // Moves by its velocity each frame (forces, gravity and drag change it); there are no collisions.
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
@@ -272,5 +272,13 @@ namespace UnityEngine
         public void Sleep() { velocity = angularVelocity = Vector3.zero; }
         public void WakeUp() { }
         public bool IsSleeping() { return velocity == Vector3.zero; }
+        // The world position after dt.
+        internal Vector3 Advance(float dt)
+        {
+            if (isKinematic) return transform.position;
+            if (useGravity) velocity += Physics.gravity * dt;
+            velocity *= Mathf.Clamp01(1f - drag * dt);
+            return transform.position + velocity * dt;
+        }
     }
 }
