@@ -2024,7 +2024,7 @@ public partial class CalControl : MonoBehaviour
             return true;
         }
 
-        if (k >= 0 && !isObstacles[k, new_N] && elements_self[k, new_N] != null && elements_self[k, new_N] != null
+        if (k >= 0 && !isObstacles[k, new_N] && elements_self[k, new_N] != null && elements_self[k, new_N - 1] != null
             && !judgeFallSideling_Left(i, new_N - 1))
         {
             n = 1;
