@@ -330,6 +330,10 @@ public class UseTools : MonoBehaviour {
 		//点击第二次后改变
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO , false);
 		toolsType = ToolsType.NULL;
+		exchangeElement = 0;
+		gdu.changeIntData(KeyType.TOOLS_JIAOHUAN,-1);
+		Umeng_tools(KeyType.TOOLS_JIAOHUAN,1);
+		refreshToolsUI();
 		calControl.soundControl.playToolsJiaoHuan_SY();
 		calProcedure.exchangeElementPos(exchangeVec2[0],exchangeVec2[1],0.5f);
 		yield return null;
