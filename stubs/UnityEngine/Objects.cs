@@ -9,7 +9,6 @@ namespace UnityEngine
     public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum Space { World = 0, Self = 1 }
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 
     public class Object
     {
@@ -65,8 +64,9 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in Engine.all.ToArray())
+            for (int i = 0; i < Engine.all.Count; i++)
             {
+                GameObject go = Engine.all[i];
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
@@ -245,8 +245,13 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.all.ToArray())
-                if (!go.destroyed && go.activeInHierarchy && go.m_transform.MatchesPath(name)) return go;
+            bool rooted = name.StartsWith("/");
+            string[] parts = name.Trim('/').Split('/');
+            for (int i = 0; i < Engine.all.Count; i++)
+            {
+                GameObject go = Engine.all[i];
+                if (!go.destroyed && go.m_transform.MatchesPath(parts, rooted) && go.activeInHierarchy) return go;
+            }
             return null;
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -258,14 +263,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.all.FindAll(go => !go.destroyed && go.m_tag == tag && go.activeInHierarchy).ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-            return go;
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -451,10 +448,8 @@ namespace UnityEngine
         }
         public Transform FindChild(string name) { return Find(name); }
 
-        internal bool MatchesPath(string path)
+        internal bool MatchesPath(string[] parts, bool rooted)
         {
-            bool rooted = path.StartsWith("/");
-            string[] parts = path.Trim('/').Split('/');
             Transform t = this;
             for (int i = parts.Length - 1; i >= 0; i--)
             {

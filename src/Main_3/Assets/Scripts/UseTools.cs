@@ -334,7 +334,7 @@ public class UseTools : MonoBehaviour {
 		gdu.changeIntData(KeyType.TOOLS_JIAOHUAN,-1);
 		Umeng_tools(KeyType.TOOLS_JIAOHUAN,1);
 		refreshToolsUI();
-		calControl.soundControl.playToolsJiaoHuan_SY();
+		calControl.soundControl.playToolsJiaoHuan_use();
 		calProcedure.exchangeElementPos(exchangeVec2[0],exchangeVec2[1],0.5f);
 		yield return null;
 	}
