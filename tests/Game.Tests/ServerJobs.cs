@@ -45,10 +45,10 @@ public static class TestServer
         Engine.Reset();
     }
 
-    // Runs frames until the answer is there (or 10 s have passed).
-    public static void runUntil(Func<bool> done)
+    // Runs frames until the answer is there (or the seconds have passed).
+    public static void runUntil(Func<bool> done, double seconds = 10)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
+        DateTime end = DateTime.Now.AddSeconds(seconds);
         while (!done() && DateTime.Now < end)
         {
             Engine.Step();
@@ -140,5 +140,100 @@ public class ServerJobs
         }
         finally { server.stop(); }
         connected(false);
+    }
+
+    static T screen<T>(string name) where T : MonoBehaviour
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    static RewardCode rewardCode(ConnectServer cs)
+    {
+        RewardCode rc = screen<RewardCode>("RewardCode");
+        rc.connectServer = cs;
+        rc.uiInput = screen<UIInput>("uiInput");
+        rc.promptionLabel = screen<UILabel>("promptionLabel");
+        rc.rewardG = new GameObject("rewardG");
+        return rc;
+    }
+
+    static string redeem(RewardCode rc, string code)
+    {
+        rc.uiInput.value = code;
+        rc.send();
+        string waiting = rc.promptionLabel.text;
+        TestServer.runUntil(() => rc.promptionLabel.text != waiting);
+        return rc.promptionLabel.text;
+    }
+
+    [Fact]
+    public void rewardCodeGivesItsCoinsOnceAndRefusesAWrongCode()
+    {
+        TestServer.freshGame();
+        RewardCode rc = rewardCode(screen<ConnectServer>("GlobelUICtrl"));
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            Assert.Equal("兑换成功", redeem(rc, "CATCOIN100"));
+            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+            Assert.Equal("兑换失败 ：兑换码已使用过", redeem(rc, "CATCOIN100"));
+            Assert.Equal("兑换失败 ：兑换码无效", redeem(rc, "WRONGCODE1"));
+
+            rc.uiInput.value = "CATCOIN500";
+            rc.send();
+            rc.breakOut();
+            TestServer.runUntil(() => false, 1);
+            Assert.Equal(string.Empty, rc.promptionLabel.text);
+            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+        }
+        finally { server.stop(); }
+    }
+
+    [Fact]
+    public void rankSwitchComesWithTheAnnouncement()
+    {
+        foreach (bool serverUp in new[] { true, false })
+        {
+            TestServer.freshGame();
+            CheckIsOpenThing cio = screen<CheckIsOpenThing>("CheckIsOpenThing");
+            cio.connectServer = screen<ConnectServer>("GlobelUICtrl");
+            GameServer.Server server = serverUp ? TestServer.start() : null;
+            try
+            {
+                TestServer.runUntil(() => CheckIsOpenThing.ciot.judgeIsOpenFriendRank(), serverUp ? 10 : 1);
+            }
+            finally { if (server != null) server.stop(); }
+            Assert.Equal(serverUp, CheckIsOpenThing.ciot.judgeIsOpenFriendRank());
+        }
+    }
+
+    [Fact]
+    public void withNoServerEachScreenGetsItsFailure()
+    {
+        TestServer.freshGame();
+        string fail = "连接服务器失败，请稍后再试......";
+        ConnectServer cs = screen<ConnectServer>("GlobelUICtrl");
+        GlobeData_UI.GetInstance.GloUICtrl = cs.gameObject;
+
+        Assert.Equal("兑换失败 ：" + fail, redeem(rewardCode(cs), "CATCOIN100"));
+
+        RewardInEveryDayCtrl rei = screen<RewardInEveryDayCtrl>("0");
+        rei.failLabe = screen<UILabel>("failLabe");
+        Engine.Step();
+        rei.canConnectMySever();
+        TestServer.runUntil(() => rei.failLabe.text == fail);
+        Assert.Equal(fail, rei.failLabe.text);
+
+        SevenTask st = screen<SevenTask>("SevenTask");
+        st.connectServer = cs;
+        st.promptionLabel = screen<UILabel>("promptionLabel");
+        st.toConnectTask();
+        TestServer.runUntil(() => st.promptionLabel.text == fail);
+        Assert.Equal(fail, st.promptionLabel.text);
+
+        TestServer.runUntil(() => st.promptionLabel.text == string.Empty);
+        st.toConnectTaskToday(1, null);
+        TestServer.runUntil(() => st.promptionLabel.text == fail);
+        Assert.Equal(fail, st.promptionLabel.text);
     }
 }
