@@ -1,0 +1,297 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+// What the Unity editor did for the scenes: objects, components and the inspector references the scripts read.
+// The scripts' classes are named, not typed, so each builder part waits for its class to be in the game assembly.
+public static class Build
+{
+	public static Assembly game = Assembly.Load("Game");
+
+	// the components placed by the scene builder, and the cameras: what the inspector fields point at
+	static List<Component> placed = new List<Component>();
+	static List<Component> pending = new List<Component>();
+	static HashSet<Component> filled = new HashSet<Component>();
+	public static Camera sceneCamera;
+	public static Camera uiCamera;
+
+	// array sizes the scripts index (default 3)
+	static Dictionary<string, int> counts = new Dictionary<string, int> {
+		{ "buttonsObjs", 5 }, { "uiTexs", 4 }, { "bigLevelMap", 4 }, { "levelLock", 4 }, { "loading_label", 8 },
+		{ "guidetGParents", 2 }, { "shopGuidetParents", 2 }, { "bgMaterials", 2 }, { "eff_doors", 1 },
+		{ "hand_textures", 2 }, { "tex_lead", 16 }, { "numTex", 3 }, { "tex_shows", 2 }, { "tweenAlphaG", 1 },
+	};
+
+	// references the scene left empty (the code tests them for null)
+	static HashSet<string> none = new HashSet<string> { "CalSelf.eff_boomG", "CalSelf.eff_changeG" };
+
+	public static void begin()
+	{
+		placed.Clear();
+		pending.Clear();
+		filled.Clear();
+		sceneCamera = null;
+		uiCamera = null;
+	}
+
+	public static Type type(string name)
+	{
+		return game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+	}
+
+	// a new object under parent with the components named (those whose class is not there yet are left out)
+	public static GameObject obj(string name, GameObject parent, params string[] comps)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+			go.layer = parent.layer;
+		}
+		foreach (string c in comps) {
+			add(go, c);
+		}
+		return go;
+	}
+
+	public static Component add(GameObject go, string name)
+	{
+		Type t = type(name);
+		if (t == null) {
+			return null;
+		}
+		Component c = go.GetComponent(t) ?? go.AddComponent(t);
+		placed.Add(c);
+		pending.Add(c);
+		return c;
+	}
+
+	public static Component comp(GameObject go, string name)
+	{
+		Type t = type(name);
+		return t == null || go == null ? null : go.GetComponent(t);
+	}
+
+	// the object at a child path ("a/b/c"), made where missing
+	public static GameObject child(GameObject go, string path)
+	{
+		foreach (string n in path.Split('/')) {
+			Transform t = go.transform.Find(n);
+			go = t != null ? t.gameObject : obj(n, go);
+		}
+		return go;
+	}
+
+	public static void set(object target, string field, object value)
+	{
+		FieldInfo f = target == null ? null : target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (f != null) {
+			f.SetValue(target, value);
+		}
+	}
+
+	public static object get(object target, string field)
+	{
+		FieldInfo f = target == null ? null : target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		return f == null ? null : f.GetValue(target);
+	}
+
+	// a field or a property
+	public static object member(object target, string name)
+	{
+		PropertyInfo p = target == null ? null : target.GetType().GetProperty(name);
+		return p != null ? p.GetValue(target) : get(target, name);
+	}
+
+	public static void setMember(object target, string name, object value)
+	{
+		PropertyInfo p = target == null ? null : target.GetType().GetProperty(name);
+		if (p != null) {
+			p.SetValue(target, value);
+		} else {
+			set(target, name, value);
+		}
+	}
+
+	public static GameObject field(Component c, string name)
+	{
+		object v = get(c, name);
+		return v is GameObject ? (GameObject)v : v is Component ? ((Component)v).gameObject : null;
+	}
+
+	// an NGUI button: a collider to be hit and a UIButton whose onClick calls target.method (NGUI's EventDelegate)
+	public static GameObject button(GameObject go, Component target, string method)
+	{
+		if (go.GetComponent<Collider>() == null) {
+			go.AddComponent<BoxCollider>();
+		}
+		call(add(go, "UIButton"), "onClick", target, method);
+		return go;
+	}
+
+	// adds target.method to the list of EventDelegates of a widget (onClick, onChange)
+	public static void call(Component widget, string list, Component target, string method)
+	{
+		IList l = (IList)get(widget, list);
+		if (l != null && target != null) {
+			l.Add(Activator.CreateInstance(type("EventDelegate"), target, method));
+		}
+	}
+
+	// a button for each public method without parameters of the component, named after the method
+	public static void buttons(Component target, GameObject parent, params string[] skip)
+	{
+		if (target == null) {
+			return;
+		}
+		GameObject holder = child(parent, "buttons");
+		foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+			if (m.ReturnType == typeof(void) && m.GetParameters().Length == 0 && !m.IsSpecialName && Array.IndexOf(skip, m.Name) < 0) {
+				button(obj(m.Name, holder), target, m.Name);
+			}
+		}
+	}
+
+	// a prefab: the template lies under an inactive holder, so it does not run and its clones are active
+	public static GameObject prefab(GameObject owner, GameObject template)
+	{
+		GameObject holder = child(owner, "prefabs");
+		holder.SetActive(false);
+		template.transform.parent = holder.transform;
+		return template;
+	}
+
+	// a popup window that GlobeData_UI.callMyTabelOnTheOrigin scales: a panel with child(0)/child(0), closed at first
+	public static GameObject popup(GameObject go)
+	{
+		if (go == null) {
+			return null;
+		}
+		add(go, "UIPanel");
+		child(go, "bg/window");
+		go.SetActive(false);
+		return go;
+	}
+
+	public static bool isScript(Type t)
+	{
+		return t.Assembly == game && t.Namespace == null && !t.Name.StartsWith("UI") && !t.Name.StartsWith("Tween") && t.Name != "iTween";
+	}
+
+	// every unset inspector reference of the placed scripts: an object named after the field, with the field's type
+	public static void fillAll()
+	{
+		for (int i = 0; i < pending.Count; i++) {
+			fill(pending[i]);
+		}
+	}
+
+	public static void fill(Component c)
+	{
+		if (c == null || !isScript(c.GetType()) || !filled.Add(c)) {
+			return;
+		}
+		for (Type k = c.GetType(); k != null && k.Assembly == game; k = k.BaseType) {
+			foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(HideInInspector), true) || f.IsNotSerialized || f.IsInitOnly) {
+					continue;
+				}
+				Type ft = f.FieldType;
+				object v = f.GetValue(c);
+				if (none.Contains(k.Name + "." + f.Name)) {
+					continue;
+				}
+				if (ft == typeof(string)) {
+					if (v == null) {
+						f.SetValue(c, "");
+					}
+				} else if (ft.IsArray && ft.GetArrayRank() == 1) {
+					Type e = ft.GetElementType();
+					Array a = (Array)v;
+					if (a == null || (a.Length == 0 && isRef(e))) {
+						a = Array.CreateInstance(e, isRef(e) ? count(f.Name) : 0);
+						f.SetValue(c, a);
+					}
+					for (int i = 0; isRef(e) && i < a.Length; i++) {
+						if ((Object)a.GetValue(i) == null) {
+							a.SetValue(make(c, e, f.Name + i), i);
+						}
+					}
+				} else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) {
+					if (v == null) {
+						f.SetValue(c, Activator.CreateInstance(ft));
+					}
+				} else if (isRef(ft) && (Object)v == null) {
+					f.SetValue(c, make(c, ft, f.Name));
+				}
+			}
+		}
+	}
+
+	static bool inTemplate(Transform t)
+	{
+		for (; t != null; t = t.parent) {
+			if (t.name == "prefabs" && !t.gameObject.activeSelf) {
+				return true;
+			}
+		}
+		return false;
+	}
+
+	static int count(string name)
+	{
+		int n;
+		return counts.TryGetValue(name, out n) ? n : 3;
+	}
+
+	static bool isRef(Type t)
+	{
+		return typeof(Object).IsAssignableFrom(t);
+	}
+
+	static Object make(Component owner, Type t, string name)
+	{
+		if (t == typeof(Camera)) {
+			return name.ToLower().Contains("ui") ? uiCamera : sceneCamera;
+		}
+		if (typeof(Component).IsAssignableFrom(t) && isScript(t)) {
+			Component same = owner.GetComponent(t);
+			if (same != null) {
+				return same;
+			}
+			foreach (Component p in placed) {
+				if (t.IsInstanceOfType(p) && p != null && !inTemplate(p.transform)) {
+					return p;
+				}
+			}
+		}
+		if (t == typeof(GameObject)) {
+			return obj(name, owner.gameObject);
+		}
+		if (t == typeof(Transform)) {
+			return obj(name, owner.gameObject).transform;
+		}
+		if (typeof(Component).IsAssignableFrom(t)) {
+			Type real = t == typeof(Collider) ? typeof(BoxCollider) : t == typeof(Renderer) ? typeof(MeshRenderer) : t;
+			if (real.IsAbstract) {
+				return null;
+			}
+			Component c = obj(name, owner.gameObject).AddComponent(real);
+			if (real.Name == "UIButton") {
+				c.gameObject.AddComponent<BoxCollider>();
+			}
+			pending.Add(c);
+			return c;
+		}
+		// an asset (texture, material, sound): a blank one
+		try {
+			Object o = (Object)Activator.CreateInstance(t, true);
+			o.name = name;
+			return o;
+		} catch (Exception) {
+			return null;
+		}
+	}
+}

@@ -1,0 +1,397 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using static Build;
+
+// The start of the game: plays the engine's part. Registers and builds the scenes, loads StartMenu, runs frames
+// and answers typed commands, one a line, with plain lines of text (see help).
+public static class Program
+{
+	static readonly string[] help = {
+		"help                  this list",
+		"frames N              run N frames",
+		"wait S                run S seconds",
+		"click NAME            click the UI object NAME (its name or the end of its path, e.g. levelButtonPar/3)",
+		"press NAME            press the UI object NAME and hold it; release NAME lets go",
+		"type NAME TEXT        type TEXT into the input field NAME",
+		"tap X Y               touch the screen point X Y (pixels from the bottom left) and let go",
+		"drag X1 Y1 X2 Y2      touch X1 Y1, move to X2 Y2, let go",
+		"cell I J              tap the board cell I J (column I from the left, row J from the bottom)",
+		"swap I J K L          drag the board cell I J onto the cell K L",
+		"key NAME              press and release a key (Escape, A, Space, ...)",
+		"scroll D              turn the mouse wheel by D",
+		"show                  what the screen shows: scene, open panels, labels, buttons, board",
+		"scene | panels | labels | buttons | board   one part of it",
+		"pref KEY              a stored value (PlayerPrefs; the game's encrypted keys are read through the game)",
+		"end of input ends the game",
+	};
+
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = Encoding.UTF8;
+		Console.Write(start());
+		string line;
+		while (!Engine.quitting && (line = Console.ReadLine()) != null) {
+			Console.Write(run(line));
+		}
+		return 0;
+	}
+
+	// a fresh game: engine, the game's static state, the scenes; StartMenu loaded and its first second run
+	public static string start()
+	{
+		if (Environment.GetEnvironmentVariable("GAME_SCREEN") == null) {
+			Environment.SetEnvironmentVariable("GAME_SCREEN", "640x960");
+		}
+		Engine.log = Environment.GetEnvironmentVariable("PLAYER_LOG") == "1";
+		Engine.Reset();
+		resetStatics();
+		Scenes.register();
+		Application.LoadLevel(Scenes.names[0]);
+		seen = 0;
+		return run("wait 1");
+	}
+
+	// the game's static fields as the program started: defaults, then the static initializers again
+	static void resetStatics()
+	{
+		foreach (Type t in game.GetTypes()) {
+			if (t.IsGenericTypeDefinition) {
+				continue;
+			}
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (!f.IsLiteral && !f.IsInitOnly) {
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				}
+			}
+			if (t.TypeInitializer != null) {
+				t.TypeInitializer.Invoke(null, null);
+			}
+		}
+	}
+
+	static int seen;
+	static StringBuilder output;
+
+	static void say(string s)
+	{
+		output.Append(s).Append('\n');
+	}
+
+	// runs one command line; returns what it prints
+	public static string run(string line)
+	{
+		output = new StringBuilder();
+		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		try {
+			if (w.Length > 0) {
+				command(w, line.Trim());
+			}
+		} catch (FormatException) {
+			say("bad numbers: " + line.Trim());
+		} catch (IndexOutOfRangeException) {
+			say("missing arguments: " + line.Trim());
+		}
+		for (; seen < Engine.exceptions.Count; seen++) {
+			Exception e = Engine.exceptions[seen];
+			say("error " + e.GetType().Name + ": " + e.Message + " at " + where(e));
+		}
+		if (Engine.quitting) {
+			say("quit");
+		}
+		return output.ToString();
+	}
+
+	static string where(Exception e)
+	{
+		string s = e.StackTrace ?? "";
+		int i = s.IndexOf(" at ");
+		s = i >= 0 ? s.Substring(i + 4) : s;
+		i = s.IndexOf('\n');
+		return (i >= 0 ? s.Substring(0, i) : s).Trim();
+	}
+
+	static float num(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	static void command(string[] w, string line)
+	{
+		switch (w[0]) {
+		case "help":
+			foreach (string h in help) {
+				say(h);
+			}
+			break;
+		case "frames":
+			for (int i = 0, n = (int)num(w[1]); i < n && !Engine.quitting; i++) {
+				Engine.Step();
+			}
+			break;
+		case "wait":
+			Engine.Run(num(w[1]));
+			break;
+		case "click":
+		case "press":
+		case "release":
+			GameObject go = find(w[1], w[0] != "release");
+			if (go != null) {
+				uiEvent(go, w[0]);
+				Engine.Step();
+			}
+			break;
+		case "type":
+			GameObject field = find(w[1], false);
+			if (field != null) {
+				setMember(comp(field, "UIInput"), "value", line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim());
+			}
+			break;
+		case "tap":
+			touch(new Vector2(num(w[1]), num(w[2])), new Vector2(num(w[1]), num(w[2])));
+			break;
+		case "drag":
+			touch(new Vector2(num(w[1]), num(w[2])), new Vector2(num(w[3]), num(w[4])));
+			break;
+		case "cell":
+		case "swap":
+			Vector2 a = cell((int)num(w[1]), (int)num(w[2]));
+			Vector2 b = w[0] == "swap" ? cell((int)num(w[3]), (int)num(w[4])) : a;
+			if (a.x >= 0 && b.x >= 0) {
+				touch(a, b);
+			}
+			break;
+		case "key":
+			KeyCode k;
+			if (!Enum.TryParse(w[1], true, out k)) {
+				say("no key " + w[1]);
+				break;
+			}
+			Engine.KeyDown(k);
+			Engine.Step();
+			Engine.KeyUp(k);
+			Engine.Step();
+			break;
+		case "scroll":
+			Engine.Scroll(num(w[1]));
+			Engine.Step();
+			break;
+		case "show":
+			scene();
+			panels();
+			labels();
+			buttons();
+			board();
+			break;
+		case "scene":
+			scene();
+			break;
+		case "panels":
+			panels();
+			break;
+		case "labels":
+			labels();
+			break;
+		case "buttons":
+			buttons();
+			break;
+		case "board":
+			board();
+			break;
+		case "pref":
+			pref(w[1]);
+			break;
+		default:
+			say("unknown command " + w[0] + " (help lists them)");
+			break;
+		}
+	}
+
+	// --- input ---
+
+	// through NGUI's UICamera, as a finger on the object does
+	static void uiEvent(GameObject go, string what)
+	{
+		Type cam = type("UICamera");
+		if (what == "click") {
+			cam.GetMethod("click").Invoke(null, new object[] { "/" + path(go) });
+		} else {
+			cam.GetMethod("press").Invoke(null, new object[] { "/" + path(go), what == "press" });
+		}
+	}
+
+	// a finger (and the mouse) down at a, moved to b over a few frames, up at b
+	static void touch(Vector2 a, Vector2 b)
+	{
+		Engine.TouchBegin(0, a.x, a.y);
+		Engine.Step();
+		if (a != b) {
+			for (int i = 1; i <= 5; i++) {
+				Vector2 p = Vector2.Lerp(a, b, i / 5f);
+				Engine.TouchMove(0, p.x, p.y);
+				Engine.Step();
+			}
+		}
+		Engine.TouchEnd(0, b.x, b.y);
+		Engine.Step();
+	}
+
+	// the screen point of a board cell, through the camera that CalControl picks with
+	static Vector2 cell(int i, int j)
+	{
+		Component cal = calControl();
+		Vector3[,] pos = cal == null ? null : (Vector3[,])get(cal, "elementPos");
+		if (pos == null || i < 0 || j < 0 || i >= pos.GetLength(0) || j >= pos.GetLength(1)) {
+			say("no board cell " + i + " " + j);
+			return new Vector2(-1f, -1f);
+		}
+		Vector3 p = Camera.main.WorldToScreenPoint(pos[i, j]);
+		return new Vector2(p.x, p.y);
+	}
+
+	static Component calControl()
+	{
+		Type t = type("CalControl");
+		return t == null ? null : (Component)UnityEngine.Object.FindObjectOfType(t);
+	}
+
+	// an active object by name or by the end of its path; one that can be clicked first
+	static GameObject find(string name, bool clickable)
+	{
+		GameObject best = null;
+		foreach (GameObject go in Engine.AllObjects()) {
+			if (!go.activeInHierarchy || !(path(go) == name || path(go).EndsWith("/" + name))) {
+				continue;
+			}
+			if (best == null || (clickable && canClick(go) && !canClick(best))) {
+				best = go;
+			}
+		}
+		if (best == null) {
+			say("no " + name + " on the screen");
+		} else if (clickable && !canClick(best)) {
+			say(name + " cannot be clicked now");
+			return null;
+		}
+		return best;
+	}
+
+	static bool canClick(GameObject go)
+	{
+		Collider c = go.GetComponent<Collider>();
+		return c != null && c.enabled;
+	}
+
+	static string path(GameObject go)
+	{
+		string p = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent) {
+			p = t.name + "/" + p;
+		}
+		return p;
+	}
+
+	// --- what the screen shows ---
+
+	static void scene()
+	{
+		say("scene " + Application.loadedLevelName);
+	}
+
+	static IEnumerable<Component> shown(string typeName)
+	{
+		Type t = type(typeName);
+		if (t == null) {
+			yield break;
+		}
+		foreach (GameObject go in Engine.AllObjects()) {
+			Component c = go.activeInHierarchy ? go.GetComponent(t) : null;
+			Behaviour b = c as Behaviour;
+			if (c != null && (b == null || b.enabled)) {
+				yield return c;
+			}
+		}
+	}
+
+	static void panels()
+	{
+		foreach (Component c in shown("UIPanel")) {
+			say("panel " + c.name);
+		}
+	}
+
+	static void labels()
+	{
+		foreach (Component c in shown("UILabel")) {
+			string text = (string)member(c, "text");
+			object alpha = member(c, "alpha");
+			if (!string.IsNullOrEmpty(text) && (alpha == null || (float)alpha > 0f)) {
+				say("label " + c.transform.parent.name + "/" + c.name + ": " + text.Replace("\n", " "));
+			}
+		}
+	}
+
+	static void buttons()
+	{
+		foreach (Component c in shown("UIButton")) {
+			if (canClick(c.gameObject)) {
+				say("button " + c.transform.parent.name + "/" + c.name);
+			}
+		}
+		foreach (Component c in shown("UIToggle")) {
+			if (canClick(c.gameObject)) {
+				say("toggle " + c.transform.parent.name + "/" + c.name + (true.Equals(member(c, "value")) ? " on" : " off"));
+			}
+		}
+	}
+
+	// the board as a grid of tiles, top row first: R O Y G C B the colours, J jewel, W crate, K boy or girl,
+	// N an empty or blocked tile, . no tile; a striped tile ends in - or |, a bomb in *, a jewel effect in +
+	static void board()
+	{
+		Component cal = calControl();
+		Array tiles = cal == null ? null : (Array)get(cal, "elements_self");
+		if (tiles == null) {
+			return;
+		}
+		int m = tiles.GetLength(0), n = tiles.GetLength(1);
+		say("board " + m + "x" + n);
+		for (int j = n - 1; j >= 0; j--) {
+			StringBuilder row = new StringBuilder("row " + j + ":");
+			for (int i = 0; i < m; i++) {
+				Component t = (Component)tiles.GetValue(i, j);
+				row.Append(' ').Append(t == null ? "." : tile(t));
+			}
+			say(row.ToString());
+		}
+	}
+
+	static string tile(Component t)
+	{
+		string tag = t.tag;
+		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
+		string effect = get(t, "effect").ToString();
+		return s + (effect.EndsWith("H") ? "-" : effect.EndsWith("V") ? "|" : effect == "ExplodeElement" ? "*" : effect == "RemoveOnekindElement" ? "+" : "");
+	}
+
+	static void pref(string key)
+	{
+		if (PlayerPrefs.HasKey(key)) {
+			say("pref " + key + " = " + PlayerPrefs.GetString(key, PlayerPrefs.GetInt(key).ToString()));
+			return;
+		}
+		Type g = type("GlobeData_UI");
+		object gdu = g == null ? null : g.GetProperty("GetInstance").GetValue(null);
+		if (gdu != null && (bool)g.GetMethod("hasKey").Invoke(gdu, new object[] { key })) {
+			say("pref " + key + " = " + g.GetMethod("getString").Invoke(gdu, new object[] { key }));
+		} else {
+			say("pref " + key + " not set");
+		}
+	}
+
+}

@@ -1,0 +1,314 @@
+using System;
+using UnityEngine;
+using static Build;
+
+// The four scenes of the game, in build order, as the scripts expect them: the objects, their components,
+// the hand-made parts whose shape the code depends on; Build.fillAll does the rest of the inspector references.
+public static class Scenes
+{
+	public static readonly string[] names = { "StartMenu", "LevelSelectMap", "xiao3", "AnimationScene" };
+
+	public static void register()
+	{
+		Engine.AddScene(names[0], startMenu);
+		Engine.AddScene(names[1], levelSelectMap);
+		Engine.AddScene(names[2], xiao3);
+		Engine.AddScene(names[3], animationScene);
+	}
+
+	// the NGUI root with its camera
+	static GameObject uiRoot()
+	{
+		GameObject root = obj("UI Root", null, "UIRoot", "UIPanel");
+		root.layer = 5;
+		GameObject cam = obj("Camera", root, "Camera", "UICamera");
+		uiCamera = cam.GetComponent<Camera>();
+		uiCamera.orthographic = true;
+		uiCamera.orthographicSize = 1f;
+		uiCamera.cullingMask = 1 << 5;
+		return root;
+	}
+
+	static Camera camera(string name, GameObject parent, float size)
+	{
+		GameObject go = obj(name, parent, "Camera");
+		go.tag = "MainCamera";
+		go.transform.position = new Vector3(0f, 0f, -10f);
+		Camera cam = go.GetComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = size;
+		sceneCamera = cam;
+		return cam;
+	}
+
+	// a checkbox of NGUI that calls target.method when it changes
+	static void toggle(Component target, string fieldName, string method)
+	{
+		GameObject go = obj(fieldName, target.gameObject, "UIToggle", "BoxCollider");
+		call(comp(go, "UIToggle"), "onChange", target, method);
+		set(target, fieldName, comp(go, "UIToggle"));
+	}
+
+	// a list of items (UITable) whose first child is the template that GlobeData_UI.changeTheItemsName copies
+	static GameObject grid(Component owner, string fieldName, string item, params string[] table)
+	{
+		GameObject g = obj(fieldName, owner.gameObject, table);
+		GameObject first = obj("0", g);
+		child(first, "0");
+		buttons(add(first, item), first);
+		set(owner, fieldName, g.transform);
+		return g;
+	}
+
+	static void into(GameObject go, GameObject parent)
+	{
+		if (go != null && parent != null) {
+			go.transform.parent = parent.transform;
+		}
+	}
+
+	static void prefabs(Component owner, params string[] fields)
+	{
+		foreach (string f in fields) {
+			GameObject go = field(owner, f);
+			if (go != null) {
+				prefab(owner.gameObject, go);
+			}
+		}
+	}
+
+	static void startMenu()
+	{
+		GameObject ui = uiRoot();
+		obj("GameDataLoad", null, "GameDataLoad");
+		GameObject ddo = obj("DontDestroyObj", null, "DontDestroyObj", "AudioSource");
+		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
+
+		GameObject sl = obj("StartLoading", null, "StartLoading");
+		GameObject cat = prefab(sl, obj("loadingCat", null));
+		add(obj("loading", cat), "Loading");
+		set(comp(sl, "StartLoading"), "loadingCat", cat);
+
+		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
+		if (menu != null) {
+			toggle(menu, "myMusic", "changTheMusic");
+			toggle(menu, "mySound", "changTheSound");
+			buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
+		}
+		fillAll();
+	}
+
+	static void levelSelectMap()
+	{
+		GameObject ui = uiRoot();
+		GameObject map = obj("Map", null);
+		Camera cam = camera("MapCamera", map, 480f);
+		Component cc = add(cam.gameObject, "CameraCtrl");
+		set(cc, "bottomRight", obj("bottomRight", map).transform);
+		set(cc, "topLeft", obj("topLeft", map).transform);
+		set(cc, "targetFollow", obj("hero", map).transform);
+
+		Component ctrl = add(obj("GlobelUICtrl", ui), "GlobelUICtrl");
+		add(ctrl.gameObject, "ConnectServer");
+		set(ctrl, "myRoot", comp(ui, "UIRoot"));
+		set(ctrl, "mCamera", cam);
+		set(ctrl, "mUiCamera", uiCamera);
+
+		// the big maps "0".."3": open one, then its 15 level bubbles
+		GameObject bigMaps = obj("bigMaps", map);
+		Array big = Array.CreateInstance(type("UIButton"), 4);
+		GameObject[] locks = new GameObject[4];
+		for (int i = 0; i < 4; i++) {
+			GameObject node = obj(i.ToString(), bigMaps, "GetOrSetUIData");
+			node.transform.localPosition = new Vector3(0f, 700f * i, 0f);
+			button(node, comp(node, "GetOrSetUIData"), "setTheMapInfo");
+			button(node, ctrl, "showMyOwnCircleLevel");
+			big.SetValue(comp(node, "UIButton"), i);
+			locks[i] = obj("lock", node);
+			child(locks[i], "left");
+			child(locks[i], "right");
+		}
+		set(ctrl, "bigLevelMap", big);
+		set(ctrl, "levelLock", locks);
+
+		GameObject par = obj("levelButtonPar", map);
+		GameObject bubble = obj("0", par, "GoToLevel");
+		button(bubble, comp(bubble, "GoToLevel"), "getMyLevel");
+		button(bubble, ctrl, "showStartGameData");
+		par.SetActive(false);
+		set(ctrl, "levelButtonPar", par.transform);
+		set(ctrl, "smallLevel", comp(button(obj("smallLevel", map), ctrl, "falseTheLevel"), "UIButton"));
+		set(ctrl, "bossButton", comp(button(obj("bossButton", map), ctrl, "showBossLevel"), "UIButton"));
+		GameObject steps = obj("levelBack_CatStepOfMap", map);
+		for (int i = 0; i < 3; i++) {
+			obj(i.ToString(), steps, "UITexture");
+		}
+		set(ctrl, "levelBack_CatStepOfMap", steps.transform);
+
+		GameObject shop = grid(ctrl, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
+		GameObject box = grid(ctrl, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
+		GameObject cash = grid(ctrl, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
+		GameObject week = grid(ctrl, "itemListWeekGrid", "SetTheShopDataInItems", "UITable");
+		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl", "UIGrid");
+		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl", "UIGrid");
+		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl", "UIGrid");
+		set(ctrl, "newPlayerGiftObj", obj("newPlayerGiftObj", ctrl.gameObject, "UIPanel"));
+		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"));
+
+		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
+		buttons(guide, child(guide.gameObject, "buttons"));
+		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
+		buttons(add(obj("SevenTask", ui), "SevenTask"), child(ui, "SevenTask/buttons"));
+		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"));
+		fillAll();
+
+		// the windows, closed at first, with the lists they hold
+		foreach (string f in new string[] { "firstCashTips", "cashObjs", "enegryObjs", "notEnoughMoneyObjs", "goStartGameTab", "everyDayObjs", "getStarsRewardObjs", "weekTaskObjs", "shopAllObjs", "rankObjs", "getObjs" }) {
+			popup(field(ctrl, f));
+		}
+		into(shop, field(ctrl, "shopObjs"));
+		into(box, field(ctrl, "boxObjs"));
+		into(field(ctrl, "shopObjs"), field(ctrl, "shopAllObjs"));
+		into(field(ctrl, "boxObjs"), field(ctrl, "shopAllObjs"));
+		into(cash, field(ctrl, "cashObjs"));
+		into(week, field(ctrl, "weekTaskObjs"));
+		into(days, field(ctrl, "everyDayObjs"));
+		into(friends, field(ctrl, "rankObjs"));
+		into(world, field(ctrl, "rankObjs"));
+		foreach (string f in new string[] { "refreshObj", "enoughEnegryObjs", "enoughEnegryObjsInPurch", "enegryFive", "enegryEnough", "lockAnimation", "bosObjs" }) {
+			GameObject go = field(ctrl, f);
+			if (go != null) {
+				go.SetActive(false);
+			}
+		}
+		child(field(ctrl, "numsCanGetStarsReard"), "redDot");
+		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
+		button(sign, ctrl, "callTheEveryDayReward");
+		add(sign, "OnClickSetTargetPos");
+		add(field(ctrl, "cashAnimation"), "Animation");
+		foreach (Transform t in (Transform[])get(ctrl, "animationClipsOfButton")) {
+			t.gameObject.AddComponent<UnityEngine.Animation>();
+		}
+		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
+		buttons(ctrl, child(ctrl.gameObject, "buttons"));
+		fillAll();
+	}
+
+	static void xiao3()
+	{
+		GameObject ui = uiRoot();
+		Camera cam = camera("Main Camera", null, 7.1f);
+		Component cal = add(cam.gameObject, "CalControl");
+		add(cam.gameObject, "CameraMove");
+		add(cam.gameObject, "MyAdaptive");
+		set(cal, "camear_scene", cam);
+		set(cal, "camera_ui", uiCamera);
+		set(cal, "camear_uieffect", obj("EffectCamera", null, "Camera").GetComponent<Camera>());
+		GameObject game = obj("Game", null);
+		foreach (string s in new string[] { "CalProcedure", "UseTools", "PoolManger", "SoundControl", "WinOrLose", "CalLimitCondition", "AboutAdaptive",
+			"ZhaDanProduce", "SelfChangeControl", "VirusesControl", "PassWordDoor", "FindTarget", "BossFuntion", "XiaoJiControl", "JewelFuntion", "ChangeVortex" }) {
+			add(obj(s, game), s);
+		}
+		add(obj("ChangeBG", null, "ChangeBG"), "MeshRenderer");
+		set(cal, "damper", obj("damper", null, "PAdative", "MeshRenderer"));
+
+		// the tile: CalSelf on a collider, its picture on the child "element"
+		Component pool = comp(game.transform.Find("PoolManger").gameObject, "PoolManger");
+		GameObject plane = prefab(pool.gameObject, obj("plane_Pre", null, "CalSelf", "SelfMoveing", "QiPao"));
+		plane.AddComponent<BoxCollider>();
+		GameObject element = obj("element", plane, "MeshRenderer");
+		Component self = comp(plane, "CalSelf");
+		set(self, "eleTransform", element.transform);
+		set(self, "myRenderer", element.GetComponent<Renderer>());
+		set(pool, "plane_Pre", self);
+		GameObject obs = prefab(pool.gameObject, obj("obs_Pre", null, "ObstacleType"));
+		obj("element", obs, "MeshRenderer");
+		set(pool, "obs_Pre", obs);
+		set(pool, "zhaDan_Pre", prefab(pool.gameObject, obj("zhaDan_Pre", null, "ZhaDan")));
+		set(pool, "bgG", prefab(pool.gameObject, obj("bgG", null, "MeshRenderer")));
+		set(pool, "bgLG", prefab(pool.gameObject, obj("bgLG", null, "MeshRenderer")));
+
+		Component ui_ = add(obj("GameUICtrl", ui), "GameUICtrl");
+		add(ui_.gameObject, "ShareCtrl");
+		set(ui_, "mCamera", cam.gameObject);
+		set(ui_, "mUiCamera", uiCamera);
+		set(ui_, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
+		grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
+		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
+		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
+		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
+		buttons(guide, child(guide.gameObject, "buttons"));
+		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		fillAll();
+
+		// GameUICtrl copies these windows from prefabs and reaches into them by child index
+		child(field(ui_, "cashObjs"), "0/0/0/0/0");
+		child(field(ui_, "cashObjs"), "0/0/0/1");
+		child(field(ui_, "cashObjs"), "0/0/0/2");
+		child(field(ui_, "winOrLose"), "0/0/0/0/0");
+		child(field(ui_, "goStartGameTab"), "0/0/0/0");
+		child(field(ui_, "curLevel"), "0");
+		add(child(field(ui_, "thisTimeScore"), "Sprite"), "UISprite");
+		foreach (string f in new string[] { "starsObjs", "starsBackObjs", "stars_GoNextGame", "star_Effects", "stars_SmallEffect", "winEffect" }) {
+			for (int i = 0; i < 3; i++) {
+				add(child(field(ui_, f), i.ToString()), "UISprite");
+			}
+		}
+		prefabs(ui_, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
+			"starsObjs", "starsBackObjs", "black_WinOrLose", "star_Effects", "stars_SmallEffect", "curLevel", "lastScore_Text", "thisTimeScore",
+			"goStartGameTab", "myLevel", "black_GoToNextGame", "stars_GoNextGame", "myLastScore");
+		add(child(field(ui_, "task_GoNextGameObjs"), "BossLevelObjs"), "UIPanel");
+		into(shop, field(ui_, "shopObjs"));
+		into(box, field(ui_, "boxObjs"));
+		foreach (string f in new string[] { "enegryObjs", "notEnoughMoneyObjs", "purchseToolsObjs", "stopTabObjs", "shopAllObjs" }) {
+			popup(field(ui_, f));
+		}
+		foreach (UnityEngine.Object o in (Array)get(ui_, "starsLight")) {
+			child(((Component)o).gameObject, "light");
+		}
+		foreach (UnityEngine.Object o in (Array)get(ui_, "taskTips")) {
+			child(((Component)o).gameObject, "0");
+		}
+		add(child(field(ui_, "timeLastNumbersLabel"), "0"), "UISprite");
+		foreach (Collider c in (Collider[])get(ui_, "toolsCollider")) {
+			add(c.gameObject, "UIButton");
+		}
+		add(field(ui_, "taskTipsObj"), "BoxCollider");
+		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
+		prefabs(use, "eff_exchangeState", "chuiZi_Script");
+		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
+			"flyToTarget", "flyToElement", "flyToPos_jewel");
+		Component boss = comp(game.transform.Find("BossFuntion").gameObject, "BossFuntion");
+		prefabs(boss, "changeEffect", "bossActionPre", "flyTT");
+		prefabs(comp(game.transform.Find("ZhaDanProduce").gameObject, "ZhaDanProduce"), "eff_boomed");
+		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
+		prefabs(jewel, "angel_pre", "spr_pre");
+		buttons(ui_, child(ui_.gameObject, "buttons"));
+		fillAll();
+	}
+
+	static void animationScene()
+	{
+		GameObject ui = uiRoot();
+		Component start = add(obj("AnimationStart", ui), "AnimationStart");
+		Type t = type("AnimationSelf");
+		if (start == null || t == null) {
+			return;
+		}
+		Array selfs = Array.CreateInstance(t, 3);
+		for (int i = 0; i < 3; i++) {
+			GameObject page = obj("story" + i, ui, "UIPanel");
+			Component s = add(page, "AnimationSelf");
+			set(s, "path", new Vector3[] { new Vector3(0f, -800f, 0f), Vector3.zero });
+			GameObject label = obj("text", page, "UILabel");
+			label.SetActive(false);
+			set(s, "uilabel", comp(label, "UILabel"));
+			page.SetActive(false);
+			selfs.SetValue(s, i);
+		}
+		set(start, "animSelfs", selfs);
+		set(start, "time_waits", new float[] { 2f, 2f, 3f });
+		buttons(start, child(start.gameObject, "buttons"));
+		fillAll();
+	}
+}
