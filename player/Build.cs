@@ -22,7 +22,14 @@ public static class Build
 	static Dictionary<string, int> counts = new Dictionary<string, int> {
 		{ "buttonsObjs", 5 }, { "uiTexs", 4 }, { "bigLevelMap", 4 }, { "levelLock", 4 }, { "loading_label", 8 },
 		{ "guidetGParents", 2 }, { "shopGuidetParents", 2 }, { "bgMaterials", 2 }, { "eff_doors", 1 },
-		{ "hand_textures", 2 }, { "tex_lead", 16 }, { "numTex", 3 }, { "tex_shows", 2 }, { "tweenAlphaG", 1 },
+		{ "hand_textures", 2 }, { "tex_lead", 16 }, { "numTex", 3 }, { "tex_shows", 3 }, { "tweenAlphaG", 1 },
+	};
+
+	// the engine's components a script reaches through the shortcuts (animation, audio, renderer, collider) on its object
+	static Dictionary<string, string[]> needs = new Dictionary<string, string[]> {
+		{ "eff_qipao", new[] { "Animation" } }, { "QiPao", new[] { "Animation" } }, { "SoundControl", new[] { "AudioSource" } },
+		{ "DontDestroyObj", new[] { "AudioSource" } }, { "ChangeBG", new[] { "MeshRenderer" } }, { "TestureAnimation", new[] { "MeshRenderer" } },
+		{ "GoToLevel", new[] { "BoxCollider" } },
 	};
 
 	// references the scene left empty (the code tests them for null)
@@ -65,7 +72,20 @@ public static class Build
 		Component c = go.GetComponent(t) ?? go.AddComponent(t);
 		placed.Add(c);
 		pending.Add(c);
+		needed(c);
 		return c;
+	}
+
+	static void needed(Component c)
+	{
+		string[] n;
+		if (needs.TryGetValue(c.GetType().Name, out n)) {
+			foreach (string e in n) {
+				if (c.GetComponent(type(e)) == null) {
+					c.gameObject.AddComponent(type(e));
+				}
+			}
+		}
 	}
 
 	public static Component comp(GameObject go, string name)
@@ -140,16 +160,27 @@ public static class Build
 		}
 	}
 
+	// a button of the level's UI: OnClickSendMesageToTarget sends its method name to GameUICtrl
+	public static GameObject send(GameObject go, string method)
+	{
+		Component s = add(go, "OnClickSendMesageToTarget");
+		set(s, "methodname", method);
+		return button(go, s, "startEventDelegate");
+	}
+
 	// a button for each public method without parameters of the component, named after the method
 	public static void buttons(Component target, GameObject parent, params string[] skip)
 	{
 		if (target == null) {
 			return;
 		}
-		GameObject holder = child(parent, "buttons");
 		foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 			if (m.ReturnType == typeof(void) && m.GetParameters().Length == 0 && !m.IsSpecialName && Array.IndexOf(skip, m.Name) < 0) {
-				button(obj(m.Name, holder), target, m.Name);
+				if (target.GetType().Name == "GameUICtrl") {
+					send(obj(m.Name, parent), m.Name);
+				} else {
+					button(obj(m.Name, parent), target, m.Name);
+				}
 			}
 		}
 	}
@@ -186,6 +217,13 @@ public static class Build
 		for (int i = 0; i < pending.Count; i++) {
 			fill(pending[i]);
 		}
+		// a renderer in a scene has a material
+		foreach (GameObject go in Engine.AllObjects()) {
+			Renderer r = go.GetComponent<Renderer>();
+			if (r != null && r.sharedMaterial == null) {
+				r.sharedMaterial = new Material((Shader)null) { name = go.name };
+			}
+		}
 	}
 
 	public static void fill(Component c)
@@ -195,7 +233,7 @@ public static class Build
 		}
 		for (Type k = c.GetType(); k != null && k.Assembly == game; k = k.BaseType) {
 			foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(HideInInspector), true) || f.IsNotSerialized || f.IsInitOnly) {
+				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(HideInInspector), true) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) {
 					continue;
 				}
 				Type ft = f.FieldType;
@@ -283,9 +321,13 @@ public static class Build
 				c.gameObject.AddComponent<BoxCollider>();
 			}
 			pending.Add(c);
+			needed(c);
 			return c;
 		}
 		// an asset (texture, material, sound): a blank one
+		if (t == typeof(Material)) {
+			return new Material((Shader)null) { name = name };
+		}
 		try {
 			Object o = (Object)Activator.CreateInstance(t, true);
 			o.name = name;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using static Build;
@@ -57,22 +58,57 @@ public static class Program
 		return run("wait 1");
 	}
 
-	// the game's static fields as the program started: defaults, then the static initializers again
+	// the game's static fields as they were before the game first ran (the first start takes a copy of them)
+	static List<KeyValuePair<FieldInfo, object>> statics;
+
 	static void resetStatics()
 	{
-		foreach (Type t in game.GetTypes()) {
-			if (t.IsGenericTypeDefinition) {
-				continue;
-			}
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (!f.IsLiteral && !f.IsInitOnly) {
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		if (statics == null) {
+			statics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type t in game.GetTypes()) {
+				if (t.IsGenericTypeDefinition) {
+					continue;
+				}
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!f.IsLiteral && !f.IsInitOnly) {
+						statics.Add(new KeyValuePair<FieldInfo, object>(f, copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance))));
+					}
 				}
 			}
-			if (t.TypeInitializer != null) {
-				t.TypeInitializer.Invoke(null, null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in statics) {
+			s.Key.SetValue(null, copy(s.Value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
+		}
+	}
+
+	// a deep copy of plain values (collections, the game's objects); engine objects, types and delegates are shared
+	static object copy(object v, Dictionary<object, object> done)
+	{
+		if (v == null || v is string || v is Type || v is Delegate || v is UnityEngine.Object || v.GetType().IsPrimitive || v.GetType().IsEnum) {
+			return v;
+		}
+		object c;
+		if (done.TryGetValue(v, out c)) {
+			return c;
+		}
+		Array a = v as Array;
+		if (a != null) {
+			Array b = (Array)a.Clone();
+			done[v] = b;
+			for (int i = 0; a.Rank == 1 && !a.GetType().GetElementType().IsPrimitive && i < a.Length; i++) {
+				b.SetValue(copy(a.GetValue(i), done), i);
+			}
+			return b;
+		}
+		c = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+		done[v] = c;
+		for (Type t = v.GetType(); t != null; t = t.BaseType) {
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				f.SetValue(c, copy(f.GetValue(v), done));
 			}
 		}
+		return c;
 	}
 
 	static int seen;
@@ -107,13 +143,16 @@ public static class Program
 		return output.ToString();
 	}
 
+	// the first place in the game's code
 	static string where(Exception e)
 	{
-		string s = e.StackTrace ?? "";
-		int i = s.IndexOf(" at ");
-		s = i >= 0 ? s.Substring(i + 4) : s;
-		i = s.IndexOf('\n');
-		return (i >= 0 ? s.Substring(0, i) : s).Trim();
+		foreach (string l in (e.StackTrace ?? "").Split('\n')) {
+			string s = l.Trim();
+			if (s.StartsWith("at ") && !s.StartsWith("at System.")) {
+				return s.Substring(3);
+			}
+		}
+		return "";
 	}
 
 	static float num(string s)

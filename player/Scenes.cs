@@ -123,6 +123,7 @@ public static class Scenes
 			node.transform.localPosition = new Vector3(0f, 700f * i, 0f);
 			button(node, comp(node, "GetOrSetUIData"), "setTheMapInfo");
 			button(node, ctrl, "showMyOwnCircleLevel");
+			node.GetComponent<Collider>().enabled = false;
 			big.SetValue(comp(node, "UIButton"), i);
 			locks[i] = obj("lock", node);
 			child(locks[i], "left");
@@ -133,12 +134,14 @@ public static class Scenes
 
 		GameObject par = obj("levelButtonPar", map);
 		GameObject bubble = obj("0", par, "GoToLevel");
+		set(comp(bubble, "GoToLevel"), "qiPaoAni", obj("qiPaoAni", bubble, "eff_qipao"));
 		button(bubble, comp(bubble, "GoToLevel"), "getMyLevel");
 		button(bubble, ctrl, "showStartGameData");
 		par.SetActive(false);
 		set(ctrl, "levelButtonPar", par.transform);
 		set(ctrl, "smallLevel", comp(button(obj("smallLevel", map), ctrl, "falseTheLevel"), "UIButton"));
 		set(ctrl, "bossButton", comp(button(obj("bossButton", map), ctrl, "showBossLevel"), "UIButton"));
+		field(ctrl, "bossButton").SetActive(false);
 		GameObject steps = obj("levelBack_CatStepOfMap", map);
 		for (int i = 0; i < 3; i++) {
 			obj(i.ToString(), steps, "UITexture");
@@ -212,12 +215,13 @@ public static class Scenes
 		add(obj("ChangeBG", null, "ChangeBG"), "MeshRenderer");
 		set(cal, "damper", obj("damper", null, "PAdative", "MeshRenderer"));
 
-		// the tile: CalSelf on a collider, its picture on the child "element"
+		// the tile: CalSelf on a collider, its picture on the child "element" that bobs (QiPao) as a hint
 		Component pool = comp(game.transform.Find("PoolManger").gameObject, "PoolManger");
-		GameObject plane = prefab(pool.gameObject, obj("plane_Pre", null, "CalSelf", "SelfMoveing", "QiPao"));
+		GameObject plane = prefab(pool.gameObject, obj("plane_Pre", null, "CalSelf", "SelfMoveing"));
 		plane.AddComponent<BoxCollider>();
-		GameObject element = obj("element", plane, "MeshRenderer");
+		GameObject element = obj("element", plane, "MeshRenderer", "QiPao");
 		Component self = comp(plane, "CalSelf");
+		set(self, "qp", comp(element, "QiPao"));
 		set(self, "eleTransform", element.transform);
 		set(self, "myRenderer", element.GetComponent<Renderer>());
 		set(pool, "plane_Pre", self);
@@ -270,9 +274,20 @@ public static class Scenes
 			child(((Component)o).gameObject, "0");
 		}
 		add(child(field(ui_, "timeLastNumbersLabel"), "0"), "UISprite");
-		foreach (Collider c in (Collider[])get(ui_, "toolsCollider")) {
-			add(c.gameObject, "UIButton");
+		Collider[] tools = (Collider[])get(ui_, "toolsCollider");
+		int[] tool = { 1, 3, 4, 2, 5 };
+		for (int i = 0; i < tools.Length; i++) {
+			send(tools[i].gameObject, "useMyTools_" + tool[i]);
 		}
+		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
+		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
+		add(field(guide, "bg"), "UITexture");
+		button(field(guide, "skipButton"), guide, "skipLead");
+		foreach (string f in new string[] { "skipButton", "label_guidet", "bg", "bg_2" }) {
+			into(field(guide, f), field(guide, "g_guiadet"));
+		}
+		add(field(guide, "ui_hand"), "MeshRenderer");
+		add(field(guide, "scene_hand"), "MeshRenderer");
 		add(field(ui_, "taskTipsObj"), "BoxCollider");
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
