@@ -16,6 +16,7 @@ public static class Build
 	static List<Component> pending = new List<Component>();
 	static HashSet<Component> filled = new HashSet<Component>();
 	public static Camera sceneCamera;
+	public static Component atlas;
 	public static Camera uiCamera;
 
 	// array sizes the scripts index (default 3)
@@ -42,6 +43,7 @@ public static class Build
 		filled.Clear();
 		sceneCamera = null;
 		uiCamera = null;
+		atlas = null;
 	}
 
 	public static Type type(string name)
@@ -217,11 +219,23 @@ public static class Build
 		for (int i = 0; i < pending.Count; i++) {
 			fill(pending[i]);
 		}
-		// a renderer in a scene has a material
 		foreach (GameObject go in Engine.AllObjects()) {
+			// a renderer in a scene has a material, a sprite its atlas; a saved string is never null
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.sharedMaterial == null) {
 				r.sharedMaterial = new Material((Shader)null) { name = go.name };
+			}
+			foreach (Component c in go.GetComponents<Component>()) {
+				if (c.GetType().Name == "UISprite" && get(c, "atlas") == null) {
+					set(c, "atlas", atlas);
+				}
+				for (Type k = c.GetType(); k != null && k.Assembly == game; k = k.BaseType) {
+					foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						if (f.FieldType == typeof(string) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && f.GetValue(c) == null) {
+							f.SetValue(c, "");
+						}
+					}
+				}
 			}
 		}
 	}

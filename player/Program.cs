@@ -135,6 +135,9 @@ public static class Program
 		}
 		for (; seen < Engine.exceptions.Count; seen++) {
 			Exception e = Engine.exceptions[seen];
+			while (e is TargetInvocationException && e.InnerException != null) {
+				e = e.InnerException;
+			}
 			say("error " + e.GetType().Name + ": " + e.Message + " at " + where(e));
 		}
 		if (Engine.quitting) {

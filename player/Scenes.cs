@@ -10,16 +10,29 @@ public static class Scenes
 
 	public static void register()
 	{
-		Engine.AddScene(names[0], startMenu);
-		Engine.AddScene(names[1], levelSelectMap);
-		Engine.AddScene(names[2], xiao3);
-		Engine.AddScene(names[3], animationScene);
+		Action[] builds = { startMenu, levelSelectMap, xiao3, animationScene };
+		for (int i = 0; i < names.Length; i++) {
+			Action b = builds[i];
+			Engine.AddScene(names[i], () => { begin(); b(); });
+		}
 	}
 
-	// the NGUI root with its camera
+	// the NGUI root with its camera, and the atlas of the sprites the code looks up by name (the goals)
 	static GameObject uiRoot()
 	{
 		GameObject root = obj("UI Root", null, "UIRoot", "UIPanel");
+		atlas = add(obj("atlas", root), "UIAtlas");
+		Type sd = type("UISpriteData"), cs = type("CalScore");
+		object score = cs == null ? null : cs.GetProperty("GetInstance").GetValue(null);
+		foreach (System.Reflection.FieldInfo f in cs == null || sd == null ? new System.Reflection.FieldInfo[0] : cs.GetFields()) {
+			if (f.Name.StartsWith("key_")) {
+				object d = Activator.CreateInstance(sd);
+				set(d, "name", f.GetValue(score));
+				set(d, "width", 64);
+				set(d, "height", 64);
+				((System.Collections.IList)get(atlas, "spriteList")).Add(d);
+			}
+		}
 		root.layer = 5;
 		GameObject cam = obj("Camera", root, "Camera", "UICamera");
 		uiCamera = cam.GetComponent<Camera>();
@@ -49,13 +62,22 @@ public static class Scenes
 		set(target, fieldName, comp(go, "UIToggle"));
 	}
 
+	// what a person can press on an item of a list
+	static readonly string[] itemButtons = { "purchShopGoods", "purchBoxGoods", "purchCashGoods", "surePurchButton", "closeTheSureToPurchse",
+		"closeTheShowOfGoodsGet", "closeTheShowOfWeekRewardsGet", "askSeverToday", "showTheRewardsGoods", "closeTheRewardsGoods" };
+
 	// a list of items (UITable) whose first child is the template that GlobeData_UI.changeTheItemsName copies
 	static GameObject grid(Component owner, string fieldName, string item, params string[] table)
 	{
 		GameObject g = obj(fieldName, owner.gameObject, table);
 		GameObject first = obj("0", g);
 		child(first, "0");
-		buttons(add(first, item), first);
+		Component c = add(first, item);
+		foreach (string m in itemButtons) {
+			if (c.GetType().GetMethod(m) != null) {
+				button(obj(m, first), c, m);
+			}
+		}
 		set(owner, fieldName, g.transform);
 		return g;
 	}
@@ -89,6 +111,7 @@ public static class Scenes
 		add(obj("loading", cat), "Loading");
 		set(comp(sl, "StartLoading"), "loadingCat", cat);
 
+		set(add(obj("title", ui, "UILabel"), "TextCtrl"), "index", 0);
 		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
 		if (menu != null) {
 			toggle(menu, "myMusic", "changTheMusic");
