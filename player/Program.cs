@@ -345,6 +345,7 @@ public static class Program
 		say("scene " + Application.loadedLevelName);
 	}
 
+	// the active components of a type, on objects not scaled to nothing (a closed window of the game)
 	static IEnumerable<Component> shown(string typeName)
 	{
 		Type t = type(typeName);
@@ -352,7 +353,8 @@ public static class Program
 			yield break;
 		}
 		foreach (GameObject go in Engine.AllObjects()) {
-			Component c = go.activeInHierarchy ? go.GetComponent(t) : null;
+			Vector3 scale = go.transform.lossyScale;
+			Component c = go.activeInHierarchy && scale.x != 0f && scale.y != 0f ? go.GetComponent(t) : null;
 			Behaviour b = c as Behaviour;
 			if (c != null && (b == null || b.enabled)) {
 				yield return c;

@@ -274,6 +274,8 @@ public static class Scenes
 		child(field(ui_, "cashObjs"), "0/0/0/2");
 		child(field(ui_, "winOrLose"), "0/0/0/0/0");
 		child(field(ui_, "goStartGameTab"), "0/0/0/0");
+		add(field(ui_, "winOrLose"), "UIPanel");
+		add(field(ui_, "goStartGameTab"), "UIPanel");
 		child(field(ui_, "curLevel"), "0");
 		add(child(field(ui_, "thisTimeScore"), "Sprite"), "UISprite");
 		foreach (string f in new string[] { "starsObjs", "starsBackObjs", "stars_GoNextGame", "star_Effects", "stars_SmallEffect", "winEffect" }) {
@@ -284,7 +286,8 @@ public static class Scenes
 		prefabs(ui_, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
 			"starsObjs", "starsBackObjs", "black_WinOrLose", "star_Effects", "stars_SmallEffect", "curLevel", "lastScore_Text", "thisTimeScore",
 			"goStartGameTab", "myLevel", "black_GoToNextGame", "stars_GoNextGame", "myLastScore");
-		add(child(field(ui_, "task_GoNextGameObjs"), "BossLevelObjs"), "UIPanel");
+		child(field(ui_, "task_GoNextGameObjs"), "BossLevelObjs");
+		field(ui_, "task_GoNextGameObjs").SetActive(false);
 		into(shop, field(ui_, "shopObjs"));
 		into(box, field(ui_, "boxObjs"));
 		foreach (string f in new string[] { "enegryObjs", "notEnoughMoneyObjs", "purchseToolsObjs", "stopTabObjs", "shopAllObjs" }) {
@@ -312,6 +315,12 @@ public static class Scenes
 		add(field(guide, "ui_hand"), "MeshRenderer");
 		add(field(guide, "scene_hand"), "MeshRenderer");
 		add(field(ui_, "taskTipsObj"), "BoxCollider");
+		add(field(cal, "tex_rewardTime"), "UITexture");
+		field(cal, "tex_rewardTime").SetActive(false);
+		field(cal, "tex_refresh").SetActive(false);
+		foreach (Component t in (Array)get(comp(game.transform.Find("SoundControl").gameObject, "SoundControl"), "tweenAlphaG")) {
+			t.gameObject.SetActive(false);
+		}
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
