@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
 using System.Text;
 using UnityEngine;
 using static Build;
@@ -58,57 +59,91 @@ public static class Program
 		return run("wait 1");
 	}
 
-	// the game's static fields as they were before the game first ran (the first start takes a copy of them)
-	static List<KeyValuePair<FieldInfo, object>> statics;
-
+	// the game's static fields as a new run has them: the static initializers run again on a fresh load of the
+	// game's assembly (with the settings as they are now), their values brought over
 	static void resetStatics()
 	{
-		if (statics == null) {
-			statics = new List<KeyValuePair<FieldInfo, object>>();
-			foreach (Type t in game.GetTypes()) {
-				if (t.IsGenericTypeDefinition) {
-					continue;
-				}
-				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!f.IsLiteral && !f.IsInitOnly) {
-						statics.Add(new KeyValuePair<FieldInfo, object>(f, copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance))));
-					}
+		AssemblyLoadContext context = new AssemblyLoadContext("fresh statics", true);
+		Assembly fresh = context.LoadFromAssemblyPath(game.Location);
+		Dictionary<object, object> done = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+		foreach (Type t in game.GetTypes()) {
+			Type ft = fresh.GetType(t.FullName);
+			if (t.IsGenericTypeDefinition || ft == null) {
+				continue;
+			}
+			RuntimeHelpers.RunClassConstructor(ft.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (!f.IsLiteral && !f.IsInitOnly) {
+					f.SetValue(null, bring(ft.GetField(f.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null), fresh, done));
 				}
 			}
 		}
-		foreach (KeyValuePair<FieldInfo, object> s in statics) {
-			s.Key.SetValue(null, copy(s.Value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
-		}
+		context.Unload();
 	}
 
-	// a deep copy of plain values (collections, the game's objects); engine objects, types and delegates are shared
-	static object copy(object v, Dictionary<object, object> done)
+	// a value of the fresh load as the same value of the game's own types
+	static object bring(object v, Assembly fresh, Dictionary<object, object> done)
 	{
-		if (v == null || v is string || v is Type || v is Delegate || v is UnityEngine.Object || v.GetType().IsPrimitive || v.GetType().IsEnum) {
+		Type vt = v == null ? null : v.GetType();
+		if (vt == null || !fromFresh(vt, fresh)) {
 			return v;
+		}
+		Type t = ours(vt, fresh);
+		if (vt.IsEnum) {
+			return Enum.ToObject(t, Convert.ToInt64(v));
 		}
 		object c;
 		if (done.TryGetValue(v, out c)) {
 			return c;
 		}
-		Array a = v as Array;
-		if (a != null) {
-			Array b = (Array)a.Clone();
+		if (v is Array) {
+			Array a = (Array)v, b = Array.CreateInstance(t.GetElementType(), a.Length);
 			done[v] = b;
-			for (int i = 0; a.Rank == 1 && !a.GetType().GetElementType().IsPrimitive && i < a.Length; i++) {
-				b.SetValue(copy(a.GetValue(i), done), i);
+			for (int i = 0; i < a.Length; i++) {
+				b.SetValue(bring(a.GetValue(i), fresh, done), i);
 			}
 			return b;
 		}
-		c = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+		if (v is IDictionary) {
+			IDictionary d = (IDictionary)Activator.CreateInstance(t);
+			done[v] = d;
+			foreach (DictionaryEntry e in (IDictionary)v) {
+				d.Add(bring(e.Key, fresh, done), bring(e.Value, fresh, done));
+			}
+			return d;
+		}
+		if (v is IList) {
+			IList l = (IList)Activator.CreateInstance(t);
+			done[v] = l;
+			foreach (object o in (IList)v) {
+				l.Add(bring(o, fresh, done));
+			}
+			return l;
+		}
+		c = RuntimeHelpers.GetUninitializedObject(t);
 		done[v] = c;
-		for (Type t = v.GetType(); t != null; t = t.BaseType) {
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				f.SetValue(c, copy(f.GetValue(v), done));
+		for (Type k = vt; k != null && k != typeof(object); k = k.BaseType) {
+			foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				ours(k, fresh).GetField(f.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, bring(f.GetValue(v), fresh, done));
 			}
 		}
 		return c;
+	}
+
+	static bool fromFresh(Type t, Assembly fresh)
+	{
+		return t.Assembly == fresh || (t.HasElementType && fromFresh(t.GetElementType(), fresh)) || Array.Exists(t.GetGenericArguments(), a => fromFresh(a, fresh));
+	}
+
+	static Type ours(Type t, Assembly fresh)
+	{
+		if (t.IsArray) {
+			return ours(t.GetElementType(), fresh).MakeArrayType();
+		}
+		if (t.IsGenericType && !t.IsGenericTypeDefinition) {
+			return ours(t.GetGenericTypeDefinition(), fresh).MakeGenericType(Array.ConvertAll(t.GetGenericArguments(), a => ours(a, fresh)));
+		}
+		return t.Assembly == fresh ? game.GetType(t.FullName) : t;
 	}
 
 	static int seen;
