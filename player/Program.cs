@@ -26,6 +26,7 @@ public static class Program
 		"cell I J              tap the board cell I J (column I from the left, row J from the bottom)",
 		"swap I J K L          drag the board cell I J onto the cell K L",
 		"key NAME              press and release a key (Escape, A, Space, ...)",
+		"pause | resume        the game goes to the background and comes back",
 		"scroll D              turn the mouse wheel by D",
 		"show                  what the screen shows: scene, open panels, labels, buttons, board",
 		"scene | panels | labels | buttons | board   one part of it",
@@ -41,7 +42,14 @@ public static class Program
 		while (!Engine.quitting && (line = Console.ReadLine()) != null) {
 			Console.Write(run(line));
 		}
+		end();
 		return 0;
+	}
+
+	// the game is closed: the scripts hear OnApplicationQuit
+	public static void end()
+	{
+		Engine.ApplicationQuit();
 	}
 
 	// a fresh game: engine, the game's static state, the scenes; StartMenu loaded and its first second run
@@ -252,6 +260,11 @@ public static class Program
 			Engine.KeyDown(k);
 			Engine.Step();
 			Engine.KeyUp(k);
+			Engine.Step();
+			break;
+		case "pause":
+		case "resume":
+			Engine.ApplicationPause(w[0] == "pause");
 			Engine.Step();
 			break;
 		case "scroll":

@@ -235,8 +235,8 @@ public static class Scenes
 			"ZhaDanProduce", "SelfChangeControl", "VirusesControl", "PassWordDoor", "FindTarget", "BossFuntion", "XiaoJiControl", "JewelFuntion", "ChangeVortex" }) {
 			add(obj(s, game), s);
 		}
-		add(obj("ChangeBG", null, "ChangeBG"), "MeshRenderer");
-		set(cal, "damper", obj("damper", null, "PAdative", "MeshRenderer"));
+		obj("ChangeBG", null, "ChangeBG");
+		set(cal, "damper", obj("damper", null, "PAdative"));
 
 		// the tile: CalSelf on a collider, its picture on the child "element" that bobs (QiPao) as a hint
 		Component pool = comp(game.transform.Find("PoolManger").gameObject, "PoolManger");

@@ -18,6 +18,13 @@ public static class Play
 		return Program.start();
 	}
 
+	// the game closed and started again, its PlayerPrefs kept
+	public static string restart()
+	{
+		Program.end();
+		return Program.start();
+	}
+
 	// runs the command lines; returns what they print
 	public static string run(params string[] lines)
 	{
