@@ -194,7 +194,7 @@ public static class Program
 	{
 		foreach (string l in (e.StackTrace ?? "").Split('\n')) {
 			string s = l.Trim();
-			if (s.StartsWith("at ") && !s.StartsWith("at System.")) {
+			if (s.StartsWith("at ") && !s.StartsWith("at System.") && !s.StartsWith("at UnityEngine.")) {
 				return s.Substring(3);
 			}
 		}

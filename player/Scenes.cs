@@ -82,6 +82,14 @@ public static class Scenes
 		return g;
 	}
 
+	// the shape SetTheShopDataInItems reads in its list's first item (the template)
+	static void items(params GameObject[] grids)
+	{
+		foreach (GameObject g in grids) {
+			add(child(field(comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems"), "lableOfTimeLast"), "0"), "UISprite");
+		}
+	}
+
 	static void into(GameObject go, GameObject parent)
 	{
 		if (go != null && parent != null) {
@@ -192,6 +200,7 @@ public static class Scenes
 		foreach (string f in new string[] { "firstCashTips", "cashObjs", "enegryObjs", "notEnoughMoneyObjs", "goStartGameTab", "everyDayObjs", "getStarsRewardObjs", "weekTaskObjs", "shopAllObjs", "rankObjs", "getObjs" }) {
 			popup(field(ctrl, f));
 		}
+		items(shop, box, cash, week);
 		into(shop, field(ctrl, "shopObjs"));
 		into(box, field(ctrl, "boxObjs"));
 		into(field(ctrl, "shopObjs"), field(ctrl, "shopAllObjs"));
@@ -260,7 +269,7 @@ public static class Scenes
 		set(ui_, "mCamera", cam.gameObject);
 		set(ui_, "mUiCamera", uiCamera);
 		set(ui_, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
-		grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
+		GameObject cash = grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
 		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
@@ -268,6 +277,7 @@ public static class Scenes
 		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
 		fillAll();
 
+		items(shop, box, cash);
 		// GameUICtrl copies these windows from prefabs and reaches into them by child index
 		child(field(ui_, "cashObjs"), "0/0/0/0/0");
 		child(field(ui_, "cashObjs"), "0/0/0/1");
