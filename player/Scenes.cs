@@ -90,6 +90,17 @@ public static class Scenes
 		}
 	}
 
+	// puts the objects of fields (one object or an array of them) into the window of another field
+	static void inside(Component c, string window, string fields)
+	{
+		foreach (string f in fields.Split(' ')) {
+			object v = get(c, f);
+			foreach (object o in v is Array ? (Array)v : new object[] { v }) {
+				into(o is Component ? ((Component)o).gameObject : (GameObject)o, field(c, window));
+			}
+		}
+	}
+
 	static void into(GameObject go, GameObject parent)
 	{
 		if (go != null && parent != null) {
@@ -201,6 +212,17 @@ public static class Scenes
 			popup(field(ctrl, f));
 		}
 		items(shop, box, cash, week);
+		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
+		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton starsRewardTips getStarsRewardButton");
+		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
+		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskSprite myTaskTipsLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
+		inside(ctrl, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
+		inside(ctrl, "rankObjs", "refreshObj refreshRankLabel friends worlds rankButtons");
+		inside(ctrl, "shopAllObjs", "shopSlectSprite boxSlectSprite whiteTipOfButton");
+		inside(ctrl, "cashObjs", "black_Cash");
+		inside(ctrl, "weekTaskObjs", "black_WeekTask");
+		inside(ctrl, "firstCashTips", "black_FirstCash");
+		inside(ctrl, "notEnoughMoneyObjs", "black_TipsNotEnoughMoney");
 		into(shop, field(ctrl, "shopObjs"));
 		into(box, field(ctrl, "boxObjs"));
 		into(field(ctrl, "shopObjs"), field(ctrl, "shopAllObjs"));
@@ -300,9 +322,16 @@ public static class Scenes
 		field(ui_, "task_GoNextGameObjs").SetActive(false);
 		into(shop, field(ui_, "shopObjs"));
 		into(box, field(ui_, "boxObjs"));
-		foreach (string f in new string[] { "enegryObjs", "notEnoughMoneyObjs", "purchseToolsObjs", "stopTabObjs", "shopAllObjs" }) {
+		foreach (string f in new string[] { "enegryObjs", "notEnoughMoneyObjs", "purchseToolsObjs", "stopTabObjs", "shopAllObjs", "getObjs", "purchseBefor" }) {
 			popup(field(ui_, f));
 		}
+		inside(ui_, "stopTabObjs", "black_StopTab nameOfMusic_0 nameOfMusic_1 nameOfSound_0 nameOfSound_1 musicSprite soundSprite myMusic mySound speedToggle");
+		inside(ui_, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
+		inside(ui_, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
+		inside(ui_, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
+		inside(ui_, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
+		inside(ui_, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
+		inside(ui_, "notEnoughMoneyObjs", "black_TipsNotEnoughMoney");
 		foreach (UnityEngine.Object o in (Array)get(ui_, "starsLight")) {
 			child(((Component)o).gameObject, "light");
 		}
