@@ -55,9 +55,6 @@ public static class Program
 	// a fresh game: engine, the game's static state, the scenes; StartMenu loaded and its first second run
 	public static string start()
 	{
-		if (Environment.GetEnvironmentVariable("GAME_SCREEN") == null) {
-			Environment.SetEnvironmentVariable("GAME_SCREEN", "640x960");
-		}
 		Engine.log = Environment.GetEnvironmentVariable("PLAYER_LOG") == "1";
 		Engine.Reset();
 		resetStatics();
