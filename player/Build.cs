@@ -6,7 +6,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 // What the Unity editor did for the scenes: objects, components and the inspector references the scripts read.
-// The scripts' classes are named, not typed, so each builder part waits for its class to be in the game assembly.
+// Components are added by class name; fill gives every unset inspector reference of the game's scripts an object.
 public static class Build
 {
 	public static Assembly game = Assembly.Load("Game");
@@ -16,7 +16,7 @@ public static class Build
 	static List<Component> pending = new List<Component>();
 	static HashSet<Component> filled = new HashSet<Component>();
 	public static Camera sceneCamera;
-	public static Component atlas;
+	public static UIAtlas atlas;
 	public static Camera uiCamera;
 
 	// array sizes the scripts index (default 3)
@@ -120,23 +120,6 @@ public static class Build
 		return f == null ? null : f.GetValue(target);
 	}
 
-	// a field or a property
-	public static object member(object target, string name)
-	{
-		PropertyInfo p = target == null ? null : target.GetType().GetProperty(name);
-		return p != null ? p.GetValue(target) : get(target, name);
-	}
-
-	public static void setMember(object target, string name, object value)
-	{
-		PropertyInfo p = target == null ? null : target.GetType().GetProperty(name);
-		if (p != null) {
-			p.SetValue(target, value);
-		} else {
-			set(target, name, value);
-		}
-	}
-
 	public static GameObject field(Component c, string name)
 	{
 		object v = get(c, name);
@@ -149,17 +132,9 @@ public static class Build
 		if (go.GetComponent<Collider>() == null) {
 			go.AddComponent<BoxCollider>();
 		}
-		call(add(go, "UIButton"), "onClick", target, method);
+		UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
+		b.onClick.Add(new EventDelegate((MonoBehaviour)target, method));
 		return go;
-	}
-
-	// adds target.method to the list of EventDelegates of a widget (onClick, onChange)
-	public static void call(Component widget, string list, Component target, string method)
-	{
-		IList l = (IList)get(widget, list);
-		if (l != null && target != null) {
-			l.Add(Activator.CreateInstance(type("EventDelegate"), target, method));
-		}
 	}
 
 	// a button of the level's UI: OnClickSendMesageToTarget sends its method name to GameUICtrl
@@ -226,8 +201,9 @@ public static class Build
 				r.sharedMaterial = new Material((Shader)null) { name = go.name };
 			}
 			foreach (Component c in go.GetComponents<Component>()) {
-				if (c.GetType().Name == "UISprite" && get(c, "atlas") == null) {
-					set(c, "atlas", atlas);
+				UISprite sprite = c as UISprite;
+				if (sprite != null && sprite.atlas == null) {
+					sprite.atlas = atlas;
 				}
 				for (Type k = c.GetType(); k != null && k.Assembly == game; k = k.BaseType) {
 					foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
 using System.Text;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using static Build;
 
 // The start of the game: plays the engine's part. Registers and builds the scenes, loads StartMenu, runs frames
@@ -230,8 +230,8 @@ public static class Program
 			break;
 		case "type":
 			GameObject field = find(w[1], false);
-			if (field != null) {
-				setMember(comp(field, "UIInput"), "value", line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim());
+			if (field != null && field.GetComponent<UIInput>() != null) {
+				field.GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim();
 			}
 			break;
 		case "tap":
@@ -304,11 +304,10 @@ public static class Program
 	// through NGUI's UICamera, as a finger on the object does
 	static void uiEvent(GameObject go, string what)
 	{
-		Type cam = type("UICamera");
 		if (what == "click") {
-			cam.GetMethod("click").Invoke(null, new object[] { "/" + path(go) });
+			UICamera.click("/" + path(go));
 		} else {
-			cam.GetMethod("press").Invoke(null, new object[] { "/" + path(go), what == "press" });
+			UICamera.press("/" + path(go), what == "press");
 		}
 	}
 
@@ -331,20 +330,13 @@ public static class Program
 	// the screen point of a board cell, through the camera that CalControl picks with
 	static Vector2 cell(int i, int j)
 	{
-		Component cal = calControl();
-		Vector3[,] pos = cal == null ? null : (Vector3[,])get(cal, "elementPos");
-		if (pos == null || i < 0 || j < 0 || i >= pos.GetLength(0) || j >= pos.GetLength(1)) {
+		CalControl cal = Object.FindObjectOfType<CalControl>();
+		if (cal == null || cal.elementPos == null || i < 0 || j < 0 || i >= cal.elementPos.GetLength(0) || j >= cal.elementPos.GetLength(1)) {
 			say("no board cell " + i + " " + j);
 			return new Vector2(-1f, -1f);
 		}
-		Vector3 p = Camera.main.WorldToScreenPoint(pos[i, j]);
+		Vector3 p = Camera.main.WorldToScreenPoint(cal.elementPos[i, j]);
 		return new Vector2(p.x, p.y);
-	}
-
-	static Component calControl()
-	{
-		Type t = type("CalControl");
-		return t == null ? null : (Component)UnityEngine.Object.FindObjectOfType(t);
 	}
 
 	// an active object by name or by the end of its path; one that can be clicked first
@@ -391,17 +383,12 @@ public static class Program
 	}
 
 	// the active components of a type, on objects not scaled to nothing (a closed window of the game)
-	static IEnumerable<Component> shown(string typeName)
+	static IEnumerable<T> shown<T>() where T : Behaviour
 	{
-		Type t = type(typeName);
-		if (t == null) {
-			yield break;
-		}
 		foreach (GameObject go in Engine.AllObjects()) {
 			Vector3 scale = go.transform.lossyScale;
-			Component c = go.activeInHierarchy && scale.x != 0f && scale.y != 0f ? go.GetComponent(t) : null;
-			Behaviour b = c as Behaviour;
-			if (c != null && (b == null || b.enabled)) {
+			T c = go.activeInHierarchy && scale.x != 0f && scale.y != 0f ? go.GetComponent<T>() : null;
+			if (c != null && c.enabled) {
 				yield return c;
 			}
 		}
@@ -409,32 +396,30 @@ public static class Program
 
 	static void panels()
 	{
-		foreach (Component c in shown("UIPanel")) {
+		foreach (UIPanel c in shown<UIPanel>()) {
 			say("panel " + c.name);
 		}
 	}
 
 	static void labels()
 	{
-		foreach (Component c in shown("UILabel")) {
-			string text = (string)member(c, "text");
-			object alpha = member(c, "alpha");
-			if (!string.IsNullOrEmpty(text) && (alpha == null || (float)alpha > 0f)) {
-				say("label " + c.transform.parent.name + "/" + c.name + ": " + text.Replace("\n", " "));
+		foreach (UILabel c in shown<UILabel>()) {
+			if (!string.IsNullOrEmpty(c.text) && c.alpha > 0f) {
+				say("label " + c.transform.parent.name + "/" + c.name + ": " + c.text.Replace("\n", " "));
 			}
 		}
 	}
 
 	static void buttons()
 	{
-		foreach (Component c in shown("UIButton")) {
+		foreach (UIButton c in shown<UIButton>()) {
 			if (canClick(c.gameObject)) {
 				say("button " + c.transform.parent.name + "/" + c.name);
 			}
 		}
-		foreach (Component c in shown("UIToggle")) {
+		foreach (UIToggle c in shown<UIToggle>()) {
 			if (canClick(c.gameObject)) {
-				say("toggle " + c.transform.parent.name + "/" + c.name + (true.Equals(member(c, "value")) ? " on" : " off"));
+				say("toggle " + c.transform.parent.name + "/" + c.name + (c.value ? " on" : " off"));
 			}
 		}
 	}
@@ -443,44 +428,39 @@ public static class Program
 	// N an empty or blocked tile, . no tile; a striped tile ends in - or |, a bomb in *, a jewel effect in +
 	static void board()
 	{
-		Component cal = calControl();
-		Array tiles = cal == null ? null : (Array)get(cal, "elements_self");
-		if (tiles == null) {
+		CalControl cal = Object.FindObjectOfType<CalControl>();
+		if (cal == null || cal.elements_self == null) {
 			return;
 		}
-		int m = tiles.GetLength(0), n = tiles.GetLength(1);
+		int m = cal.elements_self.GetLength(0), n = cal.elements_self.GetLength(1);
 		say("board " + m + "x" + n);
 		for (int j = n - 1; j >= 0; j--) {
 			StringBuilder row = new StringBuilder("row " + j + ":");
 			for (int i = 0; i < m; i++) {
-				Component t = (Component)tiles.GetValue(i, j);
+				CalSelf t = cal.elements_self[i, j];
 				row.Append(' ').Append(t == null ? "." : tile(t));
 			}
 			say(row.ToString());
 		}
 	}
 
-	static string tile(Component t)
+	static string tile(CalSelf t)
 	{
 		string tag = t.tag;
 		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
-		string effect = get(t, "effect").ToString();
-		return s + (effect.EndsWith("H") ? "-" : effect.EndsWith("V") ? "|" : effect == "ExplodeElement" ? "*" : effect == "RemoveOnekindElement" ? "+" : "");
+		Effect e = t.effect;
+		return s + (e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "");
 	}
 
 	static void pref(string key)
 	{
+		GlobeData_UI gdu = GlobeData_UI.GetInstance;
 		if (PlayerPrefs.HasKey(key)) {
 			say("pref " + key + " = " + PlayerPrefs.GetString(key, PlayerPrefs.GetInt(key).ToString()));
-			return;
-		}
-		Type g = type("GlobeData_UI");
-		object gdu = g == null ? null : g.GetProperty("GetInstance").GetValue(null);
-		if (gdu != null && (bool)g.GetMethod("hasKey").Invoke(gdu, new object[] { key })) {
-			say("pref " + key + " = " + g.GetMethod("getString").Invoke(gdu, new object[] { key }));
+		} else if (gdu.hasKey(key)) {
+			say("pref " + key + " = " + gdu.getString(key));
 		} else {
 			say("pref " + key + " not set");
 		}
 	}
-
 }

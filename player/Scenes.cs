@@ -21,16 +21,10 @@ public static class Scenes
 	static GameObject uiRoot()
 	{
 		GameObject root = obj("UI Root", null, "UIRoot", "UIPanel");
-		atlas = add(obj("atlas", root), "UIAtlas");
-		Type sd = type("UISpriteData"), cs = type("CalScore");
-		object score = cs == null ? null : cs.GetProperty("GetInstance").GetValue(null);
-		foreach (System.Reflection.FieldInfo f in cs == null || sd == null ? new System.Reflection.FieldInfo[0] : cs.GetFields()) {
+		atlas = obj("atlas", root).AddComponent<UIAtlas>();
+		foreach (System.Reflection.FieldInfo f in typeof(CalScore).GetFields()) {
 			if (f.Name.StartsWith("key_")) {
-				object d = Activator.CreateInstance(sd);
-				set(d, "name", f.GetValue(score));
-				set(d, "width", 64);
-				set(d, "height", 64);
-				((System.Collections.IList)get(atlas, "spriteList")).Add(d);
+				atlas.spriteList.Add(new UISpriteData { name = (string)f.GetValue(CalScore.GetInstance), width = 64, height = 64 });
 			}
 		}
 		root.layer = 5;
@@ -58,8 +52,8 @@ public static class Scenes
 	static void toggle(Component target, string fieldName, string method)
 	{
 		GameObject go = obj(fieldName, target.gameObject, "UIToggle", "BoxCollider");
-		call(comp(go, "UIToggle"), "onChange", target, method);
-		set(target, fieldName, comp(go, "UIToggle"));
+		go.GetComponent<UIToggle>().onChange.Add(new EventDelegate((MonoBehaviour)target, method));
+		set(target, fieldName, go.GetComponent<UIToggle>());
 	}
 
 	// what a person can press on an item of a list
