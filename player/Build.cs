@@ -51,7 +51,7 @@ public static class Build
 		return game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 	}
 
-	// a new object under parent with the components named (those whose class is not there yet are left out)
+	// a new object under parent with the components named
 	public static GameObject obj(string name, GameObject parent, params string[] comps)
 	{
 		GameObject go = new GameObject(name);
@@ -69,7 +69,7 @@ public static class Build
 	{
 		Type t = type(name);
 		if (t == null) {
-			return null;
+			throw new ArgumentException("no component class " + name);
 		}
 		Component c = go.GetComponent(t) ?? go.AddComponent(t);
 		placed.Add(c);

@@ -126,11 +126,9 @@ public static class Scenes
 
 		set(add(obj("title", ui, "UILabel"), "TextCtrl"), "index", 0);
 		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
-		if (menu != null) {
-			toggle(menu, "myMusic", "changTheMusic");
-			toggle(menu, "mySound", "changTheSound");
-			buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
-		}
+		toggle(menu, "myMusic", "changTheMusic");
+		toggle(menu, "mySound", "changTheSound");
+		buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -371,11 +369,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		Component start = add(obj("AnimationStart", ui), "AnimationStart");
-		Type t = type("AnimationSelf");
-		if (start == null || t == null) {
-			return;
-		}
-		Array selfs = Array.CreateInstance(t, 3);
+		AnimationSelf[] selfs = new AnimationSelf[3];
 		for (int i = 0; i < 3; i++) {
 			GameObject page = obj("story" + i, ui, "UIPanel");
 			Component s = add(page, "AnimationSelf");
@@ -384,7 +378,7 @@ public static class Scenes
 			label.SetActive(false);
 			set(s, "uilabel", comp(label, "UILabel"));
 			page.SetActive(false);
-			selfs.SetValue(s, i);
+			selfs[i] = (AnimationSelf)s;
 		}
 		set(start, "animSelfs", selfs);
 		set(start, "time_waits", new float[] { 2f, 2f, 3f });
