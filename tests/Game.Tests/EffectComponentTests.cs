@@ -1,7 +1,9 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The effect and layout components whose rules the scenes rest on: frame modes, sprite loops, anchors, camera sizes.
+// The effect and layout components whose rules the scenes rest on (frame modes, sprite loops, anchors, camera sizes),
+// the debug keys and the iOS purchase path.
 public class EffectComponentTests
 {
     // The texture shown each frame (30 a second) by a three-frame animation started 0.05 s after Start, 0.09 s a frame.
@@ -147,5 +149,52 @@ public class EffectComponentTests
         Assert.Equal(7f, adaptedSize(640, 960, true));
         Assert.Equal(7.1f * (2f / 3f) / (640f / 1136f), adaptedSize(640, 1136, true), 3);
         Assert.Equal(7f * (2f / 3f) / (640f / 1136f), adaptedSize(640, 1136, false), 3);
+    }
+
+    [Fact]
+    public void DebugKeysForgetTheGuideMarkOrEverythingStored()
+    {
+        Play.fresh();
+        new GameObject("keys").AddComponent<InputKeyEvent>();
+        GlobeData_UI data = GlobeData_UI.GetInstance;
+        data.setInt("guidetN", 3);
+        data.setInt("MaxLevel", 4);
+        Play.run("key L");
+        Assert.Equal(-1, data.getInt("guidetN", -1));
+        Assert.Equal(4, data.getInt("MaxLevel", -1));
+        Play.run("key C");
+        Assert.Equal(-1, data.getInt("MaxLevel", -1));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // Off the iPhone nothing reaches a store: the test answers as the store does (UnitySendMessage to "UGameObject").
+    [Fact]
+    public void StoreAnswerGrantsTheCashItemAskedForOnlyWithItsProductCode()
+    {
+        Play.fresh();
+        Play.run("click goNextLevel", "wait 3", "click jump", "wait 3", "click setDataOfTheCashList", "wait 1", "click 1/purchCashGoods", "wait 1");
+        GameObject go = new GameObject("IOSAPP");
+        go.SetActive(false);
+        IOSAPP app = go.AddComponent<IOSAPP>();
+        LoopAnimation loading = new GameObject("loading").AddComponent<LoopAnimation>();
+        loading.LoopObjs = new GameObject("circle");
+        loading.chidlObj = new GameObject("shown");
+        typeof(IOSAPP).GetField("loading", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, loading);
+        go.SetActive(true);
+        Play.run("frames 1");
+        GameObject store = GameObject.Find("UGameObject");
+        store.SendMessage("iOSIAPCallback", "com.god.puzzle.price6");
+        app.InitBuy(6, 1);
+        Assert.True(loading.chidlObj.activeSelf);
+        store.SendMessage("iOSIAPCallback", "com.god.puzzle.price18");
+        Assert.False(loading.chidlObj.activeSelf);
+        Assert.Equal(0, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+
+        app.InitBuy(6, 1);
+        store.SendMessage("iOSIAPCallback", "com.god.puzzle.price6");
+        // the 660 coins of the 6 yuan item, doubled on the first top-up
+        Assert.Equal(1320, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+        Assert.Contains("myAllMoney: 1320", Play.run("labels"));
+        Assert.Empty(Engine.exceptions);
     }
 }
