@@ -186,9 +186,9 @@ public static class Scenes
 		GameObject box = grid(ctrl, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		GameObject cash = grid(ctrl, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject week = grid(ctrl, "itemListWeekGrid", "SetTheShopDataInItems", "UITable");
-		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl", "UIGrid");
-		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl", "UIGrid");
-		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl", "UIGrid");
+		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl", "UITable");
+		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl", "UITable");
+		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl", "UITable");
 		set(ctrl, "newPlayerGiftObj", obj("newPlayerGiftObj", ctrl.gameObject, "UIPanel"));
 		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"));
 
