@@ -85,63 +85,6 @@ public class ServerJobs
         Assert.Equal(0, ticks);
     }
 
-    // Until the screens that call ConnectServer compile: the requests go through the game's SocketClass.
-    static SocketClass connected(bool expected)
-    {
-        SocketClass sc = new SocketClass();
-        bool isConnected = !expected;
-        sc.connectEvent = (c, msg) => isConnected = c;
-        sc.Connect();
-        Assert.Equal(expected, isConnected);
-        return sc;
-    }
-
-    [Fact]
-    public void signInCodesAndTasksComeBackFromTheServer()
-    {
-        TestServer.freshGame();
-        GameServer.Server server = TestServer.start();
-        try
-        {
-            SignInfo sign = null;
-            SocketClass sc = connected(true);
-            sc.signEvent = i => sign = i;
-            sc.init("1.0", "player1", ConnectType.SIGN);
-            sc.run();
-            Assert.Equal(new sbyte[] { 1, 1 }, new sbyte[] { sign.VersionResult, sign.SignResult });
-            Assert.Equal(1, sign.TotalTimes30);
-
-            CodeInfo code = null;
-            string results = "";
-            foreach (string c in new[] { "CATCOIN100", "CATCOIN100", "WRONGCODE1" })
-            {
-                sc = connected(true);
-                sc.codeEvent = i => code = i;
-                sc.init("1.0", "player1", c, ConnectType.CODE);
-                sc.run();
-                results += code.CodeResult + ":" + code.ItemId + ":" + code.ItemCount + " ";
-            }
-            Assert.Equal("1:-1:100 2:0:0 0:0:0 ", results);
-
-            TaskInfo tasks = null;
-            sc = connected(true);
-            sc.taskEvent = i => tasks = i;
-            sc.init("1.0", "player1", ConnectType.TASK);
-            sc.run();
-            Assert.Equal(1, tasks.DayIndex);
-            Assert.Equal(7, tasks.TaskSize);
-
-            TaskTodayInfo today = null;
-            sc = connected(true);
-            sc.taskTodayEvent = i => today = i;
-            sc.init("1.0", "player1", tasks.Task[0].taskId, ConnectType.TASKTODAY);
-            sc.run();
-            Assert.Equal(1, today.Result);
-        }
-        finally { server.stop(); }
-        connected(false);
-    }
-
     static T screen<T>(string name) where T : MonoBehaviour
     {
         return new GameObject(name).AddComponent<T>();
@@ -235,5 +178,34 @@ public class ServerJobs
         st.toConnectTaskToday(1, null);
         TestServer.runUntil(() => st.promptionLabel.text == fail);
         Assert.Equal(fail, st.promptionLabel.text);
+    }
+
+    [Fact]
+    public void signInTaskListAndClaimComeBackToTheMap()
+    {
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            Play.fresh();
+            Play.run("click goNextLevel", "click jump", "wait 3", "click getTheGift", "click closeTips");
+            GlobeData_UI gdu = GlobeData_UI.GetInstance;
+            int money = gdu.pullIntData(KeyType.MONEY);
+            Play.run("click callTheEveryDayReward", "wait 1", "click getEveryDayReward");
+            TestServer.runUntil(() => gdu.getInt("TimesOfTheMonth", 0) == 1);
+            Assert.Equal(1, gdu.getInt("TimesOfTheMonth", 0));
+            Assert.Equal(money + gdu.RewardOfEveryDay[0].rewardNums2, gdu.pullIntData(KeyType.MONEY));
+
+            CalScore.GetInstance.MaxLevel = 3;
+            Play.run("click closeTheEveryDayNow", "wait 1", "click toConnectTask");
+            TestServer.runUntil(() => Play.run("labels").Contains("label 1/lableOfTimeLast"));
+            Assert.Equal("1,0|2,0|3,0|4,0|5,0|6,0|7,0", gdu.getString(ConnectServer.key_task_id));
+
+            int tools = gdu.pullIntData(KeyType.TOOLS_SHUAXIN);
+            Play.run("click 0/askSeverToday");
+            TestServer.runUntil(() => gdu.pullIntData(KeyType.TOOLS_SHUAXIN) != tools);
+            Assert.Equal(tools + gdu.DataOfWeekTask[0].rewardAdd_0, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
+            Assert.False(gdu.hasKey(ConnectServer.key_task_oldTime));
+        }
+        finally { server.stop(); }
     }
 }
