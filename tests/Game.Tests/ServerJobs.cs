@@ -82,6 +82,7 @@ public class ServerJobs
         ticks = 0;
         cnwt.getNetWorkTime();
         TestServer.runUntil(() => error != null);
+        Assert.NotNull(error);
         Assert.Equal(0, ticks);
     }
 
