@@ -49,6 +49,9 @@ namespace UnityEngine
         internal static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         internal static int pendingLevel = -1;
         internal static AsyncOperation pendingOp;
+        // The frame an async load was asked in (a request between frames belongs to the next one): the load waits
+        // until that frame is over, so the old scene (and a loading screen) shows in it; 0 for LoadLevel.
+        internal static int pendingFrame;
         internal static bool building;
         internal static int phase;   // 0 between frames, 1 from Update to LateUpdate, 2 end of frame
 
@@ -86,7 +89,7 @@ namespace UnityEngine
         // One frame: Start for new scripts, Update, rigidbodies, coroutines, Invokes, LateUpdate, OnGUI, end-of-frame coroutines, destroys, scene load.
         public static void Step()
         {
-            if (pendingLevel >= 0) LoadPending();
+            if (pendingLevel >= 0 && Time.m_frame >= pendingFrame) LoadPending();
             Time.m_frame++;
             Time.m_unscaled = frameTime;
             Time.m_real += frameTime;
@@ -123,7 +126,7 @@ namespace UnityEngine
             all.RemoveAll(g => g.destroyed);
             Input.EndFrame();
             phase = 0;
-            if (pendingLevel >= 0) LoadPending();
+            if (pendingLevel >= 0 && Time.m_frame > pendingFrame) LoadPending();
         }
 
         // Bodies move in world space, each by its own velocity (a parent's move does not carry a body along).
@@ -330,6 +333,7 @@ namespace UnityEngine
             if (index < 0 || index >= scenes.Count) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
             pendingLevel = index;
             pendingOp = op;
+            pendingFrame = op != null ? Time.m_frame + (phase == 0 ? 1 : 0) : 0;
         }
 
         static void LoadPending()
