@@ -1,5 +1,6 @@
 // Stands in for the ShareSDK plug-in for Unity (cn.sharesdk.unity3d) with the game's own native additions to it:
-// MMPayCash (carrier billing), getChannel (the channel the package was made for) and LLDialog (the exit dialog).
+// MMPayCash (carrier billing), getChannel (the channel the package was made for) and LLDialog (the exit dialog,
+// shown as a window with confirm and cancel buttons).
 // The native side answered by a message to the object named in setCallbackObjectName; here
 // GameObject.Find(name).SendMessage does it. Billing answers unpaid: only a test's call to pay() makes it pay.
 // The native side's state lives on a hidden object of this run (ShareSDKNative), gone with the engine's reset.
@@ -86,10 +87,10 @@ namespace cn.sharesdk.unity3d
             }
         }
 
-        // the exit dialog: the player confirms leaving
+        // the exit dialog over the game: confirm sends quitGame to the callback object, cancel closes it
         public static void LLDialog()
         {
-            ShareSDKNative.get().send("quitGame", "confirm");
+            ShareSDKNative.get().showExitDialog();
         }
     }
 
@@ -115,6 +116,32 @@ namespace cn.sharesdk.unity3d
                 native = go.AddComponent<ShareSDKNative>();
             }
             return native;
+        }
+
+        GameObject exitDialog;
+
+        internal void showExitDialog()
+        {
+            if (exitDialog == null)
+            {
+                exitDialog = new GameObject("exitDialog");
+                exitDialog.transform.parent = transform;
+                exitDialog.AddComponent<UIPanel>();
+                GameObject text = new GameObject("text");
+                text.transform.parent = exitDialog.transform;
+                text.AddComponent<UILabel>().text = "确定退出游戏吗？";
+                dialogButton("confirm", () => { exitDialog.SetActive(false); send("quitGame", "confirm"); });
+                dialogButton("cancel", () => exitDialog.SetActive(false));
+            }
+            exitDialog.SetActive(true);
+        }
+
+        void dialogButton(string name, EventDelegate.Callback call)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = exitDialog.transform;
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<UIButton>().onClick.Add(new EventDelegate(call));
         }
 
         GameObject callbackObject()
