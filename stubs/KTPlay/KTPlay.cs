@@ -1,5 +1,5 @@
 // Stands in for the KTPlay SDK for Unity (KTPlay, KTAccountManager, KTPlayLeaderboard, KTUser, KTError): the
-// community window, the login of a local player and leaderboards that keep the scores reported in this run.
+// community window (a panel over the game with its close button), the login of a local player and leaderboards that keep the scores reported in this run.
 // As from the native side, each callback gets a JSON string that its *CallbackParams class reads back.
 // No rewards are dispatched unless a test calls KTPlay.dispatchReward. The state lives on a hidden object of this
 // run (KTPlayNative), gone with the engine's reset.
@@ -76,6 +76,23 @@ public class KTPlayNative : MonoBehaviour
     // leaderboard id -> (user id -> best score reported)
     internal Dictionary<string, Dictionary<string, long>> boards = new Dictionary<string, Dictionary<string, long>>();
     internal Dictionary<string, KTUser> players = new Dictionary<string, KTUser>();
+    GameObject window;
+
+    internal void show(bool on)
+    {
+        showing = on;
+        if (window == null)
+        {
+            window = new GameObject("KTPlayCommunity");
+            window.transform.parent = transform;
+            window.AddComponent<UIPanel>();
+            GameObject close = new GameObject("close");
+            close.transform.parent = window.transform;
+            close.AddComponent<BoxCollider>();
+            close.AddComponent<UIButton>().onClick.Add(new EventDelegate(KTPlay.Dismiss));
+        }
+        window.SetActive(on);
+    }
 
     internal static KTPlayNative get()
     {
@@ -118,13 +135,13 @@ public class KTPlay
 
     public static void Show()
     {
-        KTPlayNative.get().showing = true;
+        KTPlayNative.get().show(true);
         Debug.Log("KTPlay community window opened");
     }
 
     public static void Dismiss()
     {
-        KTPlayNative.get().showing = false;
+        KTPlayNative.get().show(false);
         Debug.Log("KTPlay community window closed");
     }
 
