@@ -30,6 +30,8 @@ public static class Program
 		"scroll D              turn the mouse wheel by D",
 		"show                  what the screen shows: scene, open panels, labels, buttons, board",
 		"scene | panels | labels | buttons | board   one part of it",
+		"pictures              the pictures (textures) shown",
+		"audio                 what is heard: each sound source (its clip if playing) and volume, and the volume of UI sounds",
 		"pref KEY              a stored value (PlayerPrefs; the game's encrypted keys are read through the game)",
 		"end of input ends the game",
 	};
@@ -290,6 +292,12 @@ public static class Program
 		case "board":
 			board();
 			break;
+		case "pictures":
+			pictures();
+			break;
+		case "audio":
+			audio();
+			break;
 		case "pref":
 			pref(w[1]);
 			break;
@@ -425,6 +433,16 @@ public static class Program
 		}
 	}
 
+	static void pictures()
+	{
+		foreach (Component c in shown("UITexture")) {
+			UnityEngine.Object tex = (UnityEngine.Object)member(c, "mainTexture");
+			if (tex != null && (float)member(c, "alpha") > 0f) {
+				say("picture " + c.transform.parent.name + "/" + c.name + ": " + tex.name);
+			}
+		}
+	}
+
 	static void buttons()
 	{
 		foreach (Component c in shown("UIButton")) {
@@ -466,6 +484,18 @@ public static class Program
 		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
 		string effect = get(t, "effect").ToString();
 		return s + (effect.EndsWith("H") ? "-" : effect.EndsWith("V") ? "|" : effect == "ExplodeElement" ? "*" : effect == "RemoveOnekindElement" ? "+" : "");
+	}
+
+	static void audio()
+	{
+		foreach (Component c in shown("AudioSource")) {
+			AudioSource a = (AudioSource)c;
+			say("audio " + a.name + ": " + (a.isPlaying ? a.clip.name + " playing" : "silent") + ", volume " + a.volume.ToString(CultureInfo.InvariantCulture));
+		}
+		Type t = type("NGUITools");
+		if (t != null) {
+			say("audio UI sounds volume " + ((float)t.GetField("soundVolume").GetValue(null)).ToString(CultureInfo.InvariantCulture));
+		}
 	}
 
 	static void pref(string key)

@@ -126,7 +126,7 @@ public static class Scenes
 		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
 
 		GameObject sl = obj("StartLoading", null, "StartLoading");
-		GameObject cat = prefab(sl, obj("loadingCat", null));
+		GameObject cat = prefab(sl, obj("loadingCat", null, "UIPanel"));
 		add(obj("loading", cat), "Loading");
 		set(comp(sl, "StartLoading"), "loadingCat", cat);
 
@@ -203,6 +203,8 @@ public static class Scenes
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
 		buttons(guide, child(guide.gameObject, "buttons"));
 		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
+		toggle(ctrl, "myMusic", "changTheMusic");
+		toggle(ctrl, "mySound", "changTheSound");
 		buttons(add(obj("SevenTask", ui), "SevenTask"), child(ui, "SevenTask/buttons"));
 		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"));
 		fillAll();
@@ -213,7 +215,7 @@ public static class Scenes
 		}
 		items(shop, box, cash, week);
 		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
-		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton starsRewardTips getStarsRewardButton");
+		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton getStarsRewardButton");
 		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
 		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskSprite myTaskTipsLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
 		inside(ctrl, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
@@ -239,6 +241,9 @@ public static class Scenes
 			}
 		}
 		child(field(ctrl, "numsCanGetStarsReard"), "redDot");
+		Array tabs = (Array)get(ctrl, "rankButtons");
+		button(((Component)tabs.GetValue(0)).gameObject, ctrl, "showTheRank");
+		button(((Component)tabs.GetValue(1)).gameObject, ctrl, "showTheRank_World");
 		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
 		button(sign, ctrl, "callTheEveryDayReward");
 		add(sign, "OnClickSetTargetPos");
@@ -247,7 +252,7 @@ public static class Scenes
 			t.gameObject.AddComponent<UnityEngine.Animation>();
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
-		buttons(ctrl, child(ctrl.gameObject, "buttons"));
+		buttons(ctrl, child(ctrl.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -297,6 +302,8 @@ public static class Scenes
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		buttons(guide, child(guide.gameObject, "buttons"));
 		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		toggle(ui_, "myMusic", "changTheMusic");
+		toggle(ui_, "mySound", "changTheSound");
 		fillAll();
 
 		items(shop, box, cash);
@@ -315,6 +322,7 @@ public static class Scenes
 				add(child(field(ui_, f), i.ToString()), "UISprite");
 			}
 		}
+		send(obj("shareWithFriends", field(ui_, "winButton")), "shareWithFriends");
 		prefabs(ui_, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
 			"starsObjs", "starsBackObjs", "black_WinOrLose", "star_Effects", "stars_SmallEffect", "curLevel", "lastScore_Text", "thisTimeScore",
 			"goStartGameTab", "myLevel", "black_GoToNextGame", "stars_GoNextGame", "myLastScore");
@@ -357,9 +365,11 @@ public static class Scenes
 		add(field(cal, "tex_rewardTime"), "UITexture");
 		field(cal, "tex_rewardTime").SetActive(false);
 		field(cal, "tex_refresh").SetActive(false);
-		foreach (Component t in (Array)get(comp(game.transform.Find("SoundControl").gameObject, "SoundControl"), "tweenAlphaG")) {
+		Component sound = comp(game.transform.Find("SoundControl").gameObject, "SoundControl");
+		foreach (Component t in (Array)get(sound, "tweenAlphaG")) {
 			t.gameObject.SetActive(false);
 		}
+		((AudioSource)get(sound, "audioSourceBG")).loop = true;
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
@@ -369,7 +379,7 @@ public static class Scenes
 		prefabs(comp(game.transform.Find("ZhaDanProduce").gameObject, "ZhaDanProduce"), "eff_boomed");
 		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
 		prefabs(jewel, "angel_pre", "spr_pre");
-		buttons(ui_, child(ui_.gameObject, "buttons"));
+		buttons(ui_, child(ui_.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
