@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 14: rank, the KTPlay community, sharing a level's result.
+public class RankJobs
+{
+    // a first start, through the intro story to the map; with the game server the announcement opens the rank
+    static void toTheMap(bool server)
+    {
+        Play.fresh();
+        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        if (server) {
+            TestServer.runUntil(() => CheckIsOpenThing.ciot.judgeIsOpenFriendRank());
+        }
+    }
+
+    // level 1 from the map to its result (a board of a fixed seed), each move the first swap that lines up three of a colour
+    static string playTheFirstLevel()
+    {
+        UnityEngine.Random.seed = 14;
+        Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "click skipButton");
+        for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
+            List<string> rows = Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Select(l => string.Concat(l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => t[0]))).ToList();
+            Play.run(move(rows) ?? "wait 1", "wait 3");
+        }
+        return Play.run("wait 3", "show");
+    }
+
+    static string move(List<string> rows)
+    {
+        int h = rows.Count, w = rows[0].Length;
+        Func<int, int, char> at = (i, j) => i < 0 || j < 0 || i >= w || j >= h ? '.' : rows[h - 1 - j][i];
+        for (int j = 0; j < h; j++) {
+            for (int i = 0; i < w; i++) {
+                foreach (int[] d in new[] { new[] { 1, 0 }, new[] { 0, 1 } }) {
+                    int k = i + d[0], l = j + d[1];
+                    char a = at(i, j), b = at(k, l);
+                    if ("ROYGCB".IndexOf(a) < 0 || "ROYGCB".IndexOf(b) < 0 || a == b) {
+                        continue;
+                    }
+                    Func<int, int, char> swapped = (x, y) => x == i && y == j ? b : x == k && y == l ? a : at(x, y);
+                    if (lined(swapped, i, j) || lined(swapped, k, l)) {
+                        return "swap " + i + " " + j + " " + k + " " + l;
+                    }
+                }
+            }
+        }
+        return null;
+    }
+
+    static bool lined(Func<int, int, char> at, int i, int j)
+    {
+        char c = at(i, j);
+        Func<int, int, int> run = (dx, dy) => {
+            int n = 0;
+            for (int s = 1; at(i + dx * s, j + dy * s) == c; s++) {
+                n++;
+            }
+            return n;
+        };
+        return run(1, 0) + run(-1, 0) >= 2 || run(0, 1) + run(0, -1) >= 2;
+    }
+
+    [Fact]
+    public void rankLogsInFirstThenListsThePlayerWithTheScoreOfALevelAndIsClosedWhenSwitchedOff()
+    {
+        toTheMap(false);
+        Assert.Contains("label GlobelUICtrl/starsRewardTips: 此功能暂未开启", Play.run("click showTheRank", "labels"));
+
+        GameServer.Server server = TestServer.start();
+        try {
+            toTheMap(true);
+            Assert.DoesNotContain("panel rankObjs", Play.run("click createTheRankList", "wait 1", "panels"));
+            string result = playTheFirstLevel();
+            Assert.Contains("label 0/curLevel(Clone): 1", result);
+            int score = int.Parse(Regex.Match(result, @"thisTimeScore\(Clone\): ([\d,]+)").Groups[1].Value.Replace(",", ""));
+            Play.run("click endGame", "wait 3", "click createTheRankList", "click rankButtons0", "wait 1");
+            string rank = Play.run("show", "pictures");
+            Assert.Contains("panel rankObjs", rank);
+            Assert.Contains("label 0/nameOfHero: 玩家", rank);
+            Assert.Contains("label 0/scoreLabel: " + (score / 1000 * 1000).ToString("#,###"), rank);
+            Assert.Contains("picture 0/numstexture: numTex0", rank);
+            Assert.Contains("label 0/nameOfHero: 玩家", Play.run("click rankButtons1", "click refreshTheRankLists", "wait 1", "labels"));
+            Assert.DoesNotContain("panel rankObjs", Play.run("click closeTheRankList", "panels"));
+        }
+        finally { server.stop(); }
+    }
+
+    [Fact]
+    public void theCommunityWindowOpensAndClosesAndItsRewardGrantsTheItemOfItsType()
+    {
+        GameServer.Server server = TestServer.start();
+        try {
+            toTheMap(true);
+            Assert.Contains("panel KTPlayCommunity", Play.run("click showTheKTPlay", "panels"));
+            Assert.DoesNotContain("panel KTPlayCommunity", Play.run("click KTPlayCommunity/close", "panels"));
+            KTPlay.dispatchReward("1001", "喵币", 100);
+            KTPlay.dispatchReward("1004", "锤子", 2);
+            Assert.Contains("label GlobelUICtrl/myAllMoney: 100", Play.run("labels"));
+            Assert.Contains("pref tools_chuizi = 2", Play.run("pref tools_chuizi"));
+        }
+        finally { server.stop(); }
+    }
+
+    [Fact]
+    public void sharingALevelsResultGoesThroughShareSDK()
+    {
+        toTheMap(false);
+        playTheFirstLevel();
+        Assert.Contains("分享成功", Play.run("click shareWithFriends", "labels"));
+    }
+}
