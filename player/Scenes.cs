@@ -21,16 +21,10 @@ public static class Scenes
 	static GameObject uiRoot()
 	{
 		GameObject root = obj("UI Root", null, "UIRoot", "UIPanel");
-		atlas = add(obj("atlas", root), "UIAtlas");
-		Type sd = type("UISpriteData"), cs = type("CalScore");
-		object score = cs == null ? null : cs.GetProperty("GetInstance").GetValue(null);
-		foreach (System.Reflection.FieldInfo f in cs == null || sd == null ? new System.Reflection.FieldInfo[0] : cs.GetFields()) {
+		atlas = obj("atlas", root).AddComponent<UIAtlas>();
+		foreach (System.Reflection.FieldInfo f in typeof(CalScore).GetFields()) {
 			if (f.Name.StartsWith("key_")) {
-				object d = Activator.CreateInstance(sd);
-				set(d, "name", f.GetValue(score));
-				set(d, "width", 64);
-				set(d, "height", 64);
-				((System.Collections.IList)get(atlas, "spriteList")).Add(d);
+				atlas.spriteList.Add(new UISpriteData { name = (string)f.GetValue(CalScore.GetInstance), width = 64, height = 64 });
 			}
 		}
 		root.layer = 5;
@@ -58,8 +52,8 @@ public static class Scenes
 	static void toggle(Component target, string fieldName, string method)
 	{
 		GameObject go = obj(fieldName, target.gameObject, "UIToggle", "BoxCollider");
-		call(comp(go, "UIToggle"), "onChange", target, method);
-		set(target, fieldName, comp(go, "UIToggle"));
+		go.GetComponent<UIToggle>().onChange.Add(new EventDelegate((MonoBehaviour)target, method));
+		set(target, fieldName, go.GetComponent<UIToggle>());
 	}
 
 	// what a person can press on an item of a list
@@ -132,11 +126,9 @@ public static class Scenes
 
 		set(add(obj("title", ui, "UILabel"), "TextCtrl"), "index", 0);
 		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
-		if (menu != null) {
-			toggle(menu, "myMusic", "changTheMusic");
-			toggle(menu, "mySound", "changTheSound");
-			buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
-		}
+		toggle(menu, "myMusic", "changTheMusic");
+		toggle(menu, "mySound", "changTheSound");
+		buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -194,9 +186,9 @@ public static class Scenes
 		GameObject box = grid(ctrl, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		GameObject cash = grid(ctrl, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject week = grid(ctrl, "itemListWeekGrid", "SetTheShopDataInItems", "UITable");
-		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl", "UIGrid");
-		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl", "UIGrid");
-		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl", "UIGrid");
+		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl");
+		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl");
+		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl");
 		set(ctrl, "newPlayerGiftObj", obj("newPlayerGiftObj", ctrl.gameObject, "UIPanel"));
 		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"));
 
@@ -387,11 +379,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		Component start = add(obj("AnimationStart", ui), "AnimationStart");
-		Type t = type("AnimationSelf");
-		if (start == null || t == null) {
-			return;
-		}
-		Array selfs = Array.CreateInstance(t, 3);
+		AnimationSelf[] selfs = new AnimationSelf[3];
 		for (int i = 0; i < 3; i++) {
 			GameObject page = obj("story" + i, ui, "UIPanel");
 			Component s = add(page, "AnimationSelf");
@@ -400,7 +388,7 @@ public static class Scenes
 			label.SetActive(false);
 			set(s, "uilabel", comp(label, "UILabel"));
 			page.SetActive(false);
-			selfs.SetValue(s, i);
+			selfs[i] = (AnimationSelf)s;
 		}
 		set(start, "animSelfs", selfs);
 		set(start, "time_waits", new float[] { 2f, 2f, 3f });
