@@ -87,6 +87,7 @@ public class EliminationTests
         set("mask", mask);
         set("isReadyGo", true);
 
+        calS.isMobilePlatform = true;
         calS.isStart = true;
         calS.isGetResult = calS.isWaiting = calS.isWin = calS.isLose = calS.isTime = false;
         calS.isFindTarget = calS.isBoss = calS.isXiaoJi = calS.isProZhaDan = calS.isChangeSelf = false;
@@ -120,24 +121,24 @@ public class EliminationTests
 
     static Vector3 screen(int i, int j) { return cam.WorldToScreenPoint(board.elementPos[i, j]); }
 
-    // Presses on one tile and lets go on another, as a drag.
+    // Touches one tile and lets go on another, as a drag.
     static void drag(int i, int j, int k, int l)
     {
         Vector3 a = screen(i, j), b = screen(k, l);
-        Engine.MouseDown(0, a.x, a.y);
+        Engine.TouchBegin(0, a.x, a.y);
         Engine.Step();
-        Engine.MouseMove(b.x, b.y);
+        Engine.TouchMove(0, b.x, b.y);
         Engine.Step();
-        Engine.MouseUp(0, b.x, b.y);
+        Engine.TouchEnd(0, b.x, b.y);
         Engine.Run(3);
     }
 
-    static void click(int i, int j)
+    static void tap(int i, int j)
     {
         Vector3 a = screen(i, j);
-        Engine.MouseDown(0, a.x, a.y);
+        Engine.TouchBegin(0, a.x, a.y);
         Engine.Step();
-        Engine.MouseUp(0, a.x, a.y);
+        Engine.TouchEnd(0, a.x, a.y);
         Engine.Step();
     }
 
@@ -153,8 +154,8 @@ public class EliminationTests
     public void aLineOfThreeClearsScoresAndCostsOneMove()
     {
         build("RRBR", "GCRY", "CYGC", "YYGY");
-        click(3, 3);
-        click(2, 3);
+        tap(3, 3);
+        tap(2, 3);
         Engine.Run(3);
 
         Assert.Equal("...Blue", tag(0, 3) + tag(1, 3) + tag(2, 3) + tag(3, 3));
