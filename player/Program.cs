@@ -30,6 +30,8 @@ public static class Program
 		"scroll D              turn the mouse wheel by D",
 		"show                  what the screen shows: scene, open panels, labels, buttons, board",
 		"scene | panels | labels | buttons | board   one part of it",
+		"pictures              the pictures (textures) shown",
+		"audio                 what is heard: each sound source (its clip if playing) and volume, and the volume of UI sounds",
 		"pref KEY              a stored value (PlayerPrefs; the game's encrypted keys are read through the game)",
 		"end of input ends the game",
 	};
@@ -290,6 +292,12 @@ public static class Program
 		case "board":
 			board();
 			break;
+		case "pictures":
+			pictures();
+			break;
+		case "audio":
+			audio();
+			break;
 		case "pref":
 			pref(w[1]);
 			break;
@@ -410,6 +418,15 @@ public static class Program
 		}
 	}
 
+	static void pictures()
+	{
+		foreach (UITexture c in shown<UITexture>()) {
+			if (c.mainTexture != null && c.alpha > 0f) {
+				say("picture " + c.transform.parent.name + "/" + c.name + ": " + c.mainTexture.name);
+			}
+		}
+	}
+
 	static void buttons()
 	{
 		foreach (UIButton c in shown<UIButton>()) {
@@ -450,6 +467,14 @@ public static class Program
 		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
 		Effect e = t.effect;
 		return s + (e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "");
+	}
+
+	static void audio()
+	{
+		foreach (AudioSource a in shown<AudioSource>()) {
+			say("audio " + a.name + ": " + (a.isPlaying ? a.clip.name + " playing" : "silent") + ", volume " + a.volume.ToString(CultureInfo.InvariantCulture));
+		}
+		say("audio UI sounds volume " + NGUITools.soundVolume.ToString(CultureInfo.InvariantCulture));
 	}
 
 	static void pref(string key)
