@@ -188,7 +188,7 @@ public class ServerJobs
         try
         {
             Play.fresh();
-            Play.run("click goNextLevel", "click jump", "wait 3", "click getTheGift", "click closeTips");
+            Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click getTheGift", "click closeTips");
             GlobeData_UI gdu = GlobeData_UI.GetInstance;
             int money = gdu.pullIntData(KeyType.MONEY);
             Play.run("click callTheEveryDayReward", "wait 1", "click getEveryDayReward");
