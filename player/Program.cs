@@ -58,6 +58,9 @@ public static class Program
 	public static string start()
 	{
 		Engine.log = Environment.GetEnvironmentVariable("PLAYER_LOG") == "1";
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) {
+			Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1"); // the game server is looked for on this machine only
+		}
 		Engine.Reset();
 		resetStatics();
 		Scenes.register();
