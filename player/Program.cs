@@ -30,6 +30,8 @@ public static class Program
 		"scroll D              turn the mouse wheel by D",
 		"show                  what the screen shows: scene, open panels, labels, buttons, board",
 		"scene | panels | labels | buttons | board   one part of it",
+		"sprites               the pictures shown (sprites and textures not faded out)",
+		"camera                where the main camera looks (x y) and its size",
 		"pref KEY              a stored value (PlayerPrefs; the game's encrypted keys are read through the game)",
 		"end of input ends the game",
 	};
@@ -290,6 +292,15 @@ public static class Program
 		case "board":
 			board();
 			break;
+		case "sprites":
+			sprites();
+			break;
+		case "camera":
+			Camera cam = Camera.main;
+			if (cam != null) {
+				say(string.Format(CultureInfo.InvariantCulture, "camera {0:0.#} {1:0.#} size {2:0.#}", cam.transform.position.x, cam.transform.position.y, cam.orthographicSize));
+			}
+			break;
 		case "pref":
 			pref(w[1]);
 			break;
@@ -421,6 +432,18 @@ public static class Program
 			object alpha = member(c, "alpha");
 			if (!string.IsNullOrEmpty(text) && (alpha == null || (float)alpha > 0f)) {
 				say("label " + c.transform.parent.name + "/" + c.name + ": " + text.Replace("\n", " "));
+			}
+		}
+	}
+
+	static void sprites()
+	{
+		foreach (string t in new string[] { "UISprite", "UITexture" }) {
+			foreach (Component c in shown(t)) {
+				object name = member(c, "spriteName");
+				if ((float)member(c, "alpha") > 0f) {
+					say("sprite " + c.transform.parent.name + "/" + c.name + (string.IsNullOrEmpty((string)name) ? "" : ": " + name));
+				}
 			}
 		}
 	}

@@ -144,7 +144,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		GameObject map = obj("Map", null);
-		Camera cam = camera("MapCamera", map, 480f);
+		Camera cam = camera("MapCamera", map, 240f);
 		Component cc = add(cam.gameObject, "CameraCtrl");
 		set(cc, "bottomRight", obj("bottomRight", map).transform);
 		set(cc, "topLeft", obj("topLeft", map).transform);
@@ -168,8 +168,8 @@ public static class Scenes
 			node.GetComponent<Collider>().enabled = false;
 			big.SetValue(comp(node, "UIButton"), i);
 			locks[i] = obj("lock", node);
-			child(locks[i], "left");
-			child(locks[i], "right");
+			add(child(locks[i], "left"), "UISprite");
+			add(child(locks[i], "right"), "UISprite");
 		}
 		set(ctrl, "bigLevelMap", big);
 		set(ctrl, "levelLock", locks);
@@ -179,10 +179,12 @@ public static class Scenes
 		set(comp(bubble, "GoToLevel"), "qiPaoAni", obj("qiPaoAni", bubble, "eff_qipao"));
 		button(bubble, comp(bubble, "GoToLevel"), "getMyLevel");
 		button(bubble, ctrl, "showStartGameData");
+		set(comp(bubble, "GoToLevel"), "myLock", obj("myLock", bubble, "UISprite"));
 		par.SetActive(false);
 		set(ctrl, "levelButtonPar", par.transform);
 		set(ctrl, "smallLevel", comp(button(obj("smallLevel", map), ctrl, "falseTheLevel"), "UIButton"));
 		set(ctrl, "bossButton", comp(button(obj("bossButton", map), ctrl, "showBossLevel"), "UIButton"));
+		set(ctrl, "myBossLock", obj("myBossLock", field(ctrl, "bossButton"), "UISprite"));
 		field(ctrl, "bossButton").SetActive(false);
 		GameObject steps = obj("levelBack_CatStepOfMap", map);
 		for (int i = 0; i < 3; i++) {
@@ -202,6 +204,11 @@ public static class Scenes
 
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
 		buttons(guide, child(guide.gameObject, "buttons"));
+		foreach (Component c in new Component[] { big.GetValue(0) as Component, comp(bubble, "UIButton") }) {
+			call(c, "onClick", guide, "leadStart");
+		}
+		set(guide, "handG", obj("handG", guide.gameObject, "UISprite"));
+		set(guide, "handG_Scene", obj("handG_Scene", guide.gameObject, "UISprite"));
 		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
 		buttons(add(obj("SevenTask", ui), "SevenTask"), child(ui, "SevenTask/buttons"));
 		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"));
@@ -213,9 +220,15 @@ public static class Scenes
 		}
 		items(shop, box, cash, week);
 		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
+		call(comp(field(ctrl, "getStarsRewardButton"), "UIButton"), "onClick", ctrl, "getTheStarsRewardNow");
 		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton starsRewardTips getStarsRewardButton");
 		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
-		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskSprite myTaskTipsLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
+		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
+		for (int i = 0; i < 3; i++) {
+			GameObject goal = ((GameObject[])get(ctrl, "myTaskObjs"))[i];
+			into(((Component)((Array)get(ctrl, "myTaskSprite")).GetValue(i)).gameObject, goal);
+			into(((Component)((Array)get(ctrl, "myTaskTipsLabel")).GetValue(i)).gameObject, goal);
+		}
 		inside(ctrl, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
 		inside(ctrl, "rankObjs", "refreshObj refreshRankLabel friends worlds rankButtons");
 		inside(ctrl, "shopAllObjs", "shopSlectSprite boxSlectSprite whiteTipOfButton");
@@ -238,7 +251,7 @@ public static class Scenes
 				go.SetActive(false);
 			}
 		}
-		child(field(ctrl, "numsCanGetStarsReard"), "redDot");
+		add(child(field(ctrl, "numsCanGetStarsReard"), "redDot"), "UISprite");
 		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
 		button(sign, ctrl, "callTheEveryDayReward");
 		add(sign, "OnClickSetTargetPos");
@@ -248,6 +261,11 @@ public static class Scenes
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
 		buttons(ctrl, child(ctrl.gameObject, "buttons"));
+		call(comp(child(ctrl.gameObject, "buttons/startGame"), "UIButton"), "onClick", guide, "leadStart");
+		inside(guide, "guidetG", "showLabel");
+		foreach (string f in new string[] { "handG", "handG_Scene", "guidetG", "gnb", "labelAny", "TextureToolsExplain" }) {
+			field(guide, f).SetActive(false);
+		}
 		fillAll();
 	}
 
