@@ -423,12 +423,10 @@ public static class Program
 
 	static void sprites()
 	{
-		foreach (string t in new string[] { "UISprite", "UITexture" }) {
-			foreach (Component c in shown(t)) {
-				object name = member(c, "spriteName");
-				if ((float)member(c, "alpha") > 0f) {
-					say("sprite " + c.transform.parent.name + "/" + c.name + (string.IsNullOrEmpty((string)name) ? "" : ": " + name));
-				}
+		foreach (UIWidget c in shown<UIWidget>()) {
+			if ((c is UISprite || c is UITexture) && c.alpha > 0f) {
+				string name = c is UISprite ? ((UISprite)c).spriteName : null;
+				say("sprite " + c.transform.parent.name + "/" + c.name + (string.IsNullOrEmpty(name) ? "" : ": " + name));
 			}
 		}
 	}

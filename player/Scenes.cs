@@ -196,8 +196,8 @@ public static class Scenes
 
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
 		buttons(guide, child(guide.gameObject, "buttons"));
-		foreach (Component c in new Component[] { big.GetValue(0) as Component, comp(bubble, "UIButton") }) {
-			call(c, "onClick", guide, "leadStart");
+		foreach (UIButton b in new UIButton[] { (UIButton)big.GetValue(0), bubble.GetComponent<UIButton>() }) {
+			b.onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
 		}
 		set(guide, "handG", obj("handG", guide.gameObject, "UISprite"));
 		set(guide, "handG_Scene", obj("handG_Scene", guide.gameObject, "UISprite"));
@@ -212,7 +212,7 @@ public static class Scenes
 		}
 		items(shop, box, cash, week);
 		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
-		call(comp(field(ctrl, "getStarsRewardButton"), "UIButton"), "onClick", ctrl, "getTheStarsRewardNow");
+		field(ctrl, "getStarsRewardButton").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)ctrl, "getTheStarsRewardNow"));
 		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton starsRewardTips getStarsRewardButton");
 		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
 		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
@@ -253,7 +253,7 @@ public static class Scenes
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
 		buttons(ctrl, child(ctrl.gameObject, "buttons"));
-		call(comp(child(ctrl.gameObject, "buttons/startGame"), "UIButton"), "onClick", guide, "leadStart");
+		child(ctrl.gameObject, "buttons/startGame").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
 		inside(guide, "guidetG", "showLabel");
 		foreach (string f in new string[] { "handG", "handG_Scene", "guidetG", "gnb", "labelAny", "TextureToolsExplain" }) {
 			field(guide, f).SetActive(false);
