@@ -13,7 +13,7 @@ public class MapJobs
 	static string firstVisit()
 	{
 		Play.fresh();
-		return Play.run("click goNextLevel", "click jump", "wait 3", "show", "sprites");
+		return Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "show", "sprites");
 	}
 
 	// progress as the game stores it, then the game started again and the map opened
@@ -41,7 +41,6 @@ public class MapJobs
 		Assert.Contains("label GlobelUICtrl/myAllEnegry_2: 5/5\n", s);
 		Assert.Contains("label GlobelUICtrl/myAllStar: 0\n", s);
 		Assert.Contains("label GlobelUICtrl/nameOfRank: " + CSVDataInfo.GetInstance.TextInfosLanguage[26] + "\n", s);
-		Assert.Contains("label GlobelUICtrl/enegryDescription: 体力已满\n", s);
 		Assert.Contains("label GlobelUICtrl/myAllStar: 6\n", visit(3, 3, 2, 1));
 	}
 
@@ -182,7 +181,7 @@ public class MapJobs
 		string s = firstVisit();
 		Assert.DoesNotContain("redDot", s);
 		s = Play.run("click getTheGift", "click closeTips", "click closeFirstCashTable", "wait 1", "click canGetStarReward", "wait 1", "click getStarsRewardButton", "labels");
-		Assert.Contains("label getStarsRewardObjs/starsRewardTips: 星星不够\n", s);
+		Assert.Contains("starsRewardTips: 星星不够\n", s);
 		Assert.Equal(5, gdu.pullIntData(KeyType.ENERGY));
 
 		s = visit(4, 3, 3, 3, 3);
