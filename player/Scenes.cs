@@ -136,7 +136,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		GameObject map = obj("Map", null);
-		Camera cam = camera("MapCamera", map, 480f);
+		Camera cam = camera("MapCamera", map, 240f);
 		Component cc = add(cam.gameObject, "CameraCtrl");
 		set(cc, "bottomRight", obj("bottomRight", map).transform);
 		set(cc, "topLeft", obj("topLeft", map).transform);
@@ -160,8 +160,8 @@ public static class Scenes
 			node.GetComponent<Collider>().enabled = false;
 			big.SetValue(comp(node, "UIButton"), i);
 			locks[i] = obj("lock", node);
-			child(locks[i], "left");
-			child(locks[i], "right");
+			add(child(locks[i], "left"), "UISprite");
+			add(child(locks[i], "right"), "UISprite");
 		}
 		set(ctrl, "bigLevelMap", big);
 		set(ctrl, "levelLock", locks);
@@ -171,10 +171,12 @@ public static class Scenes
 		set(comp(bubble, "GoToLevel"), "qiPaoAni", obj("qiPaoAni", bubble, "eff_qipao"));
 		button(bubble, comp(bubble, "GoToLevel"), "getMyLevel");
 		button(bubble, ctrl, "showStartGameData");
+		set(comp(bubble, "GoToLevel"), "myLock", obj("myLock", bubble, "UISprite"));
 		par.SetActive(false);
 		set(ctrl, "levelButtonPar", par.transform);
 		set(ctrl, "smallLevel", comp(button(obj("smallLevel", map), ctrl, "falseTheLevel"), "UIButton"));
 		set(ctrl, "bossButton", comp(button(obj("bossButton", map), ctrl, "showBossLevel"), "UIButton"));
+		set(ctrl, "myBossLock", obj("myBossLock", field(ctrl, "bossButton"), "UISprite"));
 		field(ctrl, "bossButton").SetActive(false);
 		GameObject steps = obj("levelBack_CatStepOfMap", map);
 		for (int i = 0; i < 3; i++) {
@@ -194,6 +196,11 @@ public static class Scenes
 
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
 		buttons(guide, child(guide.gameObject, "buttons"));
+		foreach (UIButton b in new UIButton[] { (UIButton)big.GetValue(0), bubble.GetComponent<UIButton>() }) {
+			b.onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
+		}
+		set(guide, "handG", obj("handG", guide.gameObject, "UISprite"));
+		set(guide, "handG_Scene", obj("handG_Scene", guide.gameObject, "UISprite"));
 		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
 		toggle(ctrl, "myMusic", "changTheMusic");
 		toggle(ctrl, "mySound", "changTheSound");
@@ -207,9 +214,15 @@ public static class Scenes
 		}
 		items(shop, box, cash, week);
 		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
+		field(ctrl, "getStarsRewardButton").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)ctrl, "getTheStarsRewardNow"));
 		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton getStarsRewardButton");
 		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
-		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskSprite myTaskTipsLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
+		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
+		for (int i = 0; i < 3; i++) {
+			GameObject goal = ((GameObject[])get(ctrl, "myTaskObjs"))[i];
+			into(((Component)((Array)get(ctrl, "myTaskSprite")).GetValue(i)).gameObject, goal);
+			into(((Component)((Array)get(ctrl, "myTaskTipsLabel")).GetValue(i)).gameObject, goal);
+		}
 		inside(ctrl, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
 		inside(ctrl, "rankObjs", "refreshObj refreshRankLabel friends worlds rankButtons");
 		inside(ctrl, "shopAllObjs", "shopSlectSprite boxSlectSprite whiteTipOfButton");
@@ -232,7 +245,7 @@ public static class Scenes
 				go.SetActive(false);
 			}
 		}
-		child(field(ctrl, "numsCanGetStarsReard"), "redDot");
+		add(child(field(ctrl, "numsCanGetStarsReard"), "redDot"), "UISprite");
 		Array tabs = (Array)get(ctrl, "rankButtons");
 		button(((Component)tabs.GetValue(0)).gameObject, ctrl, "showTheRank");
 		button(((Component)tabs.GetValue(1)).gameObject, ctrl, "showTheRank_World");
@@ -245,6 +258,11 @@ public static class Scenes
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
 		buttons(ctrl, child(ctrl.gameObject, "buttons"), "changTheMusic", "changTheSound");
+		child(ctrl.gameObject, "buttons/startGame").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
+		inside(guide, "guidetG", "showLabel");
+		foreach (string f in new string[] { "handG", "handG_Scene", "guidetG", "gnb", "labelAny", "TextureToolsExplain" }) {
+			field(guide, f).SetActive(false);
+		}
 		fillAll();
 	}
 
