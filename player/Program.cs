@@ -465,7 +465,8 @@ public static class Program
 	}
 
 	// the board as a grid of tiles, top row first: R O Y G C B the colours, J jewel, W crate, K boy or girl,
-	// N an empty or blocked tile, . no tile; a striped tile ends in - or |, a bomb in *, a jewel effect in +
+	// N an empty or blocked tile, . no tile; a striped tile ends in - or |, a bomb in *, a jewel effect in +;
+	// a tile that bobs as the hint ends in ^
 	static void board()
 	{
 		CalControl cal = Object.FindObjectOfType<CalControl>();
@@ -489,7 +490,8 @@ public static class Program
 		string tag = t.tag;
 		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
 		Effect e = t.effect;
-		return s + (e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "");
+		return s + (e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "")
+			+ (t.qp != null && t.qp.animation != null && t.qp.animation.isPlaying ? "^" : "");
 	}
 
 	static void audio()

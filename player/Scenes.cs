@@ -311,7 +311,7 @@ public static class Scenes
 		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		buttons(guide, child(guide.gameObject, "buttons"));
-		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		Component freeContinue = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
 		toggle(ui_, "myMusic", "changTheMusic");
 		toggle(ui_, "mySound", "changTheSound");
 		fillAll();
@@ -380,6 +380,10 @@ public static class Scenes
 			t.gameObject.SetActive(false);
 		}
 		((AudioSource)get(sound, "audioSourceBG")).loop = true;
+		((AudioSource)get(sound, "audioSourceBGLimit")).clip = new AudioClip { name = "bg_Limit" };
+		// the time (0) and moves (1) labels pulse when few are left; the free-continue hand turns between two pictures
+		set(get(comp(game.transform.Find("CalLimitCondition").gameObject, "CalLimitCondition"), "animS"), "uilabels", new UILabel[] { (UILabel)get(ui_, "myTime"), (UILabel)get(ui_, "myStep") });
+		set(get(freeContinue, "puisa"), "spritNames", new string[] { "hand0", "hand1" });
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
@@ -390,6 +394,12 @@ public static class Scenes
 		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
 		prefabs(jewel, "angel_pre", "spr_pre");
 		buttons(ui_, child(ui_.gameObject, "buttons"), "changTheMusic", "changTheSound");
+		// the pause window's speeds are radio buttons; closing it puts the chosen speed back
+		foreach (Component t in (Array)get(ui_, "speedToggle")) {
+			set(t, "group", 1);
+			send(t.gameObject, "changeTheGameSpeed_" + t.name.Substring(t.name.Length - 1));
+		}
+		button(child(ui_.gameObject, "buttons/endStopTheGame"), ui_, "changeTheGameSpeedStates");
 		fillAll();
 	}
 

@@ -190,6 +190,23 @@ public class EliminationTests
     }
 
     [Fact]
+    public void fiveInARowMakesAColourBombAndAnLMakesABomb()
+    {
+        build("GCYCG", "RRBRR", "CYRYC");
+        drag(2, 0, 2, 1);
+        Assert.Equal("Jewel", tag(2, 1));
+        Assert.Equal(Effect.RemoveOnekindElement, board.elements_self[2, 1].effect);
+        Assert.Equal(score(5), calS.integral);
+
+        build("GRBC", "CRGB", "RYRR", "BGCG");
+        drag(0, 1, 1, 1);
+        Assert.Equal("Red", tag(1, 1));
+        Assert.Equal(Effect.ExplodeElement, board.elements_self[1, 1].effect);
+        Assert.Equal(score(5), calS.integral);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
     public void fallingTilesThatMakeALineClearInTurn()
     {
         build("YGCB", "YCBG", "RRBR", "YGCY", "BBGB");

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 15: playing a level from start to result, through the player.
+public class LevelJobs
+{
+    // a new player from the intro story to the map; with progress stored (levels passed, guides seen) the game
+    // is started again on it; then the level is chosen on the first big map and started (its tiles of a fixed seed)
+    static string enter(int level, int passed = 0)
+    {
+        Play.fresh();
+        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        if (passed > 0) {
+            GlobeData_UI.GetInstance.setInt("MaxLevel", passed);
+            GlobeData_UI.GetInstance.setInt("guidetN", 44);
+            Play.restart();
+            Play.run("click goNextLevel", "wait 3");
+        }
+        UnityEngine.Random.seed = level;
+        return Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/" + (level - 1), "wait 1", "click startGame", "wait 1", "show");
+    }
+
+    static List<string> rows()
+    {
+        return Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Select(l => string.Concat(l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => t[0]))).ToList();
+    }
+
+    // the first swap that lines up three of a colour not in avoid: from the bottom row up, or from the top row down
+    // (fewer tiles fall, fewer lines follow)
+    static string move(bool fromTop = false, string avoid = "")
+    {
+        List<string> b = rows();
+        int h = b.Count, w = b[0].Length;
+        Func<int, int, char> at = (i, j) => i < 0 || j < 0 || i >= w || j >= h ? '.' : b[h - 1 - j][i];
+        for (int r = 0; r < h; r++) {
+            int j = fromTop ? h - 1 - r : r;
+            for (int i = 0; i < w; i++) {
+                for (int d = 0; d < 2; d++) {
+                    int k = i + 1 - d, l = j + d;
+                    char x = at(i, j), y = at(k, l);
+                    if ("ROYGCB".IndexOf(x) < 0 || "ROYGCB".IndexOf(y) < 0 || x == y) {
+                        continue;
+                    }
+                    Func<int, int, char> s = (p, q) => p == i && q == j ? y : p == k && q == l ? x : at(p, q);
+                    bool lx = lined(s, i, j), ly = lined(s, k, l);
+                    if ((lx || ly) && !(lx && avoid.IndexOf(y) >= 0) && !(ly && avoid.IndexOf(x) >= 0)) {
+                        return i + " " + j + " " + k + " " + l;
+                    }
+                }
+            }
+        }
+        return null;
+    }
+
+    static bool lined(Func<int, int, char> at, int i, int j)
+    {
+        char c = at(i, j);
+        Func<int, int, int> run = (dx, dy) => {
+            int n = 0;
+            for (int s = 1; at(i + dx * s, j + dy * s) == c; s++) {
+                n++;
+            }
+            return n;
+        };
+        return run(1, 0) + run(-1, 0) >= 2 || run(0, 1) + run(0, -1) >= 2;
+    }
+
+    // drags the tiles of a move, then waits until the board stops changing
+    static void swap(string move)
+    {
+        Play.run("swap " + move);
+        for (int n = 0; n < 10 && Play.run("board") != Play.run("wait 1", "board"); n++) {
+        }
+    }
+
+    // each move the first that lines up three (with the free continues when the moves run out), until the result
+    static string playToTheResult()
+    {
+        for (int n = 0; n < 80 && !Play.run("panels").Contains("winOrLose"); n++) {
+            if (Play.run("panels").Contains("purchseBefor")) {
+                Play.run("click continueMyGame", "wait 1");
+            }
+            string m = move();
+            if (m == null) {
+                Play.run("wait 1");
+            } else {
+                swap(m);
+            }
+        }
+        return Play.run("wait 3", "show", "sprites");
+    }
+
+    static int number(string screen, string label)
+    {
+        return int.Parse(Regex.Match(screen, Regex.Escape(label) + @": ([\d,]+)").Groups[1].Value.Replace(",", ""));
+    }
+
+    // the seconds left on a time-limited level
+    static int clock(string screen)
+    {
+        Match m = Regex.Match(screen, @"myTime: (\d+):(\d+)");
+        return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value);
+    }
+
+    [Fact]
+    public void enteringALevelBuildsItsBoardFromTheMapShowsTheGoalsThenStarts()
+    {
+        string s = enter(1);
+        Assert.Contains("scene xiao3", s);
+        Assert.Contains("board 7x7\n", s);
+        Assert.Contains("row 0: G G R Y G G O\n", s);
+        Assert.Contains("label GameUICtrl/myStep: 20\n", s);
+        Assert.Contains("label GameUICtrl/scoreTaskLabel: 900\n", s);
+        Assert.Contains("label taskTipsObj/nameOfTaskTips: 完成所有目标就能过关！\n", s);
+        Assert.Contains("label GameUICtrl/myStep: 20\n", Play.run("swap 1 0 2 0", "wait 1", "labels"));
+
+        s = Play.run("wait 10", "click skipButton", "swap 1 0 2 0", "wait 3", "labels");
+        Assert.DoesNotContain("taskTipsObj", s);
+        Assert.Contains("label GameUICtrl/myStep: 19\n", s);
+    }
+
+    [Fact]
+    public void swappingNeighboursByDragOrTwoClicksClearsALineScoresAndRefillsAndANoLineSwapGoesBack()
+    {
+        enter(1);
+        Play.run("wait 10", "click skipButton");
+        string before = Play.run("board");
+        string s = Play.run("swap 0 0 0 1", "wait 2", "board", "labels");
+        Assert.Contains(before, s);
+        Assert.Contains("label GameUICtrl/myStep: 20\n", s);
+        Assert.Contains("label GameUICtrl/myScore: 0\n", s);
+
+        s = Play.run("swap 1 0 2 0", "wait 3", "board", "labels");
+        Assert.Contains("label GameUICtrl/myStep: 19\n", s);
+        Assert.True(number(s, "myScore") >= 60);
+        Assert.DoesNotContain(" .", s);
+        Assert.DoesNotContain("row 0: G G R Y G G O\n", s);
+
+        int score = number(s, "myScore");
+        string[] m = move().Split(' ');
+        s = Play.run("cell " + m[0] + " " + m[1], "cell " + m[2] + " " + m[3], "wait 3", "board", "labels");
+        Assert.Contains("label GameUICtrl/myStep: 18\n", s);
+        Assert.True(number(s, "myScore") > score);
+        Assert.DoesNotContain(" .", s);
+        Assert.DoesNotContain("error", s);
+    }
+
+    [Fact]
+    public void movesCountDownWithAWarningAtFiveLeftAndAnIdleBoardShowsAHint()
+    {
+        enter(13, 12);
+        Play.run("wait 9");
+        // lines near the top, so the mouse of the goal stays up
+        for (int left = 25; left > 5; left--) {
+            Assert.Contains("label GameUICtrl/myStep: " + left + "\n", Play.run("labels"));
+            swap(move(true));
+        }
+        string s = Play.run("wait 2", "labels", "board", "audio");
+        Assert.Contains("label GameUICtrl/myStep: 5\n", s);
+        Assert.DoesNotContain("^", s);
+        Assert.Matches("audio audioSourceBGLimit: bg_Limit playing, volume 0\\.[1-9]", s);
+        Assert.Contains("^", Play.run("wait 4", "board"));
+    }
+
+    [Fact]
+    public void reachingTheGoalsWinsTurnsTheLeftMovesIntoBonusAndStoresStarsScoreAndMaxLevel()
+    {
+        enter(1);
+        Play.run("wait 10", "click skipButton");
+        Assert.Contains("pref energy = 4", Play.run("pref energy"));
+        int left = 0, score = 0;
+        for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
+            string l = Play.run("swap " + move(), "wait 1", "labels");
+            left = number(l, "myStep");
+            score = number(l, "myScore");
+            Play.run("wait 2");
+        }
+        string s = Play.run("wait 5", "show", "sprites");
+        int final = number(s, "thisTimeScore(Clone)");
+        Assert.True(final >= score + 1000 * left);
+        Assert.Contains("label GameUICtrl/myStep: 0\n", s);
+        Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
+        Assert.Contains("sprite starsObjs(Clone)/2\n", s);
+        Assert.Contains("pref MaxLevel = 1", Play.run("pref MaxLevel"));
+        Assert.Contains("pref StarsInSignleLevel = 3", Play.run("pref StarsInSignleLevel"));
+        Assert.Contains("pref ScoreInSignleLevel = " + final, Play.run("pref ScoreInSignleLevel"));
+        Assert.Contains("pref energy = 5", Play.run("pref energy"));
+
+        s = Play.run("click goNextLevel", "wait 1", "show");
+        Assert.Contains("panel goStartGameTab(Clone)\n", s);
+        Assert.Contains("label 0/myLevel(Clone): 2\n", s);
+        s = Play.run("click startGame", "wait 3", "show");
+        Assert.DoesNotContain("winOrLose", s);
+        Assert.Contains("label GameUICtrl/myStep: 20\n", s);
+        Assert.Contains("label GameUICtrl/myScore: 0\n", s);
+    }
+
+    [Fact]
+    public void runningOutOfTimeOffersThreeFreeContinuesThenOneForCoinsAndOtherwiseLoses()
+    {
+        enter(14, 13);
+        string s = Play.run("wait 9", "swap " + move(true, "G"), "wait 3", "labels");
+        Assert.Contains("label GameUICtrl/myTime: 01:2", s);
+        s = Play.run("wait 74", "labels", "audio");
+        Assert.Contains("label GameUICtrl/myTime: 00:1", s);
+        Assert.Matches("audio audioSourceBGLimit: bg_Limit playing, volume 0\\.[1-9]", s);
+
+        for (int free = 3; free > 0; free--) {
+            s = Play.run("wait 20", "panels", "labels");
+            Assert.Contains("panel purchseBefor\n", s);
+            Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 免费\n", s);
+            Assert.Contains("label purchseBefor/timeLastNumbersLabel: " + free + "\n", s);
+            s = Play.run("click continueMyGame", "wait 1", "panels", "labels");
+            Assert.DoesNotContain("purchseBefor", s);
+            Assert.Contains("label GameUICtrl/myTime: 00:1", s);
+        }
+        s = Play.run("wait 20", "labels");
+        Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 2\n", s);
+        Assert.DoesNotContain("timeLastNumbersLabel", s);
+        Assert.Contains("panel notEnoughMoneyObjs\n", Play.run("click continueMyGame", "wait 1", "panels"));
+
+        s = Play.run("click closeTheNotEnoughMoneyObjs", "click loseTheGame", "wait 2", "show", "sprites");
+        Assert.Contains("panel winOrLose(Clone)\n", s);
+        Assert.DoesNotContain("purchseBefor", s);
+        Assert.Contains("label 0/curLevel(Clone): 14\n", s);
+        Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao_an\n", s);
+        Assert.DoesNotContain("starsObjs", s);
+        Assert.Contains("pref MaxLevel = 13", Play.run("pref MaxLevel"));
+
+        s = Play.run("click againThisLevel", "wait 3", "show");
+        Assert.DoesNotContain("winOrLose", s);
+        Assert.Contains("label GameUICtrl/myTime: 01:30\n", s);
+        Assert.Contains("label GameUICtrl/myTask0: 25\n", s);
+    }
+
+    [Fact]
+    public void afterTheFifteenthLevelTheNextIsItsBossAndBackToTheMap()
+    {
+        enter(15, 14);
+        Play.run("wait 9");
+        string s = playToTheResult();
+        Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
+        s = Play.run("click goNextLevel", "wait 3", "scene", "buttons");
+        Assert.Contains("scene LevelSelectMap", s);
+        Assert.Contains("button Map/bossButton\n", s);
+        s = Play.run("click bossButton", "wait 1", "click startGame", "wait 3", "show");
+        Assert.Contains("board 8x8\n", s);
+        Assert.Contains("label GameUICtrl/myStep: 30\n", s);
+        Assert.Contains("label GameUICtrl/myTask0: 12\n", s);
+        Assert.Contains("scene LevelSelectMap", Play.run("click stopTheGame", "click endGame", "wait 3", "scene"));
+    }
+
+    [Fact]
+    public void pauseStopsTheGameAndItsSpeedSetsHowFastTimeRuns()
+    {
+        enter(8, 7);
+        Play.run("wait 9", "swap " + move(), "wait 1");
+        string s = Play.run("click stopTheGame", "wait 1", "panels", "labels");
+        Assert.Contains("panel stopTabObjs\n", s);
+        int t = clock(s);
+        Assert.Equal(t, clock(Play.run("wait 5", "labels")));
+        s = Play.run("click speedToggle2", "click endStopTheGame", "wait 5", "panels", "labels");
+        Assert.DoesNotContain("stopTabObjs", s);
+        Assert.InRange(clock(s), t - 11, t - 9);
+    }
+}
