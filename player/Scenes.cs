@@ -136,7 +136,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		GameObject map = obj("Map", null);
-		Camera cam = camera("MapCamera", map, 240f);
+		Camera cam = camera("MapCamera", map, 480f);
 		Component cc = add(cam.gameObject, "CameraCtrl");
 		set(cc, "bottomRight", obj("bottomRight", map).transform);
 		set(cc, "topLeft", obj("topLeft", map).transform);

@@ -20,11 +20,11 @@ namespace UnityEngine
         static void Read()
         {
             if (m_width > 0) return;
-            string s = Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "960x640";
+            string s = Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "640x960";
             string[] p = s.Split('x', 'X');
-            if (p.Length != 2 || !int.TryParse(p[0], out m_width) || !int.TryParse(p[1], out m_height)) { m_width = 960; m_height = 640; }
+            if (p.Length != 2 || !int.TryParse(p[0], out m_width) || !int.TryParse(p[1], out m_height)) { m_width = 640; m_height = 960; }
         }
-        // GAME_SCREEN: "WIDTHxHEIGHT" in pixels (default 960x640).
+        // GAME_SCREEN: "WIDTHxHEIGHT" in pixels (default 640x960, the game is portrait).
         public static int width { get { Read(); return m_width; } }
         public static int height { get { Read(); return m_height; } }
         public static float dpi { get { return 160f; } }

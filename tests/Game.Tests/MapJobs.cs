@@ -152,10 +152,10 @@ public class MapJobs
 			firstVisit();
 			float[] c = camera(Play.run("click getTheGift", "click closeTips", "click closeFirstCashTable", "wait 1", "camera"));
 			Assert.True(camera(Play.run("drag 480 320 480 100", "wait 2", "camera"))[1] > c[1] + 100f);
-			Assert.Contains("camera -40 -350 size 240\n", Play.run("drag 480 100 480 600", "drag 480 100 480 600", "drag 480 100 900 100", "wait 2", "camera"));
-			Assert.Equal(190f, camera(Play.run("scroll 1", "wait 1", "camera"))[2]);
-			Assert.Equal(60f, camera(Play.run("scroll 10", "wait 1", "camera"))[2]);
-			Assert.Contains("camera 40 -350 size 240\n", Play.run("scroll -10", "wait 1", "drag 900 100 100 100", "wait 2", "camera"));
+			Assert.Contains("camera -80 -110 size 480\n", Play.run("drag 480 100 480 600", "drag 480 100 480 600", "drag 480 100 900 100", "wait 2", "camera"));
+			Assert.Equal(430f, camera(Play.run("scroll 1", "wait 1", "camera"))[2]);
+			Assert.Equal(120f, camera(Play.run("scroll 10", "wait 1", "camera"))[2]);
+			Assert.Contains("camera 80 -110 size 480\n", Play.run("scroll -10", "wait 1", "drag 900 100 100 100", "wait 2", "camera"));
 		} finally {
 			Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
 		}
