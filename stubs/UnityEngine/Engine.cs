@@ -337,6 +337,7 @@ namespace UnityEngine
             int index = pendingLevel;
             AsyncOperation op = pendingOp;
             pendingLevel = -1; pendingOp = null;
+            bool first = Application.m_loadedLevel < 0;
             foreach (GameObject go in AllObjects()) if (go.transform.parent == null && !go.dontDestroy) DestroyNow(go);
             all.RemoveAll(g => g.destroyed);
             scripts.RemoveAll(s => s.destroyed);
@@ -353,8 +354,9 @@ namespace UnityEngine
                         if (c is MonoBehaviour) ((MonoBehaviour)c).DoAwake();
                         else AutoPlay(c);
                     }
+            // not for the first scene of a run, as in Unity
             foreach (MonoBehaviour mb in scripts.ToArray())
-                if (!mb.destroyed && mb.m_gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded", index, true);
+                if (!first && !mb.destroyed && mb.m_gameObject.activeInHierarchy) Call(mb, "OnLevelWasLoaded", index, true);
             if (op != null) op.m_done = true;
         }
 
