@@ -82,11 +82,20 @@ public static class Scenes
 		return g;
 	}
 
-	// the shape SetTheShopDataInItems reads in its list's first item (the template)
+	// the shape SetTheShopDataInItems reads in its list's first item (the template); its windows of what was got
+	// and of the confirmation hold their parts and buttons, closed at first
 	static void items(params GameObject[] grids)
 	{
 		foreach (GameObject g in grids) {
-			add(child(field(comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems"), "lableOfTimeLast"), "0"), "UISprite");
+			Component c = comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems");
+			add(child(field(c, "lableOfTimeLast"), "0"), "UISprite");
+			inside(c, "getGoodsObjs", "myGetGoodsSprite myGetDescription goosAllGet goodGet_0 goodGet_1 goodGet_2 myGetDescriptionOfWeek");
+			inside(c, "sureToPurch", "myGoodsSure myMoneySure numDescriptionSure numPriceSure");
+			foreach (string b in new string[] { "closeTheShowOfGoodsGet getGoodsObjs", "closeTheShowOfWeekRewardsGet getGoodsObjs", "surePurchButton sureToPurch", "closeTheSureToPurchse sureToPurch" }) {
+				into(c.transform.Find(b.Split(' ')[0]).gameObject, field(c, b.Split(' ')[1]));
+			}
+			popup(field(c, "getGoodsObjs"));
+			popup(field(c, "sureToPurch"));
 		}
 	}
 
@@ -213,7 +222,7 @@ public static class Scenes
 		}
 		items(shop, box, cash, week);
 		inside(ctrl, "enegryObjs", "black_Enegry enegryPrice_0 enegryPrice_1 enegryPrice_Enough nameEnegryForEver nameEnegryLimit enoughEnegryObjsInPurch");
-		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton starsRewardTips getStarsRewardButton");
+		inside(ctrl, "getStarsRewardObjs", "black_StarsReward myStarsReward starsRewardDescription nameStarsGet nameStarsGetDes numbersStarsRewardAdd nameOfGetRewardButton getStarsRewardButton");
 		inside(ctrl, "everyDayObjs", "black_EveryDay nameOfLabelEveryDayDescription failLabe backGroundOfEveryDay");
 		inside(ctrl, "goStartGameTab", "black_GoToName nameOfNextLevel_0 nameOfNextLevel_1 myLevel myMaxScore scoreTaskLabel myTaskSprite myTaskTipsLabel myTaskObjs myStarsSprite myStarsBackSprite bosObjs goGameenegry");
 		inside(ctrl, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
