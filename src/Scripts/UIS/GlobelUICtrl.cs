@@ -1712,6 +1712,7 @@ public class GlobelUICtrl : MonoBehaviour
 		enoughEnegryObjs.SetActive(false);
 		enoughEnegryObjsInPurch.SetActive(false);
 		myAllEnegry.alpha=1;
+		myAllEnegry_2.alpha=1;
 	}
 
 	void isCheckEnegryNow()
