@@ -1,0 +1,252 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Energy, coins and the shops, played through the player.
+public class ShopJobs
+{
+	// from the menu to the map (the intro story on a first start); the new player's gift taken or left
+	static string toMap(bool gift)
+	{
+		return Play.run("click goNextLevel", "click jump", "wait 3", gift ? "click getTheGift" : "wait 0", "click closeTips", "click closeFirstCashTable", "wait 1");
+	}
+
+	static string startLevel()
+	{
+		return Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "click skipButton", "wait 1");
+	}
+
+	// one swap that makes a line of three, found on the board as it is shown
+	static string move()
+	{
+		char[][] g = Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Reverse().Select(l => l.Substring(l.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => "ROYGCB".Contains(t[0]) ? t[0] : ' ').ToArray()).ToArray();
+		Func<int, int, char> at = (i, j) => j >= 0 && j < g.Length && i >= 0 && i < g[j].Length ? g[j][i] : ' ';
+		Func<int, int, int, int, bool> line = (i, j, di, dj) => Enumerable.Range(-2, 3).Any(k => Enumerable.Range(k, 3).All(n => at(i + n * di, j + n * dj) == at(i, j)));
+		for (int j = 0; j < g.Length; j++) {
+			for (int i = 0; i < g[j].Length; i++) {
+				for (int d = 0; d < 2; d++) {
+					int k = i + 1 - d, l = j + d;
+					char a = at(i, j), b = at(k, l);
+					if (a == ' ' || b == ' ') {
+						continue;
+					}
+					g[j][i] = b;
+					g[l][k] = a;
+					bool made = line(i, j, 1, 0) || line(i, j, 0, 1) || line(k, l, 1, 0) || line(k, l, 0, 1);
+					g[j][i] = a;
+					g[l][k] = b;
+					if (made) {
+						return Play.run("swap " + i + " " + j + " " + k + " " + l, "wait 3");
+					}
+				}
+			}
+		}
+		return "no move\n";
+	}
+
+	static string pref(string key)
+	{
+		return Play.run("pref " + key).Trim();
+	}
+
+	[Fact]
+	public void aLevelTakesOneEnergyAndAWinGivesItBack()
+	{
+		Play.fresh();
+		toMap(true);
+		startLevel();
+		Assert.Equal("pref energy = 4", pref("energy"));
+		for (int i = 0; i < 25 && !Play.run("panels").Contains("winOrLose"); i++) {
+			move();
+		}
+		Assert.Contains("panel winOrLose", Play.run("wait 20", "panels"));
+		Assert.Equal("pref energy = 5", pref("energy"));
+	}
+
+	// a stored last time set back by the game's own setter, as time away from the game leaves it
+	static void setBack(string key, TimeSpan time)
+	{
+		GlobeData_UI.GetInstance.setString(key, (long.Parse(GlobeData_UI.GetInstance.getString(key)) - time.Ticks).ToString());
+	}
+
+	[Fact]
+	public void belowFiveOneComesBackEachHalfHourWithItsCountdownOnTheMapAndInALevel()
+	{
+		Play.fresh();
+		toMap(true);
+		startLevel();
+		move();
+		string map = Play.run("click endGame", "wait 5", "labels");
+		Assert.Contains("myAllEnegry_2: 4/5", map);
+		Assert.Matches("enegryZTime: 29:5[0-9]", map);
+
+		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
+		startLevel();
+		move();
+		string level = Play.run("click againThisLevel", "wait 1", "labels");
+		Assert.Contains("enegryNums_0: 0", level);
+		Assert.Matches("enegryLabel_Description: 29:[0-9][0-9]", level);
+
+		// away until ten seconds before the half hour ends: the countdown goes on and gives one
+		Program.end();
+		setBack("OldTime", TimeSpan.FromSeconds(GlobeData_UI.GetInstance.getInt("OldTimeLeft", 0) - 10));
+		Program.start();
+		Assert.Matches("enegryZTime: 00:0[0-9]", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
+		map = Play.run("wait 10", "labels");
+		Assert.Contains("myAllEnegry_2: 1/5", map);
+		Assert.Matches("enegryZTime: 29:5[0-9]", map);
+	}
+
+	[Fact]
+	public void timeAwayCountsByTheNetworkTimeWhenReachableAndByTheLocalClockWhenNot()
+	{
+		GameServer.Server server = TestServer.start();
+		try {
+			Play.fresh();
+			toMap(true);
+			GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 4);
+			startLevel();
+			move();
+			Play.run("click endGame", "wait 5");
+			Assert.Equal("pref energy = 3", pref("energy"));
+
+			// the network time of the last change is half an hour back; the local clock says no time passed
+			Program.end();
+			setBack("quitTimeKey", TimeSpan.FromMinutes(31));
+			Program.start();
+			Assert.Contains("myAllEnegry_2: 4/5", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
+
+			// no network: the local clock of the last quit counts
+			Environment.SetEnvironmentVariable("GAME_REACHABILITY", "NotReachable");
+			Program.end();
+			setBack("OldTime", TimeSpan.FromMinutes(31));
+			Program.start();
+			Assert.Contains("myAllEnegry_2: 5/5", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_REACHABILITY", null);
+			server.stop();
+		}
+	}
+
+	[Fact]
+	public void energyIsBoughtWithCoinsOnTheMapAndInALevelAndNotWithoutThem()
+	{
+		Play.fresh();
+		toMap(false);
+		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
+		startLevel();
+		move();
+		Assert.Contains("panel enegryObjs", Play.run("click againThisLevel", "wait 1", "panels"));
+		Assert.Contains("panel notEnoughMoneyObjs", Play.run("click purchseEnegry_1", "wait 1", "panels"));
+		Assert.Equal("pref energy = 0", pref("energy"));
+
+		string map = Play.run("click endGame", "wait 5", "click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "show");
+		Assert.Contains("panel notEnoughMoneyObjs", map);
+		Assert.Contains("myAllMoney: 0", map);
+		Assert.Contains("myAllEnegry_2: 0/5", map);
+
+		map = Play.run("click closeTheNotEnoughMoneyObjs", "click getTheGift", "click purchseEnegry_1", "wait 1", "show");
+		Assert.Contains("labelSuccse: 体力+5", map);
+		Assert.Contains("myAllMoney: 1920", map);
+		Assert.Contains("myAllEnegry_2: 5/5", map);
+
+		// in a level with no energy left: bought, and the level starts again
+		Play.run("click closeTips", "wait 1");
+		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
+		startLevel();
+		move();
+		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_1", "wait 1");
+		Assert.Equal("pref money = 1840", pref("money"));
+		Assert.Equal("pref energy = 5", pref("energy"));
+		Play.run("click closeTheGetObjs", "wait 5");
+		Assert.Equal("pref energy = 4", pref("energy"));
+	}
+
+	[Fact]
+	public void unlimitedEnergyBoughtWithCoinsLastsThirtyDaysAndThenEnds()
+	{
+		Play.fresh();
+		toMap(true);
+		Play.run("click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "click closeTips", "wait 1");
+		Assert.Equal("pref energy_inf = 1", pref("energy_inf"));
+		Assert.Equal("pref money = 1500", pref("money"));
+		startLevel();
+		Assert.Equal("pref energy not set", pref("energy"));
+
+		// thirty-one days after the purchase
+		Program.end();
+		setBack(DontDestroyObj.stringOfPurchseenegry_NoInternet, TimeSpan.FromDays(31));
+		Program.start();
+		Assert.Contains("myAllEnegry_2: 5/5", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
+		Assert.Equal("pref energy_inf = 0", pref("energy_inf"));
+		startLevel();
+		Assert.Equal("pref energy = 4", pref("energy"));
+	}
+
+	[Fact]
+	public void theShopAndTheBoxesTakeTheirPriceInCoinsAndAddTheTools()
+	{
+		Play.fresh();
+		toMap(false);
+		string shop = Play.run("click setDataOfTheShopList", "wait 1", "click itemsListShopGrid/1/purchShopGoods", "wait 1", "show");
+		Assert.Contains("label 1/numPrice: 80", shop);
+		Assert.Contains("panel notEnoughMoneyObjs", shop);
+		Assert.Equal("pref tools_shuanxin not set", pref("tools_shuanxin"));
+
+		Play.run("click closeTheNotEnoughMoneyObjs", "click closeTheShopAllObjs", "click getTheGift", "click closeTips", "wait 1");
+		shop = Play.run("click setDataOfTheShopList", "wait 1", "click itemsListShopGrid/1/purchShopGoods", "wait 1", "show");
+		Assert.Contains("panel getGoodsObjs", shop);
+		Assert.Contains("label getGoodsObjs/myGetDescription: x3", shop);
+		Assert.Contains("myAllMoney: 1920", shop);
+		Assert.Equal("pref tools_shuanxin = 3", pref("tools_shuanxin"));
+		Assert.DoesNotContain("panel getGoodsObjs", Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "wait 1", "panels"));
+
+		// the middle box: energy, refresh, hammer and the row tool, three each
+		shop = Play.run("click setDataOfTheBoxList", "wait 1", "click itemsListBoxGrid/1/purchBoxGoods", "wait 1", "show");
+		Assert.Contains("label 1/numPrice: 300", shop);
+		Assert.Contains("myAllMoney: 1620", shop);
+		Assert.Contains("myAllEnegry_2: 8/5", shop);
+		Assert.Equal("pref tools_shuanxin = 6\npref tools_chuizi = 3\npref tools_hengshu = 3\npref tools_jiaohuan not set\n", Play.run("pref tools_shuanxin", "pref tools_chuizi", "pref tools_hengshu", "pref tools_jiaohuan"));
+		Assert.DoesNotContain("panel shopAllObjs", Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click closeTheShopAllObjs", "wait 1", "panels"));
+	}
+
+	static string toCashList()
+	{
+		Play.run("click goNextLevel", "click jump", "wait 3", "click getTheGift", "click closeTips");
+		Assert.Contains("panel firstCashTips", Play.run("panels"));
+		Assert.DoesNotContain("panel firstCashTips", Play.run("click closeFirstCashTable", "wait 1", "panels"));
+		return Play.run("click setDataOfTheCashList", "wait 1", "click itemsListCashGrid/0/purchCashGoods", "wait 1", "show");
+	}
+
+	[Fact]
+	public void coinsAreToppedUpOnlyThroughAPayChannelAndAPaymentThatGoesThrough()
+	{
+		Play.fresh();
+		string map = toCashList();
+		Assert.Contains("label 0/numPrice: 2", map);
+		Assert.Contains("starsRewardTips: 封测版本暂未开通充值", map);
+		Assert.Contains("myAllMoney: 2000", map);
+
+		Environment.SetEnvironmentVariable("GAME_CHANNEL", "0");
+		try {
+			Play.fresh();
+			toCashList();
+			Assert.Contains("myAllMoney: 2000", Play.run("wait 5", "labels"));
+			Assert.False(cn.sharesdk.unity3d.ShareSDK.pay("MM_PAYCODE_002"));
+			Assert.True(cn.sharesdk.unity3d.ShareSDK.pay("MM_PAYCODE_001"));
+			map = Play.run("wait 1", "show");
+			Assert.Contains("label getGoodsObjs/myGetDescription: x400", map);
+			Assert.Contains("myAllMoney: 2400", map);
+
+			Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click itemsListCashGrid/0/purchCashGoods", "wait 1");
+			Assert.True(cn.sharesdk.unity3d.ShareSDK.pay("MM_PAYCODE_001"));
+			Assert.Contains("myAllMoney: 2600", Play.run("wait 1", "labels"));
+
+			// no first top-up offer once topped up
+			Play.restart();
+			Assert.DoesNotContain("firstCashTips", Play.run("wait 1", "click goNextLevel", "wait 2", "panels"));
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
+		}
+	}
+}
