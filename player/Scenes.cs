@@ -21,16 +21,10 @@ public static class Scenes
 	static GameObject uiRoot()
 	{
 		GameObject root = obj("UI Root", null, "UIRoot", "UIPanel");
-		atlas = add(obj("atlas", root), "UIAtlas");
-		Type sd = type("UISpriteData"), cs = type("CalScore");
-		object score = cs == null ? null : cs.GetProperty("GetInstance").GetValue(null);
-		foreach (System.Reflection.FieldInfo f in cs == null || sd == null ? new System.Reflection.FieldInfo[0] : cs.GetFields()) {
+		atlas = obj("atlas", root).AddComponent<UIAtlas>();
+		foreach (System.Reflection.FieldInfo f in typeof(CalScore).GetFields()) {
 			if (f.Name.StartsWith("key_")) {
-				object d = Activator.CreateInstance(sd);
-				set(d, "name", f.GetValue(score));
-				set(d, "width", 64);
-				set(d, "height", 64);
-				((System.Collections.IList)get(atlas, "spriteList")).Add(d);
+				atlas.spriteList.Add(new UISpriteData { name = (string)f.GetValue(CalScore.GetInstance), width = 64, height = 64 });
 			}
 		}
 		root.layer = 5;
@@ -58,8 +52,8 @@ public static class Scenes
 	static void toggle(Component target, string fieldName, string method)
 	{
 		GameObject go = obj(fieldName, target.gameObject, "UIToggle", "BoxCollider");
-		call(comp(go, "UIToggle"), "onChange", target, method);
-		set(target, fieldName, comp(go, "UIToggle"));
+		go.GetComponent<UIToggle>().onChange.Add(new EventDelegate((MonoBehaviour)target, method));
+		set(target, fieldName, go.GetComponent<UIToggle>());
 	}
 
 	// what a person can press on an item of a list
@@ -135,17 +129,15 @@ public static class Scenes
 		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
 
 		GameObject sl = obj("StartLoading", null, "StartLoading");
-		GameObject cat = prefab(sl, obj("loadingCat", null));
+		GameObject cat = prefab(sl, obj("loadingCat", null, "UIPanel"));
 		add(obj("loading", cat), "Loading");
 		set(comp(sl, "StartLoading"), "loadingCat", cat);
 
 		set(add(obj("title", ui, "UILabel"), "TextCtrl"), "index", 0);
 		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
-		if (menu != null) {
-			toggle(menu, "myMusic", "changTheMusic");
-			toggle(menu, "mySound", "changTheSound");
-			buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
-		}
+		toggle(menu, "myMusic", "changTheMusic");
+		toggle(menu, "mySound", "changTheSound");
+		buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -203,15 +195,17 @@ public static class Scenes
 		GameObject box = grid(ctrl, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		GameObject cash = grid(ctrl, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject week = grid(ctrl, "itemListWeekGrid", "SetTheShopDataInItems", "UITable");
-		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl", "UIGrid");
-		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl", "UIGrid");
-		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl", "UIGrid");
+		GameObject days = grid(ctrl, "myGrid", "RewardInEveryDayCtrl");
+		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl");
+		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl");
 		set(ctrl, "newPlayerGiftObj", obj("newPlayerGiftObj", ctrl.gameObject, "UIPanel"));
 		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"));
 
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
 		buttons(guide, child(guide.gameObject, "buttons"));
 		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
+		toggle(ctrl, "myMusic", "changTheMusic");
+		toggle(ctrl, "mySound", "changTheSound");
 		buttons(add(obj("SevenTask", ui), "SevenTask"), child(ui, "SevenTask/buttons"));
 		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"));
 		fillAll();
@@ -248,6 +242,9 @@ public static class Scenes
 			}
 		}
 		child(field(ctrl, "numsCanGetStarsReard"), "redDot");
+		Array tabs = (Array)get(ctrl, "rankButtons");
+		button(((Component)tabs.GetValue(0)).gameObject, ctrl, "showTheRank");
+		button(((Component)tabs.GetValue(1)).gameObject, ctrl, "showTheRank_World");
 		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
 		button(sign, ctrl, "callTheEveryDayReward");
 		add(sign, "OnClickSetTargetPos");
@@ -256,7 +253,7 @@ public static class Scenes
 			t.gameObject.AddComponent<UnityEngine.Animation>();
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
-		buttons(ctrl, child(ctrl.gameObject, "buttons"));
+		buttons(ctrl, child(ctrl.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -306,6 +303,8 @@ public static class Scenes
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		buttons(guide, child(guide.gameObject, "buttons"));
 		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		toggle(ui_, "myMusic", "changTheMusic");
+		toggle(ui_, "mySound", "changTheSound");
 		fillAll();
 
 		items(shop, box, cash);
@@ -324,6 +323,7 @@ public static class Scenes
 				add(child(field(ui_, f), i.ToString()), "UISprite");
 			}
 		}
+		send(obj("shareWithFriends", field(ui_, "winButton")), "shareWithFriends");
 		prefabs(ui_, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
 			"starsObjs", "starsBackObjs", "black_WinOrLose", "star_Effects", "stars_SmallEffect", "curLevel", "lastScore_Text", "thisTimeScore",
 			"goStartGameTab", "myLevel", "black_GoToNextGame", "stars_GoNextGame", "myLastScore");
@@ -366,9 +366,11 @@ public static class Scenes
 		add(field(cal, "tex_rewardTime"), "UITexture");
 		field(cal, "tex_rewardTime").SetActive(false);
 		field(cal, "tex_refresh").SetActive(false);
-		foreach (Component t in (Array)get(comp(game.transform.Find("SoundControl").gameObject, "SoundControl"), "tweenAlphaG")) {
+		Component sound = comp(game.transform.Find("SoundControl").gameObject, "SoundControl");
+		foreach (Component t in (Array)get(sound, "tweenAlphaG")) {
 			t.gameObject.SetActive(false);
 		}
+		((AudioSource)get(sound, "audioSourceBG")).loop = true;
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
@@ -378,7 +380,7 @@ public static class Scenes
 		prefabs(comp(game.transform.Find("ZhaDanProduce").gameObject, "ZhaDanProduce"), "eff_boomed");
 		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
 		prefabs(jewel, "angel_pre", "spr_pre");
-		buttons(ui_, child(ui_.gameObject, "buttons"));
+		buttons(ui_, child(ui_.gameObject, "buttons"), "changTheMusic", "changTheSound");
 		fillAll();
 	}
 
@@ -386,11 +388,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		Component start = add(obj("AnimationStart", ui), "AnimationStart");
-		Type t = type("AnimationSelf");
-		if (start == null || t == null) {
-			return;
-		}
-		Array selfs = Array.CreateInstance(t, 3);
+		AnimationSelf[] selfs = new AnimationSelf[3];
 		for (int i = 0; i < 3; i++) {
 			GameObject page = obj("story" + i, ui, "UIPanel");
 			Component s = add(page, "AnimationSelf");
@@ -399,7 +397,7 @@ public static class Scenes
 			label.SetActive(false);
 			set(s, "uilabel", comp(label, "UILabel"));
 			page.SetActive(false);
-			selfs.SetValue(s, i);
+			selfs[i] = (AnimationSelf)s;
 		}
 		set(start, "animSelfs", selfs);
 		set(start, "time_waits", new float[] { 2f, 2f, 3f });
