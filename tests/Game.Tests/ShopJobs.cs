@@ -87,12 +87,12 @@ public class ShopJobs
 		Assert.Contains("enegryNums_0: 0", level);
 		Assert.Matches("enegryLabel_Description: 29:[0-9][0-9]", level);
 
-		// away until ten seconds before the half hour ends: the countdown goes on and gives one
+		// away until twenty seconds before the half hour ends: the countdown goes on and gives one
 		Program.end();
-		setBack("OldTime", TimeSpan.FromSeconds(GlobeData_UI.GetInstance.getInt("OldTimeLeft", 0) - 10));
+		setBack("OldTime", TimeSpan.FromSeconds(GlobeData_UI.GetInstance.getInt("OldTimeLeft", 0) - 20));
 		Program.start();
-		Assert.Matches("enegryZTime: 00:0[0-9]", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
-		map = Play.run("wait 10", "labels");
+		Assert.Matches("enegryZTime: 00:[01][0-9]", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
+		map = Play.run("wait 20", "labels");
 		Assert.Contains("myAllEnegry_2: 1/5", map);
 		Assert.Matches("enegryZTime: 29:5[0-9]", map);
 	}
