@@ -160,6 +160,13 @@ public class ShopJobs
 		Assert.Equal("pref energy = 5", pref("energy"));
 		Play.run("click closeTheGetObjs", "wait 5");
 		Assert.Equal("pref energy = 4", pref("energy"));
+
+		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 0);
+		move();
+		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_2", "wait 1");
+		Assert.Equal("pref money = 1340", pref("money"));
+		Assert.Contains("myStep: 20", Play.run("click closeTheGetObjs", "wait 5", "labels"));
+		Assert.Equal("pref energy = 0", pref("energy"));
 	}
 
 	[Fact]
