@@ -32,6 +32,8 @@ public static class Program
 		"scene | panels | labels | buttons | board   one part of it",
 		"pictures              the pictures (textures) shown",
 		"audio                 what is heard: each sound source (its clip if playing) and volume, and the volume of UI sounds",
+		"sprites               the sprites shown (not faded out)",
+		"camera                where the main camera looks (x y) and its size",
 		"pref KEY              a stored value (PlayerPrefs; the game's encrypted keys are read through the game)",
 		"end of input ends the game",
 	};
@@ -58,6 +60,9 @@ public static class Program
 	public static string start()
 	{
 		Engine.log = Environment.GetEnvironmentVariable("PLAYER_LOG") == "1";
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) {
+			Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1"); // the game server is looked for on this machine only
+		}
 		Engine.Reset();
 		resetStatics();
 		Scenes.register();
@@ -298,6 +303,15 @@ public static class Program
 		case "audio":
 			audio();
 			break;
+		case "sprites":
+			sprites();
+			break;
+		case "camera":
+			Camera cam = Camera.main;
+			if (cam != null) {
+				say(string.Format(CultureInfo.InvariantCulture, "camera {0:0.#} {1:0.#} size {2:0.#}", cam.transform.position.x, cam.transform.position.y, cam.orthographicSize));
+			}
+			break;
 		case "pref":
 			pref(w[1]);
 			break;
@@ -423,6 +437,15 @@ public static class Program
 		foreach (UITexture c in shown<UITexture>()) {
 			if (c.mainTexture != null && c.alpha > 0f) {
 				say("picture " + c.transform.parent.name + "/" + c.name + ": " + c.mainTexture.name);
+			}
+		}
+	}
+
+	static void sprites()
+	{
+		foreach (UISprite c in shown<UISprite>()) {
+			if (c.alpha > 0f) {
+				say("sprite " + c.transform.parent.name + "/" + c.name + (string.IsNullOrEmpty(c.spriteName) ? "" : ": " + c.spriteName));
 			}
 		}
 	}

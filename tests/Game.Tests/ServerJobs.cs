@@ -45,10 +45,10 @@ public static class TestServer
         Engine.Reset();
     }
 
-    // Runs frames until the answer is there (or 10 s have passed).
-    public static void runUntil(Func<bool> done)
+    // Runs frames until the answer is there (or the seconds have passed).
+    public static void runUntil(Func<bool> done, double seconds = 10)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
+        DateTime end = DateTime.Now.AddSeconds(seconds);
         while (!done() && DateTime.Now < end)
         {
             Engine.Step();
@@ -82,63 +82,131 @@ public class ServerJobs
         ticks = 0;
         cnwt.getNetWorkTime();
         TestServer.runUntil(() => error != null);
+        Assert.NotNull(error);
         Assert.Equal(0, ticks);
     }
 
-    // Until the screens that call ConnectServer compile: the requests go through the game's SocketClass.
-    static SocketClass connected(bool expected)
+    static T screen<T>(string name) where T : MonoBehaviour
     {
-        SocketClass sc = new SocketClass();
-        bool isConnected = !expected;
-        sc.connectEvent = (c, msg) => isConnected = c;
-        sc.Connect();
-        Assert.Equal(expected, isConnected);
-        return sc;
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    static RewardCode rewardCode(ConnectServer cs)
+    {
+        RewardCode rc = screen<RewardCode>("RewardCode");
+        rc.connectServer = cs;
+        rc.uiInput = screen<UIInput>("uiInput");
+        rc.promptionLabel = screen<UILabel>("promptionLabel");
+        rc.rewardG = new GameObject("rewardG");
+        return rc;
+    }
+
+    static string redeem(RewardCode rc, string code)
+    {
+        rc.uiInput.value = code;
+        rc.send();
+        string waiting = rc.promptionLabel.text;
+        TestServer.runUntil(() => rc.promptionLabel.text != waiting);
+        return rc.promptionLabel.text;
     }
 
     [Fact]
-    public void signInCodesAndTasksComeBackFromTheServer()
+    public void rewardCodeGivesItsCoinsOnceAndRefusesAWrongCode()
     {
         TestServer.freshGame();
+        RewardCode rc = rewardCode(screen<ConnectServer>("GlobelUICtrl"));
         GameServer.Server server = TestServer.start();
         try
         {
-            SignInfo sign = null;
-            SocketClass sc = connected(true);
-            sc.signEvent = i => sign = i;
-            sc.init("1.0", "player1", ConnectType.SIGN);
-            sc.run();
-            Assert.Equal(new sbyte[] { 1, 1 }, new sbyte[] { sign.VersionResult, sign.SignResult });
-            Assert.Equal(1, sign.TotalTimes30);
+            Assert.Equal("兑换成功", redeem(rc, "CATCOIN100"));
+            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+            Assert.Equal("兑换失败 ：兑换码已使用过", redeem(rc, "CATCOIN100"));
+            Assert.Equal("兑换失败 ：兑换码无效", redeem(rc, "WRONGCODE1"));
 
-            CodeInfo code = null;
-            string results = "";
-            foreach (string c in new[] { "CATCOIN100", "CATCOIN100", "WRONGCODE1" })
-            {
-                sc = connected(true);
-                sc.codeEvent = i => code = i;
-                sc.init("1.0", "player1", c, ConnectType.CODE);
-                sc.run();
-                results += code.CodeResult + ":" + code.ItemId + ":" + code.ItemCount + " ";
-            }
-            Assert.Equal("1:-1:100 2:0:0 0:0:0 ", results);
-
-            TaskInfo tasks = null;
-            sc = connected(true);
-            sc.taskEvent = i => tasks = i;
-            sc.init("1.0", "player1", ConnectType.TASK);
-            sc.run();
-            Assert.Equal(1, tasks.DayIndex);
-            Assert.Equal(7, tasks.TaskSize);
-
-            TaskTodayInfo today = null;
-            sc = connected(true);
-            sc.taskTodayEvent = i => today = i;
-            sc.init("1.0", "player1", tasks.Task[0].taskId, ConnectType.TASKTODAY);
-            sc.run();
-            Assert.Equal(1, today.Result);
+            rc.uiInput.value = "CATCOIN500";
+            rc.send();
+            rc.breakOut();
+            TestServer.runUntil(() => false, 1);
+            Assert.Equal(string.Empty, rc.promptionLabel.text);
+            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
         }
         finally { server.stop(); }
-        connected(false);
+    }
+
+    [Fact]
+    public void rankSwitchComesWithTheAnnouncement()
+    {
+        foreach (bool serverUp in new[] { true, false })
+        {
+            TestServer.freshGame();
+            CheckIsOpenThing cio = screen<CheckIsOpenThing>("CheckIsOpenThing");
+            cio.connectServer = screen<ConnectServer>("GlobelUICtrl");
+            GameServer.Server server = serverUp ? TestServer.start() : null;
+            try
+            {
+                TestServer.runUntil(() => CheckIsOpenThing.ciot.judgeIsOpenFriendRank(), serverUp ? 10 : 1);
+            }
+            finally { if (server != null) server.stop(); }
+            Assert.Equal(serverUp, CheckIsOpenThing.ciot.judgeIsOpenFriendRank());
+        }
+    }
+
+    [Fact]
+    public void withNoServerEachScreenGetsItsFailure()
+    {
+        TestServer.freshGame();
+        string fail = "连接服务器失败，请稍后再试......";
+        ConnectServer cs = screen<ConnectServer>("GlobelUICtrl");
+        GlobeData_UI.GetInstance.GloUICtrl = cs.gameObject;
+
+        Assert.Equal("兑换失败 ：" + fail, redeem(rewardCode(cs), "CATCOIN100"));
+
+        RewardInEveryDayCtrl rei = screen<RewardInEveryDayCtrl>("0");
+        rei.failLabe = screen<UILabel>("failLabe");
+        Engine.Step();
+        rei.canConnectMySever();
+        TestServer.runUntil(() => rei.failLabe.text == fail);
+        Assert.Equal(fail, rei.failLabe.text);
+
+        SevenTask st = screen<SevenTask>("SevenTask");
+        st.connectServer = cs;
+        st.promptionLabel = screen<UILabel>("promptionLabel");
+        st.toConnectTask();
+        TestServer.runUntil(() => st.promptionLabel.text == fail);
+        Assert.Equal(fail, st.promptionLabel.text);
+
+        TestServer.runUntil(() => st.promptionLabel.text == string.Empty);
+        st.toConnectTaskToday(1, null);
+        TestServer.runUntil(() => st.promptionLabel.text == fail);
+        Assert.Equal(fail, st.promptionLabel.text);
+    }
+
+    [Fact]
+    public void signInTaskListAndClaimComeBackToTheMap()
+    {
+        GameServer.Server server = TestServer.start();
+        try
+        {
+            Play.fresh();
+            Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click getTheGift", "click closeTips");
+            GlobeData_UI gdu = GlobeData_UI.GetInstance;
+            int money = gdu.pullIntData(KeyType.MONEY);
+            Play.run("click callTheEveryDayReward", "wait 1", "click getEveryDayReward");
+            TestServer.runUntil(() => gdu.getInt("TimesOfTheMonth", 0) == 1);
+            Assert.Equal(1, gdu.getInt("TimesOfTheMonth", 0));
+            Assert.Equal(money + gdu.RewardOfEveryDay[0].rewardNums2, gdu.pullIntData(KeyType.MONEY));
+
+            CalScore.GetInstance.MaxLevel = 3;
+            Play.run("click closeTheEveryDayNow", "wait 1", "click toConnectTask");
+            TestServer.runUntil(() => Play.run("labels").Contains("label 1/lableOfTimeLast"));
+            Assert.Equal("1,0|2,0|3,0|4,0|5,0|6,0|7,0", gdu.getString(ConnectServer.key_task_id));
+
+            int tools = gdu.pullIntData(KeyType.TOOLS_SHUAXIN);
+            Play.run("click 0/askSeverToday");
+            TestServer.runUntil(() => gdu.pullIntData(KeyType.TOOLS_SHUAXIN) != tools);
+            Assert.Equal(tools + gdu.DataOfWeekTask[0].rewardAdd_0, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
+            Assert.False(gdu.hasKey(ConnectServer.key_task_oldTime));
+        }
+        finally { server.stop(); }
     }
 }
