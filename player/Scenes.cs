@@ -76,11 +76,20 @@ public static class Scenes
 		return g;
 	}
 
-	// the shape SetTheShopDataInItems reads in its list's first item (the template)
+	// the shape SetTheShopDataInItems reads in its list's first item (the template); its windows of what was got
+	// and of the confirmation hold their parts and buttons, closed at first
 	static void items(params GameObject[] grids)
 	{
 		foreach (GameObject g in grids) {
-			add(child(field(comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems"), "lableOfTimeLast"), "0"), "UISprite");
+			Component c = comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems");
+			add(child(field(c, "lableOfTimeLast"), "0"), "UISprite");
+			inside(c, "getGoodsObjs", "myGetGoodsSprite myGetDescription goosAllGet goodGet_0 goodGet_1 goodGet_2 myGetDescriptionOfWeek");
+			inside(c, "sureToPurch", "myGoodsSure myMoneySure numDescriptionSure numPriceSure");
+			foreach (string b in new string[] { "closeTheShowOfGoodsGet getGoodsObjs", "closeTheShowOfWeekRewardsGet getGoodsObjs", "surePurchButton sureToPurch", "closeTheSureToPurchse sureToPurch" }) {
+				into(c.transform.Find(b.Split(' ')[0]).gameObject, field(c, b.Split(' ')[1]));
+			}
+			popup(field(c, "getGoodsObjs"));
+			popup(field(c, "sureToPurch"));
 		}
 	}
 
