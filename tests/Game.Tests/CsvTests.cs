@@ -111,4 +111,64 @@ public class CsvTests
         // a table that is not there gives no rows
         Assert.Empty(CSVReader.LoadCSV<Row>("TestTables/none"));
     }
+
+    [Fact]
+    public void ShopAndRewardTablesLoadAsWritten()
+    {
+        GlobeData_UI data = GlobeData_UI.GetInstance;
+        data.initializeGameData();
+        string dir = "InformationsOfShopAndReward/";
+        sameAsFile(data.RewardOfEveryDay, dir + "InformationOfRewardInEveryDay");
+        sameAsFile(data.DataOfBox, dir + "InformationOfBox");
+        sameAsFile(data.DataOfShop, dir + "InformationOfShop");
+        sameAsFile(data.DataOfCash, dir + "InformationOfCash");
+        sameAsFile(data.StepAndTimesInformation, dir + "InformationOfStepAndTime");
+        sameAsFile(data.PurchseEnegryInformation, dir + "InformationOfEnegry");
+        sameAsFile(data.StarsReward, dir + "informationOfStarsReward");
+        sameAsFile(data.DataOfWeekTask, dir + "InformationOfWeekTask");
+        sameAsFile(CSVReader.LoadCSV<DataOfCash>(dir + "InformationOfCash_MM"), dir + "InformationOfCash_MM");
+        sameAsFile(CSVReader.LoadCSV<DataOfCash>(dir + "InformationOfCash_DIANXIN"), dir + "InformationOfCash_DIANXIN");
+        Assert.Equal(30, data.RewardOfEveryDay.Count);
+        Assert.Equal(7, data.DataOfWeekTask.Count);
+
+        // the shop row the game looks up for each tool sells that tool
+        string[] goods = { "shuaxin", "chuizi", "jiaohuan", "hengshu", "wuxiao" };
+        for (int k = 0; k < goods.Length; k++)
+            Assert.Equal(goods[k], data.DataOfShop[data.getIndexOfToolsInCSV((KeyType)k)].goodsName);
+    }
+
+    [Fact]
+    public void StoredValuesAreEncryptedAndReadBackAfterARestart()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "csvtests-prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+        try
+        {
+            Engine.Reset();
+            GlobeData_UI data = GlobeData_UI.GetInstance;
+            data.setInt("MaxLevel", 12);
+            data.setString("hadSignToday", "2026-12-10");
+            string file = File.ReadAllText(prefs);
+            Assert.DoesNotContain("MaxLevel", file);
+            Assert.DoesNotContain("2026-12-10", file);
+
+            Engine.Reset();   // the program starts again: PlayerPrefs are read from the file
+            Assert.True(data.hasKey("MaxLevel"));
+            Assert.Equal(12, data.getInt("MaxLevel", 1));
+            Assert.Equal("2026-12-10", data.getString("hadSignToday"));
+            Assert.Equal(1, data.getInt("StarsRewardTimeClick", 1));
+            Assert.Equal(string.Empty, data.getString("nothingStored"));
+
+            // a stored value that does not decrypt comes back as it is, and a number falls back to its default
+            PlayerPrefs.SetString(DataEncryption.EncryptDES("TimesOfTheMonth", "CHANGEME"), "not DES");
+            Assert.Equal("not DES", data.getString("TimesOfTheMonth"));
+            Assert.Equal(0, data.getInt("TimesOfTheMonth", 0));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_PREFS", null);
+            File.Delete(prefs);
+            Engine.Reset();
+        }
+    }
 }
