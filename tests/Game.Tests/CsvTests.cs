@@ -79,6 +79,33 @@ public class CsvTests
         data.readNoramlData();
     }
 
+    // The goals of every level, boss levels too, read by the game's own parser (CalScore.setTasks).
+    [Fact]
+    public void EveryLevelsGoalsParse()
+    {
+        CSVDataInfo data = CSVDataInfo.GetInstance;
+        CalScore score = CalScore.GetInstance;
+        data.inIt();
+        for (int boss = 0; boss < 2; boss++)
+        {
+            if (boss == 1) data.readBossData(); else data.readNoramlData();
+            for (int level = 0; level < data.LvlInfo.Count; level++)
+            {
+                score.curLevel = level;
+                score.setTasks();
+                LvlInfo info = data.LvlInfo[level];
+                Assert.Equal(info.limitCondition == "0", score.isTime);
+                Assert.True(score.isTime ? score.totalTime > 0 : score.totalMoveCount > 0);
+                Assert.True(0 < score.integral_123[0] && score.integral_123[0] < score.integral_123[1] && score.integral_123[1] < score.integral_123[2]);
+                Assert.Equal(info.task == "", score.isIntegralTask);
+                Assert.Equal(boss == 1, score.isBoss && score.bossParmsList.Count > 0);
+                score.isBoss = false;
+            }
+        }
+        data.readNoramlData();
+        score.curLevel = 0;
+    }
+
     [Fact]
     public void ReaderRules()
     {
