@@ -148,7 +148,7 @@ public class CsvTests
         sameAsFile(data.RewardOfEveryDay, dir + "InformationOfRewardInEveryDay");
         sameAsFile(data.DataOfBox, dir + "InformationOfBox");
         sameAsFile(data.DataOfShop, dir + "InformationOfShop");
-        sameAsFile(data.DataOfCash, dir + "InformationOfCash");
+        sameAsFile(data.DataOfCash, dir + "InformationOfCash" + (data.PayType == PAYTYPE.PAY_NOPAY ? "" : data.PayType == PAYTYPE.PAY_DIANXIN ? "_DIANXIN" : "_MM"));
         sameAsFile(data.StepAndTimesInformation, dir + "InformationOfStepAndTime");
         sameAsFile(data.PurchseEnegryInformation, dir + "InformationOfEnegry");
         sameAsFile(data.StarsReward, dir + "informationOfStarsReward");
