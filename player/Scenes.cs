@@ -315,12 +315,14 @@ public static class Scenes
 		set(ui_, "mCamera", cam.gameObject);
 		set(ui_, "mUiCamera", uiCamera);
 		set(ui_, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
+		// the marks of a chosen tool, indexed by ToolsType (up to EXCHANGE_TWO = 6)
+		set(ui_, "myToolsTexture", new GameObject[7]);
 		GameObject cash = grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
 		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		buttons(guide, child(guide.gameObject, "buttons"));
-		add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		Component free = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
 		toggle(ui_, "myMusic", "changTheMusic");
 		toggle(ui_, "mySound", "changTheSound");
 		fillAll();
@@ -354,6 +356,13 @@ public static class Scenes
 		}
 		inside(ui_, "stopTabObjs", "black_StopTab nameOfMusic_0 nameOfMusic_1 nameOfSound_0 nameOfSound_1 musicSprite soundSprite myMusic mySound speedToggle");
 		inside(ui_, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
+		// the tool window's quantity is held up or down; its confirm pays with coins (0) or through the carrier (1)
+		foreach (string f in new string[] { "add", "cut" }) {
+			set(add(obj(f, field(ui_, "purchseToolsObjs"), "BoxCollider"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
+		}
+		GameObject[] sure = (GameObject[])get(ui_, "sureButtonOnToolsPurch");
+		send(sure[0], "sureToPayForTheTools");
+		send(sure[1], "payForMyToolsNow");
 		inside(ui_, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
 		inside(ui_, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
 		inside(ui_, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
@@ -380,6 +389,17 @@ public static class Scenes
 		}
 		add(field(guide, "ui_hand"), "MeshRenderer");
 		add(field(guide, "scene_hand"), "MeshRenderer");
+		// the guide's black mask (a black picture each side of what it shows), its window and hints closed at first
+		foreach (UITexture t in (UITexture[])get(get(guide, "guidetN_Black"), "uiTexs")) {
+			t.mainTexture = new Texture2D(2, 2) { name = "black" };
+		}
+		// the free-continue hint's hand: its two sprites, open and pressing
+		Component hand = (Component)get(free, "puisa");
+		set(hand, "spritNames", new string[] { "hand_open", "hand_press" });
+		foreach (string f in new string[] { "g_guiadet", "label_clickAny", "guidetN_Black" }) {
+			field(guide, f).SetActive(false);
+		}
+		hand.gameObject.SetActive(false);
 		add(field(ui_, "taskTipsObj"), "BoxCollider");
 		add(field(cal, "tex_rewardTime"), "UITexture");
 		field(cal, "tex_rewardTime").SetActive(false);
@@ -391,6 +411,14 @@ public static class Scenes
 		((AudioSource)get(sound, "audioSourceBG")).loop = true;
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
+		// the tools' use counts show only when told (TweenAlpha from 0)
+		foreach (UILabel l in (UILabel[])get(use, "toolsExplain")) {
+			l.alpha = 0f;
+		}
+		// the hammer's picture: a renderer and its hit animation
+		GameObject hit = field(comp(field(use, "chuiZi_Script"), "ChuiZiEffect"), "hitObj");
+		hit.AddComponent<MeshRenderer>();
+		hit.AddComponent<UnityEngine.Animation>().clip = new AnimationClip { name = "HitAnimation", length = 0.5f };
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
 			"flyToTarget", "flyToElement", "flyToPos_jewel");
 		Component boss = comp(game.transform.Find("BossFuntion").gameObject, "BossFuntion");
