@@ -1,0 +1,232 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Issue 17: the tools in a level, buying them, the level guide and the free-continue hint, played through the player.
+public class ToolJobs
+{
+	static GlobeData_UI gdu { get { return GlobeData_UI.GetInstance; } }
+
+	// a new player (the new player's coins taken) who has reached the level; stored values set as the game stores them
+	static string level(int n, Action stored)
+	{
+		Play.fresh();
+		gdu.setInt("MaxLevel", n);
+		stored();
+		Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "click getTheGift", "click closeTips", "click bigMaps/0", "wait 2");
+		return Play.run("click levelButtonPar/" + n, "wait 1", "click startGame", "wait 10", "show");
+	}
+
+	// the tile the board shows at column i, row j
+	static string tile(string board, int i, int j)
+	{
+		string row = board.Substring(board.IndexOf("row " + j + ":"));
+		return row.Substring(row.IndexOf(':') + 2).Split('\n')[0].Split(' ')[i];
+	}
+
+	// the column i of the board, bottom up
+	static string column(string board, int i)
+	{
+		string s = "";
+		for (int j = 0; board.Contains("row " + j + ":"); j++) {
+			s += tile(board, i, j) + " ";
+		}
+		return s;
+	}
+
+	static void unlock(params string[] keys)
+	{
+		foreach (string k in keys) {
+			gdu.setString(k, string.Empty);
+		}
+	}
+
+	[Fact]
+	public void onLevelNineTheGuideGivesAHammerThatBreaksOnlyTheCrateItPointsAt()
+	{
+		string s = level(8, () => { });
+		Assert.Contains("label g_guiadet/label_guidet: 送你一把锤子！点击下面的锤子道具。", s);
+		Assert.Contains("label GameUICtrl/daoJu_1: 1\n", s);
+		Assert.Equal("W", tile(s, 0, 4));
+		Assert.Contains("label g_guiadet/label_guidet: 点击木箱，用锤子把它敲碎！", Play.run("click toolsCollider0", "labels"));
+		Assert.Equal("W", tile(Play.run("cell 7 4", "wait 2", "board"), 7, 4));
+
+		s = Play.run("cell 0 4", "wait 2", "show");
+		Assert.NotEqual("W", tile(s, 0, 4));
+		Assert.Equal("W", tile(s, 7, 4));
+		Assert.Contains("label GameUICtrl/daoJu_1: 0\n", s);
+		Assert.Contains("label UseTools/toolsExplain1: 本关还可使用5次，已使用1次", s);
+		Assert.DoesNotContain("g_guiadet", s);
+		Assert.Equal(0, gdu.pullIntData(KeyType.TOOLS_CHUIZI));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void refreshReshufflesTheBoardAndTheLineToolClearsTheColumnDragged()
+	{
+		string s = level(5, () => {
+			unlock("shuaxin_", "hengshu_");
+			gdu.setInData(KeyType.TOOLS_SHUAXIN, 2);
+			gdu.setInData(KeyType.TOOLS_HENGSHU, 2);
+		});
+		string board = Play.run("board");
+		s = Play.run("click toolsCollider3", "wait 15", "show");
+		Assert.NotEqual(board, Play.run("board"));
+		Assert.Contains("label GameUICtrl/daoJu_2: 1\n", s);
+		Assert.Equal(1, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
+
+		// a drag up a column from a plain tile turns it into a striped one that clears its column
+		board = Play.run("board");
+		int i = 0;
+		while (tile(board, i, 2).Length > 1) {
+			i++;
+		}
+		board = Play.run("click toolsCollider1", "swap " + i + " 2 " + i + " 5", "board");
+		Assert.EndsWith("|", tile(board, i, 2));
+		s = Play.run("wait 1", "show");
+		Assert.Contains("label UseTools/toolsExplain3: 本关还可使用3次，已使用1次", s);
+		Assert.Contains("label GameUICtrl/daoJu_3: 1\n", s);
+		Assert.DoesNotContain("label GameUICtrl/myScore: 0\n", s);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void swapExchangesAnyTwoTilesAndTheJewelToolPlacesOneJewelALevel()
+	{
+		level(5, () => {
+			unlock("jiaohuan_", "jewel");
+			gdu.setInData(KeyType.TOOLS_JIAOHUAN, 2);
+			gdu.setInData(KeyType.TOOLS_JEWEL, 2);
+		});
+		string board = Play.run("board");
+		string s = Play.run("click toolsCollider2", "cell 0 0", "cell 6 6", "show");
+		Assert.Equal(tile(board, 0, 0), tile(s, 6, 6));
+		Assert.Equal(tile(board, 6, 6), tile(s, 0, 0));
+		Assert.Contains("label GameUICtrl/daoJu_4: 1\n", s);
+
+		board = Play.run("wait 10", "board");
+		s = Play.run("click toolsCollider4", "wait 1", "board", "labels");
+		Assert.Equal(board.Split("J+").Length + 1, s.Split("J+").Length);
+		Assert.Contains("label GameUICtrl/daoJu_5: 1\n", s);
+		// one jewel a level: the second is refused with the count used
+		s = Play.run("wait 3", "click toolsCollider4", "wait 1", "labels");
+		Assert.Contains("label UseTools/toolsExplain4: 本关还可使用1次，已使用1次", s);
+		Assert.Contains("label GameUICtrl/daoJu_5: 1\n", s);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void aLockedToolTellsItsLevelAndNoneLeftIsBoughtWithCoinsInTheToolWindow()
+	{
+		level(5, () => unlock("chuizi_"));
+		Assert.Contains("label GameUICtrl/toolsLockTipsOnCenter: 第18关解锁", Play.run("click toolsCollider4", "labels"));
+		// none left: the tool asks the carrier's billing, not open in this version
+		Assert.Contains("label GameUICtrl/showTipsLabel: 封测版本暂未开通充值", Play.run("click toolsCollider0", "labels"));
+
+		string s = Play.run("click showToolsInformations_1", "wait 1", "show");
+		Assert.Contains("panel purchseToolsObjs", s);
+		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", s);
+		Assert.Contains("label purchseToolsObjs/priceOfToos: 2\n", s);
+		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 2\n", Play.run("press add", "frames 2", "release add", "labels"));
+		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", Play.run("press cut", "frames 2", "release cut", "labels"));
+		s = Play.run("press add", "frames 2", "release add", "click sureToPayForTheTools", "wait 1", "show");
+		Assert.Contains("label purchseToolsObjs/priceOfToos: 4\n", s);
+		Assert.Contains("label getObjs/labelSuccse: x2", s);
+		Assert.Contains("label GameUICtrl/daoJu_1: 2\n", s);
+		Assert.Contains("label GameUICtrl/myAllMoney_2: 1996\n", s);
+		Assert.Equal(1996, gdu.pullIntData(KeyType.MONEY));
+
+		// the hammer breaks the tile chosen
+		Assert.Equal(".", tile(Play.run("click closeTheGetObjs", "wait 1", "click toolsCollider0", "cell 3 0", "wait 0.6", "board"), 3, 0));
+
+		gdu.setInData(KeyType.MONEY, 1);
+		s = Play.run("wait 3", "click showToolsInformations_1", "wait 1", "click sureToPayForTheTools", "wait 1", "show");
+		Assert.Contains("panel notEnoughMoneyObjs", s);
+		Assert.Equal(1, gdu.pullIntData(KeyType.MONEY));
+		Assert.Equal(1, gdu.pullIntData(KeyType.TOOLS_CHUIZI));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	// a swap of neighbours that lines up three of a colour, as a person finds one on the board
+	static string move()
+	{
+		CalSelf[,] b = UnityEngine.Object.FindObjectOfType<CalControl>().elements_self;
+		for (int i = 0; i < b.GetLength(0); i++) {
+			for (int j = 0; j < b.GetLength(1); j++) {
+				for (int d = 0; d < 2; d++) {
+					int k = i + 1 - d, l = j + d;
+					if (k < b.GetLength(0) && l < b.GetLength(1) && b[i, j] != null && b[k, l] != null && (lines(b, i, j, b[k, l].tag, k, l) || lines(b, k, l, b[i, j].tag, i, j))) {
+						return "swap " + i + " " + j + " " + k + " " + l;
+					}
+				}
+			}
+		}
+		return "";
+	}
+
+	// three in a line through (i, j) once a tile of that colour moves there from (fi, fj)
+	static bool lines(CalSelf[,] b, int i, int j, string t, int fi, int fj)
+	{
+		Func<int, int, bool> same = (x, y) => x >= 0 && y >= 0 && x < b.GetLength(0) && y < b.GetLength(1) && (x != fi || y != fj) && b[x, y] != null && b[x, y].tag == t;
+		int h = 1, v = 1;
+		for (int x = i - 1; same(x, j); x--) { h++; }
+		for (int x = i + 1; same(x, j); x++) { h++; }
+		for (int y = j - 1; same(i, y); y--) { v++; }
+		for (int y = j + 1; same(i, y); y++) { v++; }
+		return h >= 3 || v >= 3;
+	}
+
+	[Fact]
+	public void theFirstLevelsGuideShowsItsStepsLetsOnlyTheGuidedMoveThroughAndIsNotShownAgain()
+	{
+		string s = level(0, () => { });
+		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[1], s);
+		Assert.Contains("picture GuidetNovice/tex_shows0: tex_lead0", Play.run("pictures"));
+		string board = Play.run("board");
+		Assert.Equal(board, Play.run("swap 0 0 1 0", "wait 2", "board"));
+
+		s = Play.run("swap 1 4 1 3", "wait 4", "show");
+		Assert.Contains("label GameUICtrl/myStep: 19\n", s);
+		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[2], s);
+		s = Play.run("swap 3 3 4 3", "wait 4", "show", "pictures");
+		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[3], s);
+		Assert.Contains("label GuidetNovice/label_clickAny: 点击任意位置继续", s);
+		Assert.Contains("picture guidetN_Black/uiTexs0: black", s);
+		s = Play.run("tap 10 10", "wait 1", "show", "pictures");
+		Assert.DoesNotContain("g_guiadet", s);
+		Assert.DoesNotContain("guidetN_Black", s);
+		Assert.Equal(0, gdu.getInt("guidetN", -1));
+
+		// the second level's guide skipped; neither shows again
+		gdu.setInt("MaxLevel", 1);
+		Play.restart();
+		s = Play.run("click goNextLevel", "wait 3", "click bigMaps/0", "wait 2", "click levelButtonPar/1", "wait 1", "click startGame", "wait 10", "labels");
+		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[4], s);
+		Assert.DoesNotContain("g_guiadet", Play.run("click skipButton", "show"));
+		Assert.Equal(1, gdu.getInt("guidetN", -1));
+		Play.restart();
+		Play.run("click goNextLevel", "wait 3", "click bigMaps/0", "wait 2");
+		Assert.DoesNotContain("g_guiadet", Play.run("click levelButtonPar/1", "wait 1", "click startGame", "wait 10", "show"));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void theFirstLossOffersAFreeContinueWithAHintShownOnlyOnce()
+	{
+		level(13, () => { });
+		string s = Play.run(move(), "wait 95", "show", "sprites");
+		Assert.Contains("panel purchseBefor", s);
+		Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 免费", s);
+		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[86], s);
+		Assert.Contains("sprite puisa/uiSprite: hand_", s);
+
+		s = Play.run("click PayForLoseGetContinue", "wait 1", "show", "sprites");
+		Assert.DoesNotContain("purchseBefor", s);
+		Assert.DoesNotContain("puisa", s);
+		Assert.Contains("label GameUICtrl/myTime: 00:14", s);
+		s = Play.run("wait 20", "show");
+		Assert.Contains("label purchseBefor/timeLastNumbersLabel: 2", s);
+		Assert.DoesNotContain("g_guiadet", s);
+		Assert.Empty(Engine.exceptions);
+	}
+}
