@@ -393,8 +393,9 @@ public static class Scenes
 		foreach (UITexture t in (UITexture[])get(get(guide, "guidetN_Black"), "uiTexs")) {
 			t.mainTexture = new Texture2D(2, 2) { name = "black" };
 		}
-		// the free-continue hint's hand: its two sprites, open and pressing
+		// the free-continue hint: the guide's skip button closes it too; its hand's two sprites, open and pressing
 		Component hand = (Component)get(free, "puisa");
+		button(field(guide, "skipButton"), free, "skip");
 		set(hand, "spritNames", new string[] { "hand_open", "hand_press" });
 		foreach (string f in new string[] { "g_guiadet", "label_clickAny", "guidetN_Black" }) {
 			field(guide, f).SetActive(false);

@@ -13,7 +13,7 @@ public class ToolJobs
 		Play.fresh();
 		gdu.setInt("MaxLevel", n);
 		stored();
-		Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "click getTheGift", "click closeTips", "click bigMaps/0", "wait 2");
+		Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "click getTheGift", "click closeTips", "click bigMaps/" + n / 15, "wait 2");
 		return Play.run("click levelButtonPar/" + n, "wait 1", "click startGame", "wait 10", "show");
 	}
 
@@ -213,17 +213,21 @@ public class ToolJobs
 	[Fact]
 	public void theFirstLossOffersAFreeContinueWithAHintShownOnlyOnce()
 	{
-		level(13, () => { });
-		string s = Play.run(move(), "wait 95", "show", "sprites");
+		// a level of two minutes to break twenty ice: a first move starts the clock
+		level(37, () => gdu.setInt("BossLevelIsPassNow1", 0));
+		string s = Play.run(move(), "wait 125", "show", "sprites");
 		Assert.Contains("panel purchseBefor", s);
 		Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 免费", s);
 		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[86], s);
 		Assert.Contains("sprite puisa/uiSprite: hand_", s);
 
-		s = Play.run("click PayForLoseGetContinue", "wait 1", "show", "sprites");
-		Assert.DoesNotContain("purchseBefor", s);
+		s = Play.run("click skipButton", "show", "sprites");
+		Assert.DoesNotContain("g_guiadet", s);
 		Assert.DoesNotContain("puisa", s);
-		Assert.Contains("label GameUICtrl/myTime: 00:14", s);
+		Assert.Equal(0, gdu.getInt("freeContinue", -1));
+		s = Play.run("click PayForLoseGetContinue", "wait 1", "show");
+		Assert.DoesNotContain("purchseBefor", s);
+		Assert.DoesNotContain("label GameUICtrl/myTime: 00:00", s);
 		s = Play.run("wait 20", "show");
 		Assert.Contains("label purchseBefor/timeLastNumbersLabel: 2", s);
 		Assert.DoesNotContain("g_guiadet", s);
