@@ -22,6 +22,10 @@ namespace GameServer
         List<string> announcements = new List<string>();
         long announcementTime;
         Players players = new Players();
+        // how far this server's clock runs from the machine's (a test moves it to let days pass)
+        public TimeSpan shift;
+        // how long it takes to answer (to close a window while its request is pending)
+        public TimeSpan delay;
 
         public static void Main(string[] args)
         {
@@ -74,7 +78,7 @@ namespace GameServer
                 while (true)
                 {
                     HttpListenerContext context = timeListener.GetContext();
-                    byte[] body = Encoding.ASCII.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
+                    byte[] body = Encoding.ASCII.GetBytes((DateTimeOffset.UtcNow + shift).ToUnixTimeMilliseconds().ToString());
                     context.Response.ContentType = "text/plain";
                     context.Response.ContentLength64 = body.Length;
                     context.Response.OutputStream.Write(body, 0, body.Length);
@@ -108,6 +112,7 @@ namespace GameServer
                     Frame header = new Frame(head);
                     Frame request = new Frame(readFully(stream, header.getInt(2) - 8));
                     byte[] reply = handle(header.getShort(6), request);
+                    Thread.Sleep(delay);
                     stream.Write(reply, 0, reply.Length);
                 }
                 catch (Exception e)
@@ -150,6 +155,7 @@ namespace GameServer
             reply.put((sbyte)(versionOk ? 1 : 0));
             if (!versionOk)
                 return reply.toFrame((short)(opCode + 1));
+            DateTime now = DateTime.Now + shift;
             lock (players)
             {
                 Player p = players.get(actorFlag);
@@ -157,7 +163,7 @@ namespace GameServer
                 switch (opCode)
                 {
                     case 104:
-                        reply.put(players.sign(p, DateTime.Now));
+                        reply.put(players.sign(p, now));
                         reply.putLong(p.lastSign);
                         reply.putInt(p.continuousSign);
                         reply.putInt(p.totalSign);
@@ -173,7 +179,7 @@ namespace GameServer
                         reply.putInt(codeResult == 1 ? coins : 0);
                         break;
                     case 112:
-                        int dayIndex = players.dayIndex(p, DateTime.Now);
+                        int dayIndex = players.dayIndex(p, now);
                         reply.putInt(dayIndex);
                         reply.putInt(Players.taskCount);
                         for (int day = 1; day <= Players.taskCount; day++)
@@ -186,9 +192,9 @@ namespace GameServer
                         break;
                     case 114:
                         long taskId = request.getLong();
-                        int failReason = players.claim(p, taskId, DateTime.Now);
+                        int failReason = players.claim(p, taskId, now);
                         reply.putLong(taskId);
-                        reply.putInt(players.dayIndex(p, DateTime.Now));
+                        reply.putInt(players.dayIndex(p, now));
                         reply.put((sbyte)(failReason == 0 ? 1 : 0));
                         reply.putInt(failReason);
                         break;
