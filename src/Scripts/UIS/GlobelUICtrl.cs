@@ -313,6 +313,7 @@ public class GlobelUICtrl : MonoBehaviour
 			canClickTheOtherMapButton(false);
 			yield return new WaitForEndOfFrame();
 			buttonsObjs[0].GetComponent<OnClickSetTargetPos>().OnClick();
+			callTheEveryDayReward();
 			yield return new WaitForSeconds(0.28f);
 			MenuUICtrl.isShowEveryDay=false;
 			canClickTheOtherMapButton(true);
