@@ -90,6 +90,9 @@ public static class Scenes
 			}
 			popup(field(c, "getGoodsObjs"));
 			popup(field(c, "sureToPurch"));
+			foreach (string f in new string[] { "hadGet_0", "hadGet_1", "hadGet_2" }) {
+				((UIWidget)get(c, f)).alpha = 0f; // a week task's "taken" marks show once it is taken
+			}
 		}
 	}
 
@@ -261,6 +264,20 @@ public static class Scenes
 		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
 		button(sign, ctrl, "callTheEveryDayReward");
 		add(sign, "OnClickSetTargetPos");
+		Component day = comp(days.transform.GetChild(0).gameObject, "RewardInEveryDayCtrl");
+		set(day, "failLabe", get(ctrl, "failLabe"));
+		set(add(field(day, "getMyRewardObjs"), "OnClickToCloseTheEveryDayRewardObjs"), "target", day.gameObject);
+		field(day, "getMyRewardObjs").AddComponent<BoxCollider>();
+		field(day, "getMyRewardObjs").SetActive(false);
+		button(((Transform[])get(ctrl, "buttonsObjs"))[4].gameObject, comp(child(ui, "SevenTask"), "SevenTask"), "toConnectTask");
+		// the reward code window (rewardG) holds the field and its buttons; the map's 兑换码 button opens it
+		Component code = comp(child(ui, "RewardCode"), "RewardCode");
+		inside(code, "rewardG", "uiInput");
+		into(child(code.gameObject, "buttons"), field(code, "rewardG"));
+		field(code, "rewardG").SetActive(false);
+		GameObject open = obj("openRewardCode", ui, "BoxCollider", "UIButton");
+		open.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => field(code, "rewardG").SetActive(true)));
+		set(add(obj("name", open, "UILabel"), "TextCtrl"), "index", 93);
 		add(field(ctrl, "cashAnimation"), "Animation");
 		foreach (Transform t in (Transform[])get(ctrl, "animationClipsOfButton")) {
 			t.gameObject.AddComponent<UnityEngine.Animation>();
