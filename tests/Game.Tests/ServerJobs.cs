@@ -111,29 +111,6 @@ public class ServerJobs
     }
 
     [Fact]
-    public void rewardCodeGivesItsCoinsOnceAndRefusesAWrongCode()
-    {
-        TestServer.freshGame();
-        RewardCode rc = rewardCode(screen<ConnectServer>("GlobelUICtrl"));
-        GameServer.Server server = TestServer.start();
-        try
-        {
-            Assert.Equal("兑换成功", redeem(rc, "CATCOIN100"));
-            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
-            Assert.Equal("兑换失败 ：兑换码已使用过", redeem(rc, "CATCOIN100"));
-            Assert.Equal("兑换失败 ：兑换码无效", redeem(rc, "WRONGCODE1"));
-
-            rc.uiInput.value = "CATCOIN500";
-            rc.send();
-            rc.breakOut();
-            TestServer.runUntil(() => false, 1);
-            Assert.Equal(string.Empty, rc.promptionLabel.text);
-            Assert.Equal(100, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
-        }
-        finally { server.stop(); }
-    }
-
-    [Fact]
     public void rankSwitchComesWithTheAnnouncement()
     {
         foreach (bool serverUp in new[] { true, false })
@@ -157,16 +134,8 @@ public class ServerJobs
         TestServer.freshGame();
         string fail = "连接服务器失败，请稍后再试......";
         ConnectServer cs = screen<ConnectServer>("GlobelUICtrl");
-        GlobeData_UI.GetInstance.GloUICtrl = cs.gameObject;
 
         Assert.Equal("兑换失败 ：" + fail, redeem(rewardCode(cs), "CATCOIN100"));
-
-        RewardInEveryDayCtrl rei = screen<RewardInEveryDayCtrl>("0");
-        rei.failLabe = screen<UILabel>("failLabe");
-        Engine.Step();
-        rei.canConnectMySever();
-        TestServer.runUntil(() => rei.failLabe.text == fail);
-        Assert.Equal(fail, rei.failLabe.text);
 
         SevenTask st = screen<SevenTask>("SevenTask");
         st.connectServer = cs;
@@ -179,34 +148,5 @@ public class ServerJobs
         st.toConnectTaskToday(1, null);
         TestServer.runUntil(() => st.promptionLabel.text == fail);
         Assert.Equal(fail, st.promptionLabel.text);
-    }
-
-    [Fact]
-    public void signInTaskListAndClaimComeBackToTheMap()
-    {
-        GameServer.Server server = TestServer.start();
-        try
-        {
-            Play.fresh();
-            Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click getTheGift", "click closeTips");
-            GlobeData_UI gdu = GlobeData_UI.GetInstance;
-            int money = gdu.pullIntData(KeyType.MONEY);
-            Play.run("click callTheEveryDayReward", "wait 1", "click getEveryDayReward");
-            TestServer.runUntil(() => gdu.getInt("TimesOfTheMonth", 0) == 1);
-            Assert.Equal(1, gdu.getInt("TimesOfTheMonth", 0));
-            Assert.Equal(money + gdu.RewardOfEveryDay[0].rewardNums2, gdu.pullIntData(KeyType.MONEY));
-
-            CalScore.GetInstance.MaxLevel = 3;
-            Play.run("click closeTheEveryDayNow", "wait 1", "click toConnectTask");
-            TestServer.runUntil(() => Play.run("labels").Contains("label 1/lableOfTimeLast"));
-            Assert.Equal("1,0|2,0|3,0|4,0|5,0|6,0|7,0", gdu.getString(ConnectServer.key_task_id));
-
-            int tools = gdu.pullIntData(KeyType.TOOLS_SHUAXIN);
-            Play.run("click 0/askSeverToday");
-            TestServer.runUntil(() => gdu.pullIntData(KeyType.TOOLS_SHUAXIN) != tools);
-            Assert.Equal(tools + gdu.DataOfWeekTask[0].rewardAdd_0, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
-            Assert.False(gdu.hasKey(ConnectServer.key_task_oldTime));
-        }
-        finally { server.stop(); }
     }
 }

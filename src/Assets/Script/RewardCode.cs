@@ -59,6 +59,7 @@ public class RewardCode : MonoBehaviour {
 
             int oldCount = GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY);
             GlobeData_UI.GetInstance.changeIntData(KeyType.MONEY, count);
+            GlobeData_UI.GetInstance.UICtrl.showTheUIData();
             Debug.Log("兑换成功 ! 得到猫币 ："+count);
             StartCoroutine(startPromptingOnce("兑换成功"));
 
