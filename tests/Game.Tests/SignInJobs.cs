@@ -68,6 +68,28 @@ public class SignInJobs
 	}
 
 	[Fact]
+	public void signInStartsANewCycleMoreThanThirtyDaysAfterItsFirstDay()
+	{
+		newPlayer();
+		GameServer.Server server = TestServer.start();
+		server.shift = TimeSpan.FromDays(-31);
+		try {
+			onTheMap(7);
+			Play.run("click getEveryDayReward");
+			until("label 0/rewardGetDescription_2");
+			server.shift = TimeSpan.Zero;
+			gdu.setString(MenuUICtrl.hadSignToday, DateTime.Now.AddDays(-31).ToString("yyyy-MM-dd"));
+			onTheMap(7);
+			Assert.Contains("label everyDayObjs/failLabe: 刷新签到界面，请稍等......\n", Play.run("click getEveryDayReward", "labels"));
+			Assert.Equal(0, gdu.getInt("TimesOfTheMonth", 0));
+			int money = gdu.pullIntData(KeyType.MONEY);
+			Play.run("click getEveryDayReward");
+			Assert.Contains("label GlobelUICtrl/myAllMoney: " + (money + gdu.RewardOfEveryDay[0].rewardNums2) + "\n", until("label 0/rewardGetDescription_2"));
+			Assert.Equal(1, gdu.getInt("TimesOfTheMonth", 0));
+		} finally { server.stop(); }
+	}
+
+	[Fact]
 	public void sevenDayTasksShowTheirDaysAndAPassedLevelIsClaimedOnce()
 	{
 		newPlayer();
