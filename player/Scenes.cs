@@ -82,6 +82,7 @@ public static class Scenes
 	{
 		foreach (GameObject g in grids) {
 			Component c = comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems");
+			set(c, "myEff_Qipao", comp(obj("myEff_Qipao", c.gameObject, "eff_qipao"), "eff_qipao")); // each item bobs its own bubble
 			add(child(field(c, "lableOfTimeLast"), "0"), "UISprite");
 			inside(c, "getGoodsObjs", "myGetGoodsSprite myGetDescription goosAllGet goodGet_0 goodGet_1 goodGet_2 myGetDescriptionOfWeek");
 			inside(c, "sureToPurch", "myGoodsSure myMoneySure numDescriptionSure numPriceSure");
