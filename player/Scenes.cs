@@ -376,7 +376,7 @@ public static class Scenes
 		inside(ui_, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
 		// the tool window's quantity is held up or down; its confirm pays with coins (0) or through the carrier (1)
 		foreach (string f in new string[] { "add", "cut" }) {
-			set(add(obj(f, field(ui_, "purchseToolsObjs"), "BoxCollider"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
+			set(add(obj(f, field(ui_, "purchseToolsObjs"), "BoxCollider", "UIButton"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
 		}
 		GameObject[] sure = (GameObject[])get(ui_, "sureButtonOnToolsPurch");
 		send(sure[0], "sureToPayForTheTools");
