@@ -7,7 +7,7 @@ public class ToolJobs
 {
 	static GlobeData_UI gdu { get { return GlobeData_UI.GetInstance; } }
 
-	// a new player (the new player's coins taken) who has reached the level; stored values set as the game stores them
+	// a new player (the new player's gift of coins taken) who has reached the level; stored values set as the game stores them
 	static string level(int n, Action stored)
 	{
 		Play.fresh();
@@ -22,16 +22,6 @@ public class ToolJobs
 	{
 		string row = board.Substring(board.IndexOf("row " + j + ":"));
 		return row.Substring(row.IndexOf(':') + 2).Split('\n')[0].Split(' ')[i];
-	}
-
-	// the column i of the board, bottom up
-	static string column(string board, int i)
-	{
-		string s = "";
-		for (int j = 0; board.Contains("row " + j + ":"); j++) {
-			s += tile(board, i, j) + " ";
-		}
-		return s;
 	}
 
 	static void unlock(params string[] keys)
