@@ -464,32 +464,65 @@ public static class Program
 		}
 	}
 
-	// the board as a grid of tiles, top row first: R O Y G C B the colours, J jewel, W crate, K boy or girl,
-	// N an empty or blocked tile, . no tile; a striped tile ends in - or |, a bomb in *, a jewel effect in +
+	// the board as a grid of tiles, top row first: R O Y G C B the colours, J jewel, W crate (W2, W3 its layers), K boy or
+	// girl, E earth, V virus, D door body, @ the cat and $ the end of its path, N an empty or blocked tile, . no tile; a
+	// striped tile ends in - or |, a bomb in *, a jewel effect in +, a door head in #, a ticking bomb in its count, a
+	// colour-changing tile in ~; ^ a tile held in ice, _ ice under it (= more layers). Only the rows on the screen (a tall
+	// level rises as its earth is cleared). Then the walls, portals and exits, and the boss when it shows
 	static void board()
 	{
 		CalControl cal = Object.FindObjectOfType<CalControl>();
-		if (cal == null || cal.elements_self == null) {
+		if (cal == null || cal.elements_self == null || cal.mapObsInfo.wallInfo == null) {
 			return;
 		}
-		int m = cal.elements_self.GetLength(0), n = cal.elements_self.GetLength(1);
-		say("board " + m + "x" + n);
-		for (int j = n - 1; j >= 0; j--) {
+		MapObsInfo obs = cal.mapObsInfo;
+		int m = cal.M, n = cal.N;
+		say("board " + m + "x" + (n - cal.start_N));
+		StringBuilder walls = new StringBuilder(), portals = new StringBuilder();
+		for (int j = n - 1; j >= cal.start_N; j--) {
 			StringBuilder row = new StringBuilder("row " + j + ":");
 			for (int i = 0; i < m; i++) {
 				CalSelf t = cal.elements_self[i, j];
 				row.Append(' ').Append(t == null ? "." : tile(t));
+				row.Append(obs.elementFrozens[i, j] != null ? "^" : "");
+				GameObject ice = obs.mapFrozens[i, j];
+				row.Append(ice == null ? "" : ice.GetComponent<ObstacleType>().frozenCount >= FrozenCountType.FROZEN2 ? "=" : "_");
+				WallInfo w = obs.wallInfo[i, j];
+				string at = " " + i + " " + j;
+				walls.Append(w.isUpWall ? at + " up," : "").Append(w.isDownWall ? at + " down," : "").Append(w.isLeftWall ? at + " left," : "").Append(w.isRightWall ? at + " right," : "");
+				portals.Append(w.isOut ? " " + w.m + " " + w.n + " to" + at + "," : "");
 			}
 			say(row.ToString());
+		}
+		if (walls.Length > 0) {
+			say("walls:" + walls.ToString().TrimEnd(','));
+		}
+		if (portals.Length > 0) {
+			say("portals:" + portals.ToString().TrimEnd(','));
+		}
+		if (cal.pool.boy_low_indexs.Count > 0) {
+			say("exits:" + string.Join(",", cal.pool.boy_low_indexs.ConvertAll(v => " " + v.x + " " + v.y)));
+		}
+		if (Object.FindObjectOfType<BossAction>() != null) {
+			say("boss shows");
 		}
 	}
 
 	static string tile(CalSelf t)
 	{
 		string tag = t.tag;
-		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
 		Effect e = t.effect;
-		return s + (e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "");
+		if (t.index_map == 60 || t.index_map == 61) {
+			return t.index_map == 60 ? "@" : "$";
+		}
+		if (t.name == CalScore.GetInstance.key_earth || e == Effect.Viruses || e == Effect.PassWordDoorBody) {
+			return e == Effect.Viruses ? "V" : e == Effect.PassWordDoorBody ? "D" : "E";
+		}
+		string s = tag == "Orange" ? "O" : tag == "Cyan" ? "C" : tag == "Boy" ? "K" : tag == "WoodenCrated" ? "W" : tag == "Null" ? "N" : tag.Substring(0, 1);
+		s += e == Effect.ReMoveElementH ? "-" : e == Effect.ReMoveElementV ? "|" : e == Effect.ExplodeElement ? "*" : e == Effect.RemoveOnekindElement ? "+" : "";
+		s += e == Effect.WoodenCrated2 ? "2" : e == Effect.WoodenCrated3 ? "3" : e == Effect.PassWordDoor ? "#" : "";
+		s += t.eff_boomG != null ? t.eff_boomG.GetComponent<ZhaDan>().tempCount.ToString() : "";
+		return s + (t.eff_changeG != null ? "~" : "");
 	}
 
 	static void audio()
