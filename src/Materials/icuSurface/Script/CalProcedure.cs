@@ -351,17 +351,18 @@ public class CalProcedure : MonoBehaviour
 
         calControl.soundControl.playMapFrozen();
 
+        //每层冰都算一个（boss 加一层时任务也加一）
+        calS.HashAdd(calS.taskHashNew, calS.key_bingkuai);
         ObstacleType o = ice.GetComponent<ObstacleType>();
-        if (o.frozenCount == FrozenCountType.FROZEN2)
+        if (o.frozenCount > FrozenCountType.FROZEN1)
         {
-            o.frozenCount = FrozenCountType.FROZEN1;
-            ice.transform.Find("element").renderer.material = calControl.pool.resourcesMats[lmi.map_Fro_index_1];
+            o.frozenCount--;
+            ice.transform.Find("element").renderer.material = calControl.pool.resourcesMats[o.frozenCount == FrozenCountType.FROZEN1 ? lmi.map_Fro_index_1 : lmi.map_Fro_index_2];
             return true;
         }
 
         calControl.mapObsInfo.mapFrozens[i, j] = null;
         calControl.pool.inIt_Obs(ice);
-        calS.HashAdd(calS.taskHashNew, calS.key_bingkuai);
         return true;
     }
 
@@ -417,9 +418,16 @@ public class CalProcedure : MonoBehaviour
 
         if (code >= spdi.map_Fro_index_1 && code <= spdi.map_Fro_index_3)
         {
-            if (calControl.mapObsInfo.mapFrozens[i, j] == null)
+            GameObject ice = calControl.mapObsInfo.mapFrozens[i, j];
+            if (ice == null)
             {
                 calControl.getElementForIndex(i, j, code, pos, 0);
+            }
+            else if (ice.GetComponent<ObstacleType>().frozenCount < FrozenCountType.FROZEN3)
+            {
+                //已有冰块：加一层
+                ice.GetComponent<ObstacleType>().frozenCount++;
+                ice.transform.Find("element").renderer.material = calControl.pool.resourcesMats[lmi.map_Fro_index_2];
             }
             return;
         }
