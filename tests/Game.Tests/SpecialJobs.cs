@@ -210,17 +210,10 @@ public class SpecialJobs
 		Assert.Equal("*-", string.Concat(made.OrderBy(c => c)));
 	}
 
-	static List<int[]> around(Board b, int[] p)
+	// the cells of a kind a move's lines cover (ice =, _, a held tile ^) or pass beside (a crate W)
+	static List<int[]> hit(Board b, Move m, char kind)
 	{
-		List<int[]> cells = new List<int[]>();
-		for (int x = p[0] - 1; x <= p[0] + 1; x++) {
-			for (int y = p[1] - 1; y <= p[1] + 1; y++) {
-				if (b[x, y] != null) {
-					cells.Add(new[] { x, y });
-				}
-			}
-		}
-		return cells;
+		return kind == 'W' ? b.find(t => t[0] == 'W').FindAll(p => m.near(p) == 1) : m.cells.FindAll(p => b[p[0], p[1]].EndsWith(kind.ToString()));
 	}
 
 	[Fact]
@@ -230,30 +223,18 @@ public class SpecialJobs
 		Board b = level(39, 39);
 		string done = "";
 		for (int k = 0; k < 20 && done.Length < 4; k++) {
-			List<Move> all = b.moves();
-			Func<int[], string> at = c => b[c[0], c[1]];
-			// ice under a line loses a layer; a crate beside it too; a held tile in it is freed
-			Move m = null;
-			string check = null;
-			foreach (string c in new[] { "=", "_", "^", "W" }) {
-				Move found = done.Contains(c) ? null : all.Find(v => c == "W" ? v.cells.Exists(p => around(b, p).Exists(q => (q[0] == p[0] || q[1] == p[1]) && at(q).StartsWith("W"))) : v.cells.Exists(p => at(p).EndsWith(c)));
-				if (found != null && m == null) {
-					m = found;
-					check = c;
-				}
-			}
-			if (m == null) {
-				m = all[0];
-			}
-			List<int[]> hit = check == "W" ? b.find(t => t.StartsWith("W")).FindAll(p => m.near(p) == 1) : m.cells.FindAll(p => check != null && at(p).EndsWith(check));
+			// ice under a line loses a layer (= to _, _ to none) and counts; a crate beside it one (W3 to W2 to W to
+			// none); a held tile in it is freed
+			string check = "=_^W".FirstOrDefault(c => !done.Contains(c) && b.moves().Exists(v => hit(b, v, c).Count > 0)).ToString();
+			Move m = b.moves().Find(v => check == "\0" || hit(b, v, check[0]).Count > 0);
+			List<int[]> cells = check == "\0" ? new List<int[]>() : hit(b, m, check[0]);
 			Board a = play(m);
-			foreach (int[] p in hit) {
-				string was = at(p), now = a[p[0], p[1]];
-				Assert.Equal(check == "W" ? (was == "W" ? "" : was == "W2" ? "W" : "W2") : check == "=" ? "_" : "", check == "W" ? (now.StartsWith("W") ? now : "") : now.EndsWith("=") || now.EndsWith("_") || now.EndsWith("^") ? now.Substring(now.Length - 1) : "");
+			foreach (int[] p in cells) {
+				string was = b[p[0], p[1]], now = a[p[0], p[1]];
+				Assert.Equal(check == "W" ? (was == "W3" ? "W2" : was == "W2" ? "W" : "") : check == "=" ? "_" : "", check == "W" ? (now[0] == 'W' ? now : "") : now.Substring(1).TrimStart('-', '|', '*', '+'));
 			}
-			// each layer of ice broken counts
 			Assert.Equal(int.Parse(b.label("GameUICtrl/myTask0")) - layers(b) + layers(a), int.Parse(a.label("GameUICtrl/myTask0")));
-			done += check;
+			done += check == "\0" ? "" : check;
 			b = a;
 		}
 		Assert.Equal("=W^_", string.Concat(done.OrderBy(c => c)));
@@ -308,9 +289,7 @@ public class SpecialJobs
 		Assert.Equal(new List<int> { 10 }, bombs(b));
 		for (int k = 1; k <= 10; k++) {
 			// a move away from the bombs
-			List<int[]> at = b.find(t => char.IsDigit(t.Last()));
-			Move m = b.moves().OrderBy(v => -at.Min(c => v.near(c))).First();
-			Board a = play(m);
+			Board a = play(away(b, t => char.IsDigit(t.Last())));
 			List<int> now = bombs(a);
 			Assert.Equal(bombs(b).ConvertAll(n => n - 1), now.Take(bombs(b).Count));
 			if (k == 4) {
@@ -322,10 +301,10 @@ public class SpecialJobs
 		Assert.Equal("18", b.label("GameUICtrl/myStep"));
 	}
 
-	// a move whose lines keep away from the tiles that end in mark
-	static Move away(Board b, string mark)
+	// a move whose lines keep away from some tiles
+	static Move away(Board b, Func<string, bool> from)
 	{
-		List<int[]> at = b.find(t => t.EndsWith(mark));
+		List<int[]> at = b.find(from);
 		return b.moves().OrderBy(v => at.Count == 0 ? 0 : -at.Min(c => v.near(c))).First();
 	}
 
@@ -336,7 +315,7 @@ public class SpecialJobs
 		Board b = level(26, 26);
 		int changed = 0;
 		for (int k = 1; k <= 5; k++) {
-			Move m = away(b, "~");
+			Move m = away(b, t => t.EndsWith("~"));
 			Board a = play(m);
 			foreach (int[] c in b.find(t => t.EndsWith("~")).FindAll(c => a[c[0], c[1]].EndsWith("~"))) {
 				Assert.NotEqual(b[c[0], c[1]], a[c[0], c[1]]);
@@ -347,7 +326,7 @@ public class SpecialJobs
 		Assert.Equal(3, changed);
 		Assert.Empty(b.find(t => t.EndsWith("~")));
 		// the sixth move's tiles come in with a new one from a spawner (1 7 or 6 7)
-		b = play(away(b, "~"));
+		b = play(away(b, t => t.EndsWith("~")));
 		Assert.Single(b.find(t => t.EndsWith("~")));
 	}
 
@@ -379,7 +358,7 @@ public class SpecialJobs
 		Board b = level(20, 20);
 		Assert.Equal(6, b.find(t => t == "V").Count);
 		// a move away from them: one more
-		Board a = play(away(b, "V"));
+		Board a = play(away(b, t => t.EndsWith("V")));
 		Assert.Equal(7, a.find(t => t == "V").Count);
 		// a line beside one clears it, and none spreads
 		List<int[]> vs = a.find(t => t == "V");
@@ -396,7 +375,7 @@ public class SpecialJobs
 		int[] head = b.find(t => t.EndsWith("#"))[0];
 		Assert.Equal(4, b.find(t => t == "D").Count);
 		// lines elsewhere, or of another colour, leave it
-		Move m = b.moves().Find(v => v.near(head) == 1 && v.tiles[0][0] != b[head[0], head[1]][0]) ?? away(b, "#");
+		Move m = b.moves().Find(v => v.near(head) == 1 && v.tiles[0][0] != b[head[0], head[1]][0]) ?? away(b, t => t.EndsWith("#"));
 		Board a = play(m);
 		Assert.Equal(4, a.find(t => t == "D").Count);
 		// a line of its colour beside the head clears the head and the body goes with it
@@ -458,7 +437,7 @@ public class SpecialJobs
 	// a move away from the ice, and the boards seen until it has settled
 	static Board shots(Board b, ref string seen)
 	{
-		Play.run(away(b, "_").ToString());
+		Play.run(away(b, t => t.EndsWith("_")).ToString());
 		for (int k = 0; k < 8; k++) {
 			seen += Play.run("wait 0.5", "board");
 		}
