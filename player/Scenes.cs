@@ -76,11 +76,24 @@ public static class Scenes
 		return g;
 	}
 
-	// the shape SetTheShopDataInItems reads in its list's first item (the template)
+	// the shape SetTheShopDataInItems reads in its list's first item (the template); its windows of what was got
+	// and of the confirmation hold their parts and buttons, closed at first
 	static void items(params GameObject[] grids)
 	{
 		foreach (GameObject g in grids) {
-			add(child(field(comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems"), "lableOfTimeLast"), "0"), "UISprite");
+			Component c = comp(g.transform.GetChild(0).gameObject, "SetTheShopDataInItems");
+			set(c, "myEff_Qipao", comp(obj("myEff_Qipao", c.gameObject, "eff_qipao"), "eff_qipao")); // each item bobs its own bubble
+			add(child(field(c, "lableOfTimeLast"), "0"), "UISprite");
+			inside(c, "getGoodsObjs", "myGetGoodsSprite myGetDescription goosAllGet goodGet_0 goodGet_1 goodGet_2 myGetDescriptionOfWeek");
+			inside(c, "sureToPurch", "myGoodsSure myMoneySure numDescriptionSure numPriceSure");
+			foreach (string b in new string[] { "closeTheShowOfGoodsGet getGoodsObjs", "closeTheShowOfWeekRewardsGet getGoodsObjs", "surePurchButton sureToPurch", "closeTheSureToPurchse sureToPurch" }) {
+				into(c.transform.Find(b.Split(' ')[0]).gameObject, field(c, b.Split(' ')[1]));
+			}
+			popup(field(c, "getGoodsObjs"));
+			popup(field(c, "sureToPurch"));
+			foreach (string f in new string[] { "hadGet_0", "hadGet_1", "hadGet_2" }) {
+				((UIWidget)get(c, f)).alpha = 0f; // a week task's "taken" marks show once it is taken
+			}
 		}
 	}
 
@@ -136,7 +149,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		GameObject map = obj("Map", null);
-		Camera cam = camera("MapCamera", map, 240f);
+		Camera cam = camera("MapCamera", map, 480f);
 		Component cc = add(cam.gameObject, "CameraCtrl");
 		set(cc, "bottomRight", obj("bottomRight", map).transform);
 		set(cc, "topLeft", obj("topLeft", map).transform);
@@ -252,6 +265,20 @@ public static class Scenes
 		GameObject sign = ((Transform[])get(ctrl, "buttonsObjs"))[0].gameObject;
 		button(sign, ctrl, "callTheEveryDayReward");
 		add(sign, "OnClickSetTargetPos");
+		Component day = comp(days.transform.GetChild(0).gameObject, "RewardInEveryDayCtrl");
+		set(day, "failLabe", get(ctrl, "failLabe"));
+		set(add(field(day, "getMyRewardObjs"), "OnClickToCloseTheEveryDayRewardObjs"), "target", day.gameObject);
+		field(day, "getMyRewardObjs").AddComponent<BoxCollider>();
+		field(day, "getMyRewardObjs").SetActive(false);
+		button(((Transform[])get(ctrl, "buttonsObjs"))[4].gameObject, comp(child(ui, "SevenTask"), "SevenTask"), "toConnectTask");
+		// the reward code window (rewardG) holds the field and its buttons; the map's 兑换码 button opens it
+		Component code = comp(child(ui, "RewardCode"), "RewardCode");
+		inside(code, "rewardG", "uiInput");
+		into(child(code.gameObject, "buttons"), field(code, "rewardG"));
+		field(code, "rewardG").SetActive(false);
+		GameObject open = obj("openRewardCode", ui, "BoxCollider", "UIButton");
+		open.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => field(code, "rewardG").SetActive(true)));
+		set(add(obj("name", open, "UILabel"), "TextCtrl"), "index", 93);
 		add(field(ctrl, "cashAnimation"), "Animation");
 		foreach (Transform t in (Transform[])get(ctrl, "animationClipsOfButton")) {
 			t.gameObject.AddComponent<UnityEngine.Animation>();
@@ -306,12 +333,14 @@ public static class Scenes
 		set(ui_, "mCamera", cam.gameObject);
 		set(ui_, "mUiCamera", uiCamera);
 		set(ui_, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
+		// the marks of a chosen tool, indexed by ToolsType (up to EXCHANGE_TWO = 6)
+		set(ui_, "myToolsTexture", new GameObject[7]);
 		GameObject cash = grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
 		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
 		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		buttons(guide, child(guide.gameObject, "buttons"));
-		Component freeContinue = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
+		Component free = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
 		toggle(ui_, "myMusic", "changTheMusic");
 		toggle(ui_, "mySound", "changTheSound");
 		fillAll();
@@ -345,6 +374,13 @@ public static class Scenes
 		}
 		inside(ui_, "stopTabObjs", "black_StopTab nameOfMusic_0 nameOfMusic_1 nameOfSound_0 nameOfSound_1 musicSprite soundSprite myMusic mySound speedToggle");
 		inside(ui_, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
+		// the tool window's quantity is held up or down; its confirm pays with coins (0) or through the carrier (1)
+		foreach (string f in new string[] { "add", "cut" }) {
+			set(add(obj(f, field(ui_, "purchseToolsObjs"), "BoxCollider", "UIButton"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
+		}
+		GameObject[] sure = (GameObject[])get(ui_, "sureButtonOnToolsPurch");
+		send(sure[0], "sureToPayForTheTools");
+		send(sure[1], "payForMyToolsNow");
 		inside(ui_, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
 		inside(ui_, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
 		inside(ui_, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
@@ -371,6 +407,18 @@ public static class Scenes
 		}
 		add(field(guide, "ui_hand"), "MeshRenderer");
 		add(field(guide, "scene_hand"), "MeshRenderer");
+		// the guide's black mask (a black picture each side of what it shows), its window and hints closed at first
+		foreach (UITexture t in (UITexture[])get(get(guide, "guidetN_Black"), "uiTexs")) {
+			t.mainTexture = new Texture2D(2, 2) { name = "black" };
+		}
+		// the free-continue hint: the guide's skip button closes it too; its hand's two sprites, open and pressing
+		Component hand = (Component)get(free, "puisa");
+		button(field(guide, "skipButton"), free, "skip");
+		set(hand, "spritNames", new string[] { "hand_open", "hand_press" });
+		foreach (string f in new string[] { "g_guiadet", "label_clickAny", "guidetN_Black" }) {
+			field(guide, f).SetActive(false);
+		}
+		hand.gameObject.SetActive(false);
 		add(field(ui_, "taskTipsObj"), "BoxCollider");
 		add(field(cal, "tex_rewardTime"), "UITexture");
 		field(cal, "tex_rewardTime").SetActive(false);
@@ -381,11 +429,18 @@ public static class Scenes
 		}
 		((AudioSource)get(sound, "audioSourceBG")).loop = true;
 		((AudioSource)get(sound, "audioSourceBGLimit")).clip = new AudioClip { name = "bg_Limit" };
-		// the time (0) and moves (1) labels pulse when few are left; the free-continue hand turns between two pictures
+		// the time (0) and moves (1) labels pulse when few are left
 		set(get(comp(game.transform.Find("CalLimitCondition").gameObject, "CalLimitCondition"), "animS"), "uilabels", new UILabel[] { (UILabel)get(ui_, "myTime"), (UILabel)get(ui_, "myStep") });
-		set(get(freeContinue, "puisa"), "spritNames", new string[] { "hand0", "hand1" });
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
+		// the tools' use counts show only when told (TweenAlpha from 0)
+		foreach (UILabel l in (UILabel[])get(use, "toolsExplain")) {
+			l.alpha = 0f;
+		}
+		// the hammer's picture: a renderer and its hit animation
+		GameObject hit = field(comp(field(use, "chuiZi_Script"), "ChuiZiEffect"), "hitObj");
+		hit.AddComponent<MeshRenderer>();
+		hit.AddComponent<UnityEngine.Animation>().clip = new AnimationClip { name = "HitAnimation", length = 0.5f };
 		prefabs(pool, "enter_logo_Pre", "out_logo_Pre", "boy_girl_out_Pre", "eff_changeSelf", "findPath1", "findPath2", "eff_hv_state", "eff_exp_state",
 			"flyToTarget", "flyToElement", "flyToPos_jewel");
 		Component boss = comp(game.transform.Find("BossFuntion").gameObject, "BossFuntion");

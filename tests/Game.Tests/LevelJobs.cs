@@ -158,11 +158,11 @@ public class LevelJobs
             Assert.Contains("label GameUICtrl/myStep: " + left + "\n", Play.run("labels"));
             swap(move(true));
         }
-        string s = Play.run("wait 2", "labels", "board", "audio");
+        Assert.DoesNotContain("!", Play.run("wait 2", "board"));
+        string s = Play.run("labels", "audio");
         Assert.Contains("label GameUICtrl/myStep: 5\n", s);
-        Assert.DoesNotContain("^", s);
         Assert.Matches("audio audioSourceBGLimit: bg_Limit playing, volume 0\\.[1-9]", s);
-        Assert.Contains("^", Play.run("wait 4", "board"));
+        Assert.Contains("!", Play.run("wait 4", "board"));
     }
 
     [Fact]
