@@ -171,16 +171,19 @@ public class LevelJobs
         enter(1);
         Play.run("wait 10", "click skipButton");
         Assert.Contains("pref energy = 4", Play.run("pref energy"));
+        // the moves left and the score just after the move that reaches three stars (2400), which ends the level
         int left = 0, score = 0;
         for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
             string l = Play.run("swap " + move(), "wait 1", "labels");
-            left = number(l, "myStep");
-            score = number(l, "myScore");
+            if (score < 2400) {
+                left = number(l, "myStep");
+                score = number(l, "myScore");
+            }
             Play.run("wait 2");
         }
         string s = Play.run("wait 5", "show", "sprites");
         int final = number(s, "thisTimeScore(Clone)");
-        Assert.True(final >= score + 1000 * left);
+        Assert.True(left > 0 && final >= score + 1000 * left);
         Assert.Contains("label GameUICtrl/myStep: 0\n", s);
         Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
         Assert.Contains("sprite starsObjs(Clone)/2\n", s);
