@@ -23,51 +23,6 @@ public class LevelJobs
         return Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/" + (level - 1), "wait 1", "click startGame", "wait 1", "show");
     }
 
-    static List<string> rows()
-    {
-        return Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Select(l => string.Concat(l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => t[0]))).ToList();
-    }
-
-    // the first swap that lines up three of a colour not in avoid: from the bottom row up, or from the top row down
-    // (fewer tiles fall, fewer lines follow)
-    static string move(bool fromTop = false, string avoid = "")
-    {
-        List<string> b = rows();
-        int h = b.Count, w = b[0].Length;
-        Func<int, int, char> at = (i, j) => i < 0 || j < 0 || i >= w || j >= h ? '.' : b[h - 1 - j][i];
-        for (int r = 0; r < h; r++) {
-            int j = fromTop ? h - 1 - r : r;
-            for (int i = 0; i < w; i++) {
-                for (int d = 0; d < 2; d++) {
-                    int k = i + 1 - d, l = j + d;
-                    char x = at(i, j), y = at(k, l);
-                    if ("ROYGCB".IndexOf(x) < 0 || "ROYGCB".IndexOf(y) < 0 || x == y) {
-                        continue;
-                    }
-                    Func<int, int, char> s = (p, q) => p == i && q == j ? y : p == k && q == l ? x : at(p, q);
-                    bool lx = lined(s, i, j), ly = lined(s, k, l);
-                    if ((lx || ly) && !(lx && avoid.IndexOf(y) >= 0) && !(ly && avoid.IndexOf(x) >= 0)) {
-                        return i + " " + j + " " + k + " " + l;
-                    }
-                }
-            }
-        }
-        return null;
-    }
-
-    static bool lined(Func<int, int, char> at, int i, int j)
-    {
-        char c = at(i, j);
-        Func<int, int, int> run = (dx, dy) => {
-            int n = 0;
-            for (int s = 1; at(i + dx * s, j + dy * s) == c; s++) {
-                n++;
-            }
-            return n;
-        };
-        return run(1, 0) + run(-1, 0) >= 2 || run(0, 1) + run(0, -1) >= 2;
-    }
-
     // drags the tiles of a move, then waits until the board stops changing
     static void swap(string move)
     {
@@ -83,7 +38,7 @@ public class LevelJobs
             if (Play.run("panels").Contains("purchseBefor")) {
                 Play.run("click continueMyGame", "wait 1");
             }
-            string m = move();
+            string m = Play.move();
             if (m == null) {
                 Play.run("wait 1");
             } else {
@@ -140,7 +95,7 @@ public class LevelJobs
         Assert.DoesNotContain("row 0: G G R Y G G O\n", s);
 
         int score = number(s, "myScore");
-        string[] m = move().Split(' ');
+        string[] m = Play.move().Split(' ');
         s = Play.run("cell " + m[0] + " " + m[1], "cell " + m[2] + " " + m[3], "wait 3", "board", "labels");
         Assert.Contains("label GameUICtrl/myStep: 18\n", s);
         Assert.True(number(s, "myScore") > score);
@@ -156,7 +111,7 @@ public class LevelJobs
         // lines near the top, so the mouse of the goal stays up
         for (int left = 25; left > 5; left--) {
             Assert.Contains("label GameUICtrl/myStep: " + left + "\n", Play.run("labels"));
-            swap(move(true));
+            swap(Play.move(true));
         }
         Assert.DoesNotContain("!", Play.run("wait 2", "board"));
         string s = Play.run("labels", "audio");
@@ -174,7 +129,7 @@ public class LevelJobs
         // the moves left and the score just after the move that reaches three stars (2400), which ends the level
         int left = 0, score = 0;
         for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
-            string l = Play.run("swap " + move(), "wait 1", "labels");
+            string l = Play.run("swap " + Play.move(), "wait 1", "labels");
             if (score < 2400) {
                 left = number(l, "myStep");
                 score = number(l, "myScore");
@@ -205,7 +160,7 @@ public class LevelJobs
     public void runningOutOfTimeOffersThreeFreeContinuesThenOneForCoinsAndOtherwiseLoses()
     {
         enter(14, 13);
-        string s = Play.run("wait 9", "swap " + move(true, "G"), "wait 3", "labels");
+        string s = Play.run("wait 9", "swap " + Play.move(true, "G"), "wait 3", "labels");
         Assert.Contains("label GameUICtrl/myTime: 01:2", s);
         s = Play.run("wait 74", "labels", "audio");
         Assert.Contains("label GameUICtrl/myTime: 00:1", s);
@@ -260,7 +215,7 @@ public class LevelJobs
     public void pauseStopsTheGameAndItsSpeedSetsHowFastTimeRuns()
     {
         enter(8, 7);
-        Play.run("wait 9", "swap " + move(), "wait 1");
+        Play.run("wait 9", "swap " + Play.move(), "wait 1");
         string s = Play.run("click stopTheGame", "wait 1", "panels", "labels");
         Assert.Contains("panel stopTabObjs\n", s);
         int t = clock(s);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text;
 
@@ -33,5 +35,45 @@ public static class Play
 			s.Append(Program.run(line));
 		}
 		return s.ToString();
+	}
+
+	// the first swap of neighbours that lines up three of a colour not in avoid, as a person finds one on the board
+	// shown ("I J K L"): from the bottom row up, or from the top row down (fewer tiles fall); null when there is none
+	public static string move(bool fromTop = false, string avoid = "")
+	{
+		List<string> b = run("board").Split('\n').Where(l => l.StartsWith("row ")).Select(l => string.Concat(l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => t[0]))).ToList();
+		int h = b.Count, w = b[0].Length;
+		Func<int, int, char> at = (i, j) => i < 0 || j < 0 || i >= w || j >= h ? '.' : b[h - 1 - j][i];
+		for (int r = 0; r < h; r++) {
+			int j = fromTop ? h - 1 - r : r;
+			for (int i = 0; i < w; i++) {
+				for (int d = 0; d < 2; d++) {
+					int k = i + 1 - d, l = j + d;
+					char x = at(i, j), y = at(k, l);
+					if ("ROYGCB".IndexOf(x) < 0 || "ROYGCB".IndexOf(y) < 0 || x == y) {
+						continue;
+					}
+					Func<int, int, char> s = (p, q) => p == i && q == j ? y : p == k && q == l ? x : at(p, q);
+					bool lx = lined(s, i, j), ly = lined(s, k, l);
+					if ((lx || ly) && !(lx && avoid.IndexOf(y) >= 0) && !(ly && avoid.IndexOf(x) >= 0)) {
+						return i + " " + j + " " + k + " " + l;
+					}
+				}
+			}
+		}
+		return null;
+	}
+
+	static bool lined(Func<int, int, char> at, int i, int j)
+	{
+		char c = at(i, j);
+		Func<int, int, int> run = (dx, dy) => {
+			int n = 0;
+			for (int s = 1; at(i + dx * s, j + dy * s) == c; s++) {
+				n++;
+			}
+			return n;
+		};
+		return run(1, 0) + run(-1, 0) >= 2 || run(0, 1) + run(0, -1) >= 2;
 	}
 }

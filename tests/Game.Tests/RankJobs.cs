@@ -23,45 +23,10 @@ public class RankJobs
         UnityEngine.Random.seed = 14;
         Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "click skipButton");
         for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
-            List<string> rows = Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Select(l => string.Concat(l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => t[0]))).ToList();
-            Play.run(move(rows) ?? "wait 1", "wait 3");
+            string m = Play.move();
+            Play.run(m == null ? "wait 1" : "swap " + m, "wait 3");
         }
         return Play.run("wait 3", "show");
-    }
-
-    static string move(List<string> rows)
-    {
-        int h = rows.Count, w = rows[0].Length;
-        Func<int, int, char> at = (i, j) => i < 0 || j < 0 || i >= w || j >= h ? '.' : rows[h - 1 - j][i];
-        for (int j = 0; j < h; j++) {
-            for (int i = 0; i < w; i++) {
-                foreach (int[] d in new[] { new[] { 1, 0 }, new[] { 0, 1 } }) {
-                    int k = i + d[0], l = j + d[1];
-                    char a = at(i, j), b = at(k, l);
-                    if ("ROYGCB".IndexOf(a) < 0 || "ROYGCB".IndexOf(b) < 0 || a == b) {
-                        continue;
-                    }
-                    Func<int, int, char> swapped = (x, y) => x == i && y == j ? b : x == k && y == l ? a : at(x, y);
-                    if (lined(swapped, i, j) || lined(swapped, k, l)) {
-                        return "swap " + i + " " + j + " " + k + " " + l;
-                    }
-                }
-            }
-        }
-        return null;
-    }
-
-    static bool lined(Func<int, int, char> at, int i, int j)
-    {
-        char c = at(i, j);
-        Func<int, int, int> run = (dx, dy) => {
-            int n = 0;
-            for (int s = 1; at(i + dx * s, j + dy * s) == c; s++) {
-                n++;
-            }
-            return n;
-        };
-        return run(1, 0) + run(-1, 0) >= 2 || run(0, 1) + run(0, -1) >= 2;
     }
 
     [Fact]

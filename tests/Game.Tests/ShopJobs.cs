@@ -19,29 +19,8 @@ public class ShopJobs
 	// one swap that makes a line of three, found on the board as it is shown
 	static string move()
 	{
-		char[][] g = Play.run("board").Split('\n').Where(l => l.StartsWith("row ")).Reverse().Select(l => l.Substring(l.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => "ROYGCB".Contains(t[0]) ? t[0] : ' ').ToArray()).ToArray();
-		Func<int, int, char> at = (i, j) => j >= 0 && j < g.Length && i >= 0 && i < g[j].Length ? g[j][i] : ' ';
-		Func<int, int, int, int, bool> line = (i, j, di, dj) => Enumerable.Range(-2, 3).Any(k => Enumerable.Range(k, 3).All(n => at(i + n * di, j + n * dj) == at(i, j)));
-		for (int j = 0; j < g.Length; j++) {
-			for (int i = 0; i < g[j].Length; i++) {
-				for (int d = 0; d < 2; d++) {
-					int k = i + 1 - d, l = j + d;
-					char a = at(i, j), b = at(k, l);
-					if (a == ' ' || b == ' ') {
-						continue;
-					}
-					g[j][i] = b;
-					g[l][k] = a;
-					bool made = line(i, j, 1, 0) || line(i, j, 0, 1) || line(k, l, 1, 0) || line(k, l, 0, 1);
-					g[j][i] = a;
-					g[l][k] = b;
-					if (made) {
-						return Play.run("swap " + i + " " + j + " " + k + " " + l, "wait 3");
-					}
-				}
-			}
-		}
-		return "no move\n";
+		string m = Play.move();
+		return m == null ? "no move\n" : Play.run("swap " + m, "wait 3");
 	}
 
 	static string pref(string key)

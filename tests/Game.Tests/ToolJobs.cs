@@ -137,35 +137,6 @@ public class ToolJobs
 		Assert.Empty(Engine.exceptions);
 	}
 
-	// a swap of neighbours that lines up three of a colour, as a person finds one on the board
-	static string move()
-	{
-		CalSelf[,] b = UnityEngine.Object.FindObjectOfType<CalControl>().elements_self;
-		for (int i = 0; i < b.GetLength(0); i++) {
-			for (int j = 0; j < b.GetLength(1); j++) {
-				for (int d = 0; d < 2; d++) {
-					int k = i + 1 - d, l = j + d;
-					if (k < b.GetLength(0) && l < b.GetLength(1) && b[i, j] != null && b[k, l] != null && (lines(b, i, j, b[k, l].tag, k, l) || lines(b, k, l, b[i, j].tag, i, j))) {
-						return "swap " + i + " " + j + " " + k + " " + l;
-					}
-				}
-			}
-		}
-		return "";
-	}
-
-	// three in a line through (i, j) once a tile of that colour moves there from (fi, fj)
-	static bool lines(CalSelf[,] b, int i, int j, string t, int fi, int fj)
-	{
-		Func<int, int, bool> same = (x, y) => x >= 0 && y >= 0 && x < b.GetLength(0) && y < b.GetLength(1) && (x != fi || y != fj) && b[x, y] != null && b[x, y].tag == t;
-		int h = 1, v = 1;
-		for (int x = i - 1; same(x, j); x--) { h++; }
-		for (int x = i + 1; same(x, j); x++) { h++; }
-		for (int y = j - 1; same(i, y); y--) { v++; }
-		for (int y = j + 1; same(i, y); y++) { v++; }
-		return h >= 3 || v >= 3;
-	}
-
 	[Fact]
 	public void theFirstLevelsGuideShowsItsStepsLetsOnlyTheGuidedMoveThroughAndIsNotShownAgain()
 	{
@@ -205,7 +176,7 @@ public class ToolJobs
 	{
 		// a level of two minutes to break twenty ice: a first move starts the clock
 		level(37, () => gdu.setInt("BossLevelIsPassNow1", 0));
-		string s = Play.run(move(), "wait 125", "show", "sprites");
+		string s = Play.run("swap " + Play.move(), "wait 125", "show", "sprites");
 		Assert.Contains("panel purchseBefor", s);
 		Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 免费", s);
 		Assert.Contains("label g_guiadet/label_guidet: " + CSVDataInfo.GetInstance.TextInfosLanguage[86], s);
