@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         internal bool m_done;
         public bool isDone { get { return m_done; } }
-        public float progress { get { return m_done ? 1f : 0f; } }
         public bool allowSceneActivation = true;
     }
 
@@ -33,11 +32,6 @@ namespace UnityEngine
 
         public static int loadedLevel { get { return m_loadedLevel; } }
         public static string loadedLevelName { get { return m_loadedLevelName; } }
-        public static bool isLoadingLevel { get { return Engine.pendingLevel >= 0; } }
-        public static int levelCount { get { return Engine.scenes.Count; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; } }
         // GAME_PLATFORM: a RuntimePlatform name (default Android).
         public static RuntimePlatform platform
         {
@@ -65,11 +59,8 @@ namespace UnityEngine
             }
         }
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-        public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.path)); } }
 
-        public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
         public static void LoadLevel(string name) { Engine.RequestLoad(Engine.scenes.FindIndex(s => s.Key == name), null); }
         public static AsyncOperation LoadLevelAsync(int index) { AsyncOperation op = new AsyncOperation(); Engine.RequestLoad(index, op); return op; }
         public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Engine.scenes.FindIndex(s => s.Key == name)); }
@@ -80,30 +71,20 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
         public static void LogException(Exception e)
         {
             Engine.exceptions.Add(e);
             Write("Exception: ", e);
         }
         static void Write(string kind, object message) { if (Engine.log) Console.WriteLine(kind + (message ?? "Null")); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         public static void Break() { Write("", "Debug.Break"); }
     }
 
     // An HTTP request that runs in the background; a coroutine may yield it and goes on once it is done.
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly Task task;
@@ -112,7 +93,6 @@ namespace UnityEngine
         public readonly string url;
 
         public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data) { }
         public WWW(string url, byte[] postData)
         {
             this.url = url;
@@ -130,35 +110,20 @@ namespace UnityEngine
             catch (Exception e) { m_error = e.Message; m_bytes = new byte[0]; }
         }
         public bool isDone { get { return task.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_error : null; } }
-        public byte[] bytes { get { return isDone ? m_bytes : new byte[0]; } }
         public string text { get { return isDone && m_bytes != null ? System.Text.Encoding.UTF8.GetString(m_bytes) : ""; } }
         public Texture2D texture { get { return new Texture2D(2, 2) { name = url }; } }
-        public void Dispose() { }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-    }
-
-    public sealed class WWWForm
-    {
-        readonly List<string> fields = new List<string>();
-        public void AddField(string fieldName, string value) { fields.Add(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
     }
 
     // Script attributes: they only mark code, as in the editor-less player.
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }
