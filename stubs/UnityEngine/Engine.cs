@@ -265,15 +265,13 @@ namespace UnityEngine
             if (!building && c.m_gameObject.activeInHierarchy) mb.DoAwake();
         }
 
-        // What Unity starts by itself when an object becomes active: Animation.playAutomatically, AudioSource.playOnAwake, ParticleSystem.playOnAwake.
+        // What Unity starts by itself when an object becomes active: Animation.playAutomatically, AudioSource.playOnAwake.
         static void AutoPlay(Component c)
         {
             Animation a = c as Animation;
             if (a != null && a.playAutomatically && a.clip != null && a.enabled) a.Play();
             AudioSource s = c as AudioSource;
             if (s != null && s.playOnAwake && s.clip != null && s.enabled) s.Play();
-            ParticleSystem p = c as ParticleSystem;
-            if (p != null && p.playOnAwake) p.Play(false);
         }
 
         internal static void ActivationChanged(GameObject go, bool active)

@@ -271,10 +271,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
-        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
     }
 
     public class Component : Object
@@ -319,10 +315,6 @@ namespace UnityEngine
         public Animation animation { get { return m_gameObject.animation; } }
         public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
         public ParticleEmitter particleEmitter { get { return m_gameObject.particleEmitter; } }
-        public ParticleSystem particleSystem { get { return m_gameObject.particleSystem; } }
-        public GUIText guiText { get { return m_gameObject.guiText; } }
-        public GUITexture guiTexture { get { return m_gameObject.guiTexture; } }
-        public Light light { get { return m_gameObject.light; } }
     }
 
     public class Transform : Component, IEnumerable

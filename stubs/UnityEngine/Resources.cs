@@ -41,7 +41,6 @@ namespace UnityEngine
             else if (t == typeof(Material)) o = new Material(Shader.Find("Diffuse"));
             else if (t == typeof(AudioClip)) o = new AudioClip();
             else if (t == typeof(Texture2D) || t == typeof(Texture)) o = new Texture2D(2, 2);
-            else if (t == typeof(Sprite)) o = Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
             else if (t == typeof(GameObject)) { GameObject go = new GameObject(name); go.SetActive(false); o = go; }
             else return null;
             o.name = name;
