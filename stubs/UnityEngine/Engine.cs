@@ -9,22 +9,17 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float m_time, m_delta, m_unscaled, m_real, m_levelLoad;
+        internal static float m_time, m_delta, m_unscaled, m_real;
         internal static int m_frame;
         static float m_scale = 1f;
         public static float time { get { return m_time; } }
         public static float deltaTime { get { return m_delta; } }
-        public static float smoothDeltaTime { get { return m_delta; } }
         public static float unscaledDeltaTime { get { return m_unscaled; } }
-        public static float unscaledTime { get { return m_real; } }
         public static float realtimeSinceStartup { get { return m_real; } }
-        public static float timeSinceLevelLoad { get { return m_time - m_levelLoad; } }
         public static int frameCount { get { return m_frame; } }
         public static float timeScale { get { return m_scale; } set { m_scale = Math.Max(0f, value); } }
         public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return m_time; } }
-        public static float maximumDeltaTime = 0.333333343f;
-        internal static void Reset() { m_time = m_delta = m_unscaled = m_real = m_levelLoad = 0f; m_frame = 0; m_scale = 1f; }
+        internal static void Reset() { m_time = m_delta = m_unscaled = m_real = 0f; m_frame = 0; m_scale = 1f; }
     }
 
     // The host side of the engine: the player and the tests register scenes, step frames and feed input here.
@@ -62,7 +57,6 @@ namespace UnityEngine
 
         // Live GameObjects, in creation order.
         public static GameObject[] AllObjects() { return all.FindAll(g => !g.destroyed).ToArray(); }
-        public static GameObject[] RootObjects() { return all.FindAll(g => !g.destroyed && g.transform.parent == null).ToArray(); }
 
         // Destroys everything and clears scenes, time, input, pending loads and invokes; PlayerPrefs are read again from the file.
         public static void Reset()
@@ -176,7 +170,7 @@ namespace UnityEngine
         public static void MouseUp(int button, float x, float y) { MouseMove(x, y); Input.held[button] = false; Input.up[button] = true; }
         public static void Scroll(float delta) { Input.m_scroll = delta; }
         public static void KeyDown(KeyCode key) { Input.keysHeld.Add(key); Input.keysDown.Add(key); }
-        public static void KeyUp(KeyCode key) { Input.keysHeld.Remove(key); Input.keysUp.Add(key); }
+        public static void KeyUp(KeyCode key) { Input.keysHeld.Remove(key); }
         // Touches; finger 0 also moves the mouse and its button 0, as Unity does on a device.
         public static void TouchBegin(int fingerId, float x, float y) { Input.SetTouch(fingerId, new Vector2(x, y), TouchPhase.Began); if (fingerId == 0) MouseDown(0, x, y); }
         public static void TouchMove(int fingerId, float x, float y) { Input.SetTouch(fingerId, new Vector2(x, y), TouchPhase.Moved); if (fingerId == 0) MouseMove(x, y); }
@@ -241,18 +235,6 @@ namespace UnityEngine
                 if (mb != null && !mb.destroyed) got |= Call(mb, name, arg, arg != null);
             }
             return got;
-        }
-
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t;
-                try { t = Array.Find(a.GetTypes(), x => x.Name == name && typeof(Component).IsAssignableFrom(x)); }
-                catch (ReflectionTypeLoadException) { continue; }
-                if (t != null) return t;
-            }
-            return null;
         }
 
         // --- life cycle ---
@@ -345,7 +327,6 @@ namespace UnityEngine
             scripts.RemoveAll(s => s.destroyed);
             Application.m_loadedLevel = index;
             Application.m_loadedLevelName = scenes[index].Key;
-            Time.m_levelLoad = Time.time;
             building = true;
             try { scenes[index].Value(); }
             finally { building = false; }

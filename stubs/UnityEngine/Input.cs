@@ -16,19 +16,13 @@ namespace UnityEngine
         RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
         Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
     }
-    public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
 
     public struct Touch
     {
-        internal int m_FingerId, m_TapCount;
-        internal Vector2 m_Position, m_PositionDelta;
+        internal int m_FingerId;
+        internal Vector2 m_Position;
         internal TouchPhase m_Phase;
-        internal float m_TimeDelta;
-        public int fingerId { get { return m_FingerId; } }
         public Vector2 position { get { return m_Position; } }
-        public Vector2 deltaPosition { get { return m_PositionDelta; } }
-        public float deltaTime { get { return m_TimeDelta; } }
-        public int tapCount { get { return m_TapCount; } }
         public TouchPhase phase { get { return m_Phase; } }
     }
 
@@ -38,39 +32,20 @@ namespace UnityEngine
         internal static float m_scroll;
         internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
         internal static Vector3[] pressAt = new Vector3[3];
-        internal static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         internal static List<Touch> m_touches = new List<Touch>();
 
-        public static bool multiTouchEnabled = true;
-        public static bool simulateMouseWithTouches = true;
-        public static bool imeIsSelected { get { return false; } }
-        public static string inputString { get { return ""; } }
-        public static string compositionString { get { return ""; } }
-        public static Vector2 compositionCursorPos;
-        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Portrait; } }
-        public static Vector3 acceleration { get { return new Vector3(0, 0, -1); } }
         public static Vector3 mousePosition { get { return m_mouse; } }
-        public static bool mousePresent { get { return true; } }
         public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && held[button]; }
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && down[button]; }
         public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && up[button]; }
         public static int touchCount { get { return m_touches.Count; } }
-        public static Touch[] touches { get { return m_touches.ToArray(); } }
         public static Touch GetTouch(int index) { return m_touches[index]; }
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Key(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Key(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Key(name)); }
-        public static bool GetButton(string name) { return false; }
-        public static bool GetButtonDown(string name) { return false; }
-        public static bool GetButtonUp(string name) { return false; }
         public static bool anyKey { get { return keysHeld.Count > 0 || held[0] || held[1] || held[2] || m_touches.Count > 0; } }
         public static bool anyKeyDown { get { return keysDown.Count > 0 || down[0] || down[1] || down[2]; } }
         public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? m_scroll : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-        public static void ResetInputAxes() { m_scroll = 0f; }
 
         static KeyCode Key(string name)
         {
@@ -84,21 +59,20 @@ namespace UnityEngine
         {
             m_mouse = Vector3.zero; m_scroll = 0f;
             for (int i = 0; i < 3; i++) { held[i] = down[i] = up[i] = false; pressAt[i] = Vector3.zero; }
-            keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); m_touches.Clear();
+            keysHeld.Clear(); keysDown.Clear(); m_touches.Clear();
         }
 
         // After a frame: Down/Up states end, ended touches go, moved ones become stationary.
         internal static void EndFrame()
         {
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
             m_scroll = 0f;
             m_touches.RemoveAll(t => t.m_Phase == TouchPhase.Ended || t.m_Phase == TouchPhase.Canceled);
             for (int i = 0; i < m_touches.Count; i++)
             {
                 Touch t = m_touches[i];
                 t.m_Phase = TouchPhase.Stationary;
-                t.m_PositionDelta = Vector2.zero;
                 m_touches[i] = t;
             }
         }
@@ -106,11 +80,9 @@ namespace UnityEngine
         internal static void SetTouch(int fingerId, Vector2 position, TouchPhase phase)
         {
             int i = m_touches.FindIndex(t => t.m_FingerId == fingerId);
-            Touch touch = i >= 0 ? m_touches[i] : new Touch { m_FingerId = fingerId, m_TapCount = 1, m_Position = position };
-            touch.m_PositionDelta = i >= 0 ? position - touch.m_Position : Vector2.zero;
+            Touch touch = i >= 0 ? m_touches[i] : new Touch { m_FingerId = fingerId };
             touch.m_Position = position;
             touch.m_Phase = phase;
-            touch.m_TimeDelta = Engine.frameTime;
             if (i >= 0) m_touches[i] = touch; else m_touches.Add(touch);
         }
     }

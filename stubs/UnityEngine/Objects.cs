@@ -6,9 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum Space { World = 0, Self = 1 }
 
     public class Object
     {
@@ -16,14 +14,12 @@ namespace UnityEngine
         internal int id = --nextId;
         internal bool destroyed;
         internal string m_name = "";
-        public HideFlags hideFlags;
 
         public string name
         {
             get { Component c = this as Component; return c != null ? (c.m_gameObject != null ? c.m_gameObject.m_name : "") : m_name; }
             set { Component c = this as Component; if (c != null) { if (c.m_gameObject != null) c.m_gameObject.m_name = value; } else m_name = value; }
         }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object o) { Object other = o as Object; return (o == null || other != (object)null) && this == other; }
         public override int GetHashCode() { return id; }
@@ -43,10 +39,6 @@ namespace UnityEngine
             if ((object)obj == null || obj.destroyed) return;
             Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -83,7 +75,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         string m_tag = "Untagged";
         public int layer;
-        public bool isStatic;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
@@ -105,12 +96,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { for (Transform t = m_transform; t != null; t = t.m_parent) if (!t.m_gameObject.m_active) return false; return true; }
-        }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in m_transform.children.ToArray()) t.gameObject.SetActiveRecursively(state);
-            SetActive(state);
         }
         public void SetActive(bool value)
         {
@@ -136,12 +121,6 @@ namespace UnityEngine
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string className)
-        {
-            Type t = Engine.FindType(className);
-            if (t == null) { Debug.LogError("AddComponent: no component type named " + className); return null; }
-            return AddComponent(t);
-        }
 
         public Component GetComponent(Type type)
         {
@@ -149,12 +128,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                for (Type t = c.GetType(); t != null; t = t.BaseType) if (!c.destroyed && t.Name == type) return c;
-            return null;
-        }
         public Component[] GetComponents(Type type)
         {
             List<Component> l = new List<Component>();
@@ -175,7 +148,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> l = new List<Component>();
@@ -193,22 +165,6 @@ namespace UnityEngine
         {
             return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
         }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                Component c = t.gameObject.activeInHierarchy ? t.gameObject.GetComponent(type) : null;
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInParent<T>() where T : Component { return (T)GetComponentInParent(typeof(T)); }
-        public T[] GetComponentsInParent<T>() where T : Component
-        {
-            List<T> l = new List<T>();
-            for (Transform t = m_transform; t != null; t = t.m_parent) l.AddRange(t.gameObject.GetComponents<T>());
-            return l.ToArray();
-        }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -218,30 +174,6 @@ namespace UnityEngine
             if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool got = false;
-            for (Transform t = m_transform; t != null; t = t.m_parent) got |= Engine.Send(t.gameObject, methodName, value);
-            if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        bool Broadcast(string methodName, object parameter)
-        {
-            bool got = Engine.Send(this, methodName, parameter);
-            foreach (Transform t in m_transform.children.ToArray()) got |= t.gameObject.Broadcast(methodName, parameter);
-            return got;
-        }
-
         public static GameObject Find(string name)
         {
             bool rooted = name.StartsWith("/");
@@ -252,12 +184,6 @@ namespace UnityEngine
                 if (!go.destroyed && go.m_transform.MatchesPath(parts, rooted) && go.activeInHierarchy) return go;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] l = FindGameObjectsWithTag(tag);
-            return l.Length > 0 ? l[0] : null;
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -283,30 +209,11 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
         public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return m_gameObject.GetComponentInParent(type); }
-        public T GetComponentInParent<T>() where T : Component { return m_gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() where T : Component { return m_gameObject.GetComponentsInParent<T>(); }
 
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
 
         public Renderer renderer { get { return m_gameObject.renderer; } }
         public Collider collider { get { return m_gameObject.collider; } }
@@ -317,7 +224,7 @@ namespace UnityEngine
         public ParticleEmitter particleEmitter { get { return m_gameObject.particleEmitter; } }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -340,88 +247,49 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return m_parent == null ? ls : Vector3.Scale(m_parent.lossyScale, ls); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = lp + lr * Vector3.Scale(ls, p);
             return m_parent == null ? q : m_parent.TransformPoint(q);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 q = m_parent == null ? p : m_parent.InverseTransformPoint(p);
             q = Quaternion.Inverse(lr) * (q - lp);
             return new Vector3(Div(q.x, ls.x), Div(q.y, ls.y), Div(q.z, ls.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-        public void Translate(Vector3 v, Space space) { position += space == Space.Self ? TransformDirection(v) : v; }
-        public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(v) : v; }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-        public void Rotate(Vector3 euler, Space space)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) lr = lr * q; else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            if (space == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
+        // Turns about the axis in its own space.
+        public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
 
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        // A new parent keeps the world position, rotation and scale.
+        public Transform parent
         {
-            if (p == m_parent) return;
-            for (Transform t = p; t != null; t = t.m_parent) if (t == this) return;
-            Vector3 wp = position, ws = lossyScale;
-            Quaternion wr = rotation;
-            bool was = m_gameObject.activeInHierarchy;
-            if (m_parent != null) m_parent.children.Remove(this);
-            m_parent = (object)p == null || p.destroyed ? null : p;
-            if (m_parent != null) m_parent.children.Add(this);
-            if (worldPositionStays)
+            get { return m_parent; }
+            set
             {
+                if (value == m_parent) return;
+                for (Transform t = value; t != null; t = t.m_parent) if (t == this) return;
+                Vector3 wp = position, ws = lossyScale;
+                Quaternion wr = rotation;
+                bool was = m_gameObject.activeInHierarchy;
+                if (m_parent != null) m_parent.children.Remove(this);
+                m_parent = (object)value == null || value.destroyed ? null : value;
+                if (m_parent != null) m_parent.children.Add(this);
                 rotation = wr;
                 position = wp;
                 Vector3 ps = m_parent == null ? Vector3.one : m_parent.lossyScale;
                 ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+                bool now = m_gameObject.activeInHierarchy;
+                if (was != now) Engine.ActivationChanged(m_gameObject, now);
             }
-            bool now = m_gameObject.activeInHierarchy;
-            if (was != now) Engine.ActivationChanged(m_gameObject, now);
         }
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform t in children.ToArray()) t.parent = null; }
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.children.IndexOf(this); }
-        public void SetSiblingIndex(int i) { if (m_parent != null) { m_parent.children.Remove(this); m_parent.children.Insert(Math.Min(i, m_parent.children.Count), this); } }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         // A child by name or by a path "a/b/c" below this transform (inactive ones too).
         public Transform Find(string path)
