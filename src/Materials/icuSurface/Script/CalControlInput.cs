@@ -78,15 +78,10 @@ public partial class CalControl
 
     bool judgeCanExchange(int i, int j)
     {
-        if (elements_self[i, j] == null || !isActives[i, j] || isObstacles[i, j] || spdi.spetTag.Contains(elements_self[i, j].tag))
-        {
-            return false;
-        }
-
-        return !GuidetNovice.isLeading || guidetN.judgeIsOperation(i, j);
+        return calProcedure.canExchange(i, j) && (!GuidetNovice.isLeading || guidetN.judgeIsOperation(i, j));
     }
 
-    bool isWallBetween(int m1, int n1, int m2, int n2)
+    public bool isWallBetween(int m1, int n1, int m2, int n2)
     {
         if (m1 > m2 || n1 > n2)
         {

@@ -896,10 +896,8 @@ public class CalProcedure : MonoBehaviour
                     continue;
                 }
 
-                if ((i + 1 < calControl.M && canExchange(i + 1, j) && !calControl.mapObsInfo.wallInfo[i, j].isRightWall
-                        && !calControl.mapObsInfo.wallInfo[i + 1, j].isLeftWall && judgeExchange(i, j, i + 1, j, list))
-                    || (j + 1 < calControl.N && canExchange(i, j + 1) && !calControl.mapObsInfo.wallInfo[i, j].isUpWall
-                        && !calControl.mapObsInfo.wallInfo[i, j + 1].isDownWall && judgeExchange(i, j, i, j + 1, list)))
+                if ((i + 1 < calControl.M && canExchange(i + 1, j) && !calControl.isWallBetween(i, j, i + 1, j) && judgeExchange(i, j, i + 1, j, list))
+                    || (j + 1 < calControl.N && canExchange(i, j + 1) && !calControl.isWallBetween(i, j, i, j + 1) && judgeExchange(i, j, i, j + 1, list)))
                 {
                     if (!calControl.isPrompting)
                     {
@@ -913,7 +911,7 @@ public class CalProcedure : MonoBehaviour
         return true;
     }
 
-    bool canExchange(int i, int j)
+    public bool canExchange(int i, int j)
     {
         return calControl.elements_self[i, j] != null && calControl.isActives[i, j] && !calControl.isObstacles[i, j]
             && !spdi.spetTag.Contains(calControl.elements_self[i, j].tag);
