@@ -266,11 +266,6 @@ public static class Program
 			Engine.KeyUp(k);
 			Engine.Step();
 			break;
-		case "pause":
-		case "resume":
-			Engine.ApplicationPause(w[0] == "pause");
-			Engine.Step();
-			break;
 		case "scroll":
 			Engine.Scroll(num(w[1]));
 			Engine.Step();
