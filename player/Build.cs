@@ -23,7 +23,7 @@ public static class Build
 	static Dictionary<string, int> counts = new Dictionary<string, int> {
 		{ "buttonsObjs", 5 }, { "uiTexs", 4 }, { "bigLevelMap", 4 }, { "levelLock", 4 }, { "loading_label", 8 },
 		{ "guidetGParents", 2 }, { "shopGuidetParents", 2 }, { "bgMaterials", 2 }, { "eff_doors", 1 },
-		{ "hand_textures", 2 }, { "tex_lead", 16 }, { "numTex", 3 }, { "tex_shows", 3 }, { "tweenAlphaG", 3 }, { "elementSprites", 6 },
+		{ "hand_textures", 2 }, { "tex_lead", 16 }, { "elementSprites", 6 },
 	};
 
 	// the engine's components a script reaches through the shortcuts (animation, audio, renderer, collider) on its object

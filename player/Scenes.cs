@@ -129,7 +129,7 @@ public static class Scenes
 	{
 		GameObject ui = uiRoot();
 		obj("GameDataLoad", null, "GameDataLoad");
-		GameObject ddo = obj("DontDestroyObj", null, "DontDestroyObj", "AudioSource");
+		GameObject ddo = obj("DontDestroyObj", null, "DontDestroyObj");
 		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
 
 		GameObject sl = obj("StartLoading", null, "StartLoading");
