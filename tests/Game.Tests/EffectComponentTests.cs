@@ -172,7 +172,7 @@ public class EffectComponentTests
     public void StoreAnswerGrantsTheCashItemAskedForOnlyWithItsProductCode()
     {
         Play.fresh();
-        Play.run("click goNextLevel", "wait 3", "click jump", "wait 3", "click setDataOfTheCashList", "wait 1", "click 1/purchCashGoods", "wait 1");
+        Play.toMap("click setDataOfTheCashList", "wait 1", "click 1/purchCashGoods", "wait 1");
         GameObject go = new GameObject("IOSAPP");
         go.SetActive(false);
         IOSAPP app = go.AddComponent<IOSAPP>();

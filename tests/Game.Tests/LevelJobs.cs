@@ -12,7 +12,7 @@ public class LevelJobs
     static string enter(int level, int passed = 0)
     {
         Play.fresh();
-        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        Play.toMap();
         if (passed > 0) {
             GlobeData_UI.GetInstance.setInt("MaxLevel", passed);
             GlobeData_UI.GetInstance.setInt("guidetN", 44);

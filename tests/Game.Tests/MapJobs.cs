@@ -13,7 +13,7 @@ public class MapJobs
 	static string firstVisit()
 	{
 		Play.fresh();
-		return Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "show", "sprites");
+		return Play.toMap("show", "sprites");
 	}
 
 	// progress as the game stores it, then the game started again and the map opened

@@ -42,7 +42,7 @@ public class MenuJobs
         Assert.Contains("audio DontDestroyObj: general playing, volume 0", Play.run("click myMusic", "audio"));
         Assert.Contains("audio UI sounds volume 0", Play.run("click mySound", "audio"));
 
-        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        Play.toMap();
         string map = Play.run("audio", "buttons");
         Assert.Contains("audio DontDestroyObj: general playing, volume 0", map);
         Assert.Contains("toggle GlobelUICtrl/myMusic on", map);
@@ -75,7 +75,7 @@ public class MenuJobs
     public void backFromTheMapGoesToTheTitle()
     {
         Play.fresh();
-        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        Play.toMap();
         string title = Play.run("click backToUpLevel", "frames 1", "show");
         Assert.Contains("scene StartMenu", title);
         Assert.Contains("button buttons/goNextLevel", title);

@@ -27,6 +27,13 @@ public static class Play
 		return Program.start();
 	}
 
+	// a first start: from the menu through the intro story (skipped) to the level map, then the command lines; returns
+	// what they print
+	public static string toMap(params string[] then)
+	{
+		return run("click goNextLevel", "frames 1", "click jump", "wait 2") + run(then);
+	}
+
 	// runs the command lines; returns what they print
 	public static string run(params string[] lines)
 	{

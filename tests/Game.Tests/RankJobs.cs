@@ -11,7 +11,7 @@ public class RankJobs
     static void toTheMap(bool server)
     {
         Play.fresh();
-        Play.run("click goNextLevel", "wait 1", "click jump", "wait 2");
+        Play.toMap();
         if (server) {
             TestServer.runUntil(() => CheckIsOpenThing.ciot.judgeIsOpenFriendRank());
         }

@@ -8,7 +8,7 @@ public class ShopJobs
 	// from the menu to the map (the intro story on a first start); the new player's gift taken or left
 	static string toMap(bool gift)
 	{
-		return Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", gift ? "click getTheGift" : "wait 0", "click closeTips", "click closeFirstCashTable", "wait 1");
+		return Play.toMap(gift ? "click getTheGift" : "wait 0", "click closeTips", "click closeFirstCashTable", "wait 1");
 	}
 
 	static string startLevel()
@@ -198,7 +198,7 @@ public class ShopJobs
 
 	static string toCashList()
 	{
-		Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click getTheGift", "click closeTips");
+		Play.toMap("click getTheGift", "click closeTips");
 		Assert.Contains("panel firstCashTips", Play.run("panels"));
 		Assert.DoesNotContain("panel firstCashTips", Play.run("click closeFirstCashTable", "wait 1", "panels"));
 		return Play.run("click setDataOfTheCashList", "wait 1", "click itemsListCashGrid/0/purchCashGoods", "wait 1", "show");

@@ -16,7 +16,7 @@ public class SignInJobs
 	static void newPlayer()
 	{
 		Play.fresh();
-		Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click getTheGift", "click closeTips");
+		Play.toMap("click getTheGift", "click closeTips");
 	}
 
 	// the game started again for a player whose furthest level is maxLevel, on the map, the first top-up window closed

@@ -17,7 +17,7 @@ public class SpecialJobs
 		for (int m = 0; m < map; m++) {
 			GlobeData_UI.GetInstance.setInt("BossLevelIsPassNow" + m, 0);
 		}
-		Play.run("click goNextLevel", "wait 1", "click jump", "wait 3", "click bigMaps/" + map, "wait 2", n < 0 ? "click bossButton" : "click levelButtonPar/" + n);
+		Play.toMap("click bigMaps/" + map, "wait 2", n < 0 ? "click bossButton" : "click levelButtonPar/" + n);
 		Play.run("wait 1", "click startGame", "wait 10", "click skipButton", "wait 1");
 		return new Board(Play.run("show"));
 	}

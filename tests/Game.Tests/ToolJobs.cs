@@ -13,7 +13,7 @@ public class ToolJobs
 		Play.fresh();
 		gdu.setInt("MaxLevel", n);
 		stored();
-		Play.run("click goNextLevel", "frames 1", "click jump", "wait 3", "click getTheGift", "click closeTips", "click bigMaps/" + n / 15, "wait 2");
+		Play.toMap("click getTheGift", "click closeTips", "click bigMaps/" + n / 15, "wait 2");
 		return Play.run("click levelButtonPar/" + n, "wait 1", "click startGame", "wait 10", "show");
 	}
 
