@@ -23,36 +23,6 @@ public class LevelJobs
         return Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/" + (level - 1), "wait 1", "click startGame", "wait 1", "show");
     }
 
-    // drags the tiles of a move, then waits until the board stops changing
-    static void swap(string move)
-    {
-        Play.run("swap " + move);
-        for (int n = 0; n < 10 && Play.run("board") != Play.run("wait 1", "board"); n++) {
-        }
-    }
-
-    // each move the first that lines up three (with the free continues when the moves run out), until the result
-    static string playToTheResult()
-    {
-        for (int n = 0; n < 80 && !Play.run("panels").Contains("winOrLose"); n++) {
-            if (Play.run("panels").Contains("purchseBefor")) {
-                Play.run("click continueMyGame", "wait 1");
-            }
-            string m = Play.move();
-            if (m == null) {
-                Play.run("wait 1");
-            } else {
-                swap(m);
-            }
-        }
-        return Play.run("wait 3", "show", "sprites");
-    }
-
-    static int number(string screen, string label)
-    {
-        return int.Parse(Regex.Match(screen, Regex.Escape(label) + @": ([\d,]+)").Groups[1].Value.Replace(",", ""));
-    }
-
     // the seconds left on a time-limited level
     static int clock(string screen)
     {
@@ -90,15 +60,15 @@ public class LevelJobs
 
         s = Play.run("swap 1 0 2 0", "wait 3", "board", "labels");
         Assert.Contains("label GameUICtrl/myStep: 19\n", s);
-        Assert.True(number(s, "myScore") >= 60);
+        Assert.True(Play.number(s, "myScore") >= 60);
         Assert.DoesNotContain(" .", s);
         Assert.DoesNotContain("row 0: G G R Y G G O\n", s);
 
-        int score = number(s, "myScore");
+        int score = Play.number(s, "myScore");
         string[] m = Play.move().Split(' ');
         s = Play.run("cell " + m[0] + " " + m[1], "cell " + m[2] + " " + m[3], "wait 3", "board", "labels");
         Assert.Contains("label GameUICtrl/myStep: 18\n", s);
-        Assert.True(number(s, "myScore") > score);
+        Assert.True(Play.number(s, "myScore") > score);
         Assert.DoesNotContain(" .", s);
         Assert.DoesNotContain("error", s);
     }
@@ -111,7 +81,7 @@ public class LevelJobs
         // lines near the top, so the mouse of the goal stays up
         for (int left = 25; left > 5; left--) {
             Assert.Contains("label GameUICtrl/myStep: " + left + "\n", Play.run("labels"));
-            swap(Play.move(true));
+            Play.swap(Play.move(true));
         }
         Assert.DoesNotContain("!", Play.run("wait 2", "board"));
         string s = Play.run("labels", "audio");
@@ -131,13 +101,13 @@ public class LevelJobs
         for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
             string l = Play.run("swap " + Play.move(), "wait 1", "labels");
             if (score < 2400) {
-                left = number(l, "myStep");
-                score = number(l, "myScore");
+                left = Play.number(l, "myStep");
+                score = Play.number(l, "myScore");
             }
             Play.run("wait 2");
         }
         string s = Play.run("wait 5", "show", "sprites");
-        int final = number(s, "thisTimeScore(Clone)");
+        int final = Play.number(s, "thisTimeScore(Clone)");
         Assert.True(left > 0 && final >= score + 1000 * left);
         Assert.Contains("label GameUICtrl/myStep: 0\n", s);
         Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
@@ -199,7 +169,7 @@ public class LevelJobs
     {
         enter(15, 14);
         Play.run("wait 9");
-        string s = playToTheResult();
+        string s = Play.playToTheResult();
         Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
         s = Play.run("click goNextLevel", "wait 3", "scene", "buttons");
         Assert.Contains("scene LevelSelectMap", s);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 // The game as a person plays it, through the player: a fresh start, then typed commands.
 public static class Play
@@ -42,6 +43,37 @@ public static class Play
 			s.Append(Program.run(line));
 		}
 		return s.ToString();
+	}
+
+	// drags the tiles of a move ("I J K L"), then waits until the board stops changing
+	public static void swap(string move)
+	{
+		run("swap " + move);
+		for (int n = 0; n < 10 && run("board") != run("wait 1", "board"); n++) {
+		}
+	}
+
+	// each move the first that lines up three (with the free continues when the moves run out), until the result
+	public static string playToTheResult()
+	{
+		for (int n = 0; n < 80 && !run("panels").Contains("winOrLose"); n++) {
+			if (run("panels").Contains("purchseBefor")) {
+				run("click continueMyGame", "wait 1");
+			}
+			string m = move();
+			if (m == null) {
+				run("wait 1");
+			} else {
+				swap(m);
+			}
+		}
+		return run("wait 3", "show", "sprites");
+	}
+
+	// the number a label shows (its thousands commas dropped)
+	public static int number(string screen, string label)
+	{
+		return int.Parse(Regex.Match(screen, Regex.Escape(label) + @": ([\d,]+)").Groups[1].Value.Replace(",", ""));
 	}
 
 	// the first swap of neighbours that lines up three of a colour not in avoid, as a person finds one on the board

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 // Issue 14: rank, the KTPlay community, sharing a level's result.
@@ -22,11 +21,7 @@ public class RankJobs
     {
         UnityEngine.Random.seed = 14;
         Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "click skipButton");
-        for (int n = 0; n < 40 && !Play.run("panels").Contains("winOrLose"); n++) {
-            string m = Play.move();
-            Play.run(m == null ? "wait 1" : "swap " + m, "wait 3");
-        }
-        return Play.run("wait 3", "show");
+        return Play.playToTheResult();
     }
 
     [Fact]
@@ -41,7 +36,7 @@ public class RankJobs
             Assert.DoesNotContain("panel rankObjs", Play.run("click createTheRankList", "wait 1", "panels"));
             string result = playTheFirstLevel();
             Assert.Contains("label 0/curLevel(Clone): 1", result);
-            int score = int.Parse(Regex.Match(result, @"thisTimeScore\(Clone\): ([\d,]+)").Groups[1].Value.Replace(",", ""));
+            int score = Play.number(result, "thisTimeScore(Clone)");
             Play.run("click endGame", "wait 3", "click createTheRankList", "click rankButtons0", "wait 1");
             string rank = Play.run("show", "pictures");
             Assert.Contains("panel rankObjs", rank);

@@ -16,13 +16,6 @@ public class ShopJobs
 		return Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "click skipButton", "wait 1");
 	}
 
-	// one swap that makes a line of three, found on the board as it is shown
-	static string move()
-	{
-		string m = Play.move();
-		return m == null ? "no move\n" : Play.run("swap " + m, "wait 3");
-	}
-
 	static string pref(string key)
 	{
 		return Play.run("pref " + key).Trim();
@@ -36,7 +29,7 @@ public class ShopJobs
 		startLevel();
 		Assert.Equal("pref energy = 4", pref("energy"));
 		for (int i = 0; i < 25 && !Play.run("panels").Contains("winOrLose"); i++) {
-			move();
+			Play.swap(Play.move());
 		}
 		Assert.Contains("panel winOrLose", Play.run("wait 20", "panels"));
 		Assert.Equal("pref energy = 5", pref("energy"));
@@ -54,14 +47,14 @@ public class ShopJobs
 		Play.fresh();
 		toMap(true);
 		startLevel();
-		move();
+		Play.swap(Play.move());
 		string map = Play.run("click endGame", "wait 5", "labels");
 		Assert.Contains("myAllEnegry_2: 4/5", map);
 		Assert.Matches("enegryZTime: 29:5[0-9]", map);
 
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
-		move();
+		Play.swap(Play.move());
 		string level = Play.run("click againThisLevel", "wait 1", "labels");
 		Assert.Contains("enegryNums_0: 0", level);
 		Assert.Matches("enegryLabel_Description: 29:[0-9][0-9]", level);
@@ -85,7 +78,7 @@ public class ShopJobs
 			toMap(true);
 			GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 4);
 			startLevel();
-			move();
+			Play.swap(Play.move());
 			Play.run("click endGame", "wait 5");
 			Assert.Equal("pref energy = 3", pref("energy"));
 
@@ -114,7 +107,7 @@ public class ShopJobs
 		toMap(false);
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
-		move();
+		Play.swap(Play.move());
 		Assert.Contains("panel enegryObjs", Play.run("click againThisLevel", "wait 1", "panels"));
 		Assert.Contains("panel notEnoughMoneyObjs", Play.run("click purchseEnegry_1", "wait 1", "panels"));
 		Assert.Equal("pref energy = 0", pref("energy"));
@@ -133,7 +126,7 @@ public class ShopJobs
 		Play.run("click closeTips", "wait 1");
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
-		move();
+		Play.swap(Play.move());
 		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_1", "wait 1");
 		Assert.Equal("pref money = 1840", pref("money"));
 		Assert.Equal("pref energy = 5", pref("energy"));
@@ -141,7 +134,7 @@ public class ShopJobs
 		Assert.Equal("pref energy = 4", pref("energy"));
 
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 0);
-		move();
+		Play.swap(Play.move());
 		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_2", "wait 1");
 		Assert.Equal("pref money = 1340", pref("money"));
 		Assert.Contains("myStep: 20", Play.run("click closeTheGetObjs", "wait 5", "labels"));
