@@ -91,7 +91,7 @@ public class LevelJobs
     }
 
     [Fact]
-    public void reachingTheGoalsWinsTurnsTheLeftMovesIntoBonusAndStoresStarsScoreAndMaxLevel()
+    public void reachingTheGoalsWinsTurnsTheLeftMovesIntoBonusAndStoresStarsScoreAndMaxLevelAndAWinGivesBackTheEnergyTheLevelTook()
     {
         enter(1);
         Play.run("wait 10", "click skipButton");

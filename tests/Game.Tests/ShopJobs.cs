@@ -2,7 +2,8 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Energy, coins and the shops, played through the player.
+// Energy, coins and the shops, played through the player. That a level takes one energy and a win gives it back is
+// checked on the way of LevelJobs' test of a win (the same path).
 public class ShopJobs
 {
 	// from the menu to the map (the intro story on a first start); the new player's gift taken or left
@@ -19,20 +20,6 @@ public class ShopJobs
 	static string pref(string key)
 	{
 		return Play.run("pref " + key).Trim();
-	}
-
-	[Fact]
-	public void aLevelTakesOneEnergyAndAWinGivesItBack()
-	{
-		Play.fresh();
-		toMap(true);
-		startLevel();
-		Assert.Equal("pref energy = 4", pref("energy"));
-		for (int i = 0; i < 25 && !Play.run("panels").Contains("winOrLose"); i++) {
-			Play.swap(Play.move());
-		}
-		Assert.Contains("panel winOrLose", Play.run("wait 20", "panels"));
-		Assert.Equal("pref energy = 5", pref("energy"));
 	}
 
 	// a stored last time set back by the game's own setter, as time away from the game leaves it
