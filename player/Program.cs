@@ -266,6 +266,11 @@ public static class Program
 			Engine.KeyUp(k);
 			Engine.Step();
 			break;
+		case "pause":
+		case "resume":
+			Engine.ApplicationPause(w[0] == "pause");
+			Engine.Step();
+			break;
 		case "scroll":
 			Engine.Scroll(num(w[1]));
 			Engine.Step();
