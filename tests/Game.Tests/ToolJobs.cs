@@ -60,7 +60,8 @@ public class ToolJobs
 			gdu.setInData(KeyType.TOOLS_HENGSHU, 2);
 		});
 		string board = Play.run("board");
-		s = Play.run("click toolsCollider3", "wait 15", "show");
+		Assert.Contains("label UseTools/toolsExplain0: 本关刷新不限次数，已使用1次", Play.run("click toolsCollider3", "labels"));
+		s = Play.run("wait 15", "show");
 		Assert.NotEqual(board, Play.run("board"));
 		Assert.Contains("label GameUICtrl/daoJu_2: 1\n", s);
 		Assert.Equal(1, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
