@@ -23,6 +23,7 @@ public class UICamera : MonoBehaviour {
 	public static bool press(string name, bool pressed) {
 		GameObject go = findTarget(name);
 		if (go == null) return false;
+		Engine.StartNew();
 		hit(go);
 		go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
 		return true;
@@ -32,6 +33,7 @@ public class UICamera : MonoBehaviour {
 	public static bool click(string name) {
 		GameObject go = findTarget(name);
 		if (go == null) return false;
+		Engine.StartNew();
 		hit(go);
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

@@ -91,12 +91,7 @@ namespace UnityEngine
             Time.m_time += Time.m_delta;
             phase = 1;
             MonoBehaviour[] now = scripts.ToArray();
-            foreach (MonoBehaviour mb in now)
-                if (Live(mb) && !mb.started)
-                {
-                    mb.started = true;
-                    Call(mb, "Start");
-                }
+            StartNew();
             foreach (MonoBehaviour mb in now) if (Live(mb) && mb.started) { Call(mb, "FixedUpdate"); Call(mb, "Update"); }
             StepBodies();
             RunCoroutines(false);
@@ -121,6 +116,17 @@ namespace UnityEngine
             Input.EndFrame();
             phase = 0;
             if (pendingLevel >= 0 && Time.m_frame > pendingFrame) LoadPending();
+        }
+
+        // Start for the scripts not started yet, as a frame runs it before its Updates (and NGUI's input)
+        public static void StartNew()
+        {
+            foreach (MonoBehaviour mb in scripts.ToArray())
+                if (Live(mb) && !mb.started)
+                {
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
         }
 
         // Bodies move in world space, each by its own velocity (a parent's move does not carry a body along).
