@@ -134,6 +134,8 @@ public class ShopJobs
 		Play.fresh();
 		toMap(true);
 		Play.run("click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "click closeTips", "wait 1");
+		// the purchase time is kept once the network time has answered (here: no server, the local clock)
+		TestServer.runUntil(() => GlobeData_UI.GetInstance.hasKey(DontDestroyObj.stringOfPurchseenegry_NoInternet));
 		Assert.Equal("pref energy_inf = 1", pref("energy_inf"));
 		Assert.Equal("pref money = 1500", pref("money"));
 		startLevel();
