@@ -73,6 +73,7 @@ public class ShopJobs
 			Program.end();
 			setBack("quitTimeKey", TimeSpan.FromMinutes(31));
 			Program.start();
+			TestServer.runUntil(() => GlobeData_UI.GetInstance.pullIntData(KeyType.ENERGY) == 4);
 			Assert.Contains("myAllEnegry_2: 4/5", Play.run("wait 1", "click goNextLevel", "wait 1", "labels"));
 
 			// no network: the local clock of the last quit counts
