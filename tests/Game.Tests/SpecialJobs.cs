@@ -301,6 +301,34 @@ public class SpecialJobs
 		Assert.Equal("18", b.label("GameUICtrl/myStep"));
 	}
 
+	[Fact]
+	public void aBombAtZeroDoesNotEndTheLevelWhenItsMoveClearsTheLastBombOfTheGoal()
+	{
+		// level 16: four bombs to clear, two on the board counting from 12, one more every 4 moves
+		Board b = level(15, 5);
+		bool last = false;
+		for (int k = 0; k < 30 && !last; k++) {
+			if (b.shown.Contains("panel purchseBefor\n")) {
+				// a bomb went off before the goal was done: the free continue gives each bomb 5 more moves
+				b = new Board(Play.run("click continueMyGame", "wait 1", "show"));
+				continue;
+			}
+			List<int[]> at = b.find(t => char.IsDigit(t.Last()));
+			Func<int[], int> count = c => int.Parse(new string(b[c[0], c[1]].Where(char.IsDigit).ToArray()));
+			int low = at.Count == 0 ? 0 : at.Min(count), left = int.Parse(b.label("GameUICtrl/myTask0"));
+			// a plain line through a bomb that counts more than the lowest, away from the lowest; the last one to
+			// clear waits for the move that takes a bomb to zero
+			Move m = b.moves().Find(v => v.kind == "" && !v.tiles.Exists(special) && at.Exists(c => count(c) > low && v.near(c) == 0) && at.TrueForAll(c => count(c) > low || v.near(c) > 1));
+			last = m != null && left == 1 && low == 1;
+			b = play(m == null || left == 1 && !last ? away(b, t => char.IsDigit(t.Last())) : m);
+		}
+		Assert.True(last);
+		Assert.Equal("0", b.label("GameUICtrl/myTask0"));
+		Assert.Contains(0, bombs(b));
+		Assert.Contains("button winButton(Clone)/shareWithFriends", Play.run("wait 20", "buttons"));
+		Assert.DoesNotContain("purchseBefor", Play.run("panels"));
+	}
+
 	// a move whose lines keep away from some tiles
 	static Move away(Board b, Func<string, bool> from)
 	{
