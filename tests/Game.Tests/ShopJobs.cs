@@ -68,6 +68,7 @@ public class ShopJobs
 			Play.swap(Play.move());
 			Play.run("click endGame", "wait 5");
 			Assert.Equal("pref energy = 3", pref("energy"));
+			TestServer.runUntil(() => GlobeData_UI.GetInstance.hasKey("quitTimeKey"));
 
 			// the network time of the last change is half an hour back; the local clock says no time passed
 			Program.end();
