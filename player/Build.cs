@@ -145,19 +145,14 @@ public static class Build
 		return button(go, s, "startEventDelegate");
 	}
 
-	// a button for each public method without parameters of the component, named after the method
-	public static void buttons(Component target, GameObject parent, params string[] skip)
+	// the buttons of a window (or of the screen): one for each method named, named after it
+	public static void buttons(Component target, GameObject parent, string methods)
 	{
-		if (target == null) {
-			return;
-		}
-		foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
-			if (m.ReturnType == typeof(void) && m.GetParameters().Length == 0 && !m.IsSpecialName && Array.IndexOf(skip, m.Name) < 0) {
-				if (target.GetType().Name == "GameUICtrl") {
-					send(obj(m.Name, parent), m.Name);
-				} else {
-					button(obj(m.Name, parent), target, m.Name);
-				}
+		foreach (string m in methods.Split(' ')) {
+			if (target.GetType().Name == "GameUICtrl") {
+				send(obj(m, parent), m);
+			} else {
+				button(obj(m, parent), target, m);
 			}
 		}
 	}

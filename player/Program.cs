@@ -382,10 +382,12 @@ public static class Program
 		return best;
 	}
 
+	// a collider to be hit (of some size: a window scaled to nothing is closed) and a button that takes clicks now
 	static bool canClick(GameObject go)
 	{
 		Collider c = go.GetComponent<Collider>();
-		return c != null && c.enabled;
+		UIButton b = go.GetComponent<UIButton>();
+		return c != null && c.enabled && c.bounds.size.x != 0f && c.bounds.size.y != 0f && (b == null || b.enabled);
 	}
 
 	static string path(GameObject go)

@@ -141,7 +141,7 @@ public static class Scenes
 		Component menu = add(obj("MenuUICtrl", ui), "MenuUICtrl");
 		toggle(menu, "myMusic", "changTheMusic");
 		toggle(menu, "mySound", "changTheSound");
-		buttons(menu, child(menu.gameObject, "buttons"), "changTheMusic", "changTheSound");
+		buttons(menu, child(menu.gameObject, "buttons"), "goNextLevel");
 		fillAll();
 	}
 
@@ -205,10 +205,10 @@ public static class Scenes
 		GameObject friends = grid(ctrl, "itemsOfRank", "RankCtrl");
 		GameObject world = grid(ctrl, "WorldOfRank", "RankCtrl");
 		set(ctrl, "newPlayerGiftObj", obj("newPlayerGiftObj", ctrl.gameObject, "UIPanel"));
-		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"));
+		buttons(add(field(ctrl, "newPlayerGiftObj"), "GetNewPlayerGift"), field(ctrl, "newPlayerGiftObj"), "getTheGift");
 
 		Component guide = add(obj("GuidetNoviceMap", ui), "GuidetNoviceMap");
-		buttons(guide, child(guide.gameObject, "buttons"));
+		buttons(guide, child(guide.gameObject, "buttons"), "skip");
 		foreach (UIButton b in new UIButton[] { (UIButton)big.GetValue(0), bubble.GetComponent<UIButton>() }) {
 			b.onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
 		}
@@ -217,8 +217,8 @@ public static class Scenes
 		add(obj("CheckIsOpenThing", null), "CheckIsOpenThing");
 		toggle(ctrl, "myMusic", "changTheMusic");
 		toggle(ctrl, "mySound", "changTheSound");
-		buttons(add(obj("SevenTask", ui), "SevenTask"), child(ui, "SevenTask/buttons"));
-		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"));
+		Component task = add(obj("SevenTask", ui), "SevenTask");
+		buttons(add(obj("RewardCode", ui), "RewardCode"), child(ui, "RewardCode/buttons"), "send breakOut");
 		fillAll();
 
 		// the windows, closed at first, with the lists they hold
@@ -270,7 +270,7 @@ public static class Scenes
 		set(add(field(day, "getMyRewardObjs"), "OnClickToCloseTheEveryDayRewardObjs"), "target", day.gameObject);
 		field(day, "getMyRewardObjs").AddComponent<BoxCollider>();
 		field(day, "getMyRewardObjs").SetActive(false);
-		button(((Transform[])get(ctrl, "buttonsObjs"))[4].gameObject, comp(child(ui, "SevenTask"), "SevenTask"), "toConnectTask");
+		button(((Transform[])get(ctrl, "buttonsObjs"))[4].gameObject, task, "toConnectTask");
 		// the reward code window (rewardG) holds the field and its buttons; the map's 兑换码 button opens it
 		Component code = comp(child(ui, "RewardCode"), "RewardCode");
 		inside(code, "rewardG", "uiInput");
@@ -284,8 +284,24 @@ public static class Scenes
 			t.gameObject.AddComponent<UnityEngine.Animation>();
 		}
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
-		buttons(ctrl, child(ctrl.gameObject, "buttons"), "changTheMusic", "changTheSound");
-		child(ctrl.gameObject, "buttons/startGame").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)guide, "leadStart"));
+		// the map's own buttons open the windows; each window holds the buttons of what it shows
+		buttons(ctrl, child(ctrl.gameObject, "buttons"), "backToUpLevel setDataOfTheShopList setDataOfTheBoxList setDataOfTheCashList purchseMyEnegry canGetStarReward showTheKTPlay createTheRankList");
+		foreach (string w in new string[] { "firstCashTips closeFirstCashTable", "notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney",
+			"shopAllObjs setDataOfTheShopList_InShopLayer setDataOfTheBoxList_2 closeTheShopAllObjs", "cashObjs closeTheCashObjs",
+			"enegryObjs purchseEnegry_1 purchseEnegry_2 closeTheEnegryObjs", "everyDayObjs getEveryDayReward closeTheEveryDayNow", "getObjs closeTips",
+			"getStarsRewardObjs closeTheGetStarsObjs", "weekTaskObjs noShowWeekTaskForever closeTheWeekTaskObjs", "rankObjs refreshTheRankLists closeTheRankList",
+			"goStartGameTab startGame backTheStarAlpha" }) {
+			buttons(ctrl, field(ctrl, w.Split(' ')[0]), w.Substring(w.IndexOf(' ') + 1));
+		}
+		buttons(task, field(ctrl, "weekTaskObjs"), "breakConnect");
+		// the map guide's steps follow the buttons they point at
+		Transform item = shop.transform.GetChild(0);
+		GameObject[] leadAt = { field(ctrl, "goStartGameTab").transform.Find("startGame").gameObject, sign, child(ctrl.gameObject, "buttons/setDataOfTheShopList"),
+			item.Find("purchShopGoods").gameObject, field(comp(item.gameObject, "SetTheShopDataInItems"), "sureToPurch").transform.Find("surePurchButton").gameObject };
+		string[] leads = { "leadStart", "leadSgin", "leadShopFirst", "leadShopFree", "leadShopSure" };
+		for (int i = 0; i < leadAt.Length; i++) {
+			leadAt[i].GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)guide, leads[i]));
+		}
 		inside(guide, "guidetG", "showLabel");
 		foreach (string f in new string[] { "handG", "handG_Scene", "guidetG", "gnb", "labelAny", "TextureToolsExplain" }) {
 			field(guide, f).SetActive(false);
@@ -339,7 +355,6 @@ public static class Scenes
 		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
 		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
-		buttons(guide, child(guide.gameObject, "buttons"));
 		Component free = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
 		toggle(ui_, "myMusic", "changTheMusic");
 		toggle(ui_, "mySound", "changTheSound");
@@ -381,6 +396,9 @@ public static class Scenes
 		GameObject[] sure = (GameObject[])get(ui_, "sureButtonOnToolsPurch");
 		send(sure[0], "sureToPayForTheTools");
 		send(sure[1], "payForMyToolsNow");
+		GameObject[] again = (GameObject[])get(ui_, "sureButtonOnLosePurch");
+		send(again[0], "continueMyGame");
+		send(again[1], "PayForLoseGetContinue");
 		inside(ui_, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
 		inside(ui_, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
 		inside(ui_, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
@@ -448,13 +466,20 @@ public static class Scenes
 		prefabs(comp(game.transform.Find("ZhaDanProduce").gameObject, "ZhaDanProduce"), "eff_boomed");
 		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
 		prefabs(jewel, "angel_pre", "spr_pre");
-		buttons(ui_, child(ui_.gameObject, "buttons"), "changTheMusic", "changTheSound");
+		// the level's own buttons, and those of each window
+		buttons(ui_, child(ui_.gameObject, "buttons"), "stopTheGame stopTheGameOnNewMethod setDataOfTheShopList setDataOfTheCashList showToolsInformations_1 showToolsInformations_2 showToolsInformations_3 showToolsInformations_4 showToolsInformations_5");
+		foreach (string w in new string[] { "stopTabObjs endStopTheGame againThisLevel endGame", "purchseBefor loseTheGame", "purchseToolsObjs closeTheToolsPurchse",
+			"shopAllObjs setDataOfTheShopList_InShopLayer setDataOfTheBoxList closeTheShopAllObjs", "cashObjs closeTheCashObjs", "enegryObjs purchseEnegry_1 purchseEnegry_2 closeTheEnegryObjs",
+			"notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney", "getObjs closeTheGetObjs", "goStartGameTab startGame backTheStarAlpha",
+			"taskTipsObj backTheTaskTipsNow", "winButton goNextLevel againThisLevel endGame", "loseButton againThisLevel endGame" }) {
+			buttons(ui_, field(ui_, w.Split(' ')[0]), w.Substring(w.IndexOf(' ') + 1));
+		}
 		// the pause window's speeds are radio buttons; closing it puts the chosen speed back
 		foreach (Component t in (Array)get(ui_, "speedToggle")) {
 			set(t, "group", 1);
 			send(t.gameObject, "changeTheGameSpeed_" + t.name.Substring(t.name.Length - 1));
 		}
-		button(child(ui_.gameObject, "buttons/endStopTheGame"), ui_, "changeTheGameSpeedStates");
+		button(field(ui_, "stopTabObjs").transform.Find("endStopTheGame").gameObject, ui_, "changeTheGameSpeedStates");
 		fillAll();
 	}
 
@@ -475,7 +500,7 @@ public static class Scenes
 		}
 		set(start, "animSelfs", selfs);
 		set(start, "time_waits", new float[] { 2f, 2f, 3f });
-		buttons(start, child(start.gameObject, "buttons"));
+		buttons(start, child(start.gameObject, "buttons"), "jump");
 		fillAll();
 	}
 }

@@ -127,7 +127,7 @@ public class LevelJobs
     }
 
     [Fact]
-    public void runningOutOfTimeOffersThreeFreeContinuesThenOneForCoinsAndOtherwiseLoses()
+    public void runningOutOfTimeOffersThreeFreeContinuesThenOneThroughTheCarrierAndOtherwiseLoses()
     {
         enter(14, 13);
         string s = Play.run("wait 9", "swap " + Play.move(true, "G"), "wait 3", "labels");
@@ -141,16 +141,18 @@ public class LevelJobs
             Assert.Contains("panel purchseBefor\n", s);
             Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 免费\n", s);
             Assert.Contains("label purchseBefor/timeLastNumbersLabel: " + free + "\n", s);
-            s = Play.run("click continueMyGame", "wait 1", "panels", "labels");
+            s = Play.run("click sureButtonOnLosePurch1", "wait 1", "panels", "labels");
             Assert.DoesNotContain("purchseBefor", s);
             Assert.Contains("label GameUICtrl/myTime: 00:1", s);
         }
         s = Play.run("wait 20", "labels");
         Assert.Contains("label purchseBefor/timeOrStepMoneyLabel: 2\n", s);
         Assert.DoesNotContain("timeLastNumbersLabel", s);
-        Assert.Contains("panel notEnoughMoneyObjs\n", Play.run("click continueMyGame", "wait 1", "panels"));
+        // the paid continue goes through the carrier's billing, not open without a channel
+        Assert.Contains("label GameUICtrl/showTipsLabel: 封测版本暂未开通充值", Play.run("click sureButtonOnLosePurch1", "wait 1", "labels"));
+        Assert.Contains("no continueAfterPayForMyGame on the screen", Play.run("click continueAfterPayForMyGame"));
 
-        s = Play.run("click closeTheNotEnoughMoneyObjs", "click loseTheGame", "wait 2", "show", "sprites");
+        s = Play.run("click loseTheGame", "wait 2", "show", "sprites");
         Assert.Contains("panel winOrLose(Clone)\n", s);
         Assert.DoesNotContain("purchseBefor", s);
         Assert.Contains("label 0/curLevel(Clone): 14\n", s);
@@ -178,7 +180,7 @@ public class LevelJobs
         Assert.Contains("board 8x8\n", s);
         Assert.Contains("label GameUICtrl/myStep: 30\n", s);
         Assert.Contains("label GameUICtrl/myTask0: 12\n", s);
-        Assert.Contains("scene LevelSelectMap", Play.run("click stopTheGame", "click endGame", "wait 3", "scene"));
+        Assert.Contains("scene LevelSelectMap", Play.run("click stopTheGame", "wait 1", "click endGame", "wait 3", "scene"));
     }
 
     [Fact]

@@ -45,6 +45,17 @@ public class MapJobs
 	}
 
 	[Fact]
+	public void theMapHasNoButtonForWhatItsScreenDoesNotShow()
+	{
+		string s = firstVisit() + Play.run("click addAllData", "click bossButton", "click startGame", "click getEveryDayReward");
+		foreach (string b in new string[] { "addAllData", "bossButton", "startGame", "getEveryDayReward" }) {
+			Assert.Contains("no " + b + " on the screen", s);
+		}
+		Assert.Equal(0, gdu.pullIntData(KeyType.MONEY));
+		Assert.Equal(5, gdu.pullIntData(KeyType.ENERGY));
+	}
+
+	[Fact]
 	public void bigMapsUnlockWithProgressAndTheLockFliesAwayTheFirstTime()
 	{
 		firstVisit();

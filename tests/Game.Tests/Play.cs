@@ -58,7 +58,7 @@ public static class Play
 	{
 		for (int n = 0; n < 80 && !run("panels").Contains("winOrLose"); n++) {
 			if (run("panels").Contains("purchseBefor")) {
-				run("click continueMyGame", "wait 1");
+				run("click sureButtonOnLosePurch1", "wait 1");
 			}
 			string m = move();
 			if (m == null) {

@@ -28,7 +28,7 @@ public class RankJobs
     public void rankLogsInFirstThenListsThePlayerWithTheScoreOfALevelAndIsClosedWhenSwitchedOff()
     {
         toTheMap(false);
-        Assert.Contains("label GlobelUICtrl/starsRewardTips: 此功能暂未开启", Play.run("click showTheRank", "labels"));
+        Assert.DoesNotContain("panel rankObjs", Play.run("click createTheRankList", "wait 1", "click createTheRankList", "wait 1", "panels"));
 
         GameServer.Server server = TestServer.start();
         try {

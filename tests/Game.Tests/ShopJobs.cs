@@ -35,14 +35,14 @@ public class ShopJobs
 		toMap(true);
 		startLevel();
 		Play.swap(Play.move());
-		string map = Play.run("click endGame", "wait 5", "labels");
+		string map = Play.run("click stopTheGame", "wait 1", "click endGame", "wait 5", "labels");
 		Assert.Contains("myAllEnegry_2: 4/5", map);
 		Assert.Matches("enegryZTime: 29:5[0-9]", map);
 
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
 		Play.swap(Play.move());
-		string level = Play.run("click againThisLevel", "wait 1", "labels");
+		string level = Play.run("click stopTheGame", "wait 1", "click againThisLevel", "wait 1", "labels");
 		Assert.Contains("enegryNums_0: 0", level);
 		Assert.Matches("enegryLabel_Description: 29:[0-9][0-9]", level);
 
@@ -66,7 +66,7 @@ public class ShopJobs
 			GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 4);
 			startLevel();
 			Play.swap(Play.move());
-			Play.run("click endGame", "wait 5");
+			Play.run("click stopTheGame", "wait 1", "click endGame", "wait 5");
 			Assert.Equal("pref energy = 3", pref("energy"));
 			TestServer.runUntil(() => GlobeData_UI.GetInstance.hasKey("quitTimeKey"));
 
@@ -97,11 +97,11 @@ public class ShopJobs
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
 		Play.swap(Play.move());
-		Assert.Contains("panel enegryObjs", Play.run("click againThisLevel", "wait 1", "panels"));
+		Assert.Contains("panel enegryObjs", Play.run("click stopTheGame", "wait 1", "click againThisLevel", "wait 1", "panels"));
 		Assert.Contains("panel notEnoughMoneyObjs", Play.run("click purchseEnegry_1", "wait 1", "panels"));
 		Assert.Equal("pref energy = 0", pref("energy"));
 
-		string map = Play.run("click endGame", "wait 5", "click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "show");
+		string map = Play.run("click stopTheGame", "wait 1", "click endGame", "wait 5", "click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "show");
 		Assert.Contains("panel notEnoughMoneyObjs", map);
 		Assert.Contains("myAllMoney: 0", map);
 		Assert.Contains("myAllEnegry_2: 0/5", map);
@@ -116,15 +116,16 @@ public class ShopJobs
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 1);
 		startLevel();
 		Play.swap(Play.move());
-		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_1", "wait 1");
+		Play.run("click stopTheGame", "wait 1", "click againThisLevel", "wait 1", "click purchseEnegry_1", "wait 1");
 		Assert.Equal("pref money = 1840", pref("money"));
 		Assert.Equal("pref energy = 5", pref("energy"));
 		Play.run("click closeTheGetObjs", "wait 5");
 		Assert.Equal("pref energy = 4", pref("energy"));
 
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 0);
+		Play.run("wait 5", "click skipButton");
 		Play.swap(Play.move());
-		Play.run("click againThisLevel", "wait 1", "click purchseEnegry_2", "wait 1");
+		Play.run("click stopTheGame", "wait 1", "click againThisLevel", "wait 1", "click purchseEnegry_2", "wait 1");
 		Assert.Equal("pref money = 1340", pref("money"));
 		Assert.Contains("myStep: 20", Play.run("click closeTheGetObjs", "wait 5", "labels"));
 		Assert.Equal("pref energy = 0", pref("energy"));

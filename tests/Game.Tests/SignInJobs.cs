@@ -39,7 +39,8 @@ public class SignInJobs
 	{
 		newPlayer();
 		string fail = "label everyDayObjs/failLabe: 连接服务器失败，请稍后再试......\n";
-		Play.run("click callTheEveryDayReward", "wait 1", "click getEveryDayReward");
+		onTheMap(7);
+		Play.run("click getEveryDayReward");
 		Assert.Contains(fail, until(fail));
 
 		GameServer.Server server = TestServer.start();

@@ -310,7 +310,7 @@ public class SpecialJobs
 		for (int k = 0; k < 30 && !last; k++) {
 			if (b.shown.Contains("panel purchseBefor\n")) {
 				// a bomb went off before the goal was done: the free continue gives each bomb 5 more moves
-				b = new Board(Play.run("click continueMyGame", "wait 1", "show"));
+				b = new Board(Play.run("click sureButtonOnLosePurch1", "wait 1", "show"));
 				continue;
 			}
 			List<int[]> at = b.find(t => char.IsDigit(t.Last()));

@@ -107,35 +107,36 @@ public class ToolJobs
 	}
 
 	[Fact]
-	public void aLockedToolTellsItsLevelAndNoneLeftIsBoughtWithCoinsInTheToolWindow()
+	public void aLockedToolTellsItsLevelAndNoneLeftIsBoughtThroughTheCarrierInTheToolWindow()
 	{
-		level(5, () => unlock("chuizi_"));
-		Assert.Contains("label GameUICtrl/toolsLockTipsOnCenter: 第18关解锁", Play.run("click toolsCollider4", "labels"));
-		// none left: the tool asks the carrier's billing, not open in this version
-		Assert.Contains("label GameUICtrl/showTipsLabel: 封测版本暂未开通充值", Play.run("click toolsCollider0", "labels"));
+		Environment.SetEnvironmentVariable("GAME_CHANNEL", "0");
+		try {
+			level(5, () => unlock("chuizi_"));
+			Assert.Contains("label GameUICtrl/toolsLockTipsOnCenter: 第18关解锁", Play.run("click toolsCollider4", "labels"));
+			// none left: the tool asks the carrier's billing for one, and nothing comes until it is paid
+			Play.run("click toolsCollider0", "wait 1");
+			Assert.Equal(0, gdu.pullIntData(KeyType.TOOLS_CHUIZI));
 
-		string s = Play.run("click showToolsInformations_1", "wait 1", "show");
-		Assert.Contains("panel purchseToolsObjs", s);
-		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", s);
-		Assert.Contains("label purchseToolsObjs/priceOfToos: 2\n", s);
-		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 2\n", Play.run("press add", "frames 2", "release add", "labels"));
-		Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", Play.run("press cut", "frames 2", "release cut", "labels"));
-		s = Play.run("press add", "frames 2", "release add", "click sureToPayForTheTools", "wait 1", "show");
-		Assert.Contains("label purchseToolsObjs/priceOfToos: 4\n", s);
-		Assert.Contains("label getObjs/labelSuccse: x2", s);
-		Assert.Contains("label GameUICtrl/daoJu_1: 2\n", s);
-		Assert.Contains("label GameUICtrl/myAllMoney_2: 1996\n", s);
-		Assert.Equal(1996, gdu.pullIntData(KeyType.MONEY));
+			string s = Play.run("click showToolsInformations_1", "wait 1", "show");
+			Assert.Contains("panel purchseToolsObjs", s);
+			Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", s);
+			Assert.Contains("label purchseToolsObjs/priceOfToos: 2\n", s);
+			Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 2\n", Play.run("press add", "frames 2", "release add", "labels"));
+			Assert.Contains("label purchseToolsObjs/numsNeedToBuy: 1\n", Play.run("press cut", "frames 2", "release cut", "labels"));
+			Assert.Contains("label purchseToolsObjs/priceOfToos: 4\n", Play.run("press add", "frames 2", "release add", "click sureButtonOnToolsPurch1", "wait 1", "labels"));
+			Assert.Equal(0, gdu.pullIntData(KeyType.TOOLS_CHUIZI));
+			Assert.True(cn.sharesdk.unity3d.ShareSDK.pay(gdu.setThePayCodeOfTools(KeyType.TOOLS_CHUIZI, 2)));
+			s = Play.run("wait 1", "show");
+			Assert.Contains("label getObjs/labelSuccse: x2", s);
+			Assert.Contains("label GameUICtrl/daoJu_1: 2\n", s);
+			Assert.Equal(2000, gdu.pullIntData(KeyType.MONEY));
 
-		// the hammer breaks the tile chosen
-		Assert.Equal(".", tile(Play.run("click closeTheGetObjs", "wait 1", "click toolsCollider0", "cell 3 0", "wait 0.6", "board"), 3, 0));
-
-		gdu.setInData(KeyType.MONEY, 1);
-		s = Play.run("wait 3", "click showToolsInformations_1", "wait 1", "click sureToPayForTheTools", "wait 1", "show");
-		Assert.Contains("panel notEnoughMoneyObjs", s);
-		Assert.Equal(1, gdu.pullIntData(KeyType.MONEY));
-		Assert.Equal(1, gdu.pullIntData(KeyType.TOOLS_CHUIZI));
-		Assert.Empty(Engine.exceptions);
+			// the hammer breaks the tile chosen
+			Assert.Equal(".", tile(Play.run("click closeTheGetObjs", "wait 1", "click toolsCollider0", "cell 3 0", "wait 0.6", "board"), 3, 0));
+			Assert.Empty(Engine.exceptions);
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
+		}
 	}
 
 	[Fact]
@@ -187,7 +188,7 @@ public class ToolJobs
 		Assert.DoesNotContain("g_guiadet", s);
 		Assert.DoesNotContain("puisa", s);
 		Assert.Equal(0, gdu.getInt("freeContinue", -1));
-		s = Play.run("click PayForLoseGetContinue", "wait 1", "show");
+		s = Play.run("click sureButtonOnLosePurch1", "wait 1", "show");
 		Assert.DoesNotContain("purchseBefor", s);
 		Assert.DoesNotContain("label GameUICtrl/myTime: 00:00", s);
 		s = Play.run("wait 20", "show");
