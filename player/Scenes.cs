@@ -128,7 +128,6 @@ public static class Scenes
 	static void startMenu()
 	{
 		GameObject ui = uiRoot();
-		obj("GameDataLoad", null, "GameDataLoad");
 		GameObject ddo = obj("DontDestroyObj", null, "DontDestroyObj");
 		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
 
@@ -148,6 +147,7 @@ public static class Scenes
 	static void levelSelectMap()
 	{
 		GameObject ui = uiRoot();
+		obj("GameDataLoad", null, "GameDataLoad");
 		GameObject map = obj("Map", null);
 		Camera cam = camera("MapCamera", map, 480f);
 		Component cc = add(cam.gameObject, "CameraCtrl");

@@ -219,4 +219,19 @@ public class ShopJobs
 			Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
 		}
 	}
+
+	[Fact]
+	public void theTopUpListIsTheChannelsTableWithEachOfferAskingItsCode()
+	{
+		Environment.SetEnvironmentVariable("GAME_CHANNEL", "2");
+		try {
+			Play.fresh();
+			string map = toCashList();
+			Assert.Contains("label 2/numDescription: x2100", map);
+			Assert.DoesNotContain("x3600", map);
+			Assert.True(cn.sharesdk.unity3d.ShareSDK.pay("DX_PAYCODE_245"));
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
+		}
+	}
 }

@@ -15,7 +15,6 @@ public class StartTests
 		Assert.True(DontDestroyObj.ddo.audio.isPlaying);
 		Assert.NotNull(StartLoading.sl);
 		Assert.Equal(CalControl.maxLevel, CSVDataInfo.GetInstance.LvlInfo.Count);
-		Assert.NotEmpty(GlobeData_UI.GetInstance.DataOfShop);
 		string menu = Play.run("show");
 		Assert.Contains("label UI Root/title: " + CSVDataInfo.GetInstance.TextInfosLanguage[0], menu);
 		Assert.Contains("button buttons/goNextLevel", menu);
