@@ -400,6 +400,11 @@ public static class Scenes
 		}
 		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
 		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
+		// the shop's tabs, in its window, light their own sprite when chosen
+		foreach (string f in new string[] { "shopToggle", "boxToggle" }) {
+			set(get(ui_, f), "activeSprite", add(child(field(ui_, f), "activeSprite"), "UISprite"));
+		}
+		inside(ui_, "shopAllObjs", "shopToggle boxToggle");
 		add(field(guide, "bg"), "UITexture");
 		button(field(guide, "skipButton"), guide, "skipLead");
 		foreach (string f in new string[] { "skipButton", "label_guidet", "bg", "bg_2" }) {

@@ -180,6 +180,26 @@ public class ShopJobs
 		Assert.DoesNotContain("panel shopAllObjs", Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click closeTheShopAllObjs", "wait 1", "panels"));
 	}
 
+	[Fact]
+	public void theShopInALevelSellsTheGoodsAndBoxesOfTheTablesAndTheToolCountsFollow()
+	{
+		Play.fresh();
+		toMap(true);
+		startLevel();
+		string shop = Play.run("click setDataOfTheShopList", "wait 1", "click itemsListShopGrid/1/purchShopGoods", "wait 1", "show");
+		Assert.Contains("label 14/numPrice: 400", shop);
+		Assert.Contains("label getGoodsObjs/myGetDescription: x3", shop);
+		Assert.Contains("myAllMoney_2: 1920", shop);
+		Assert.Contains("daoJu_2: 3", shop);
+
+		// the middle box: energy, refresh, hammer and the row tool, three each
+		shop = Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click setDataOfTheBoxList", "wait 1", "click itemsListBoxGrid/1/purchBoxGoods", "wait 1", "show");
+		Assert.Contains("label 1/numPrice: 300", shop);
+		Assert.Contains("myAllMoney_2: 1620", shop);
+		Assert.Contains("daoJu_1: 3", shop);
+		Assert.Contains("daoJu_2: 6", shop);
+	}
+
 	static string toCashList()
 	{
 		Play.toMap("click getTheGift", "click closeTips");

@@ -2690,6 +2690,8 @@ public class GameUICtrl : MonoBehaviour {
 	//数据的赋值
 
 	private void setDataOfTheShopLists(){
+		countShopRealNeed = mGoDa.DataOfShop.Count;
+		mGoDa.changeTheItemsName (itemsListShopGrid.childCount, itemsListShopGrid, countShopRealNeed);
 		SetTheShopDataInItems[] setDataItemsScript = new SetTheShopDataInItems[countShopRealNeed];
 		
 		for (int i = 0; i < countShopRealNeed; i++) {
@@ -2701,6 +2703,8 @@ public class GameUICtrl : MonoBehaviour {
 	}
 	
 	private void setDataOfTheBoxLists(){
+		countBoxRealNeed = mGoDa.DataOfBox.Count;
+		mGoDa.changeTheItemsName (itemsListBoxGrid.childCount, itemsListBoxGrid, countBoxRealNeed);
 		SetTheShopDataInItems[] setDataItemsScript = new SetTheShopDataInItems[countBoxRealNeed];
 		
 		for (int i = 0; i < countBoxRealNeed; i++) {
