@@ -128,7 +128,6 @@ public static class Scenes
 	static void startMenu()
 	{
 		GameObject ui = uiRoot();
-		obj("GameDataLoad", null, "GameDataLoad");
 		GameObject ddo = obj("DontDestroyObj", null, "DontDestroyObj");
 		ddo.GetComponent<AudioSource>().clip = Resources.Load("Music/general") as AudioClip;
 
@@ -148,6 +147,7 @@ public static class Scenes
 	static void levelSelectMap()
 	{
 		GameObject ui = uiRoot();
+		obj("GameDataLoad", null, "GameDataLoad");
 		GameObject map = obj("Map", null);
 		Camera cam = camera("MapCamera", map, 480f);
 		Component cc = add(cam.gameObject, "CameraCtrl");
@@ -418,6 +418,11 @@ public static class Scenes
 		}
 		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
 		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
+		// the shop's tabs, in its window, light their own sprite when chosen
+		foreach (string f in new string[] { "shopToggle", "boxToggle" }) {
+			set(get(ui_, f), "activeSprite", add(child(field(ui_, f), "activeSprite"), "UISprite"));
+		}
+		inside(ui_, "shopAllObjs", "shopToggle boxToggle");
 		add(field(guide, "bg"), "UITexture");
 		button(field(guide, "skipButton"), guide, "skipLead");
 		foreach (string f in new string[] { "skipButton", "label_guidet", "bg", "bg_2" }) {
