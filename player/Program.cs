@@ -385,7 +385,7 @@ public static class Program
 	static bool canClick(GameObject go)
 	{
 		Collider c = go.GetComponent<Collider>();
-		return c != null && c.enabled;
+		return c != null && c.enabled && !(c is BoxCollider && ((BoxCollider)c).size == Vector3.zero);
 	}
 
 	static string path(GameObject go)

@@ -11,12 +11,13 @@ public class UICamera : MonoBehaviour {
 	/// What the last press or click hit.
 	public static RaycastHit lastHit;
 
-	/// The object a press or click reaches: active, with an enabled collider, as NGUI's raycast needs; or null.
+	/// The object a press or click reaches: active, with an enabled collider, as NGUI's raycast needs (it misses a box of
+	/// size zero); or null.
 	public static GameObject findTarget(string name) {
 		GameObject go = GameObject.Find(name);
 		if (go == null || !go.activeInHierarchy) return null;
 		Collider c = go.collider;
-		return c != null && c.enabled ? go : null;
+		return c != null && c.enabled && !(c is BoxCollider && ((BoxCollider)c).size == Vector3.zero) ? go : null;
 	}
 
 	/// Presses (true) or releases (false) the named object; false when nothing can be hit there.

@@ -58,6 +58,7 @@ public class MapJobs
 		Assert.Contains("button bigMaps/1\n", s);
 		Assert.Equal(2, count(s, "sprite lock/left"));
 		Assert.True(gdu.hasKey("flyTheLockAwayFromTheBigMap15"));
+		Assert.Contains("bigMaps/1 cannot be clicked now", Play.run("click bigMaps/0", "wait 2", "click bigMaps/1"));
 		Play.restart();
 		Assert.Equal(2, count(Play.run("click goNextLevel", "wait 0.6", "sprites"), "sprite lock/left"));
 	}
