@@ -397,6 +397,7 @@ public static class Scenes
 		int[] tool = { 1, 3, 4, 2, 5 };
 		for (int i = 0; i < tools.Length; i++) {
 			send(tools[i].gameObject, "useMyTools_" + tool[i]);
+			tools[i].gameObject.AddComponent<UnityEngine.Animation>(); // the tool hint bobs it (eff_qipao)
 		}
 		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
 		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
