@@ -310,6 +310,7 @@ public static class Scenes
 		}
 		obj("ChangeBG", null, "ChangeBG");
 		set(cal, "damper", obj("damper", null, "PAdative"));
+		set(comp(field(cal, "damper"), "PAdative"), "target", field(cal, "damper")); // the damper fits itself to the screen
 
 		// the tile: CalSelf on a collider, its picture on the child "element" that bobs (QiPao) as a hint
 		Component pool = comp(game.transform.Find("PoolManger").gameObject, "PoolManger");
