@@ -135,13 +135,14 @@ public class ShopJobs
 	{
 		Play.fresh();
 		toMap(true);
+		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 0);
 		Play.run("click purchseMyEnegry", "wait 1", "click purchseEnegry_2", "wait 1", "click closeTips", "wait 1");
 		// the purchase time is kept once the network time has answered (here: no server, the local clock)
 		TestServer.runUntil(() => GlobeData_UI.GetInstance.hasKey(DontDestroyObj.stringOfPurchseenegry_NoInternet));
 		Assert.Equal("pref energy_inf = 1", pref("energy_inf"));
 		Assert.Equal("pref money = 1500", pref("money"));
 		startLevel();
-		Assert.Equal("pref energy not set", pref("energy"));
+		Assert.Equal("pref energy = 0", pref("energy"));
 
 		// thirty-one days after the purchase
 		Program.end();

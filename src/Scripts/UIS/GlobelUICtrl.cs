@@ -1805,6 +1805,7 @@ public class GlobelUICtrl : MonoBehaviour
 		mGoDa.setInData(KeyType.ENERGY_INFINITE,0);
 		mGoDa.setInData(KeyType.ENERGY,getLasEnergy());
 		DontDestroyObj.ddo.toCheckInternetTime();
+		showTheUIData();
 	}
 
 	public int getLasEnergy()
