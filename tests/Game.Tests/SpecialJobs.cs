@@ -243,20 +243,20 @@ public class SpecialJobs
 	[Fact]
 	public void wallsStopSwapsAndFalls()
 	{
-		// level 15: a wall across the middle of three columns, and one between two columns at the top
+		// level 15: a wall across the middle of two columns, and one between two columns at the top
 		Board b = level(14, 8);
-		Assert.Contains("walls: 4 7 right, 5 7 left, 4 6 right, 5 6 left, 3 4 down, 4 4 down, 5 4 down, 3 3 up, 4 3 up, 5 3 up\n", b.shown);
+		Assert.Contains("walls: 4 7 right, 5 7 left, 4 6 right, 5 6 left, 3 4 down, 4 4 down, 3 3 up, 4 3 up\n", b.shown);
 		// a swap through a wall that would line up three does nothing
 		Move m = b.moves(true)[0];
 		Board a = play(m);
 		Assert.Equal(b.shown, a.shown);
 		// tiles cleared under the wall are filled from the side: those above it stay
-		m = b.moves().Find(v => v.cells.Exists(c => c[1] == 3 && c[0] >= 3 && c[0] <= 5) && v.cells.TrueForAll(c => c[1] <= 3));
+		m = b.moves().Find(v => v.cells.Exists(c => c[1] == 3 && c[0] == 4) && v.cells.TrueForAll(c => c[1] <= 3));
 		a = play(m);
 		foreach (int[] c in m.cells) {
-			Assert.NotNull(a[c[0], c[1]]);
+			Assert.NotEqual(".", a[c[0], c[1]]);
 		}
-		for (int x = 3; x <= 5; x++) {
+		for (int x = 3; x <= 4; x++) {
 			for (int y = 4; y < b.N; y++) {
 				Assert.Equal(b[x, y], a[x, y]);
 			}
