@@ -326,6 +326,7 @@ public static class Scenes
 		}
 		obj("ChangeBG", null, "ChangeBG");
 		set(cal, "damper", obj("damper", null, "PAdative"));
+		set(comp(field(cal, "damper"), "PAdative"), "target", field(cal, "damper")); // the damper fits itself to the screen
 
 		// the tile: CalSelf on a collider, its picture on the child "element" that bobs (QiPao) as a hint
 		Component pool = comp(game.transform.Find("PoolManger").gameObject, "PoolManger");
@@ -415,6 +416,7 @@ public static class Scenes
 		int[] tool = { 1, 3, 4, 2, 5 };
 		for (int i = 0; i < tools.Length; i++) {
 			send(tools[i].gameObject, "useMyTools_" + tool[i]);
+			tools[i].gameObject.AddComponent<UnityEngine.Animation>(); // the tool hint bobs it (eff_qipao)
 		}
 		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
 		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
