@@ -6,9 +6,14 @@ public class MenuJobs
     [Fact]
     public void bootPlaysTheMusicLoadsTheTablesAndShowsTheLoadingCatWhileASceneLoads()
     {
-        Play.fresh();
-        string menu = Play.run("labels", "audio");
+        Assert.DoesNotContain("error", Play.fresh());
+        Assert.Equal(CalControl.maxLevel, CSVDataInfo.GetInstance.LvlInfo.Count);
+        Assert.NotEmpty(GlobeData_UI.GetInstance.DataOfShop);
+        string menu = Play.run("show", "audio");
+        Assert.Contains("scene StartMenu", menu);
         Assert.Contains("label UI Root/title: 萌猫消消乐", menu);
+        Assert.Contains("button buttons/goNextLevel", menu);
+        Assert.Contains("toggle MenuUICtrl/myMusic off", menu);
         Assert.Contains("audio DontDestroyObj: general playing, volume 1", menu);
 
         string loading = Play.run("click goNextLevel", "scene", "panels");
