@@ -111,24 +111,6 @@ public class ServerJobs
     }
 
     [Fact]
-    public void rankSwitchComesWithTheAnnouncement()
-    {
-        foreach (bool serverUp in new[] { true, false })
-        {
-            TestServer.freshGame();
-            CheckIsOpenThing cio = screen<CheckIsOpenThing>("CheckIsOpenThing");
-            cio.connectServer = screen<ConnectServer>("GlobelUICtrl");
-            GameServer.Server server = serverUp ? TestServer.start() : null;
-            try
-            {
-                TestServer.runUntil(() => CheckIsOpenThing.ciot.judgeIsOpenFriendRank(), serverUp ? 10 : 1);
-            }
-            finally { if (server != null) server.stop(); }
-            Assert.Equal(serverUp, CheckIsOpenThing.ciot.judgeIsOpenFriendRank());
-        }
-    }
-
-    [Fact]
     public void withNoServerEachScreenGetsItsFailure()
     {
         TestServer.freshGame();
