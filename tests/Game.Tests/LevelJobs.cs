@@ -171,10 +171,15 @@ public class LevelJobs
         Play.run("wait 9");
         string s = Play.playToTheResult();
         Assert.Contains("sprite thisTimeScore(Clone)/Sprite: jiesuan_fentiao\n", s);
-        s = Play.run("click goNextLevel", "wait 3", "scene", "buttons");
+        s = Play.run("click goNextLevel", "wait 3", "scene", "buttons", "sprites");
         Assert.Contains("scene LevelSelectMap", s);
         Assert.Contains("button Map/bossButton\n", s);
-        s = Play.run("click bossButton", "wait 1", "click startGame", "wait 3", "show");
+        Assert.DoesNotContain("myBossLock", s);
+        // the boss's start window shows its goal and no level number
+        s = Play.run("click bossButton", "wait 1", "labels");
+        Assert.DoesNotContain("goStartGameTab/myLevel", s);
+        Assert.Contains("label myTaskObjs0/myTaskTipsLabel0: 12\n", s);
+        s = Play.run("click startGame", "wait 3", "show");
         Assert.Contains("board 8x8\n", s);
         Assert.Contains("label GameUICtrl/myStep: 30\n", s);
         Assert.Contains("label GameUICtrl/myTask0: 12\n", s);

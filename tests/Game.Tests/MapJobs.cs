@@ -119,22 +119,14 @@ public class MapJobs
 	}
 
 	[Fact]
-	public void bossLevelOpensOnceItsFifteenLevelsArePassedAndLoadsTheBossData()
+	public void bossLevelStaysLockedUntilItsFifteenLevelsArePassed()
 	{
+		// one level short; LevelJobs' boss test passes the fifteenth and opens it
 		firstVisit();
 		visit(14);
 		string s = Play.run("click bigMaps/0", "wait 2", "sprites", "click bossButton");
 		Assert.Contains("sprite bossButton/myBossLock\n", s);
 		Assert.Contains("bossButton cannot be clicked now", s);
-
-		s = visit(15);
-		Assert.DoesNotContain("myBossLock", s);
-		s = Play.run("click bossButton", "wait 1", "labels");
-		Assert.DoesNotContain("goStartGameTab/myLevel", s);
-		Assert.Contains("label myTaskObjs0/myTaskTipsLabel0: 12\n", s);
-		s = Play.run("click startGame", "wait 3", "show");
-		Assert.Contains("board 8x8\n", s);
-		Assert.Contains("label GameUICtrl/myStep: 30\n", s);
 	}
 
 	// x, y and size of the camera as the player prints them
