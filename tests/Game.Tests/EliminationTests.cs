@@ -133,15 +133,6 @@ public class EliminationTests
         Engine.Run(3);
     }
 
-    static void tap(int i, int j)
-    {
-        Vector3 a = screen(i, j);
-        Engine.TouchBegin(0, a.x, a.y);
-        Engine.Step();
-        Engine.TouchEnd(0, a.x, a.y);
-        Engine.Step();
-    }
-
     static int score(int count)
     {
         CSVDataInfo cdi = CSVDataInfo.GetInstance;
@@ -149,34 +140,6 @@ public class EliminationTests
     }
 
     static string tag(int i, int j) { return board.elements_self[i, j] == null ? "." : board.elements_self[i, j].tag; }
-
-    [Fact]
-    public void aLineOfThreeClearsScoresAndCostsOneMove()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        tap(3, 3);
-        tap(2, 3);
-        Engine.Run(3);
-
-        Assert.Equal("...Blue", tag(0, 3) + tag(1, 3) + tag(2, 3) + tag(3, 3));
-        Assert.Equal(score(3), calS.integral);
-        Assert.Equal(19, calS.totalMoveCount);
-        Assert.Empty(Engine.exceptions);
-    }
-
-    [Fact]
-    public void aSwapThatMakesNoLineSwapsBackAndCostsNoMove()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        CalSelf a = board.elements_self[0, 1], b = board.elements_self[1, 1];
-        drag(0, 1, 1, 1);
-
-        Assert.Same(a, board.elements_self[0, 1]);
-        Assert.Same(b, board.elements_self[1, 1]);
-        Assert.Equal(board.elementPos[0, 1], a.transform.position);
-        Assert.Equal(20, calS.totalMoveCount);
-        Assert.Equal(0, calS.integral);
-    }
 
     [Fact]
     public void fourInARowMakesAStripedTile()

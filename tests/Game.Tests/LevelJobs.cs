@@ -57,12 +57,16 @@ public class LevelJobs
         Assert.Contains(before, s);
         Assert.Contains("label GameUICtrl/myStep: 20\n", s);
         Assert.Contains("label GameUICtrl/myScore: 0\n", s);
+        CalControl cal = UnityEngine.Object.FindObjectOfType<CalControl>();
+        Assert.Equal(cal.elementPos[0, 0], cal.elements_self[0, 0].transform.position);
+        Assert.Equal(cal.elementPos[0, 1], cal.elements_self[0, 1].transform.position);
 
+        // the R of row 0 to the left lines up three up column 1: they go (60 a line of three), the tiles above fall in
         s = Play.run("swap 1 0 2 0", "wait 3", "board", "labels");
         Assert.Contains("label GameUICtrl/myStep: 19\n", s);
-        Assert.True(Play.number(s, "myScore") >= 60);
+        Assert.Contains("label GameUICtrl/myScore: 60\n", s);
         Assert.DoesNotContain(" .", s);
-        Assert.DoesNotContain("row 0: G G R Y G G O\n", s);
+        Assert.Contains("row 0: G Y G Y G G O\n", s);
 
         int score = Play.number(s, "myScore");
         string[] m = Play.move().Split(' ');
