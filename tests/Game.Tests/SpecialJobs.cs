@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // Issue 16: special tiles, obstacles and level types, played through the player on the levels of the data that have
-// them. The tiles are random: each test fixes the seed and picks its moves from the board the player shows.
+// them. Each test fixes the seed, so a level starts on the tiles it names; it plays the swap a person finds on the board
+// (Play.move), or names the one its check needs.
 public class SpecialJobs
 {
-	// a player whose stored progress opens level n (from 0; -1 - b the boss level of map b): chosen on the map and started
-	static Board level(int n, int seed)
+	// a player whose stored progress opens level n (from 0; -1 - b the boss level of map b): chosen on the map and started;
+	// returns what the screen shows
+	static string level(int n, int seed)
 	{
 		Play.fresh();
 		UnityEngine.Random.seed = seed;
@@ -18,478 +22,304 @@ public class SpecialJobs
 			GlobeData_UI.GetInstance.setInt("BossLevelIsPassNow" + m, 0);
 		}
 		Play.toMap("click bigMaps/" + map, "wait 2", n < 0 ? "click bossButton" : "click levelButtonPar/" + n);
-		Play.run("wait 1", "click startGame", "wait 10", "click skipButton", "wait 1");
-		return new Board(Play.run("show"));
+		return Play.run("wait 1", "click startGame", "wait 10", "click skipButton", "wait 1", "show");
 	}
 
-	// plays the move and waits until the board has settled
-	static Board play(Move m)
+	// plays the move; returns what the screen shows once the board has settled, with no script error
+	static string play(string move)
 	{
-		Play.run(m.ToString());
-		string last = null, now = Play.run("wait 1", "show");
-		for (int k = 0; k < 10 && now != last; k++) {
-			last = now;
-			now = Play.run("wait 1", "show");
-		}
-		return new Board(now);
+		Play.swap(move);
+		Assert.Empty(Engine.exceptions);
+		return Play.run("show");
 	}
 
-	// what the screen shows, with the board as the player prints it: the tile at column i, row j
-	class Board
+	// how often a pattern comes on the board shown
+	static int count(string board, string pattern)
 	{
-		public string shown;
-		public string[,] t;
-		public int M { get { return t.GetLength(0); } }
-		public int N { get { return t.GetLength(1); } }
-
-		public Board(string s)
-		{
-			shown = s;
-			string[] lines = s.Substring(s.LastIndexOf("board ")).Split('\n');
-			int top = int.Parse(lines[1].Substring(4, lines[1].IndexOf(':') - 4));
-			t = new string[int.Parse(lines[0].Substring(6).Split('x')[0]), top + 1];
-			for (int k = 1; lines[k].StartsWith("row "); k++) {
-				string[] w = lines[k].Substring(lines[k].IndexOf(':') + 2).Split(' ');
-				for (int i = 0; i < M; i++) {
-					t[i, top + 1 - k] = w[i];
-				}
-			}
-		}
-
-		public string this[int i, int j] { get { return i < 0 || j < 0 || i >= M || j >= N ? null : t[i, j]; } }
-
-		public string label(string name)
-		{
-			string l = shown.Split('\n').FirstOrDefault(s => s.StartsWith("label " + name + ": "));
-			return l == null ? null : l.Substring(l.IndexOf(": ") + 2);
-		}
-
-		public List<int[]> find(Func<string, bool> what)
-		{
-			List<int[]> found = new List<int[]>();
-			for (int i = 0; i < M; i++) {
-				for (int j = 0; j < N; j++) {
-					if (t[i, j] != null && what(t[i, j])) {
-						found.Add(new[] { i, j });
-					}
-				}
-			}
-			return found;
-		}
-
-		string colour(string s)
-		{
-			return s == null || "ROYGCB".IndexOf(s[0]) < 0 || s.Contains("#") ? null : s.Substring(0, 1);
-		}
-
-		bool movable(string s)
-		{
-			return s != null && (colour(s) != null || s[0] == 'J') && !s.Contains("^");
-		}
-
-		bool wall(Move m)
-		{
-			string[] w = shown.Split('\n').Where(l => l.StartsWith("walls:")).DefaultIfEmpty("").First().Split(',');
-			return w.Contains(" " + m.i + " " + m.j + (m.k > m.i ? " right" : " up")) || w.Contains(" " + m.k + " " + m.l + (m.k > m.i ? " left" : " down"));
-		}
-
-		// the tile at (x, y) once the move is made
-		string after(int x, int y, Move m)
-		{
-			return x == m.i && y == m.j ? this[m.k, m.l] : x == m.k && y == m.l ? this[m.i, m.j] : this[x, y];
-		}
-
-		// swaps that line up three or more of a colour, or move a jewel, with the cells of their lines and the tiles
-		// there; throughWalls: the swaps across a wall that would
-		public List<Move> moves(bool throughWalls = false)
-		{
-			List<Move> found = new List<Move>();
-			foreach (int[] c in find(movable)) {
-				foreach (Move m in new[] { new Move { i = c[0], j = c[1], k = c[0] + 1, l = c[1] }, new Move { i = c[0], j = c[1], k = c[0], l = c[1] + 1 } }) {
-					if (!movable(this[m.k, m.l]) || wall(m) != throughWalls) {
-						continue;
-					}
-					foreach (int[] p in new[] { new[] { m.i, m.j }, new[] { m.k, m.l } }) {
-						string col = colour(after(p[0], p[1], m));
-						int lines = 0;
-						for (int d = 0; d < 2 && col != null; d++) {
-							List<int[]> line = new List<int[]> { p };
-							for (int s = -1; s <= 1; s += 2) {
-								for (int x = p[0] + s * (1 - d), y = p[1] + s * d; colour(after(x, y, m)) == col; x += s * (1 - d), y += s * d) {
-									line.Add(new[] { x, y });
-								}
-							}
-							if (line.Count >= 3) {
-								m.cells.AddRange(line);
-								m.kind = ++lines == 2 ? "*" : line.Count >= 5 ? "+" : line.Count == 4 && m.kind != "+" ? "-|" : m.kind;
-							}
-						}
-					}
-					m.tiles = m.cells.ConvertAll(p => after(p[0], p[1], m));
-					if (m.cells.Count > 0 || this[m.i, m.j][0] == 'J' || this[m.k, m.l][0] == 'J') {
-						found.Add(m);
-					}
-				}
-			}
-			return found;
-		}
-	}
-
-	class Move
-	{
-		public int i, j, k, l;
-		public List<int[]> cells = new List<int[]>();
-		public List<string> tiles;
-		// the special its lines leave: "-|" a striped tile (4), "+" a jewel (5), "*" a bomb (L or T)
-		public string kind = "";
-		public override string ToString() { return "swap " + i + " " + j + " " + k + " " + l; }
-
-		// the cell of a tile of its lines that ends in mark
-		public int[] fires(string mark)
-		{
-			int n = tiles.FindIndex(t => t.EndsWith(mark));
-			return n < 0 ? null : cells[n];
-		}
-
-		// how near its lines come to a cell
-		public int near(int[] p)
-		{
-			return cells.Count == 0 ? 99 : cells.Min(c => Math.Abs(c[0] - p[0]) + Math.Abs(c[1] - p[1]));
-		}
-	}
-
-	static bool special(string t)
-	{
-		return t != null && t.IndexOfAny(new[] { '-', '|', '*', '+' }) > 0;
-	}
-
-	// the iced cells away from a move's lines that what it fires clears: a striped tile its column (|) or row (-), a
-	// bomb (*) the cells around it, the jewel (+) swapped with a tile all of that colour
-	static List<int[]> hits(Board b, Move m, char what)
-	{
-		int[] f = m.fires(what.ToString());
-		string jewel = b[m.i, m.j] == "J+" ? b[m.k, m.l] : b[m.k, m.l] == "J+" ? b[m.i, m.j] : null;
-		return b.find(t => t.EndsWith("_")).FindAll(p => !m.cells.Exists(q => q[0] == p[0] && q[1] == p[1]) && (what == '+' ? jewel != null && b[p[0], p[1]][0] == jewel[0]
-			: f != null && m.tiles.Count(special) == 1 && (what == '|' ? p[0] == f[0] : what == '-' ? p[1] == f[1] : Math.Abs(p[0] - f[0]) <= 1 && Math.Abs(p[1] - f[1]) <= 1)));
+		return Regex.Matches(board.Substring(board.IndexOf("board ")), pattern).Count;
 	}
 
 	[Fact]
-	public void stripedBombAndJewelTilesClearTheirCellsAndTwoSpecialsSwappedTogetherCombine()
+	public void linesOfFourAnLOrFiveMakeStripedBombAndJewelTilesThatClearTheirCellsAndTwoSwappedTogetherCombine()
 	{
-		// level 29: specials placed on the board, ice under its two bottom rows to see what they clear
-		Board b = level(28, 5);
-		string done = "", made = "";
-		for (int k = 0; k < 24 && (done.Length < 5 || made.Length < 2); k++) {
-			List<Move> all = b.moves();
-			char check = "|-*+".FirstOrDefault(c => !done.Contains(c) && all.Exists(v => hits(b, v, c).Count > 0));
-			Move m = check == 0 ? null : all.Find(v => hits(b, v, check).Count > 0);
-			if (m == null && !done.Contains("2")) {
-				// two specials swapped together fire at once, or one moved beside another by the line it changes places for
-				m = all.Find(v => special(b[v.i, v.j]) && special(b[v.k, v.l]));
-				check = m == null ? '\0' : '2';
-				Func<int, int, int, int, bool> beside = (i, j, x, y) => special(b[i, j]) && new[] { b[x + 1, y], b[x - 1, y], b[x, y + 1], b[x, y - 1] }.Count(special) > (special(b[x, y]) ? 1 : 0);
-				m = m ?? all.Find(v => v.cells.Count > 0 && v.tiles.TrueForAll(t => !special(t)) && (beside(v.i, v.j, v.k, v.l) || beside(v.k, v.l, v.i, v.j)));
-			}
-			// lines of 4, and L or T, leave a striped tile, a bomb
-			m = m ?? all.Where(v => v.tiles.TrueForAll(t => !special(t))).OrderBy(v => v.kind == "" || v.kind == "+" || made.Contains(v.kind[0]) ? 1 : 0).First();
-			string kind = check != 0 || m.kind == "" || m.kind == "+" || made.Contains(m.kind[0]) ? "" : m.kind;
-			Func<Board, int> count = x => x.find(t => kind != "" && t.IndexOfAny(kind.ToCharArray()) > 0).Count;
-			List<int[]> cells = check == 0 || check == '2' ? new List<int[]>() : hits(b, m, check);
-			Board a = play(m);
-			Assert.DoesNotContain(cells, c => a[c[0], c[1]].EndsWith("_"));
-			if (check == '2') {
-				// no line needed: the move counts and both are gone
-				Assert.Equal(int.Parse(b.label("GameUICtrl/myStep")) - 1, int.Parse(a.label("GameUICtrl/myStep")));
-				Assert.False(special(a[m.i, m.j]) && special(a[m.k, m.l]));
-			}
-			made += count(a) > count(b) ? kind.Substring(0, 1) : "";
-			done += check == 0 ? "" : check.ToString();
-			b = a;
-		}
-		Assert.Equal("*+-2|", string.Concat(done.OrderBy(c => c)));
-		Assert.Equal("*-", string.Concat(made.OrderBy(c => c)));
+		// level 29: specials placed on the board, ice under its two bottom rows to see what is cleared
+		// four in a row (the O of row 0 up into row 1): a striped tile across the line, where the moved tile landed
+		Assert.Contains("row 1: O_ O_ G_ O_ G_ Y_ R_ C_\nrow 0: G_ C_ O_ Y_", level(28, 244));
+		string s = play("2 0 2 1");
+		Assert.Contains("row 1: G R- O| G G_ Y_ R_ C_\n", s);
+		Assert.Contains("label GameUICtrl/myScore: 120\n", s);
+		// an L or T (the Y of row 1 to the right: three along row 1, three up column 4): a bomb
+		Assert.Contains("row 2: C R- Y C Y O O| Y\nrow 1: R_ R_ G_ Y_ R_ Y_ Y_ G_\nrow 0: O_ O_ R_ O_ Y_", level(28, 228));
+		s = play("3 1 4 1");
+		Assert.Contains("row 0: O_ O_ R_ O_ Y* R_ R_ C_\n", s);
+		Assert.Contains("label GameUICtrl/myScore: 200\n", s);
+		// five in a row (the Y of row 1 down into row 0): a jewel
+		Assert.Contains("row 1: C_ G_ Y_ C_ R_ O_ R_ G_\nrow 0: Y_ Y_ C_ Y_ Y_ G_ Y_ R_\n", level(28, 28));
+		s = play("2 0 2 1");
+		Assert.Contains("row 0: C G J+ C R G_ Y_ R_\n", s);
+		Assert.Contains("label GameUICtrl/myScore: 200\n", s);
+		// the jewel swapped with the G beside it clears every G: the ice under them goes, the rest stays
+		Assert.Contains("row 6: C Y Y C J+ G O R\n", level(28, 28));
+		Assert.Contains("row 1: C_ R- Y_ C_ R_ C_ R_ R\nrow 0: Y_ Y_ C_ Y_ Y_ O Y_ R_\n", play("4 6 5 6"));
+
+		// a striped tile in a line clears its column or row, a bomb the cells around it
+		string board = "row 6: C C R Y J+ O R O\nrow 5: R R C- C Y R| G R\nrow 4: G Y O Y* O Y Y O\nrow 3: Y C C O O* C R R\n"
+			+ "row 2: O R- O O G R O| C\nrow 1: R_ Y_ R_ R_ C_ C_ G_ Y_\nrow 0: G_ O_ G_ G_ R_ O_ O_ G_\n";
+		// the R of row 6 down beside R|: column 5, with its ice
+		Assert.Contains(board, level(28, 12));
+		Assert.Matches(@"row 1: R_ Y_ R_ R_ C_ [A-Z] G_ Y_\nrow 0: G_ O_ G_ G_ R_ [A-Z] O_ G_\n", play("6 5 6 6"));
+		// R- down into the R of row 1: the whole row
+		Assert.Contains(board, level(28, 12));
+		Assert.Contains("row 1: O R| O O G R O| C\nrow 0: G_ O_ G_ G_ R_ O_ O_ G_\n", play("1 1 1 2"));
+		// O* down beside the O O of row 2: the ice of row 1 below it and on either side
+		Assert.Contains(board, level(28, 12));
+		Assert.Contains("row 1: R_ Y_ R_ Y* O Y G_ Y_\nrow 0: G_ O_ G_ G_ R_ O_ O_ G_\n", play("4 2 4 3"));
+
+		// a line of O that moves G* under Y*, then the two swapped together: they fire at once with no line, the move counts
+		Assert.Contains("row 4: G Y G Y* C G R C\nrow 3: Y R Y O G* O O G\n", level(28, 20));
+		s = play("3 3 4 3");
+		Assert.Contains("row 4: G Y G Y* ", s);
+		Assert.Contains("row 3: Y R Y G* ", s);
+		int moves = Play.number(s, "myStep");
+		s = play("3 3 3 4");
+		Assert.Equal(moves - 1, Play.number(s, "myStep"));
+		Assert.Equal(0, count(s, @"\*"));
 	}
 
-	// the cells of a kind a move's lines cover (ice =, _, a held tile ^) or pass beside (a crate W)
-	static List<int[]> hit(Board b, Move m, char kind)
+	// the layers of ice on the board
+	static int layers(string s)
 	{
-		return kind == 'W' ? b.find(t => t[0] == 'W').FindAll(p => m.near(p) == 1) : m.cells.FindAll(p => b[p[0], p[1]].EndsWith(kind.ToString()));
+		return count(s, "_") + 2 * count(s, "=");
 	}
 
 	[Fact]
 	public void iceCratesAndFrozenTilesTakeDamageFromClearsAndIceCountsForItsGoal()
 	{
 		// level 40: ice of two layers (=) and one (_), crates of three and two layers, tiles held in ice (^)
-		Board b = level(39, 39);
-		string done = "";
-		for (int k = 0; k < 20 && done.Length < 4; k++) {
-			// ice under a line loses a layer (= to _, _ to none) and counts; a crate beside it one (W3 to W2 to W to
-			// none); a held tile in it is freed
-			string check = "=_^W".FirstOrDefault(c => !done.Contains(c) && b.moves().Exists(v => hit(b, v, c).Count > 0)).ToString();
-			Move m = b.moves().Find(v => check == "\0" || hit(b, v, check[0]).Count > 0);
-			List<int[]> cells = check == "\0" ? new List<int[]>() : hit(b, m, check[0]);
-			Board a = play(m);
-			foreach (int[] p in cells) {
-				string was = b[p[0], p[1]], now = a[p[0], p[1]];
-				Assert.Equal(check == "W" ? (was == "W3" ? "W2" : was == "W2" ? "W" : "") : check == "=" ? "_" : "", check == "W" ? (now[0] == 'W' ? now : "") : now.Substring(1).TrimStart('-', '|', '*', '+'));
-			}
-			Assert.Equal(int.Parse(b.label("GameUICtrl/myTask0")) - layers(b) + layers(a), int.Parse(a.label("GameUICtrl/myTask0")));
-			done += check == "\0" ? "" : check;
-			b = a;
-		}
-		Assert.Equal("=W^_", string.Concat(done.OrderBy(c => c)));
+		string s = level(39, 39);
+		Assert.Contains("row 6: G C Y^ O R R O^ B G\n", s);
+		Assert.Contains("row 3: W2 W2 B B C O C W2 W2\n", s);
+		Assert.Contains("row 0: R C O= Y= Y= B= Y= C O\n", s);
+		Assert.Equal(layers(s), Play.number(s, "myTask0"));
+		// a line on ice of two layers leaves one
+		s = play("5 0 6 0");
+		Assert.Contains("row 0: R C O= G_ G_ Y_ B= C O\n", s);
+		Assert.Equal(layers(s), Play.number(s, "myTask0"));
+		// a held tile in a line is freed with it
+		s = play("1 5 2 5");
+		Assert.Contains("row 6: G C O ", s);
+		// a line on ice of one layer clears it; the lines the falling tiles make beside the crates of row 3 take a layer off
+		s = play("5 0 5 1");
+		Assert.Matches(@"row 0: R C O= [A-Z] [A-Z] [A-Z] B= C O\n", s);
+		Assert.Contains("row 3: W W ", s);
+		Assert.Equal(layers(s), Play.number(s, "myTask0"));
 	}
 
 	[Fact]
 	public void wallsStopSwapsAndFalls()
 	{
 		// level 15: a wall across the middle of three columns, and one between two columns at the top
-		Board b = level(14, 8);
-		Assert.Contains("walls: 4 7 right, 5 7 left, 4 6 right, 5 6 left, 3 4 down, 4 4 down, 5 4 down, 3 3 up, 4 3 up, 5 3 up\n", b.shown);
-		// a swap through a wall that would line up three does nothing
-		Move m = b.moves(true)[0];
-		Board a = play(m);
-		Assert.Equal(b.shown, a.shown);
-		// tiles cleared under the wall are filled from the side: those above it stay
-		m = b.moves().Find(v => v.cells.Exists(c => c[1] == 3 && c[0] >= 3 && c[0] <= 5) && v.cells.TrueForAll(c => c[1] <= 3));
-		a = play(m);
-		foreach (int[] c in m.cells) {
-			Assert.NotNull(a[c[0], c[1]]);
-		}
-		for (int x = 3; x <= 5; x++) {
-			for (int y = 4; y < b.N; y++) {
-				Assert.Equal(b[x, y], a[x, y]);
-			}
-		}
+		string s = level(14, 8);
+		Assert.Contains("walls: 4 7 right, 5 7 left, 4 6 right, 5 6 left, 3 4 down, 4 4 down, 5 4 down, 3 3 up, 4 3 up, 5 3 up\n", s);
+		// a swap through a wall that would line up three (G along row 6) does nothing
+		string board = Play.run("board");
+		Play.swap("4 6 5 6");
+		Assert.Equal(board, Play.run("board"));
+		// tiles cleared under the wall (three R up column 3) are filled from the side: those above it stay
+		s = play("3 0 3 1");
+		Assert.DoesNotContain(" .", s);
+		Assert.Matches(@"row 7: (\S+ ){3}G O R ", s);
+		Assert.Matches(@"row 6: (\S+ ){3}G C G ", s);
+		Assert.Matches(@"row 5: (\S+ ){3}C Y Y ", s);
+		Assert.Matches(@"row 4: (\S+ ){3}G R C ", s);
 	}
 
 	[Fact]
 	public void portalsCarryFallingTilesToTheirExit()
 	{
 		// level 20: a row of holes; each column's tiles above it fall into a portal and come out below it
-		Board b = level(19, 19);
-		Assert.Contains("portals: 0 5 to 0 3, 1 5 to 1 3, 2 5 to 2 3,", b.shown);
-		Move m = b.moves().Find(v => v.cells.TrueForAll(c => c[1] <= 3) && v.cells.TrueForAll(c => c[0] == v.cells[0][0]));
-		int x = m.cells[0][0];
-		Board a = play(m);
-		Assert.Equal(new[] { b[x, 5], b[x, 6], b[x, 7] }, new[] { a[x, 1], a[x, 2], a[x, 3] });
+		string s = level(19, 19);
+		Assert.Contains("portals: 0 5 to 0 3, 1 5 to 1 3, 2 5 to 2 3,", s);
+		Assert.Contains("row 7: C O O Y G O R G Y\nrow 6: Y G G O C R O Y R\nrow 5: R R Y G Y C C O C\n", s);
+		// three R up column 6 below the holes: the C O R above them come out in their place
+		Assert.Contains("row 3: G G O Y C O R Y G\nrow 2: R C Y O Y Y O C R\nrow 1: O O G Y C O C Y Y\n", play("6 2 7 2"));
 	}
 
 	// the counts of the bombs on the board, in order
-	static List<int> bombs(Board b)
+	static List<int> bombs(string s)
 	{
-		return b.find(t => char.IsDigit(t.Last())).ConvertAll(c => int.Parse(new string(b[c[0], c[1]].Where(char.IsDigit).ToArray()))).OrderBy(n => n).ToList();
+		return Regex.Matches(s.Substring(s.IndexOf("board ")), @" [A-Z](\d+)").Select(m => int.Parse(m.Groups[1].Value)).OrderBy(n => n).ToList();
+	}
+
+	// the colours of the bombs on the board
+	static string bombColours(string s)
+	{
+		return string.Concat(Regex.Matches(s.Substring(s.IndexOf("board ")), @" ([A-Z])\d+").Select(m => m.Groups[1].Value));
 	}
 
 	[Fact]
 	public void bombTilesCountDownEachMoveSpawnersAddThemAndAtZeroTheLevelEnds()
 	{
 		// level 26: a bomb that counts from 10, and two spawners that add one every 4 moves
-		Board b = level(25, 25);
-		Assert.Equal(new List<int> { 10 }, bombs(b));
+		string s = level(25, 7);
+		Assert.Equal(new List<int> { 10 }, bombs(s));
 		for (int k = 1; k <= 10; k++) {
-			// a move away from the bombs
-			Board a = play(away(b, t => char.IsDigit(t.Last())));
-			List<int> now = bombs(a);
-			Assert.Equal(bombs(b).ConvertAll(n => n - 1), now.Take(bombs(b).Count));
+			// a line at the top of a colour no bomb has
+			string a = play(Play.move(true, bombColours(s)));
+			Assert.Equal(bombs(s).ConvertAll(n => n - 1), bombs(a).Take(bombs(s).Count));
 			if (k == 4) {
-				Assert.Equal(new List<int> { 6, 10 }, now);
+				Assert.Equal(new List<int> { 6, 10 }, bombs(a));
 			}
-			b = a;
+			s = a;
 		}
-		Assert.Contains("panel purchseBefor\n", b.shown);
-		Assert.Equal("18", b.label("GameUICtrl/myStep"));
+		Assert.Contains("panel purchseBefor\n", s);
+		Assert.Contains("label GameUICtrl/myStep: 18\n", s);
 	}
 
 	[Fact]
 	public void aBombAtZeroDoesNotEndTheLevelWhenItsMoveClearsTheLastBombOfTheGoal()
 	{
 		// level 16: four bombs to clear, two on the board counting from 12, one more every 4 moves
-		Board b = level(15, 5);
-		bool last = false;
-		for (int k = 0; k < 30 && !last; k++) {
-			if (b.shown.Contains("panel purchseBefor\n")) {
-				// a bomb went off before the goal was done: the free continue gives each bomb 5 more moves
-				b = new Board(Play.run("click continueMyGame", "wait 1", "show"));
-				continue;
-			}
-			List<int[]> at = b.find(t => char.IsDigit(t.Last()));
-			Func<int[], int> count = c => int.Parse(new string(b[c[0], c[1]].Where(char.IsDigit).ToArray()));
-			int low = at.Count == 0 ? 0 : at.Min(count), left = int.Parse(b.label("GameUICtrl/myTask0"));
-			// a plain line through a bomb that counts more than the lowest, away from the lowest; the last one to
-			// clear waits for the move that takes a bomb to zero
-			Move m = b.moves().Find(v => v.kind == "" && !v.tiles.Exists(special) && at.Exists(c => count(c) > low && v.near(c) == 0) && at.TrueForAll(c => count(c) > low || v.near(c) > 1));
-			last = m != null && left == 1 && low == 1;
-			b = play(m == null || left == 1 && !last ? away(b, t => char.IsDigit(t.Last())) : m);
+		Assert.Contains("row 5: R C O12 O Y G12 R C\n", level(15, 5));
+		// lines through the bombs that count more than the lowest; one goes off before the goal is done: the free
+		// continue gives each bomb 5 more moves
+		foreach (string m in "3 0 3 1,0 6 0 7,3 0 3 1,0 6 1 6,1 5 1 6,2 4 3 4,0 3 1 3,0 1 1 1,1 4 1 5,0 2 1 2,0 3 0 4,1 6 1 7".Split(',')) {
+			Play.swap(m);
 		}
-		Assert.True(last);
-		Assert.Equal("0", b.label("GameUICtrl/myTask0"));
-		Assert.Contains(0, bombs(b));
+		Assert.Contains("panel purchseBefor\n", Play.run("panels"));
+		Play.run("click continueMyGame", "wait 1");
+		foreach (string m in "4 0 5 0,4 7 5 7,3 6 4 6,6 6 6 7".Split(',')) {
+			Play.swap(m);
+		}
+		// one left to clear, the lowest at 1: the last move clears it as the lowest reaches zero
+		string s = Play.run("show");
+		Assert.Contains("label GameUICtrl/myTask0: 1\n", s);
+		Assert.Equal(1, bombs(s)[0]);
+		s = play("0 4 0 5");
+		Assert.Contains("label GameUICtrl/myTask0: 0\n", s);
+		Assert.Equal(0, bombs(s)[0]);
 		Assert.Contains("button winButton(Clone)/shareWithFriends", Play.run("wait 20", "buttons"));
 		Assert.DoesNotContain("purchseBefor", Play.run("panels"));
-	}
-
-	// a move whose lines keep away from some tiles
-	static Move away(Board b, Func<string, bool> from)
-	{
-		List<int[]> at = b.find(from);
-		return b.moves().OrderBy(v => at.Count == 0 ? 0 : -at.Min(c => v.near(c))).First();
 	}
 
 	[Fact]
 	public void colourChangingTilesChangeEachMoveAndTheirSpawnersAddThem()
 	{
 		// level 27: a tile that changes colour, and two spawners that add one every 5 moves
-		Board b = level(26, 26);
-		int changed = 0;
+		string s = level(26, 26);
+		Assert.Equal(1, count(s, "~"));
 		for (int k = 1; k <= 5; k++) {
-			Move m = away(b, t => t.EndsWith("~"));
-			Board a = play(m);
-			foreach (int[] c in b.find(t => t.EndsWith("~")).FindAll(c => a[c[0], c[1]].EndsWith("~"))) {
-				Assert.NotEqual(b[c[0], c[1]], a[c[0], c[1]]);
-				changed++;
-			}
-			b = a;
+			// a line at the top of another colour
+			string was = Regex.Match(s, @" (\w)~").Groups[1].Value;
+			s = play(Play.move(true, was));
+			Assert.NotEqual(was, Regex.Match(s, @" (\w)~").Groups[1].Value);
+			Assert.Equal(k < 5 ? 1 : 2, count(s, "~"));
 		}
-		Assert.Equal(3, changed);
-		Assert.Empty(b.find(t => t.EndsWith("~")));
-		// the sixth move's tiles come in with a new one from a spawner (1 7 or 6 7)
-		b = play(away(b, t => t.EndsWith("~")));
-		Assert.Single(b.find(t => t.EndsWith("~")));
+	}
+
+	// the rows of the boy and the girl, added
+	static int heights(string s)
+	{
+		return s.Split('\n').Where(l => l.StartsWith("row ")).Sum(l => int.Parse(l.Split(' ', ':')[1]) * l.Split(' ').Count(t => t == "K"));
 	}
 
 	[Fact]
 	public void boyAndGirlFallToTheirExitsAndCount()
 	{
 		// level 28: a boy and a girl (K) at the top, their exits along the bottom row
-		Board b = level(27, 27);
-		Assert.Contains("exits: 0 0, 1 0, 2 0, 3 0, 4 0, 5 0, 6 0, 7 0\n", b.shown);
-		Assert.Equal(2, b.find(t => t == "K").Count);
-		for (int k = 0; k < 20 && b.label("GameUICtrl/myTask0") == "2"; k++) {
-			// a move that clears under one of them, or as low and near as can be
-			List<int[]> ks = b.find(t => t == "K");
-			Move m = b.moves().OrderBy(v => v.cells.Min(c => ks.Min(p => c[0] == p[0] && c[1] < p[1] ? 0 : Math.Abs(c[0] - p[0]) + c[1] + 1))).First();
-			Board a = play(m);
+		string s = level(27, 27);
+		Assert.Contains("exits: 0 0, 1 0, 2 0, 3 0, 4 0, 5 0, 6 0, 7 0\n", s);
+		Assert.Equal(2, count(s, " K"));
+		for (int k = 0; k < 20 && Play.number(s, "myTask0") == 2; k++) {
 			// each falls as the tiles under it go
-			Assert.True(a.find(t => t == "K").Sum(c => c[1]) <= ks.Sum(c => c[1]));
-			b = a;
+			string a = play(Play.move());
+			Assert.True(heights(a) <= heights(s));
+			s = a;
 		}
 		// one reached the bottom row: it left the board and counted
-		Assert.Equal("1", b.label("GameUICtrl/myTask0"));
-		Assert.Single(b.find(t => t == "K"));
+		Assert.Contains("label GameUICtrl/myTask0: 1\n", s);
+		Assert.Equal(1, count(s, " K"));
 	}
 
 	[Fact]
 	public void virusesSpreadAfterAMoveThatClearsNone()
 	{
 		// level 21: six viruses (V)
-		Board b = level(20, 20);
-		Assert.Equal(6, b.find(t => t == "V").Count);
-		// a move away from them: one more
-		Board a = play(away(b, t => t.EndsWith("V")));
-		Assert.Equal(7, a.find(t => t == "V").Count);
-		// a line beside one clears it, and none spreads
-		List<int[]> vs = a.find(t => t == "V");
-		Move m = a.moves().Find(v => vs.Exists(c => v.near(c) == 1));
-		b = play(m);
-		Assert.True(b.find(t => t == "V").Count < 7);
+		Assert.Equal(6, count(level(20, 20), " V"));
+		// a line at the top, away from them: one more
+		Assert.Equal(7, count(play(Play.move(true)), " V"));
+		// a line of C up column 7 beside one clears it, and none spreads
+		Assert.Equal(6, count(play("7 8 8 8"), " V"));
 	}
 
 	[Fact]
 	public void clearingADoorsHeadRemovesItsBody()
 	{
 		// level 23: a door of four body tiles (D) and its head (a colour and #) in the middle
-		Board b = level(22, 22);
-		int[] head = b.find(t => t.EndsWith("#"))[0];
-		Assert.Equal(4, b.find(t => t == "D").Count);
-		// lines elsewhere, or of another colour, leave it
-		Move m = b.moves().Find(v => v.near(head) == 1 && v.tiles[0][0] != b[head[0], head[1]][0]) ?? away(b, t => t.EndsWith("#"));
-		Board a = play(m);
-		Assert.Equal(4, a.find(t => t == "D").Count);
-		// a line of its colour beside the head clears the head and the body goes with it
-		for (int k = 0; k < 6 && a.find(t => t == "D").Count > 0; k++) {
-			m = a.moves().Find(v => v.near(head) == 1 && v.tiles[0][0] == a[head[0], head[1]][0]) ?? a.moves().OrderBy(v => v.near(head)).First();
-			a = play(m);
-		}
-		Assert.Empty(a.find(t => t == "D" || t.EndsWith("#")));
+		Assert.Contains("row 6: O Y G C Y Y C G G\nrow 5: R R C D D Y# D D R\n", level(22, 22));
+		// a line elsewhere leaves it
+		Assert.Contains("D D Y# D D", play(Play.move()));
+		// a line of its colour beside the head (three Y along row 6) clears the head and the body goes with it
+		string s = play("6 6 6 7");
+		Assert.Equal(0, count(s, " D"));
+		Assert.Equal(0, count(s, "#"));
 	}
 
 	[Fact]
 	public void earthClearedOffTheTopHalfLetsTheBoardRise()
 	{
 		// level 36: 13 rows, 9 on the screen (rows 4 to 12); earth (E) in rows 5 to 9
-		Board b = level(34, 34);
-		Assert.Contains("row 4: ", b.shown);
-		Assert.DoesNotContain("row 3: ", b.shown);
-		for (int k = 0; k < 16 && !b.shown.Contains("row 3: "); k++) {
-			// a line beside the highest earth
-			List<int[]> es = b.find(t => t == "E");
-			int top = es.Max(c => c[1]);
-			Move m = b.moves().OrderBy(v => es.FindAll(c => c[1] == top).Min(c => v.near(c))).First();
-			Board a = play(m);
+		string s = level(34, 34);
+		Assert.Contains("row 4: ", s);
+		Assert.DoesNotContain("row 3: ", s);
+		// lines beside the highest earth, then one at the bottom
+		foreach (string m in "4 11 5 11,4 10 5 10,4 11 5 11,4 9 4 10,6 10 7 10,2 4 3 4".Split(',')) {
+			string a = play(m);
 			// earth cleared counts for its goal
-			Assert.True(int.Parse(a.label("GameUICtrl/myTask0")) <= int.Parse(b.label("GameUICtrl/myTask0")));
-			b = a;
+			Assert.True(Play.number(a, "myTask0") <= Play.number(s, "myTask0"));
+			s = a;
 		}
 		// the highest earth below the middle of the screen: the board rose a row, the top row went
-		Assert.Contains("board 8x9\nrow 11: ", b.shown);
-		Assert.Contains("row 3: ", b.shown);
-		Assert.True(b.find(t => t == "E").Max(c => c[1]) < 8);
+		Assert.Contains("board 8x9\nrow 11: ", s);
+		Assert.Contains("row 3: ", s);
+		Assert.DoesNotMatch(@"row (8|9|1\d): [^\n]*E", s);
 	}
 
 	[Fact]
 	public void rushCatWalksItsPathAsTilesAreClearedAndWinsAtItsEnd()
 	{
 		// level 11: the cat (@) at the left end of a path along row 4, its end ($) at the right
-		Board b = level(10, 10);
-		Assert.Equal("@", b[0, 4]);
-		Assert.Equal("$", b[8, 4]);
-		for (int k = 0; k < 15 && b[8, 4] != "@"; k++) {
-			int at = b.find(t => t == "@")[0][0];
-			Board a = play(b.moves()[0]);
+		string s = level(10, 10);
+		Assert.Contains("row 4: @ R O Y G C C Y $\n", s);
+		Func<string, int> cat = b => Regex.Match(b, @"row 4: ([^@\n]*)@").Groups[1].Value.Split(' ').Length;
+		for (int k = 0; k < 15 && !s.Contains(" @\n"); k++) {
 			// each line cleared takes it a step on (this level counts any colour)
-			Assert.True(a.find(t => t == "@")[0][0] > at);
-			b = a;
+			string a = play(Play.move());
+			Assert.True(cat(a) > cat(s));
+			s = a;
 		}
 		// at the end it has won: the moves left turn into score, then the win window
-		Assert.Equal("@", b[8, 4]);
+		Assert.Contains(" @\n", s);
 		Assert.Contains("button winButton(Clone)/shareWithFriends", Play.run("wait 20", "buttons"));
-	}
-
-	// the layers of ice on the board
-	static int layers(Board b)
-	{
-		return b.find(t => t.EndsWith("_")).Count + 2 * b.find(t => t.EndsWith("=")).Count;
-	}
-
-	// a move away from the ice, and the boards seen until it has settled
-	static Board shots(Board b, ref string seen)
-	{
-		Play.run(away(b, t => t.EndsWith("_")).ToString());
-		for (int k = 0; k < 8; k++) {
-			seen += Play.run("wait 0.5", "board");
-		}
-		return new Board(Play.run("wait 2", "show"));
 	}
 
 	[Fact]
 	public void bossAppearsAfterAMoveAndItsShotsTurnCellsIntoWhatItIsSetTo()
 	{
 		// the boss level of the first map: ice to clear; the boss shoots ice, then crates in turn
-		Board b = level(-1, 1);
-		Assert.Equal("12", b.label("GameUICtrl/myTask0"));
-		Assert.Equal(12, layers(b));
-		string seen = "";
-		Board a = shots(b, ref seen);
-		Assert.Contains("boss shows", seen);
-		// ice: a layer more on a cell, and one more for the goal
-		Assert.Equal(13, layers(a));
-		Assert.Equal("13", a.label("GameUICtrl/myTask0"));
+		string s = level(-1, 1);
+		Assert.Equal(12, layers(s));
+		Assert.Contains("label GameUICtrl/myTask0: 12\n", s);
+		// a line at the top, away from the ice: the boss shows and shoots a layer of ice more on a cell, one more for the goal
+		Assert.Contains("boss shows", Play.run("swap " + Play.move(true), "wait 2", "board", "wait 4"));
+		s = Play.run("show");
+		Assert.Equal(13, layers(s));
+		Assert.Contains("label GameUICtrl/myTask0: 13\n", s);
 		// a crate: one more on the board
-		seen = "";
-		b = shots(a, ref seen);
-		Assert.Contains("boss shows", seen);
-		Assert.Equal(a.find(t => t[0] == 'W').Count + 1, b.find(t => t[0] == 'W').Count);
-		Assert.Equal(layers(b).ToString(), b.label("GameUICtrl/myTask0"));
+		int crates = count(s, " W");
+		Assert.Contains("boss shows", Play.run("swap " + Play.move(true), "wait 2", "board", "wait 4"));
+		s = Play.run("show");
+		Assert.Equal(crates + 1, count(s, " W"));
+		Assert.Equal(layers(s), Play.number(s, "myTask0"));
 	}
 }
