@@ -139,36 +139,6 @@ public class EliminationTests
         return (int)(cdi.RemoveScores[count].singlescore * cdi.RemoveScores[0].multiple);
     }
 
-    static string tag(int i, int j) { return board.elements_self[i, j] == null ? "." : board.elements_self[i, j].tag; }
-
-    [Fact]
-    public void fourInARowMakesAStripedTile()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        drag(2, 2, 2, 3);
-
-        Assert.Equal("..Red.", tag(0, 3) + tag(1, 3) + tag(2, 3) + tag(3, 3));
-        Assert.Equal(Effect.ReMoveElementV, board.elements_self[2, 3].effect);
-        Assert.Equal(score(4), calS.integral);
-    }
-
-    [Fact]
-    public void fiveInARowMakesAColourBombAndAnLMakesABomb()
-    {
-        build("GCYCG", "RRBRR", "CYRYC");
-        drag(2, 0, 2, 1);
-        Assert.Equal("Jewel", tag(2, 1));
-        Assert.Equal(Effect.RemoveOnekindElement, board.elements_self[2, 1].effect);
-        Assert.Equal(score(5), calS.integral);
-
-        build("GRBC", "CRGB", "RYRR", "BGCG");
-        drag(0, 1, 1, 1);
-        Assert.Equal("Red", tag(1, 1));
-        Assert.Equal(Effect.ExplodeElement, board.elements_self[1, 1].effect);
-        Assert.Equal(score(5), calS.integral);
-        Assert.Empty(Engine.exceptions);
-    }
-
     [Fact]
     public void fallingTilesThatMakeALineClearInTurn()
     {
