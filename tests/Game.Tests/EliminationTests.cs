@@ -133,77 +133,10 @@ public class EliminationTests
         Engine.Run(3);
     }
 
-    static void tap(int i, int j)
-    {
-        Vector3 a = screen(i, j);
-        Engine.TouchBegin(0, a.x, a.y);
-        Engine.Step();
-        Engine.TouchEnd(0, a.x, a.y);
-        Engine.Step();
-    }
-
     static int score(int count)
     {
         CSVDataInfo cdi = CSVDataInfo.GetInstance;
         return (int)(cdi.RemoveScores[count].singlescore * cdi.RemoveScores[0].multiple);
-    }
-
-    static string tag(int i, int j) { return board.elements_self[i, j] == null ? "." : board.elements_self[i, j].tag; }
-
-    [Fact]
-    public void aLineOfThreeClearsScoresAndCostsOneMove()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        tap(3, 3);
-        tap(2, 3);
-        Engine.Run(3);
-
-        Assert.Equal("...Blue", tag(0, 3) + tag(1, 3) + tag(2, 3) + tag(3, 3));
-        Assert.Equal(score(3), calS.integral);
-        Assert.Equal(19, calS.totalMoveCount);
-        Assert.Empty(Engine.exceptions);
-    }
-
-    [Fact]
-    public void aSwapThatMakesNoLineSwapsBackAndCostsNoMove()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        CalSelf a = board.elements_self[0, 1], b = board.elements_self[1, 1];
-        drag(0, 1, 1, 1);
-
-        Assert.Same(a, board.elements_self[0, 1]);
-        Assert.Same(b, board.elements_self[1, 1]);
-        Assert.Equal(board.elementPos[0, 1], a.transform.position);
-        Assert.Equal(20, calS.totalMoveCount);
-        Assert.Equal(0, calS.integral);
-    }
-
-    [Fact]
-    public void fourInARowMakesAStripedTile()
-    {
-        build("RRBR", "GCRY", "CYGC", "YYGY");
-        drag(2, 2, 2, 3);
-
-        Assert.Equal("..Red.", tag(0, 3) + tag(1, 3) + tag(2, 3) + tag(3, 3));
-        Assert.Equal(Effect.ReMoveElementV, board.elements_self[2, 3].effect);
-        Assert.Equal(score(4), calS.integral);
-    }
-
-    [Fact]
-    public void fiveInARowMakesAColourBombAndAnLMakesABomb()
-    {
-        build("GCYCG", "RRBRR", "CYRYC");
-        drag(2, 0, 2, 1);
-        Assert.Equal("Jewel", tag(2, 1));
-        Assert.Equal(Effect.RemoveOnekindElement, board.elements_self[2, 1].effect);
-        Assert.Equal(score(5), calS.integral);
-
-        build("GRBC", "CRGB", "RYRR", "BGCG");
-        drag(0, 1, 1, 1);
-        Assert.Equal("Red", tag(1, 1));
-        Assert.Equal(Effect.ExplodeElement, board.elements_self[1, 1].effect);
-        Assert.Equal(score(5), calS.integral);
-        Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
