@@ -9,7 +9,7 @@ public class ShopJobs
 	// from the menu to the map (the intro story on a first start); the new player's gift taken or left
 	static string toMap(bool gift)
 	{
-		return Play.toMap(gift ? "click getTheGift" : "wait 0", "click closeTips", "click closeFirstCashTable", "wait 1");
+		return Play.toMap(gift ? "click getTheGift" : "wait 0", gift ? "click closeTips" : "wait 0", "click closeFirstCashTable", "wait 1");
 	}
 
 	static string startLevel()
@@ -123,7 +123,7 @@ public class ShopJobs
 		Assert.Equal("pref energy = 4", pref("energy"));
 
 		GlobeData_UI.GetInstance.setInData(KeyType.ENERGY, 0);
-		Play.run("wait 5", "click skipButton");
+		Play.run("wait 5");
 		Play.swap(Play.move());
 		Play.run("click stopTheGame", "wait 1", "click againThisLevel", "wait 1", "click purchseEnegry_2", "wait 1");
 		Assert.Equal("pref money = 1340", pref("money"));
