@@ -382,12 +382,11 @@ public static class Program
 		return best;
 	}
 
-	// a collider to be hit (of some size: a window scaled to nothing is closed) and a button that takes clicks now
+	// a collider that NGUI hits (a window scaled to nothing is closed) and a button that takes clicks now
 	static bool canClick(GameObject go)
 	{
-		Collider c = go.GetComponent<Collider>();
 		UIButton b = go.GetComponent<UIButton>();
-		return c != null && c.enabled && c.bounds.size.x != 0f && c.bounds.size.y != 0f && (b == null || b.enabled);
+		return UICamera.hits(go.GetComponent<Collider>()) && (b == null || b.enabled);
 	}
 
 	static string path(GameObject go)

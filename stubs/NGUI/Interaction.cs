@@ -11,13 +11,16 @@ public class UICamera : MonoBehaviour {
 	/// What the last press or click hit.
 	public static RaycastHit lastHit;
 
-	/// The object a press or click reaches: active, with an enabled collider, as NGUI's raycast needs (it misses a box of
-	/// size zero, or in a window scaled to nothing); or null.
+	/// The object a press or click reaches: active, with a collider that NGUI's raycast hits; or null.
 	public static GameObject findTarget(string name) {
 		GameObject go = GameObject.Find(name);
 		if (go == null || !go.activeInHierarchy) return null;
-		Collider c = go.collider;
-		return c != null && c.enabled && c.bounds.size.x != 0f && c.bounds.size.y != 0f ? go : null;
+		return hits(go.collider) ? go : null;
+	}
+
+	/// NGUI's raycast hits an enabled collider of some size (it misses a box of size zero, or in a window scaled to nothing).
+	public static bool hits(Collider c) {
+		return c != null && c.enabled && c.bounds.size.x != 0f && c.bounds.size.y != 0f;
 	}
 
 	/// Presses (true) or releases (false) the named object; false when nothing can be hit there.
