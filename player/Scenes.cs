@@ -108,6 +108,14 @@ public static class Scenes
 		}
 	}
 
+	// the buttons of the script's windows: each line is the window's field and the methods of its buttons
+	static void windows(Component c, params string[] lines)
+	{
+		foreach (string w in lines) {
+			buttons(c, field(c, w.Split(' ')[0]), w.Substring(w.IndexOf(' ') + 1));
+		}
+	}
+
 	static void into(GameObject go, GameObject parent)
 	{
 		if (go != null && parent != null) {
@@ -286,13 +294,11 @@ public static class Scenes
 		prefabs(ctrl, "cover_OnAllUINotClick", "throwTheGame", "newPlayerGiftObj");
 		// the map's own buttons open the windows; each window holds the buttons of what it shows
 		buttons(ctrl, child(ctrl.gameObject, "buttons"), "backToUpLevel setDataOfTheShopList setDataOfTheBoxList setDataOfTheCashList purchseMyEnegry canGetStarReward showTheKTPlay createTheRankList");
-		foreach (string w in new string[] { "firstCashTips closeFirstCashTable", "notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney",
+		windows(ctrl, "firstCashTips closeFirstCashTable", "notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney",
 			"shopAllObjs setDataOfTheShopList_InShopLayer setDataOfTheBoxList_2 closeTheShopAllObjs", "cashObjs closeTheCashObjs",
 			"enegryObjs purchseEnegry_1 purchseEnegry_2 closeTheEnegryObjs", "everyDayObjs getEveryDayReward closeTheEveryDayNow", "getObjs closeTips",
 			"getStarsRewardObjs closeTheGetStarsObjs", "weekTaskObjs noShowWeekTaskForever closeTheWeekTaskObjs", "rankObjs refreshTheRankLists closeTheRankList",
-			"goStartGameTab startGame backTheStarAlpha" }) {
-			buttons(ctrl, field(ctrl, w.Split(' ')[0]), w.Substring(w.IndexOf(' ') + 1));
-		}
+			"goStartGameTab startGame backTheStarAlpha");
 		buttons(task, field(ctrl, "weekTaskObjs"), "breakConnect");
 		// the map guide's steps follow the buttons they point at
 		Transform item = shop.transform.GetChild(0);
@@ -475,12 +481,10 @@ public static class Scenes
 		prefabs(jewel, "angel_pre", "spr_pre");
 		// the level's own buttons, and those of each window
 		buttons(ui_, child(ui_.gameObject, "buttons"), "stopTheGame stopTheGameOnNewMethod setDataOfTheShopList setDataOfTheCashList showToolsInformations_1 showToolsInformations_2 showToolsInformations_3 showToolsInformations_4 showToolsInformations_5");
-		foreach (string w in new string[] { "stopTabObjs endStopTheGame againThisLevel endGame", "purchseBefor loseTheGame", "purchseToolsObjs closeTheToolsPurchse",
+		windows(ui_, "stopTabObjs endStopTheGame againThisLevel endGame", "purchseBefor loseTheGame", "purchseToolsObjs closeTheToolsPurchse",
 			"shopAllObjs setDataOfTheShopList_InShopLayer setDataOfTheBoxList closeTheShopAllObjs", "cashObjs closeTheCashObjs", "enegryObjs purchseEnegry_1 purchseEnegry_2 closeTheEnegryObjs",
 			"notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney", "getObjs closeTheGetObjs", "goStartGameTab startGame backTheStarAlpha",
-			"taskTipsObj backTheTaskTipsNow", "winButton goNextLevel againThisLevel endGame", "loseButton againThisLevel endGame" }) {
-			buttons(ui_, field(ui_, w.Split(' ')[0]), w.Substring(w.IndexOf(' ') + 1));
-		}
+			"taskTipsObj backTheTaskTipsNow", "winButton goNextLevel againThisLevel endGame", "loseButton againThisLevel endGame");
 		// the pause window's speeds are radio buttons; closing it puts the chosen speed back
 		foreach (Component t in (Array)get(ui_, "speedToggle")) {
 			set(t, "group", 1);
