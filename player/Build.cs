@@ -313,12 +313,11 @@ public static class Build
 		if (t == typeof(Material)) {
 			return new Material((Shader)null) { name = name };
 		}
-		try {
-			Object o = (Object)Activator.CreateInstance(t, true);
-			o.name = name;
-			return o;
-		} catch (Exception) {
-			return null;
+		if (t == typeof(Texture2D)) {
+			return new Texture2D(2, 2) { name = name };
 		}
+		Object o = (Object)Activator.CreateInstance(t, true);
+		o.name = name;
+		return o;
 	}
 }

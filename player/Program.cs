@@ -238,7 +238,7 @@ public static class Program
 		case "type":
 			GameObject field = find(w[1], false);
 			if (field != null && field.GetComponent<UIInput>() != null) {
-				field.GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim();
+				field.GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1], line.IndexOf(w[0]) + w[0].Length) + w[1].Length).Trim();
 			}
 			break;
 		case "tap":
@@ -540,7 +540,7 @@ public static class Program
 	{
 		GlobeData_UI gdu = GlobeData_UI.GetInstance;
 		if (PlayerPrefs.HasKey(key)) {
-			say("pref " + key + " = " + PlayerPrefs.GetString(key, PlayerPrefs.GetInt(key).ToString()));
+			say("pref " + key + " = " + PlayerPrefs.GetString(key, float.IsNaN(PlayerPrefs.GetFloat(key, float.NaN)) ? PlayerPrefs.GetInt(key).ToString() : PlayerPrefs.GetFloat(key).ToString(CultureInfo.InvariantCulture)));
 		} else if (gdu.hasKey(key)) {
 			say("pref " + key + " = " + gdu.getString(key));
 		} else {
