@@ -1,6 +1,5 @@
 // Stands in for the game server: reads and writes the frames of SocketClass's protocol (0x55 0x41, int32 length
-// of the whole frame, int16 opcode, payload; big-endian; the client's strings are an int16 char count and a byte
-// a char, the server's an int16 byte count and UTF-8).
+// of the whole frame, int16 opcode, payload; big-endian; strings both ways are an int16 byte count and UTF-8).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -40,10 +39,9 @@ namespace GameServer
         public string getClientString()
         {
             int count = getShort(position);
-            StringBuilder text = new StringBuilder();
-            for (int i = 0; i < count; i++) text.Append((char)data[position + 2 + i]);
+            string text = Encoding.UTF8.GetString(data, position + 2, count);
             position += 2 + count;
-            return text.ToString();
+            return text;
         }
 
         public void put(sbyte b)

@@ -37,6 +37,7 @@ public class NetworkFramingTests
 
         byte[] today = send.setInfoBase(114, send.setTaskTodayInfo("1", "a", 0x0102030405060708L));
         Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, today[^8..]);
+        Assert.Equal("兑换码", new GameServer.Frame(send.setSignInfo("兑换码", "a")).getClientString());
     }
 
     [Fact]

@@ -109,10 +109,9 @@ public class IoBuffer
     }
     public void putString(String str)
     {
-        putShort((short)str.Length);
-        for (int i = 0; i < str.Length; i++) {
-            add((byte)str[i]);
-        }
+        byte[] bytes = Encoding.UTF8.GetBytes(str);
+        putShort((short)bytes.Length);
+        write(bytes);
     }
     #endregion
 
