@@ -26,6 +26,8 @@ namespace GameServer
         public TimeSpan shift;
         // how long it takes to answer (to close a window while its request is pending)
         public TimeSpan delay;
+        // how long it waits between a reply's header and the rest (a reply that comes in two pieces)
+        public TimeSpan split;
 
         public static void Main(string[] args)
         {
@@ -113,7 +115,10 @@ namespace GameServer
                     Frame request = new Frame(readFully(stream, header.getInt(2) - 8));
                     byte[] reply = handle(header.getShort(6), request);
                     Thread.Sleep(delay);
-                    stream.Write(reply, 0, reply.Length);
+                    int first = split > TimeSpan.Zero ? 8 : reply.Length;
+                    stream.Write(reply, 0, first);
+                    Thread.Sleep(split);
+                    stream.Write(reply, first, reply.Length - first);
                 }
                 catch (Exception e)
                 {

@@ -127,6 +127,7 @@ public class SignInJobs
 	{
 		newPlayer();
 		GameServer.Server server = TestServer.start();
+		server.split = TimeSpan.FromSeconds(0.2);
 		try {
 			int money = gdu.pullIntData(KeyType.MONEY);
 			Play.run("click openRewardCode", "type uiInput CATCOIN100", "click send");

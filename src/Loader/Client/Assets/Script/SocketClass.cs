@@ -148,6 +148,19 @@ public class SocketClass
         TimeoutObject.Set();
     }
 
+    //一条消息可能分几次到达：按消息头里的长度读完整条，没读完就断开算没收到
+    private int receiveAll()
+    {
+        int len = 0;
+        do
+        {
+            int n = clientSocket.Receive(result, len, result.Length - len, 0);
+            if (n <= 0) return 0;
+            len += n;
+        } while (len < 6 || len < ((result[2] << 24) | (result[3] << 16) | (result[4] << 8) | result[5]));
+        return len;
+    }
+
     //登录游戏相关方法
     private void signGame()
     {
@@ -168,7 +181,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length,0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -215,7 +228,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -258,7 +271,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -301,7 +314,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -344,7 +357,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
