@@ -134,6 +134,7 @@ public class SocketClass
         if (!clientSocket.Connected)
         {
             Debug.Log("连接失败");
+            clientSocket.Close();
             connectEvent(false, "连接失败");
         }
         else
@@ -390,6 +391,9 @@ public class SocketClass
         if (clientSocket != null && clientSocket.Connected)
         {
             clientSocket.Shutdown(SocketShutdown.Both);
+        }
+        if (clientSocket != null)
+        {
             clientSocket.Close();
             Debug.Log("close socket !");
         }
