@@ -149,7 +149,7 @@ public class ConnectServer : MonoBehaviour
             state += (i == 0 ? "" : "|") + info.Task[i].taskId + "," + info.Task[i].finished;
         }
         gdu.setString(key_task_id, state);
-        gdu.setString(key_task_oldTime, DateTime.Now.ToString("yyyy-MM-dd-hh"));
+        gdu.setString(key_task_oldTime, DateTime.Now.ToString("yyyy-MM-dd-HH"));
         gdu.setInt(key_dayIndex, info.DayIndex);
         st.dayIndex = info.DayIndex;
         st.succeedTask(state);

@@ -35,7 +35,7 @@ public class SevenTask : MonoBehaviour
         if (gdu.hasKey(ConnectServer.key_task_id) && gdu.hasKey(ConnectServer.key_task_oldTime))
         {
             System.DateTime dt = System.DateTime.Now;
-            string nowDate = dt.ToString("yyyy-MM-dd-hh");
+            string nowDate = dt.ToString("yyyy-MM-dd-HH");
 
             if (nowDate == gdu.getString(ConnectServer.key_task_oldTime))
             {
