@@ -134,6 +134,7 @@ public class SocketClass
         if (!clientSocket.Connected)
         {
             Debug.Log("连接失败");
+            clientSocket.Close();
             connectEvent(false, "连接失败");
         }
         else
@@ -146,6 +147,19 @@ public class SocketClass
     private static void CallBackMethod(IAsyncResult asyncresult)
     {
         TimeoutObject.Set();
+    }
+
+    //一条消息可能分几次到达：按消息头里的长度读完整条，没读完就断开算没收到
+    private int receiveAll()
+    {
+        int len = 0;
+        do
+        {
+            int n = clientSocket.Receive(result, len, result.Length - len, 0);
+            if (n <= 0) return 0;
+            len += n;
+        } while (len < 6 || len < ((result[2] << 24) | (result[3] << 16) | (result[4] << 8) | result[5]));
+        return len;
     }
 
     //登录游戏相关方法
@@ -168,7 +182,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length,0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -215,7 +229,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -258,7 +272,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -301,7 +315,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -344,7 +358,7 @@ public class SocketClass
             int receiveLen = 0;
             try
             {
-                receiveLen = clientSocket.Receive(result, result.Length, 0);
+                receiveLen = receiveAll();
             }
             catch (Exception e)
             {
@@ -377,6 +391,9 @@ public class SocketClass
         if (clientSocket != null && clientSocket.Connected)
         {
             clientSocket.Shutdown(SocketShutdown.Both);
+        }
+        if (clientSocket != null)
+        {
             clientSocket.Close();
             Debug.Log("close socket !");
         }
