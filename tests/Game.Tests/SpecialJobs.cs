@@ -250,6 +250,14 @@ public class SpecialJobs
 		Assert.Equal(7, count(play(Play.move(true)), " V"));
 		// a line of C up column 7 beside one clears it, and none spreads
 		Assert.Equal(6, count(play("7 8 8 8"), " V"));
+		// level 32, twenty moves on: they have closed off an empty cell; with one beside it and a striped tile, one more spreads
+		level(31, 10);
+		for (int k = 0; k < 20; k++) {
+			Play.swap(Play.move());
+		}
+		string s = Play.run("board");
+		Assert.Contains("row 2: G C O R Y V V V .\nrow 1: C O Y Y G O R O| Y\n", s);
+		Assert.Equal(count(s, " V") + 1, count(play("1 0 1 1"), " V"));
 	}
 
 	[Fact]

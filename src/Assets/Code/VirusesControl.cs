@@ -129,7 +129,7 @@ public class VirusesControl : MonoBehaviour
                     ii = (int)indexs_MN[k].x;
                     jj = (int)indexs_MN[k].y;
                     cs = calControl.elements_self[ii, jj];
-                    if (cs.effect == Effect.Normal)
+                    if (cs == null || cs.effect == Effect.Normal)
                     {
                         StartCoroutine(changeElement(ii, jj));
                         return true;
@@ -148,7 +148,7 @@ public class VirusesControl : MonoBehaviour
     {
         if (judgeIsOutOfBounds(i, j))
             return false;
-        if(calControl.elements_self[i, j] == null)
+        if(calControl.isActives[i, j] && calControl.elements_self[i, j] == null)
         {
             isCouldExtend = true;
             return true;
