@@ -270,6 +270,7 @@ public class BossFuntion : MonoBehaviour {
         while (length>1&&calS.calControl.elements_self[i, j] != null && calS.calControl.elements_self[i, j].effect != Effect.Defualt
                 && !isSpecial[index_v])
         {
+            isSpecial[index_v] = true;
             //判断是否需要再次随机
             if (judgeIsCanRandom(isSpecial))
             {
@@ -278,7 +279,6 @@ public class BossFuntion : MonoBehaviour {
                     index_v = Random.Range(0, count);
                 } while (isSpecial[index_v]);
             }
-            isSpecial[index_v] = true;
             i = (int)index_vec2[index_v].x; j = (int)index_vec2[index_v].y;
             length--;
         }

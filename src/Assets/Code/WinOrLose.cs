@@ -165,7 +165,7 @@ public class WinOrLose : MonoBehaviour
         if (calScore.totalTime > 0)
         {
             int mod = calScore.totalTime % 5;
-            int times = (calScore.totalTime + 5 - mod) / 5;
+            int times = (calScore.totalTime + (5 - mod) % 5) / 5;
             int catch_error = cathchError();
             times = times > catch_error ? catch_error - 1 : times;
             for (int i = 0; i < times; i++)

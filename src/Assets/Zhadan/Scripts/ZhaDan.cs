@@ -125,6 +125,7 @@ public class ZhaDan : MonoBehaviour {
 		}
 
 		showText.color = Color.black;
+		showText.transform.localScale = oldScale;
 
 		isChanging = false;
 	}

@@ -209,7 +209,7 @@ public class UseTools : MonoBehaviour {
 						   j != (int)calControl.guidetN.plp_list[15][1].oK_list[0][0].y)
 						   return;
 					}
-					StartCoroutine(useChuiZi(i,j));
+					if(!isUsingTools) StartCoroutine(useChuiZi(i,j));
 					return;
 				}
 				//使用横竖方块

@@ -1292,7 +1292,7 @@ public partial class CalControl : MonoBehaviour
         index_M_N.Add(v1);
 
         int index_secnor_i = 0, index_secnor_j = 0;
-        int center_i = 0, center_j = 0;
+        int center_i = -1, center_j = -1;
 
         list_element_v.Add(elements_self[m, n]);
         list_element_h.Add(elements_self[m, n]);
@@ -1482,7 +1482,7 @@ public partial class CalControl : MonoBehaviour
             count_link++;
             isLinking_Remove = true;
             calProcedure.isTurningFive = isTurning6;
-            if (center_i == 0 && center_j == 0)
+            if (center_i == -1 && center_j == -1)
             {
                 center_i = m;
                 center_j = n;
@@ -1701,7 +1701,7 @@ public partial class CalControl : MonoBehaviour
         {
             fall_Sliding(i, j, new_N);
         }
-        else if (mapObsInfo.wallInfo[i, new_N].isUpWall || (new_N + 1 < N && mapObsInfo.wallInfo[i, new_N + 1].isDownWall))
+        else if (new_N + 1 < N && (mapObsInfo.wallInfo[i, new_N].isUpWall || mapObsInfo.wallInfo[i, new_N + 1].isDownWall))
         {
             fall_Left_Right(i, j, new_N + 1);
         }
@@ -1859,7 +1859,7 @@ public partial class CalControl : MonoBehaviour
                     yield return new WaitForSeconds(allWaitTime);
                 }
             }
-            else if (mapObsInfo.wallInfo[i, new_N].isUpWall || (new_N + 1 < N && mapObsInfo.wallInfo[i, new_N + 1].isDownWall))
+            else if (new_N + 1 < N && (mapObsInfo.wallInfo[i, new_N].isUpWall || mapObsInfo.wallInfo[i, new_N + 1].isDownWall))
             {
                 if (fall_Left_Right(i, j, new_N + 1))
                 {

@@ -204,21 +204,21 @@ public class FindTarget : MonoBehaviour {
                     count++;
                 }
             }
-            if ((r - m) >= calS.calControl.start_N && judgeIsOk(p, r - m))
+            if (m != 0 && (r - m) >= calS.calControl.start_N && judgeIsOk(p, r - m))
             {
                 if (judgeIsEveryOne() || calS.calControl.elements_self[p, r - m].tag == calS.mt_times_list[index_next])
                 {
                     count++;
                 }
             }
-            if (p + m < M && judgeIsOk(p + m, r))
+            if (m != 0 && p + m < M && judgeIsOk(p + m, r))
             {
                 if (judgeIsEveryOne() || calS.calControl.elements_self[p + m, r].tag == calS.mt_times_list[index_next])
                 {
                     count++;
                 }
             }
-            if (p - m >= 0 && judgeIsOk(p - m, r))
+            if (m != 0 && p - m >= 0 && judgeIsOk(p - m, r))
             {
                 if (judgeIsEveryOne() || calS.calControl.elements_self[p - m, r].tag == calS.mt_times_list[index_next])
                 {
