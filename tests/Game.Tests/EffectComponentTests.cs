@@ -152,7 +152,7 @@ public class EffectComponentTests
     }
 
     [Fact]
-    public void DebugKeysForgetTheGuideMarkOrEverythingStored()
+    public void DebugKeysForgetTheGuideMarkOrEverythingStoredAndTheScreensAKeyOnlyOffADevice()
     {
         Play.fresh();
         new GameObject("keys").AddComponent<InputKeyEvent>();
@@ -165,6 +165,13 @@ public class EffectComponentTests
         Play.run("key C");
         Assert.Equal(-1, data.getInt("MaxLevel", -1));
         Assert.Empty(Engine.exceptions);
+
+        // on the phone the map's and a level's A key forget nothing
+        Play.fresh();
+        Play.toMap("click getTheGift", "click closeTips", "key A", "click closeFirstCashTable", "wait 1");
+        Assert.Equal(2000, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
+        Assert.Contains("scene xiao3", Play.run("click bigMaps/0", "wait 2", "click levelButtonPar/0", "wait 1", "click startGame", "wait 10", "key A", "scene"));
+        Assert.Equal(2000, GlobeData_UI.GetInstance.pullIntData(KeyType.MONEY));
     }
 
     // Off the iPhone nothing reaches a store: the test answers as the store does (UnitySendMessage to "UGameObject").

@@ -473,7 +473,7 @@ public class GameUICtrl : MonoBehaviour {
 			showTheStarSrollBar ();
 		}
 
-		if (Input.GetKeyDown (KeyCode.A)) {
+		if (!mGoDa.isMobilePlayer() && Input.GetKeyDown (KeyCode.A)) {
 			PlayerPrefs.DeleteAll ();
 		}
 	}

@@ -165,7 +165,7 @@ public class GlobelUICtrl : MonoBehaviour
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.A))
+		if(!mGoDa.isMobilePlayer() && Input.GetKeyDown(KeyCode.A))
 		{
 			PlayerPrefs.DeleteAll();
 			mGoDa.deleteKey("MaxLevel");
