@@ -164,8 +164,14 @@ public class ShopJobs
 		Assert.Contains("label 1/numPrice: 80", shop);
 		Assert.Contains("panel notEnoughMoneyObjs", shop);
 		Assert.Equal("pref tools_shuanxin not set", pref("tools_shuanxin"));
+		// the single hammer shown free is given free the first time
+		Assert.Contains("label 3/numPrice: 免费", shop);
+		shop = Play.run("click closeTheNotEnoughMoneyObjs", "click itemsListShopGrid/3/purchShopGoods", "wait 1", "show");
+		Assert.Contains("label getGoodsObjs/myGetDescription: x1", shop);
+		Assert.Contains("label 3/numPrice: 40", shop);
+		Assert.Equal("pref tools_chuizi = 1", pref("tools_chuizi"));
 
-		Play.run("click closeTheNotEnoughMoneyObjs", "click closeTheShopAllObjs", "click getTheGift", "click closeTips", "wait 1");
+		Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click closeTheShopAllObjs", "click getTheGift", "click closeTips", "wait 1");
 		shop = Play.run("click setDataOfTheShopList", "wait 1", "click itemsListShopGrid/1/purchShopGoods", "wait 1", "show");
 		Assert.Contains("panel getGoodsObjs", shop);
 		Assert.Contains("label getGoodsObjs/myGetDescription: x3", shop);
@@ -178,7 +184,7 @@ public class ShopJobs
 		Assert.Contains("label 1/numPrice: 300", shop);
 		Assert.Contains("myAllMoney: 1620", shop);
 		Assert.Contains("myAllEnegry_2: 8/5", shop);
-		Assert.Equal("pref tools_shuanxin = 6\npref tools_chuizi = 3\npref tools_hengshu = 3\npref tools_jiaohuan not set\n", Play.run("pref tools_shuanxin", "pref tools_chuizi", "pref tools_hengshu", "pref tools_jiaohuan"));
+		Assert.Equal("pref tools_shuanxin = 6\npref tools_chuizi = 4\npref tools_hengshu = 3\npref tools_jiaohuan not set\n", Play.run("pref tools_shuanxin", "pref tools_chuizi", "pref tools_hengshu", "pref tools_jiaohuan"));
 		Assert.DoesNotContain("panel shopAllObjs", Play.run("click getGoodsObjs/closeTheShowOfGoodsGet", "click closeTheShopAllObjs", "wait 1", "panels"));
 	}
 

@@ -367,7 +367,7 @@ public class SetTheShopDataInItems : MonoBehaviour {
 		//在shop中进行购买判断//真正的进行判断
 		public void purchMyGoods(int index, List<DataOfShop> myList){
 					if(index == 3 && !mGoDa.hasKey(GlobelUICtrl.string_FirsInShop) 
-						&& mGoDa.getInt(GuidetNoviceMap.key_level_15,0) == 3)
+						&& (mGoDa.getInt(GuidetNoviceMap.key_level_15,5) == 5 || mGoDa.getInt(GuidetNoviceMap.key_level_15,5) == 3))
                     {
 							price = 0;
 							mGoDa.setInt(GuidetNoviceMap.key_level_15,1);						
