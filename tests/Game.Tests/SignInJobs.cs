@@ -117,6 +117,23 @@ public class SignInJobs
 			Assert.Contains("label 1/numPrice: " + text(62) + "\n", s);
 			Assert.Contains("label 2/lableOfTimeLast: " + text(70) + "\n", s);
 
+			// a day of two rewards (they sit in the second and third places), coins first: each comes with its own count
+			onTheMap(7);
+			DataOfWeekTask day = gdu.DataOfWeekTask[1];
+			day.rewardNumbers = 2;
+			day.reward_1 = "tou_miaobi_zu2";
+			day.rewardAdd_1 = 300;
+			day.reward_2 = "daoju_1";
+			day.rewardAdd_2 = 2;
+			int money = gdu.pullIntData(KeyType.MONEY);
+			tools = gdu.pullIntData(KeyType.TOOLS_SHUAXIN);
+			Play.run("click buttonsObjs4");
+			until("label 6/lableOfTimeLast");
+			Play.run("click 1/askSeverToday");
+			until("label 1/numPrice: " + text(61));
+			Assert.Equal(money + 300, gdu.pullIntData(KeyType.MONEY));
+			Assert.Equal(tools + 2, gdu.pullIntData(KeyType.TOOLS_SHUAXIN));
+
 			Play.run("click noShowWeekTaskForever");
 			Assert.DoesNotContain("buttonsObjs4", onTheMap(5));
 		} finally { server.stop(); }

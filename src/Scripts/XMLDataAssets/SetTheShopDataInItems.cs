@@ -677,12 +677,17 @@ public class SetTheShopDataInItems : MonoBehaviour {
         void getTheRewardOfWeekTask(){
                 showGetTips();
                 if(mGoDa.DataOfWeekTask [index].rewardNumbers == 1){
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
                         hadGet_0.alpha = 1;
+                }else if(mGoDa.DataOfWeekTask [index].rewardNumbers == 2){
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
+                        hadGet_1.alpha = 1;
+                        hadGet_2.alpha = 1;
                 }else if(mGoDa.DataOfWeekTask [index].rewardNumbers == 3){
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0);
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_1);
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_2);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
                         hadGet_0.alpha = 1;
                         hadGet_1.alpha = 1;
                         hadGet_2.alpha = 1;
@@ -691,34 +696,34 @@ public class SetTheShopDataInItems : MonoBehaviour {
                 }
         }
 
-        void changeTheNumOfReward(List<DataOfWeekTask> myList,string gName_0){
+        void changeTheNumOfReward(List<DataOfWeekTask> myList,string gName_0,int add){
                 if(gName_0 == string.Empty)
                         return;
 
                 if(gName_0 == "shuaxin" || gName_0 == "daoju_1"){
-                mGoDa.changeIntData(KeyType.TOOLS_SHUAXIN, myList[index].rewardAdd_0);
-					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_SHUAXIN),myList[index].rewardAdd_0);
+                mGoDa.changeIntData(KeyType.TOOLS_SHUAXIN, add);
+					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_SHUAXIN),add);
                 }
 
                 if(gName_0 == "chuizi" || gName_0 == "daoju_2"){
-                mGoDa.changeIntData(KeyType.TOOLS_CHUIZI, myList[index].rewardAdd_0);	
-					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_CHUIZI), myList[index].rewardAdd_0);
+                mGoDa.changeIntData(KeyType.TOOLS_CHUIZI, add);	
+					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_CHUIZI), add);
                 }
 
                 if(gName_0 == "enegry" ){
-                    mGoDa.changeIntData(KeyType.ENERGY, myList[index].rewardAdd_0);	
+                    mGoDa.changeIntData(KeyType.ENERGY, add);	
                     DontDestroyObj.ddo.toCheckInternetTime();
-                    UmengStatistics.getTools(UmengStatistics.tools_TiLi_5, myList[index].rewardAdd_0 / 5);
+                    UmengStatistics.getTools(UmengStatistics.tools_TiLi_5, add / 5);
                 }
 
                 if(gName_0 == "hengshu" || gName_0 == "daoju_3"){
-                mGoDa.changeIntData(KeyType.TOOLS_HENGSHU, myList[index].rewardAdd_0);	
-					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_HENGSHU), myList[index].rewardAdd_0);
+                mGoDa.changeIntData(KeyType.TOOLS_HENGSHU, add);	
+					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_HENGSHU), add);
                 } 
 
                 if(gName_0 == "tou_miaobi_zu2" ){
-					UmengStatistics.sendCoin("七日任务奖励喵币："+myList[index].rewardAdd_2,myList[index].rewardAdd_2,mGoDa.pullIntData(KeyType.MONEY));
-                    mGoDa.changeIntData(KeyType.MONEY, myList[index].rewardAdd_2);	
+					UmengStatistics.sendCoin("七日任务奖励喵币："+add,add,mGoDa.pullIntData(KeyType.MONEY));
+                    mGoDa.changeIntData(KeyType.MONEY, add);	
                 }
 
                 if(Application.loadedLevelName == "LevelSelectMap")
@@ -774,7 +779,8 @@ public class SetTheShopDataInItems : MonoBehaviour {
 								hadGet_0.alpha = 1;
 							}
 						else if (mGoDa.DataOfWeekTask[index].rewardNumbers == 2){
-
+								hadGet_1.alpha = 1;
+								hadGet_2.alpha = 1;
 							}
 						else{
 								hadGet_0.alpha = 1;
