@@ -24,8 +24,10 @@ public class AnimationScale : MonoBehaviour {
     public void startAnimation(bool loop, float speed_, int index_, float p) {
         isLoop = loop;
         speed = speed_;
+        if (index_ != index) oldScale = uilabels[index_].transform.localScale;
         index = index_;
         scale_Increment = scale_Increment_ * p;
+        StopCoroutine("changeState");
         StartCoroutine("changeState");
     }
     IEnumerator changeState()
