@@ -111,5 +111,6 @@ public class SelfChange : MonoBehaviour {
 	
 	void OnDisable(){
 		StopAllCoroutines ();
+		isChanging = false;
 	}
 }

@@ -13,7 +13,7 @@ public class SelfEffect : MonoBehaviour {
 		if (myTran == null) {
 			myTran = transform;
 		}
-		scale = transform.localScale;
+		scale = myTran.localScale;
 	}
 	
 	// Update is called once per frame

@@ -57,6 +57,7 @@ public class SelfMoveing : MonoBehaviour {
 
 		plerp.old_vec3 = myTransform.position;
 		plerp.new_vec3 = pos;
+		plerp.z = pos.z;
 		plerp.totalTime = t*0.9f;
 
 		enabled = true;

@@ -32,7 +32,8 @@ public class eff_qipao : MonoBehaviour {
 	void OnEnable(){
 		x=1;
 		y= 1;
-		posy = transform.localPosition.y;
+		if(animation.GetClip("test") == null)
+			posy = transform.localPosition.y;
 		
 		scale = x / _X;
 		add =y / _Y;
