@@ -3101,7 +3101,8 @@ public class GameUICtrl : MonoBehaviour {
 
 		nextScoreTaskLabel.gameObject.SetActive(false);
 		isGoUIState = false;
-		calScore.curLevel --;
+		if (!calScore.isBoss)
+			calScore.curLevel --;
 	}
 	
 	//--------------------下一关的界面处理-----------end-----------------------------------
