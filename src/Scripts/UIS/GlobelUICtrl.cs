@@ -2340,6 +2340,8 @@ public class GlobelUICtrl : MonoBehaviour
 	public void refreshTheRankLists()
 	{
 		showLabelRefresh(0);
+		users=null;
+		inforsWorld=null;
 		if(isFriends)
 		{
 			showTheRank();
@@ -2354,6 +2356,7 @@ public class GlobelUICtrl : MonoBehaviour
 		WorldOfRank.gameObject.SetActive(false);
 		rankButtons[0].enabled=false;
 		rankButtons[1].enabled=true;
+		isFriends=true;
 		friends[0].SetActive(true);
 		friends[1].SetActive(false);
 	}
@@ -2364,6 +2367,7 @@ public class GlobelUICtrl : MonoBehaviour
 		WorldOfRank.gameObject.SetActive(true);
 		rankButtons[0].enabled=true;
 		rankButtons[1].enabled=false;
+		isFriends=false;
 		friends[0].SetActive(false);
 		friends[1].SetActive(true);
 	}
@@ -2577,6 +2581,9 @@ public class GlobelUICtrl : MonoBehaviour
 		{
 				//用户登录 
 				KTUser User =  accountManagerParams.oneUser;	//登录成功后可以得到玩家的账号信息。
+				if(isFriends)
+					KTPlayLeaderboard.FriendsLeaderboard("10086", 0, 10, this, onLeaderboard);
+				else
 				KTPlayLeaderboard.GameLeaderboard("10085", 0, 10, this, onLeaderboard);
 			}
 			break;
