@@ -16,7 +16,7 @@ public class SelfRotation : MonoBehaviour{
 				lerp_Euler.useTime += Time.deltaTime;
 				lerp_Euler.useTime = Mathf.Clamp(lerp_Euler.useTime,0,lerp_Euler.totalTime);
 				lerp_Euler.lerpTime = lerp_Euler.useTime/lerp_Euler.totalTime;
-				myTransform.eulerAngles = Vector3.Slerp(lerp_Euler.old_vec3,lerp_Euler.new_vec3,lerp_Euler.lerpTime);
+				myTransform.rotation = Quaternion.Slerp(Quaternion.Euler(lerp_Euler.old_vec3),Quaternion.Euler(lerp_Euler.new_vec3),lerp_Euler.lerpTime);
 			}else{
 				isRotate = false;
 				enabled = false;

@@ -33,6 +33,8 @@ public class CameraShake : MonoBehaviour {
     public void setCameraShake(float t)
     {
         oldPos = transform.position;
+        foreach (CameraShake c in GetComponents<CameraShake>())
+            if (c != this) oldPos = c.oldPos;
         useTime = Time.time + t;
         this.enabled = true;
 
