@@ -473,7 +473,7 @@ public class GameUICtrl : MonoBehaviour {
 			showTheStarSrollBar ();
 		}
 
-		if (Input.GetKeyDown (KeyCode.A)) {
+		if (!mGoDa.isMobilePlayer() && Input.GetKeyDown (KeyCode.A)) {
 			PlayerPrefs.DeleteAll ();
 		}
 	}
@@ -3101,7 +3101,8 @@ public class GameUICtrl : MonoBehaviour {
 
 		nextScoreTaskLabel.gameObject.SetActive(false);
 		isGoUIState = false;
-		calScore.curLevel --;
+		if (!calScore.isBoss)
+			calScore.curLevel --;
 	}
 	
 	//--------------------下一关的界面处理-----------end-----------------------------------
