@@ -677,17 +677,17 @@ public class SetTheShopDataInItems : MonoBehaviour {
         void getTheRewardOfWeekTask(){
                 showGetTips();
                 if(mGoDa.DataOfWeekTask [index].rewardNumbers == 1){
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
                         hadGet_0.alpha = 1;
                 }else if(mGoDa.DataOfWeekTask [index].rewardNumbers == 2){
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
                         hadGet_1.alpha = 1;
                         hadGet_2.alpha = 1;
                 }else if(mGoDa.DataOfWeekTask [index].rewardNumbers == 3){
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
-                        changeTheNumOfReward (mGoDa.DataOfWeekTask,mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_0,mGoDa.DataOfWeekTask[index].rewardAdd_0);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_1,mGoDa.DataOfWeekTask[index].rewardAdd_1);
+                        changeTheNumOfReward (mGoDa.DataOfWeekTask[index].reward_2,mGoDa.DataOfWeekTask[index].rewardAdd_2);
                         hadGet_0.alpha = 1;
                         hadGet_1.alpha = 1;
                         hadGet_2.alpha = 1;
@@ -696,7 +696,7 @@ public class SetTheShopDataInItems : MonoBehaviour {
                 }
         }
 
-        void changeTheNumOfReward(List<DataOfWeekTask> myList,string gName_0,int add){
+        void changeTheNumOfReward(string gName_0,int add){
                 if(gName_0 == string.Empty)
                         return;
 
