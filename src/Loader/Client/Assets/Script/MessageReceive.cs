@@ -12,7 +12,7 @@ public class MessageReceive
         int length = buffer.getInt();
         short opCode = buffer.getShort();
         SignInfo info = new SignInfo();
-        if (opCode == 105)
+        if (opCode == (short)OpCodeServerEnum.SGIN_RECEIVE)
         {
             info.VersionResult = buffer.get();
             if (info.VersionResult == 1)
@@ -35,7 +35,7 @@ public class MessageReceive
         int length = buffer.getInt();
         short opCode = buffer.getShort();
         CodeInfo info = new CodeInfo();
-        if (opCode == 107)
+        if (opCode == (short)OpCodeServerEnum.CODE_RECEIVE)
         {
             info.VersionResult = buffer.get();
             if (info.VersionResult == 1)
@@ -56,7 +56,7 @@ public class MessageReceive
         int length = buffer.getInt();
         short opCode = buffer.getShort();
         TaskInfo info = new TaskInfo();
-        if (opCode == 113)
+        if (opCode == (short)OpCodeServerEnum.TASK_RECEIVE)
         {
             info.VersionResult = buffer.get();
             if (info.VersionResult == 1)
@@ -85,7 +85,7 @@ public class MessageReceive
         int length = buffer.getInt();
         short opCode = buffer.getShort();
         TaskTodayInfo info = new TaskTodayInfo();
-        if (opCode == 115)
+        if (opCode == (short)OpCodeServerEnum.TASKTODAY_RECEIVE)
         {
             info.VersionResult = buffer.get();
             if (info.VersionResult == 1)
@@ -107,7 +107,7 @@ public class MessageReceive
         int length = buffer.getInt();
         short opCode = buffer.getShort();
         AnnouncementInfo info = new AnnouncementInfo();
-        if (opCode == 117)
+        if (opCode == (short)OpCodeServerEnum.ANNOUNCEMENT_RECEIVE)
         {
             info.size = buffer.getInt();
             Debug.Log("size : " + info.size);

@@ -172,7 +172,7 @@ public class SocketClass
         bool isSuccess = false;
         if (clientSocket != null && clientSocket.Connected)
         {
-            byte[] signData = ms.setInfoBase(104, ms.setSignInfo(version, actorFlag));
+            byte[] signData = ms.setInfoBase((short)OpCodeServerEnum.SGIN_SEND, ms.setSignInfo(version, actorFlag));
 
             clientSocket.SendTimeout = sendTimeOut;
             int isSend = clientSocket.Send(signData); 
@@ -221,7 +221,7 @@ public class SocketClass
         bool isSuccess = false;
         if (clientSocket != null && clientSocket.Connected)
         {
-            byte[] codeData = ms.setInfoBase(106, ms.setCodeInfo(version, actorFlag,code));
+            byte[] codeData = ms.setInfoBase((short)OpCodeServerEnum.CODE_SEND, ms.setCodeInfo(version, actorFlag,code));
             clientSocket.SendTimeout = sendTimeOut;
             clientSocket.Send(codeData);
 
@@ -264,7 +264,7 @@ public class SocketClass
         bool isSuccess = false;
         if (clientSocket != null && clientSocket.Connected)
         {
-            byte[] taskData = ms.setInfoBase(112, ms.setTaskInfo(version, actorFlag));
+            byte[] taskData = ms.setInfoBase((short)OpCodeServerEnum.TASK_SEND, ms.setTaskInfo(version, actorFlag));
             clientSocket.SendTimeout = sendTimeOut;
             clientSocket.Send(taskData);
 
@@ -307,7 +307,7 @@ public class SocketClass
         bool isSuccess = false;
         if (clientSocket != null && clientSocket.Connected)
         {
-            byte[] taskTodayData = ms.setInfoBase(114, ms.setTaskTodayInfo(version, actorFlag,taskId));
+            byte[] taskTodayData = ms.setInfoBase((short)OpCodeServerEnum.TASKTODAY_SEND, ms.setTaskTodayInfo(version, actorFlag,taskId));
             clientSocket.SendTimeout = sendTimeOut;
             clientSocket.Send(taskTodayData);
 
@@ -350,7 +350,7 @@ public class SocketClass
         bool isSuccess = false;
         if (clientSocket != null && clientSocket.Connected)
         {
-            byte[] annData = ms.setAnnouncementInfo(116);
+            byte[] annData = ms.setAnnouncementInfo((short)OpCodeServerEnum.ANNOUNCEMENT_SEND);
             clientSocket.SendTimeout = sendTimeOut;
             clientSocket.Send(annData);
 
