@@ -100,9 +100,9 @@ public class MessageReceive
         return info;
     }
 
-    public AnnouncementInfo getAnnouncementInfo(byte[] ano)
+    public AnnouncementInfo getAnnouncementInfo(byte[] backInfo)
     {
-        IoBuffer buffer = new IoBuffer(ano);
+        IoBuffer buffer = new IoBuffer(backInfo);
         sbyte[] head = buffer.getBytes(2);
         int length = buffer.getInt();
         short opCode = buffer.getShort();

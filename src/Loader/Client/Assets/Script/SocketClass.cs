@@ -175,8 +175,8 @@ public class SocketClass
             byte[] signData = ms.setInfoBase((short)OpCodeServerEnum.SGIN_SEND, ms.setSignInfo(version, actorFlag));
 
             clientSocket.SendTimeout = sendTimeOut;
-            int isSend = clientSocket.Send(signData); 
-            Debug.Log("is send =="+isSend);   
+            int sendLen = clientSocket.Send(signData); 
+            Debug.Log("is send =="+sendLen);   
 
             clientSocket.ReceiveTimeout = receiveTimeOut;
             int receiveLen = 0;
