@@ -117,11 +117,10 @@ public class IoBuffer
 
     #region 获取信息
     public sbyte get() {
-        sbyte btemp = (sbyte)dequeue();
-        return btemp;
+        return (sbyte)dequeue();
     }
     public bool getBoolean() {
-        byte btemp = (byte)dequeue();
+        byte btemp = dequeue();
         return btemp == 1 ? true : false;
     }
     public sbyte[] getBytes(int len){
@@ -147,7 +146,7 @@ public class IoBuffer
         for (int loop = (4 - 1); loop >= 0; --loop)
         {
             i <<= 8;
-            i |= (int) dequeue();
+            i |= dequeue();
         }
         return i;
     }
@@ -155,7 +154,7 @@ public class IoBuffer
     public String getString()
     {
         short length = getShort();
-        byte[] buf = new byte[(int)length];
+        byte[] buf = new byte[length];
         for (Int16 i = 0; i < length; i++) {
             buf[i] = dequeue();
         }
