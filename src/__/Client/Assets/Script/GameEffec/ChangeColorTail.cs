@@ -15,22 +15,22 @@ public class ChangeColorTail : MonoBehaviour {
 	public void StartChangColor(string color){
 				switch(color){
 				case "Yellow":
-				gameObject.transform.renderer.material.mainTexture = changeColor[0] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[0];
 				break;
 			case "Blue":
-				gameObject.transform.renderer.material.mainTexture = changeColor[1] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[1];
 				break;
 			case "Red":
-				gameObject.transform.renderer.material.mainTexture = changeColor[2] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[2];
 				break;
 			case "Green":
-				gameObject.transform.renderer.material.mainTexture = changeColor[3] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[3];
 				break;
 			case "Orange":
-				gameObject.transform.renderer.material.mainTexture = changeColor[4] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[4];
 				break;
 			case "Cyan":
-				gameObject.transform.renderer.material.mainTexture = changeColor[5] as Texture;
+				gameObject.transform.renderer.material.mainTexture = changeColor[5];
 				break;
 		
 		}
@@ -39,22 +39,22 @@ public class ChangeColorTail : MonoBehaviour {
 	public void changeColorRand(){
 		switch(rand_index){
 		case 0:
-			gameObject.transform.renderer.material.mainTexture = changeColor[0] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[0];
 			break;
 		case 1:
-			gameObject.transform.renderer.material.mainTexture = changeColor[1] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[1];
 			break;
 		case 2:
-			gameObject.transform.renderer.material.mainTexture = changeColor[2] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[2];
 			break;
 		case 3:
-			gameObject.transform.renderer.material.mainTexture = changeColor[3] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[3];
 			break;
 		case 4:
-			gameObject.transform.renderer.material.mainTexture = changeColor[4] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[4];
 			break;
 		case 5:
-			gameObject.transform.renderer.material.mainTexture = changeColor[5] as Texture;
+			gameObject.transform.renderer.material.mainTexture = changeColor[5];
 			break;
 		
 		}
