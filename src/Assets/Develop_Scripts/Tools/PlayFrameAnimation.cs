@@ -101,7 +101,7 @@ public class PlayFrameAnimation : MonoBehaviour
             }
             else
             {
-                uiTexture.mainTexture = (Texture)texs[i];
+                uiTexture.mainTexture = texs[i];
 
             }
 
@@ -127,7 +127,7 @@ public class PlayFrameAnimation : MonoBehaviour
             }
             else
             {
-                uiTexture.mainTexture = (Texture)texs[index];
+                uiTexture.mainTexture = texs[index];
 
             }
 
@@ -152,7 +152,7 @@ public class PlayFrameAnimation : MonoBehaviour
             }
             else
             {
-                uiTexture.mainTexture = (Texture)texs[index];
+                uiTexture.mainTexture = texs[index];
 
             }
 
@@ -189,7 +189,7 @@ public class PlayFrameAnimation : MonoBehaviour
             }
             else
             {
-                uiTexture.mainTexture = (Texture)texs[index];
+                uiTexture.mainTexture = texs[index];
 
             }
 
