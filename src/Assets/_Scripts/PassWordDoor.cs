@@ -340,8 +340,8 @@ public class PassWordDoor : MonoBehaviour {
 
 	private void checkToRefreshElemet(){ //  检查并刷新元素  可以复用
 		
-		List<int> tag = calControl.judgeIsRepeatRefresh() ;
+		List<int> index_i = calControl.judgeIsRepeatRefresh() ;
 		
-		StartCoroutine(calControl.judgeRefreshAgain_i(tag)) ;
+		StartCoroutine(calControl.judgeRefreshAgain_i(index_i)) ;
 	}
 }
