@@ -19,10 +19,10 @@ public class RayCheck : MonoBehaviour {
 			//判断射线与物体是否碰撞  
 			if (Physics.Raycast(ray, out hit)) {
 
-				PlayMovePathAnimation isClick = hit.transform.GetComponent<PlayMovePathAnimation>();
+				PlayMovePathAnimation pathAnimation = hit.transform.GetComponent<PlayMovePathAnimation>();
 				
-				if (isClick != null) {
-					isClick.OnClickThis();
+				if (pathAnimation != null) {
+					pathAnimation.OnClickThis();
 				}
 			}
 		}
