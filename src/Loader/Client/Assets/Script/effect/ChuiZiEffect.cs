@@ -83,8 +83,8 @@ public class ChuiZiEffect : MonoBehaviour {
         hitEff.Emit(35);
         starEff.Emit(15);
         //震动效果
-        CameraShake camera = mainCameraObj.AddComponent<CameraShake>();
-        camera.setCameraShake(0.2f);
+        CameraShake cameraShake = mainCameraObj.AddComponent<CameraShake>();
+        cameraShake.setCameraShake(0.2f);
 
         disappear = true;
     }
