@@ -79,10 +79,10 @@ public class RewardInEveryDayCtrl : MonoBehaviour {
 		
 		private bool judgeIsRefreshSginUI (long theTime) {
 				string lastTime = PlayerPrefs.GetString(key_firstSginTime,"0");
-				long right = long.Parse(lastTime);
+				long firstSignTime = long.Parse(lastTime);
 					
 				System.TimeSpan offsetSpan = new System.DateTime(theTime) 
-					                             - new System.DateTime(AboutTimeParameter.getTicksJavaToCsharp(right));
+					                             - new System.DateTime(AboutTimeParameter.getTicksJavaToCsharp(firstSignTime));
 				double days = offsetSpan.TotalDays;
 				Debug.Log("距离第一次签到已经有 ： "+(int)days+"天了！");
 				if(days>30){
