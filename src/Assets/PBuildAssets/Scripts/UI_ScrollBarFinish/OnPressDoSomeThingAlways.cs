@@ -3,7 +3,7 @@ using System.Collections;
 
 public class OnPressDoSomeThingAlways: MonoBehaviour {
 	
-		float i;
+		float heldTime;
 		bool isPressed;
 		public bool isAdd;
 		
@@ -12,17 +12,17 @@ public class OnPressDoSomeThingAlways: MonoBehaviour {
 		void Update () {
 				
 				if(isPressed){
-						i +=RealTime.deltaTime;
+						heldTime +=RealTime.deltaTime;
 						
-						if(i>=0.05f){
+						if(heldTime>=0.05f){
 							StartCoroutine("pressDown_Ai");
-							i=0;
+							heldTime=0;
 						}
 				}
 		}
 
 		void OnPress(bool pressed) {
-				i=0;
+				heldTime=0;
 				if(pressed){
 						isPressed =pressed; 
 				}else{
