@@ -11,7 +11,7 @@ public class CalData
     
     private CSVDataInfo CSVDataInfo = CSVDataInfo.GetInstance;
     private SpecialDataInfo spet = SpecialDataInfo.GetInstance;
-    private int tempRand;
+    private int lastRand;
     
     private CalData()
     {
@@ -69,7 +69,7 @@ public class CalData
 		}
 		
 		//避免过于相同
-		while(tempRand == cur_Rand){
+		while(lastRand == cur_Rand){
 			ran = UnityEngine.Random.Range(0,scaleBy);
 			if(ran < levelRandom[0] * scaleBy){
 				cur_Rand = 1;
@@ -85,7 +85,7 @@ public class CalData
 				cur_Rand = 6;
 			}
 		}
-		tempRand = cur_Rand;
+		lastRand = cur_Rand;
 		return cur_Rand;
 		
 	}
