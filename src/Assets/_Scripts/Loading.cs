@@ -83,7 +83,7 @@ public class Loading : MonoBehaviour {
 	}
 
 
-	IEnumerator startMove(GameObject g, Vector3 pos, Vector3 upDis, float p){
+	IEnumerator startMove(GameObject g, Vector3 pos, Vector3 upDis, float timeFactor){
 
 		bool isFirst = true ;
 
@@ -92,9 +92,9 @@ public class Loading : MonoBehaviour {
 			iTween.MoveTo(g, iTween.Hash("position", pos + (isFirst ? upDis : Vector3.zero),
 			              "easeType", iTween.EaseType.easeOutSine,
 			              "islocal", true,
-			              "time", time_up*p)) ;
+			              "time", time_up*timeFactor)) ;
 
-			yield return new WaitForSeconds(time_up*p) ;
+			yield return new WaitForSeconds(time_up*timeFactor) ;
 			yield return null ;
 
 			if (isFirst == true) {
