@@ -10,7 +10,7 @@ public class RoataionXYZ : MonoBehaviour {
 	}
 	public float speed=0.1f;
 	public XYZRoatation _XYZRoatation = XYZRoatation.None;
-	private float i;
+	private float angle;
 	float x;
 	float y ;
 	float z ;
@@ -25,13 +25,13 @@ public class RoataionXYZ : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		i += speed;
+		angle += speed;
 		if(_XYZRoatation == XYZRoatation.X){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(x + i,y,z));
+			this.transform.localRotation = Quaternion.Euler(new Vector3(x + angle,y,z));
 		}else if(_XYZRoatation == XYZRoatation.Y){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(x,y + i,z));
+			this.transform.localRotation = Quaternion.Euler(new Vector3(x,y + angle,z));
 		}else if(_XYZRoatation == XYZRoatation.Z){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(x,y,z+ i));
+			this.transform.localRotation = Quaternion.Euler(new Vector3(x,y,z+ angle));
 		}
 
 	}
