@@ -121,8 +121,7 @@ public class CSVDataInfo{
 					tempMapModeEle = new List<string>();
 				}
 				for(int i = 0 ; i < num ; i++){
-					string temp = map_mode[i].element1;
-					tempMapModeEle.Add(temp);
+					tempMapModeEle.Add(map_mode[i].element1);
 				}
 				break;
 			case 2:
