@@ -21,7 +21,7 @@ public class PAdativeScale : MonoBehaviour
             float rate = x / y;
             float rate2 = with_screen_currnet / height_screen_current;
 
-            transform.transform.localScale = new Vector3(x_current * rate / rate2, y_current * rate / rate2, 1f);
+            transform.localScale = new Vector3(x_current * rate / rate2, y_current * rate / rate2, 1f);
         }
         
     }
