@@ -317,7 +317,7 @@ public class PlayUISpritAnimation : MonoBehaviour
     public void stop()
     {
         StopAllCoroutines();
-        iTween[] ites = base.gameObject.GetComponents<iTween>();
+        iTween[] ites = gameObject.GetComponents<iTween>();
         if (ites != null)
         {
             for (int i = 0; i < ites.Length; i++)
