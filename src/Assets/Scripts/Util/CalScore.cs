@@ -142,10 +142,10 @@ public class CalScore
         Debug.Log("galsara ----- --------------- ---------- curLevel : " + curLevel);
 
         string limitC = csvData.LvlInfo[curLevel].limitCondition;
-        string C1uantity = csvData.LvlInfo[curLevel].Condition;
+        string quantity = csvData.LvlInfo[curLevel].Condition;
 
         string[] limitCondition = limitC.Split('|');
-        string[] condition = C1uantity.Split('|');
+        string[] condition = quantity.Split('|');
 
         for (int i = 0; i < limitCondition.Length; i++)
         {
@@ -314,7 +314,7 @@ public class CalScore
             {
                 string task_rush = csvData.LvlInfo[curLevel].rush;
                 Debug.Log(" ------------task_rush :" + task_rush);
-                string[] task_rushs = { "Red", "Orange", "Yellow", "Green", "Cyan", "Blue" };
+                string[] colorTags = { "Red", "Orange", "Yellow", "Green", "Cyan", "Blue" };
                 if (task_rush != string.Empty && task_rush != "0")
                 {
                     Debug.Log("debug ------------ ");
@@ -322,7 +322,7 @@ public class CalScore
                     for (int j = 0; j < rushs.Length; j++)
                     {
 
-                        mt_times_list.Add(task_rushs[int.Parse(rushs[j]) - 1]);
+                        mt_times_list.Add(colorTags[int.Parse(rushs[j]) - 1]);
                         Debug.Log(mt_times_list[0]);
                     }
                 }
