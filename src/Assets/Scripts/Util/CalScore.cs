@@ -476,17 +476,16 @@ public class CalScore
         {
             return;
         }
-        string spString = table[key].ToString();
-        int spInt = int.Parse(spString);
-        spInt--;
-        spInt = spInt < 0 ? 0 : spInt;
-        table[key] = spInt;
+        int leftCount = int.Parse(table[key].ToString());
+        leftCount--;
+        leftCount = leftCount < 0 ? 0 : leftCount;
+        table[key] = leftCount;
 
         completeTaskStep = 0;
 
         calCondition.updateOneTask(key);
 
-        if (spInt == 0)
+        if (leftCount == 0)
         {
             calCondition.checkTask();
         }
@@ -497,11 +496,10 @@ public class CalScore
         {
             return;
         }
-        string spString = table[key].ToString();
-        int spInt = int.Parse(spString);
-        spInt += count;
-        spInt = spInt < 0 ? 0 : spInt;
-        table[key] = spInt;
+        int leftCount = int.Parse(table[key].ToString());
+        leftCount += count;
+        leftCount = leftCount < 0 ? 0 : leftCount;
+        table[key] = leftCount;
 
         calCondition.updateOneTask(key);
     }
