@@ -33,7 +33,7 @@ public class CameraCtrl : MonoBehaviour {
 	Vector3 lastTouchPos;
 	Vector3 curTouchPos;
 	Vector3 endTouchPos;
-	Vector3 tempTouchPos;
+	Vector3 cameraTargetPos;
 
 	Vector2 lastFingerPos_1 ;
 	Vector2 lastFingerPos_2 ;
@@ -231,7 +231,7 @@ public class CameraCtrl : MonoBehaviour {
 					
 					endTouchPos  =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
 
-					tempTouchPos = -endTouchPos;
+					cameraTargetPos = -endTouchPos;
 					
 				}else if(Input.GetTouch (0).phase == TouchPhase.Ended){
 					curTouchPos = Input.GetTouch(0).position;
@@ -251,7 +251,7 @@ public class CameraCtrl : MonoBehaviour {
 						crashSpeed = forMobileSpeed*myOriginSpeed / curCrash;
 					}
 
-					tempTouchPos = -endTouchPos;
+					cameraTargetPos = -endTouchPos;
 					
 				}
 				
@@ -338,7 +338,7 @@ public class CameraCtrl : MonoBehaviour {
 				curTouchPos = Input.mousePosition;
 				
 				endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
-				tempTouchPos = -endTouchPos;
+				cameraTargetPos = -endTouchPos;
 				
 			}else if(Input.GetMouseButtonUp(0)){
 				
@@ -357,7 +357,7 @@ public class CameraCtrl : MonoBehaviour {
 					
 					crashSpeed = 0.1f*myOriginSpeed / curCrash;
 				}
-				tempTouchPos = -endTouchPos;
+				cameraTargetPos = -endTouchPos;
 				
 				
 			}
@@ -374,8 +374,8 @@ public class CameraCtrl : MonoBehaviour {
 		
 		if (!isMouseMove ){
 			
-			camX = Mathf.Lerp( curPosition.x, tempTouchPos.x, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2)  ;
-			camY = Mathf.Lerp( curPosition.y, tempTouchPos.y, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2 ) ;
+			camX = Mathf.Lerp( curPosition.x, cameraTargetPos.x, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2)  ;
+			camY = Mathf.Lerp( curPosition.y, cameraTargetPos.y, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2 ) ;
 			if(myAxis == AxisChose.NoAxis){
 				mCamera.transform.localPosition = new  Vector3(camX ,camY ,curPosition.z);
 			}else if(myAxis == AxisChose.OnlyAxis_X){
@@ -406,18 +406,18 @@ public class CameraCtrl : MonoBehaviour {
 
 	//跟随某一物体
 	public void followMyTarget(){
-		tempTouchPos = targetFollow.position;
+		cameraTargetPos = targetFollow.position;
 	}
 	public void followMyTarget(float mSp ){
-		tempTouchPos =  targetFollow.position;
+		cameraTargetPos =  targetFollow.position;
 		crashSpeed  = mSp;
 	}
 	public void followMyTarget(Transform mTrans ,float mSp ){
-		tempTouchPos = mTrans.position ;
+		cameraTargetPos = mTrans.position ;
 		crashSpeed  = mSp;
 	}
 	public void comeBackTheOriginPos(Vector3 pos , float speed){
-		tempTouchPos = pos ;
+		cameraTargetPos = pos ;
 		crashSpeed = speed;
 		
 	}
