@@ -272,8 +272,8 @@ public class CameraCtrl : MonoBehaviour {
 					Vector2 newFingerPos_1 = Input.GetTouch (0).position ;
 					Vector2 newFingerPos_2 = Input.GetTouch (1).position ;
 					
-					float moveSpeed_temp = Mathf.Abs( Vector2.Distance (lastFingerPos_1 ,lastFingerPos_2) - Vector2.Distance (newFingerPos_1 ,newFingerPos_2 ) );
-					moveSpeed = moveSpeed_temp * screenToView * scrollSpeed ;
+					float fingerDistanceChange = Mathf.Abs( Vector2.Distance (lastFingerPos_1 ,lastFingerPos_2) - Vector2.Distance (newFingerPos_1 ,newFingerPos_2 ) );
+					moveSpeed = fingerDistanceChange * screenToView * scrollSpeed ;
 					if(lastFingerPos_1.x != 0 && lastFingerPos_1.y != 0 && lastFingerPos_2.x !=0 && lastFingerPos_2.y !=0){
 						if(isEnlarge(lastFingerPos_1 ,lastFingerPos_2 ,newFingerPos_1 ,newFingerPos_2)){
 							
@@ -470,17 +470,17 @@ public class CameraCtrl : MonoBehaviour {
 
 
 
-	float pos1;
-	float pos2;
+	float oldFingerDistance;
+	float newFingerDistance;
 	bool isEnlarge(Vector2 oP1 ,Vector2 oP2 ,Vector2 nP1 ,Vector2 nP2){	//enlarge，是否放大
 		
 		if(oP1.x != 0 && oP1.y != 0 && oP2.x !=0 && oP2.y != 0){
-			pos1 = Mathf.Sqrt((oP1.x - oP2.x) * (oP1.x - oP2.x) + (oP1.y - oP2.y) * (oP1.y - oP2.y));
-			pos2 = Mathf.Sqrt((nP1.x - nP2.x) * (nP1.x - nP2.x) + (nP1.y - nP2.y) * (nP1.y - nP2.y));
+			oldFingerDistance = Mathf.Sqrt((oP1.x - oP2.x) * (oP1.x - oP2.x) + (oP1.y - oP2.y) * (oP1.y - oP2.y));
+			newFingerDistance = Mathf.Sqrt((nP1.x - nP2.x) * (nP1.x - nP2.x) + (nP1.y - nP2.y) * (nP1.y - nP2.y));
 			
-			if(pos2 - pos1 > 2){
+			if(newFingerDistance - oldFingerDistance > 2){
 				return true ;
-			}else if(pos1 - pos2 > 2){
+			}else if(oldFingerDistance - newFingerDistance > 2){
 				return false ;
 			}
 			
