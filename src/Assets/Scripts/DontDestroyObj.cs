@@ -13,9 +13,9 @@ public class DontDestroyObj : MonoBehaviour {
     CalScore calS = CalScore.GetInstance;
     GlobeData_UI gdu = GlobeData_UI.GetInstance;
 
-    AudioClip aclicp;
+    AudioClip menuMusic;
 
-    float time = 60f;
+    float idleSecondsBeforeSleep = 60f;
 
     string key_time = "OldTime";//记录关闭游戏最后一刻的系统时间
     string key_time_left = "OldTimeLeft";//记录关闭游戏最后一刻的体力值倒计时时间
@@ -66,7 +66,7 @@ public class DontDestroyObj : MonoBehaviour {
 
         Invoke("setIn", 1f);
         
-        aclicp = audio.clip;
+        menuMusic = audio.clip;
         changeBgVolume(gdu.getInt("MusicStateInformation", 1));
         audio.loop = true;
         audio.Play();
@@ -161,7 +161,7 @@ public class DontDestroyObj : MonoBehaviour {
                 Debug.Log("play levelselect music !");
                 changeBgVolume(gdu.getInt("MusicStateInformation", 1));
 
-                audio.clip = aclicp;
+                audio.clip = menuMusic;
                 audio.loop = true;
                 if (!audio.isPlaying) {
                     audio.Play();
@@ -184,7 +184,7 @@ public class DontDestroyObj : MonoBehaviour {
     IEnumerator changeNormal() {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         float t = 0f;
-        while (t < time) {
+        while (t < idleSecondsBeforeSleep) {
             t += Time.deltaTime;
             if (Input.anyKeyDown) {
                 t = 0f;
