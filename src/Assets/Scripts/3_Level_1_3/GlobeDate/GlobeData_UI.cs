@@ -733,7 +733,7 @@ public class GlobeData_UI
         getDatasOfSignleLevel();
         int countsl = ScoreInSignleLevel.Count;
         int countsbl = ScoreInSignleBossLevel.Count;
-        int stars = 0;
+        int scoreInThousands = 0;
         int counts1 = 0;
         int counts2 = 0;
         for (int i = 0; i < countsl; i++)
@@ -745,9 +745,9 @@ public class GlobeData_UI
             counts2 += ScoreInSignleBossLevel[i];
         }
 
-        stars = (counts1 + counts2) / 1000;
+        scoreInThousands = (counts1 + counts2) / 1000;
 
-        return stars;
+        return scoreInThousands;
     }
 
     public int CurrentMap
@@ -887,14 +887,14 @@ public class GlobeData_UI
         mtran.animation.PlayQueued("asd");
     }
 
-    public string addCommaInString(long str)
+    public string addCommaInString(long number)
     {
         string mystr = "";
-        if (str == 0)
+        if (number == 0)
         {
             return "0";
         }
-        mystr = str.ToString("#,###");
+        mystr = number.ToString("#,###");
         return mystr;
     }
     /***********************************************************************
