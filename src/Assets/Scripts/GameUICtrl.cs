@@ -300,9 +300,9 @@ public class GameUICtrl : MonoBehaviour {
 
 	private Dictionary<int, int> indexTex = new Dictionary<int, int> (); 
 
-	private GameObject obj;
+	private GameObject tipToolButton;
 
-	private int t;
+	private int tipToolIndex;
 
 	//失败界面的按钮-继续一些判断
 
@@ -1896,26 +1896,26 @@ public class GameUICtrl : MonoBehaviour {
 	}
 
 	private void playTheTipsOfTools(){
-		t = chooseWhichOneNeed ();
+		tipToolIndex = chooseWhichOneNeed ();
 
-		if (t > 4)
+		if (tipToolIndex > 4)
 			return;
 
-		obj = myToolsBUtton[t].tweenTarget ;     
+		tipToolButton = myToolsBUtton[tipToolIndex].tweenTarget ;     
 
-		toolsTips[t] = 0;
+		toolsTips[tipToolIndex] = 0;
 
 		eff_qipao eff ;
-		if(obj.GetComponent<eff_qipao>()==null){
-			eff = obj.AddComponent<eff_qipao>();
+		if(tipToolButton.GetComponent<eff_qipao>()==null){
+			eff = tipToolButton.AddComponent<eff_qipao>();
 		}else{
-			eff = obj.GetComponent<eff_qipao>();
+			eff = tipToolButton.GetComponent<eff_qipao>();
 		}
 		eff.jumpHeight = 50;
 		eff.state = eff_qipao.State.Jump;
 		eff.CreatNewAnimation ();
 
-		obj.animation.enabled = true ;
+		tipToolButton.animation.enabled = true ;
 
 		isTipsOfToolsNow = true;
 
@@ -1925,8 +1925,8 @@ public class GameUICtrl : MonoBehaviour {
 	private IEnumerator stopTheTipsOfToolsAnimation(float time){
 		yield return new WaitForSeconds (time);
 		
-		obj.animation.enabled = false;
-		TweenPosition.Begin(obj, 0.5f, Vector3.zero);
+		tipToolButton.animation.enabled = false;
+		TweenPosition.Begin(tipToolButton, 0.5f, Vector3.zero);
 		
 		isTipsOfToolsNow = false;
 	}
