@@ -35,8 +35,8 @@ public class RandomString
 
     private string random_LOW_UP_NUMBER(int length)
     {
-        int lowLength = (int)(length * setRandomP());
-        int upLength = (int)((length - lowLength) * setRandomP());
+        int lowLength = (int)(length * randomPercent());
+        int upLength = (int)((length - lowLength) * randomPercent());
         int numberLength = (length - lowLength - upLength);
 
         string lowString = getSingleString(StringType.LOW, lowLength);
@@ -54,7 +54,7 @@ public class RandomString
         return timeString + lastString;
     }
 
-    private float setRandomP()
+    private float randomPercent()
     {
         int i = UnityEngine.Random.Range(1, 100);
         float percent = i * 1.0f / 100.0f;
