@@ -27,7 +27,7 @@ public class CameraCtrl : MonoBehaviour {
 	Vector3 curPosition;
 
 	float mViewSize;
-	float mSWSet;
+	float screenToWorld;
 	float screenWidth;
 
 	Vector3 lastTouchPos;
@@ -162,7 +162,7 @@ public class CameraCtrl : MonoBehaviour {
 	void getSizeState(){
 		mSizeViewToWorld = mCamera.ViewportToWorldPoint(new Vector3(1, 1, 0f)) - mCamera.ViewportToWorldPoint(new Vector3(0, 0, 0));
 
-		mSWSet = Vector3.Distance(mCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)), mCamera.ScreenToWorldPoint(new Vector3(1, 0, 0)));
+		screenToWorld = Vector3.Distance(mCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)), mCamera.ScreenToWorldPoint(new Vector3(1, 0, 0)));
 
 
 		screenToView = Vector3.Distance(mCamera.ScreenToViewportPoint(new Vector3(1, 1, 0)), mCamera.ScreenToViewportPoint(new Vector3(0, 0, 0)));
@@ -229,7 +229,7 @@ public class CameraCtrl : MonoBehaviour {
 					
 					crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime);
 					
-					endTouchPos  =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
+					endTouchPos  =(curTouchPos - lastTouchPos) *  screenToWorld  + offset ;
 
 					cameraTargetPos = -endTouchPos;
 					
@@ -242,11 +242,11 @@ public class CameraCtrl : MonoBehaviour {
 					crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime) ;
 					
 					if(crashDistance > 1500 && Mathf.Abs(endTime - beginTime) < 0.2f){
-						endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet * crashDistance/1000 + offset ;
+						endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld * crashDistance/1000 + offset ;
 						
 						crashSpeed = forMobileSpeed*myOriginSpeed / curCrash;
 					}else {
-						endTouchPos = (curTouchPos - lastTouchPos) *  mSWSet + offset ;
+						endTouchPos = (curTouchPos - lastTouchPos) *  screenToWorld + offset ;
 						
 						crashSpeed = forMobileSpeed*myOriginSpeed / curCrash;
 					}
@@ -337,7 +337,7 @@ public class CameraCtrl : MonoBehaviour {
 				crashSpeed = myOriginSpeed;
 				curTouchPos = Input.mousePosition;
 				
-				endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
+				endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld  + offset ;
 				cameraTargetPos = -endTouchPos;
 				
 			}else if(Input.GetMouseButtonUp(0)){
@@ -349,11 +349,11 @@ public class CameraCtrl : MonoBehaviour {
 				crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime);
 				
 				if(crashDistance > 1500 && (endTime - beginTime ) <= 0.2f){
-					endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet * crashDistance/1000 + offset ;
+					endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld * crashDistance/1000 + offset ;
 					
 					crashSpeed = 0.5f*myOriginSpeed / curCrash;
 				}else {
-					endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet + offset ;
+					endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld + offset ;
 					
 					crashSpeed = 0.1f*myOriginSpeed / curCrash;
 				}
