@@ -810,18 +810,18 @@ public class GlobeData_UI
     {
         Vector3 v1 = new Vector3(70f, 20f, 0f);
         Vector3 v2 = new Vector3(-27f, -70f, 0f);
-        float v12 = Vector3.Angle(v1, v2) / 180.0f * Mathf.PI;
-        float v22 = Mathf.Atan(v2.y / v2.x);
-        return Mathf.Sin((n * v12) / N + v22 + Mathf.PI) * r;
+        float arcAngle = Vector3.Angle(v1, v2) / 180.0f * Mathf.PI;
+        float startAngle = Mathf.Atan(v2.y / v2.x);
+        return Mathf.Sin((n * arcAngle) / N + startAngle + Mathf.PI) * r;
     }
 
     public float getMyAxis_X(float N, float n, float r)
     {
         Vector3 v1 = new Vector3(70f, 20f, 0f);
         Vector3 v2 = new Vector3(-27f, -70f, 0f);
-        float v12 = Vector3.Angle(v1, v2)/180.0f*Mathf.PI;
-        float v22 = Mathf.Atan(v2.y / v2.x);
-        return Mathf.Cos((n * v12) / N + v22 + Mathf.PI) * r;
+        float arcAngle = Vector3.Angle(v1, v2)/180.0f*Mathf.PI;
+        float startAngle = Mathf.Atan(v2.y / v2.x);
+        return Mathf.Cos((n * arcAngle) / N + startAngle + Mathf.PI) * r;
     }
 
     public AnimationCurve getMyAnimationCurveX(Vector3 ver, float addX, float addY, float addZ)
