@@ -39,15 +39,15 @@ public class JewelFuntion : MonoBehaviour
 	{
 		Vector3 posTarget = camera_.ScreenToWorldPoint(camearScene.WorldToScreenPoint(target));
 		
-		GameObject spr_pre_1 = (GameObject)Instantiate(angel_pre,new Vector3(posTarget.x + 0.1f,posTarget.y,posSelf.z - 0.5f),angel_pre.transform.rotation);
+		GameObject angel = (GameObject)Instantiate(angel_pre,new Vector3(posTarget.x + 0.1f,posTarget.y,posSelf.z - 0.5f),angel_pre.transform.rotation);
 		
-		spr_pre_1.transform.parent = transform;
+		angel.transform.parent = transform;
 		
-		iTween.MoveTo(spr_pre_1,
+		iTween.MoveTo(angel,
 		              iTween.Hash("path",getPathThree(new Vector3(posTarget.x, posTarget.y, (posSelf.z - 0.5f)),
 		                                              posSelf - new Vector3(0.2f,0f, 0f), 0.2f,0.3f),"easeType",iTween.EaseType.linear,"time",t,"delay",0.2f));
 		
-		Destroy(spr_pre_1,t + 0.5f);
+		Destroy(angel,t + 0.5f);
 	}
 
 	public void produce(Vector3 target,string tag_,float t)
