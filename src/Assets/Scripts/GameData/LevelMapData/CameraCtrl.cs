@@ -27,13 +27,13 @@ public class CameraCtrl : MonoBehaviour {
 	Vector3 curPosition;
 
 	float mViewSize;
-	float mSWSet;
+	float screenToWorld;
 	float screenWidth;
 
 	Vector3 lastTouchPos;
 	Vector3 curTouchPos;
 	Vector3 endTouchPos;
-	Vector3 tempTouchPos;
+	Vector3 cameraTargetPos;
 
 	Vector2 lastFingerPos_1 ;
 	Vector2 lastFingerPos_2 ;
@@ -162,7 +162,7 @@ public class CameraCtrl : MonoBehaviour {
 	void getSizeState(){
 		mSizeViewToWorld = mCamera.ViewportToWorldPoint(new Vector3(1, 1, 0f)) - mCamera.ViewportToWorldPoint(new Vector3(0, 0, 0));
 
-		mSWSet = Vector3.Distance(mCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)), mCamera.ScreenToWorldPoint(new Vector3(1, 0, 0)));
+		screenToWorld = Vector3.Distance(mCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)), mCamera.ScreenToWorldPoint(new Vector3(1, 0, 0)));
 
 
 		screenToView = Vector3.Distance(mCamera.ScreenToViewportPoint(new Vector3(1, 1, 0)), mCamera.ScreenToViewportPoint(new Vector3(0, 0, 0)));
@@ -229,9 +229,9 @@ public class CameraCtrl : MonoBehaviour {
 					
 					crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime);
 					
-					endTouchPos  =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
+					endTouchPos  =(curTouchPos - lastTouchPos) *  screenToWorld  + offset ;
 
-					tempTouchPos = -endTouchPos;
+					cameraTargetPos = -endTouchPos;
 					
 				}else if(Input.GetTouch (0).phase == TouchPhase.Ended){
 					curTouchPos = Input.GetTouch(0).position;
@@ -242,16 +242,16 @@ public class CameraCtrl : MonoBehaviour {
 					crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime) ;
 					
 					if(crashDistance > 1500 && Mathf.Abs(endTime - beginTime) < 0.2f){
-						endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet * crashDistance/1000 + offset ;
+						endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld * crashDistance/1000 + offset ;
 						
 						crashSpeed = forMobileSpeed*myOriginSpeed / curCrash;
 					}else {
-						endTouchPos = (curTouchPos - lastTouchPos) *  mSWSet + offset ;
+						endTouchPos = (curTouchPos - lastTouchPos) *  screenToWorld + offset ;
 						
 						crashSpeed = forMobileSpeed*myOriginSpeed / curCrash;
 					}
 
-					tempTouchPos = -endTouchPos;
+					cameraTargetPos = -endTouchPos;
 					
 				}
 				
@@ -272,8 +272,8 @@ public class CameraCtrl : MonoBehaviour {
 					Vector2 newFingerPos_1 = Input.GetTouch (0).position ;
 					Vector2 newFingerPos_2 = Input.GetTouch (1).position ;
 					
-					float moveSpeed_temp = Mathf.Abs( Vector2.Distance (lastFingerPos_1 ,lastFingerPos_2) - Vector2.Distance (newFingerPos_1 ,newFingerPos_2 ) );
-					moveSpeed = moveSpeed_temp * screenToView * scrollSpeed ;
+					float fingerDistanceChange = Mathf.Abs( Vector2.Distance (lastFingerPos_1 ,lastFingerPos_2) - Vector2.Distance (newFingerPos_1 ,newFingerPos_2 ) );
+					moveSpeed = fingerDistanceChange * screenToView * scrollSpeed ;
 					if(lastFingerPos_1.x != 0 && lastFingerPos_1.y != 0 && lastFingerPos_2.x !=0 && lastFingerPos_2.y !=0){
 						if(isEnlarge(lastFingerPos_1 ,lastFingerPos_2 ,newFingerPos_1 ,newFingerPos_2)){
 							
@@ -337,8 +337,8 @@ public class CameraCtrl : MonoBehaviour {
 				crashSpeed = myOriginSpeed;
 				curTouchPos = Input.mousePosition;
 				
-				endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet  + offset ;
-				tempTouchPos = -endTouchPos;
+				endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld  + offset ;
+				cameraTargetPos = -endTouchPos;
 				
 			}else if(Input.GetMouseButtonUp(0)){
 				
@@ -349,15 +349,15 @@ public class CameraCtrl : MonoBehaviour {
 				crashDistance = Vector3.Distance(curTouchPos , lastTouchPos) / (endTime - beginTime);
 				
 				if(crashDistance > 1500 && (endTime - beginTime ) <= 0.2f){
-					endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet * crashDistance/1000 + offset ;
+					endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld * crashDistance/1000 + offset ;
 					
 					crashSpeed = 0.5f*myOriginSpeed / curCrash;
 				}else {
-					endTouchPos =(curTouchPos - lastTouchPos) *  mSWSet + offset ;
+					endTouchPos =(curTouchPos - lastTouchPos) *  screenToWorld + offset ;
 					
 					crashSpeed = 0.1f*myOriginSpeed / curCrash;
 				}
-				tempTouchPos = -endTouchPos;
+				cameraTargetPos = -endTouchPos;
 				
 				
 			}
@@ -374,8 +374,8 @@ public class CameraCtrl : MonoBehaviour {
 		
 		if (!isMouseMove ){
 			
-			camX = Mathf.Lerp( curPosition.x, tempTouchPos.x, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2)  ;
-			camY = Mathf.Lerp( curPosition.y, tempTouchPos.y, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2 ) ;
+			camX = Mathf.Lerp( curPosition.x, cameraTargetPos.x, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2)  ;
+			camY = Mathf.Lerp( curPosition.y, cameraTargetPos.y, Time.deltaTime * crashSpeed * mSizeViewToWorld.x/mSizeViewToWorld.y*2 ) ;
 			if(myAxis == AxisChose.NoAxis){
 				mCamera.transform.localPosition = new  Vector3(camX ,camY ,curPosition.z);
 			}else if(myAxis == AxisChose.OnlyAxis_X){
@@ -406,18 +406,18 @@ public class CameraCtrl : MonoBehaviour {
 
 	//跟随某一物体
 	public void followMyTarget(){
-		tempTouchPos = targetFollow.position;
+		cameraTargetPos = targetFollow.position;
 	}
 	public void followMyTarget(float mSp ){
-		tempTouchPos =  targetFollow.position;
+		cameraTargetPos =  targetFollow.position;
 		crashSpeed  = mSp;
 	}
 	public void followMyTarget(Transform mTrans ,float mSp ){
-		tempTouchPos = mTrans.position ;
+		cameraTargetPos = mTrans.position ;
 		crashSpeed  = mSp;
 	}
 	public void comeBackTheOriginPos(Vector3 pos , float speed){
-		tempTouchPos = pos ;
+		cameraTargetPos = pos ;
 		crashSpeed = speed;
 		
 	}
@@ -470,17 +470,17 @@ public class CameraCtrl : MonoBehaviour {
 
 
 
-	float pos1;
-	float pos2;
+	float oldFingerDistance;
+	float newFingerDistance;
 	bool isEnlarge(Vector2 oP1 ,Vector2 oP2 ,Vector2 nP1 ,Vector2 nP2){	//enlarge，是否放大
 		
 		if(oP1.x != 0 && oP1.y != 0 && oP2.x !=0 && oP2.y != 0){
-			pos1 = Mathf.Sqrt((oP1.x - oP2.x) * (oP1.x - oP2.x) + (oP1.y - oP2.y) * (oP1.y - oP2.y));
-			pos2 = Mathf.Sqrt((nP1.x - nP2.x) * (nP1.x - nP2.x) + (nP1.y - nP2.y) * (nP1.y - nP2.y));
+			oldFingerDistance = Mathf.Sqrt((oP1.x - oP2.x) * (oP1.x - oP2.x) + (oP1.y - oP2.y) * (oP1.y - oP2.y));
+			newFingerDistance = Mathf.Sqrt((nP1.x - nP2.x) * (nP1.x - nP2.x) + (nP1.y - nP2.y) * (nP1.y - nP2.y));
 			
-			if(pos2 - pos1 > 2){
+			if(newFingerDistance - oldFingerDistance > 2){
 				return true ;
-			}else if(pos1 - pos2 > 2){
+			}else if(oldFingerDistance - newFingerDistance > 2){
 				return false ;
 			}
 			
