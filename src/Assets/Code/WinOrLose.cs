@@ -12,7 +12,7 @@ public class WinOrLose : MonoBehaviour
     private SpecialDataInfo spET = SpecialDataInfo.GetInstance;
     private CalData calData = CalData.GetInstance;
     float clearUpTime = 0.6f;
-    float w_t = 0.2f;
+    float flyTime = 0.2f;
     bool iswinToAddEnergy;
 
     public void getResult()
@@ -147,14 +147,14 @@ public class WinOrLose : MonoBehaviour
     {
         if (calScore.totalMoveCount > 0)
         {
-            int catch_error = cathchError();
-            calScore.totalMoveCount = calScore.totalMoveCount > catch_error ? catch_error - 1 : calScore.totalMoveCount;
+            int normalCount = countNormalTiles();
+            calScore.totalMoveCount = calScore.totalMoveCount > normalCount ? normalCount - 1 : calScore.totalMoveCount;
             while (calScore.totalMoveCount > 0)
             {
                 calControl.soundControl.playChange();
                 Vector2 vec2 = randIndex_XY();
-                pool.pullFlyToElement().flyToElement(calControl.elementPos[(int)vec2.x, (int)vec2.y], w_t);
-                yield return new WaitForSeconds(w_t);
+                pool.pullFlyToElement().flyToElement(calControl.elementPos[(int)vec2.x, (int)vec2.y], flyTime);
+                yield return new WaitForSeconds(flyTime);
                 changeHV(vec2);
                 if (calScore.totalMoveCount > 0) calScore.totalMoveCount --;
                 calScore.addScore(1000);
@@ -166,14 +166,14 @@ public class WinOrLose : MonoBehaviour
         {
             int mod = calScore.totalTime % 5;
             int times = (calScore.totalTime + (5 - mod) % 5) / 5;
-            int catch_error = cathchError();
-            times = times > catch_error ? catch_error - 1 : times;
+            int normalCount = countNormalTiles();
+            times = times > normalCount ? normalCount - 1 : times;
             for (int i = 0; i < times; i++)
             {
                 calControl.soundControl.playChange();
                 Vector2 vec2 = randIndex_XY();
-                pool.pullFlyToElement().flyToElement(calControl.elementPos[(int)vec2.x, (int)vec2.y], w_t);
-                yield return new WaitForSeconds(w_t);
+                pool.pullFlyToElement().flyToElement(calControl.elementPos[(int)vec2.x, (int)vec2.y], flyTime);
+                yield return new WaitForSeconds(flyTime);
                 changeHV(vec2);
                 calScore.totalTime = (calScore.totalTime - 5 >= 0) ? (calScore.totalTime - 5) : 0;
                 calScore.addScore(1000);
@@ -195,7 +195,7 @@ public class WinOrLose : MonoBehaviour
         StartCoroutine(judgeResult());
     }
 
-    int cathchError()
+    int countNormalTiles()
     {
         int count = 0;
         for (int i = 0; i < calControl.M; i++)  //列
@@ -224,8 +224,7 @@ public class WinOrLose : MonoBehaviour
             i = Random.Range(0, calControl.M);
             j = Random.Range(calControl.start_N, calControl.N);
         }
-        Vector2 vec2 = new Vector2(i, j);
-        return vec2;
+        return new Vector2(i, j);
     }
 
     void changeHV(Vector2 vec2)
