@@ -71,14 +71,14 @@ public class VirusesControl : MonoBehaviour
             }
         }
         //随机病灶
-        int f_defeat = Random.Range(0, virusCount);
-        i = (int)indexs_Pos[f_defeat].x;
-        j = (int)indexs_Pos[f_defeat].y;
+        int virusIndex = Random.Range(0, virusCount);
+        i = (int)indexs_Pos[virusIndex].x;
+        j = (int)indexs_Pos[virusIndex].y;
         while(!isToChange(i, j))
         {
-            f_defeat = Random.Range(0, virusCount);
-            i = (int)indexs_Pos[f_defeat].x;
-            j = (int)indexs_Pos[f_defeat].y;
+            virusIndex = Random.Range(0, virusCount);
+            i = (int)indexs_Pos[virusIndex].x;
+            j = (int)indexs_Pos[virusIndex].y;
         }
     }
     private bool isToChange(int m, int n)    //统计周围可占领的对象 
@@ -100,12 +100,12 @@ public class VirusesControl : MonoBehaviour
         {
             indexs_MN.Add(new Vector2(m + 1, n));
         }
-        int count_virus = indexs_MN.Count;
-        if (count_virus == 0)
+        int count_target = indexs_MN.Count;
+        if (count_target == 0)
             return false;
-        int random_vs = Random.Range(0, count_virus);
-        int i = (int)indexs_MN[random_vs].x;
-        int j = (int)indexs_MN[random_vs].y;
+        int index_target = Random.Range(0, count_target);
+        int i = (int)indexs_MN[index_target].x;
+        int j = (int)indexs_MN[index_target].y;
         if(calControl.elements_self[i,j] == null)
         {
             StartCoroutine(changeElement(i, j));
@@ -114,7 +114,7 @@ public class VirusesControl : MonoBehaviour
         else
         {
             CalSelf cs = calControl.elements_self[i, j];
-            if(cs.effect == Effect.Normal || (count_virus == 1 && !isExistNormal))
+            if(cs.effect == Effect.Normal || (count_target == 1 && !isExistNormal))
             {
                 StartCoroutine(changeElement(i, j));
                 return true;
@@ -122,9 +122,9 @@ public class VirusesControl : MonoBehaviour
             else
             {
                 int ii = 0, jj = 0;
-                for(int k = 0; k < count_virus; k ++)
+                for(int k = 0; k < count_target; k ++)
                 {
-                    if(random_vs == k)
+                    if(index_target == k)
                         continue;
                     ii = (int)indexs_MN[k].x;
                     jj = (int)indexs_MN[k].y;
@@ -362,7 +362,7 @@ public class VirusesControl : MonoBehaviour
     {
         if (calControl.elements_self[i, j] == null)
             return false;
-        string tt = calControl.elements_self[i, j].tag;
+        string tag_ = calControl.elements_self[i, j].tag;
         int height = calControl.M;
         int width = calControl.N;
         int start_N = calControl.start_N;
@@ -370,7 +370,7 @@ public class VirusesControl : MonoBehaviour
         {
             for (int n = start_N; n < width; n ++)
             {
-                if(calControl.elements_self[m, n] != null && calControl.elements_self[m, n].tag == tt)
+                if(calControl.elements_self[m, n] != null && calControl.elements_self[m, n].tag == tag_)
                 {
                     //--- 周围是不是有病灶
                     if (judgeAround(m, n))
