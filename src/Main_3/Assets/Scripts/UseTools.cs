@@ -543,11 +543,11 @@ public class UseTools : MonoBehaviour {
 			Debug.Log("tools is infinite !");
 			return true;
 		}
-		int kkt = (int)kt;
-		if(tools_CanUsed[kkt]<0)
+		int index = (int)kt;
+		if(tools_CanUsed[index]<0)
 		{
 			return true;
-		}else if(tools_Used[kkt]>=tools_CanUsed[kkt])
+		}else if(tools_Used[index]>=tools_CanUsed[index])
 		{
 			return false;
 		}else
@@ -573,9 +573,9 @@ public class UseTools : MonoBehaviour {
 	/// </summary>
 	public void setToolsExplain(KeyType kt)
 	{
-		int i = 50;
-		if((int)kt != 0)	i = 51;
-		string str = CSVDataInfo.GetInstance.TextInfosLanguage[i];
+		int textIndex = 50;
+		if((int)kt != 0)	textIndex = 51;
+		string str = CSVDataInfo.GetInstance.TextInfosLanguage[textIndex];
 		Debug.Log("orgin Old : "+str);
 		str = str.Replace("a",tools_CanUsed[(int)kt].ToString());
 		str = str.Replace("b",tools_Used[(int)kt].ToString());
@@ -601,13 +601,13 @@ public class UseTools : MonoBehaviour {
 	public string getToolsLimitExplain(KeyType kt)
 	{
 		string str = CSVDataInfo.GetInstance.TextInfosLanguage[103];
-		int ii = (int)kt;
-		if(gdu.hasKey(keys_tool[ii]))
+		int index = (int)kt;
+		if(gdu.hasKey(keys_tool[index]))
 		{
 			str = string.Empty;
 		}else
 		{
-			str = str.Replace("x",openLevel[ii]);
+			str = str.Replace("x",openLevel[index]);
 		}
 		return str;
 	}
