@@ -149,11 +149,11 @@ public class FlyToTarget : MonoBehaviour
         Invoke("push", t);
     }
 
-    public void flyToTwoFromOne(Vector3 one,Vector3 two,float t)
+    public void flyToTwoFromOne(Vector3 pos_start,Vector3 target,float t)
     {
-        gameObject.transform.position = one;
+        gameObject.transform.position = pos_start;
         gameObject.SetActive(true);
-        Vector3 end_pos = calScore.camera_uieffect.ScreenToWorldPoint(calScore.camera_scene.WorldToScreenPoint(two));
+        Vector3 end_pos = calScore.camera_uieffect.ScreenToWorldPoint(calScore.camera_scene.WorldToScreenPoint(target));
 
         iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(end_pos.x, end_pos.y, gameObject.transform.position.z), "easetype", iTween.EaseType.easeOutSine, "time", t));
 
