@@ -120,7 +120,7 @@ public class SevenTask : MonoBehaviour
         connectServer.connectTaskToday(this, id, ssdi);
     }
 
-    public void succeedTaskToday(SetTheShopDataInItems ttd)
+    public void succeedTaskToday(SetTheShopDataInItems ssdi)
     {
         gdu.deleteKey(ConnectServer.key_task_oldTime);
 
@@ -128,7 +128,7 @@ public class SevenTask : MonoBehaviour
 
         Debug.Log("succed today task !");
         startPromptionForever(string.Empty);
-        ttd.succeed();
+        ssdi.succeed();
     }
 
     public void failTaskToday(string failText)

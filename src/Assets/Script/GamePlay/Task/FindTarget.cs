@@ -449,7 +449,7 @@ public class FindTarget : MonoBehaviour {
             if(GuidetNovice.isLeading && count_total > 2) count_total = 2;
         }
 
-        List<int> list = new List<int>();
+        List<int> columns = new List<int>();
 
         for (int k = 0; k < count_total;k++)
         {
@@ -530,7 +530,7 @@ public class FindTarget : MonoBehaviour {
                 if (calS.calControl.elements_self[i, j] != null)
                     calS.calControl.elements_self[i, j].moveTo(calS.calControl.elementPos[i, j], 0.2f, i, j);
 
-                if (!list.Contains(i)) list.Add(i);
+                if (!columns.Contains(i)) columns.Add(i);
             }
             else
             {
@@ -550,7 +550,7 @@ public class FindTarget : MonoBehaviour {
 
         count_total = 0;
 
-        StartCoroutine(calS.calControl.judgeRefreshAgain_i(list));
+        StartCoroutine(calS.calControl.judgeRefreshAgain_i(columns));
 
     }
 
