@@ -1613,8 +1613,8 @@ public partial class CalControl : MonoBehaviour
 
         if (elements_self[i, new_N] == null)
         {
-            bool boolTemp = produceWay(i, new_N, dis);
-            if (boolTemp != isRight)
+            bool isProduced = produceWay(i, new_N, dis);
+            if (isProduced != isRight)
             {
                 #region do nothing
                 #endregion
@@ -1776,8 +1776,8 @@ public partial class CalControl : MonoBehaviour
 
             if (elements_self[i, new_N] == null)
             {
-                bool bl = produceWay(i, new_N, dis);
-                if (bl != isRight)
+                bool isProduced = produceWay(i, new_N, dis);
+                if (isProduced != isRight)
                 {
                     #region do noting
                     #endregion
@@ -1907,14 +1907,14 @@ public partial class CalControl : MonoBehaviour
         if (isConstProducing_zhadan && isProducings_zhadan[i, j] && prozhadan.isProduceZhadan)
         {
             #region 生成土豆
-            int x = calD.setRandomNumber(level);
+            int rand_ = calD.setRandomNumber(level);
 #if  UNITY_IPHONE
-            if(x == 0)
+            if(rand_ == 0)
             {
-                x += 1;
+                rand_ += 1;
             }
 #endif
-            InstantiateZhaDan(i, j, x, elementPos[i, j] + proPos * (float)dis);
+            InstantiateZhaDan(i, j, rand_, elementPos[i, j] + proPos * (float)dis);
             elements_self[i, j].moveTo(elementPos[i, j], time_move, i, j);
 
             return true;
@@ -1924,15 +1924,15 @@ public partial class CalControl : MonoBehaviour
         if (isConstProducing_selfChange && isProducings_selfChange[i, j] && controlChangeSelf.isProduce)
         {
             #region 生成道具 自变
-            int y = calD.setRandomNumber(level);
+            int rand_ = calD.setRandomNumber(level);
 #if UNITY_IPHONE
-            if (y == 0)
+            if (rand_ == 0)
             {
-                y += 1;
+                rand_ += 1;
             }
 #endif
 
-            InstantiateChangeSelf(i, j, y, elementPos[i, j] + proPos * (float)dis);
+            InstantiateChangeSelf(i, j, rand_, elementPos[i, j] + proPos * (float)dis);
             elements_self[i, j].moveTo(elementPos[i, j], time_move, i, j);
 
             return true;
@@ -1951,30 +1951,30 @@ public partial class CalControl : MonoBehaviour
             else
             if (!isConstProducing_zhadan && prozhadan.isProduceZhadan)
             {
-                int x = calD.setRandomNumber(level);
+                int rand_ = calD.setRandomNumber(level);
 
                 #region 操控屏蔽
 #if UNITY_IPHONE
-                if(x == 0)
+                if(rand_ == 0)
                 {
-                    x += 1;
+                    rand_ += 1;
                 }
 #endif
                 #endregion
 
-                InstantiateZhaDan(i, j, x, elementPos[i, j] + proPos * (float)dis);
+                InstantiateZhaDan(i, j, rand_, elementPos[i, j] + proPos * (float)dis);
             }
             else
             if (!isConstProducing_selfChange && controlChangeSelf.isProduce)
             {
-                int x = calD.setRandomNumber(level);
+                int rand_ = calD.setRandomNumber(level);
 #if UNITY_IPHONE
-                if (x == 0)
+                if (rand_ == 0)
                 {
-                    x += 1;
+                    rand_ += 1;
                 }
 #endif
-                InstantiateChangeSelf(i, j, x, elementPos[i, j] + proPos * (float)dis);
+                InstantiateChangeSelf(i, j, rand_, elementPos[i, j] + proPos * (float)dis);
             }
             else
             {
@@ -2011,7 +2011,7 @@ public partial class CalControl : MonoBehaviour
     {
         int k = i - 1;
         int l = i + 1;
-        int n = 0;
+        int side = 0;
         #region 最下面有留下元素 左右再判断
 
         if (elements_self[i, new_N] != null && elements_self[i, new_N].name == calS.key_earth
@@ -2027,23 +2027,23 @@ public partial class CalControl : MonoBehaviour
         if (k >= 0 && !isObstacles[k, new_N] && elements_self[k, new_N] != null && elements_self[k, new_N - 1] != null
             && !judgeFallSideling_Left(i, new_N - 1))
         {
-            n = 1;
+            side = 1;
         }
 
         if (l < M && !isObstacles[l, new_N] && elements_self[l, new_N] != null && elements_self[l, new_N - 1] != null
             && !judgeFallSideling_Right(i, new_N - 1))
         {
-            if (n == 1)
+            if (side == 1)
             {
-                n = 3;
+                side = 3;
             }
             else
             {
-                n = 2;
+                side = 2;
             }
         }
 
-        switch (n)
+        switch (side)
         {
             case 1:
                 toSliding(i, j, k, new_N);
@@ -2068,7 +2068,7 @@ public partial class CalControl : MonoBehaviour
     {
         int k = i - 1;
         int l = i + 1;
-        int n = 0;
+        int side = 0;
         #region 侧边下滑
 
         for (int p = new_N - j + 1; p > 0; p--)
@@ -2076,21 +2076,21 @@ public partial class CalControl : MonoBehaviour
             if (k >= 0 && j + p < N && elements_self[k, j + p] != null &&
                 !isObstacles[k, j + p] && elements_self[k, j] != null && !judgeFallSideling_Left(i, j + p - 1))
             {
-                n = 1;
+                side = 1;
             }
             if (l < M && j + p < N && elements_self[l, j + p] != null
                 && !isObstacles[l, j + p] && elements_self[l, j] != null && !judgeFallSideling_Right(i, j + p - 1))
             {
-                if (n == 1)
+                if (side == 1)
                 {
-                    n = 3;
+                    side = 3;
                 }
                 else
                 {
-                    n = 2;
+                    side = 2;
                 }
             }
-            switch (n)
+            switch (side)
             {
                 case 1:
                     toSliding(i, j, k, j + p);
@@ -2111,10 +2111,10 @@ public partial class CalControl : MonoBehaviour
         #endregion
     }
 
-    void toSliding(int i, int j, int a, int b)
+    void toSliding(int i, int j, int m, int n)
     {
-        assignmentElement(i, j, a, b, time_move);
-        StartCoroutine(refreshElement_i_j(a, b));
+        assignmentElement(i, j, m, n, time_move);
+        StartCoroutine(refreshElement_i_j(m, n));
     }
 
     /// <summary>
@@ -2122,7 +2122,7 @@ public partial class CalControl : MonoBehaviour
     /// </summary>
     public List<int> judgeIsRepeatRefresh()
     {
-        List<int> len = new List<int>();
+        List<int> columns = new List<int>();
         for (int i = 0; i < M; i++)
         {
             for (int j = start_N; j < N; j++)
@@ -2131,14 +2131,14 @@ public partial class CalControl : MonoBehaviour
                 {
                     if (judgeIsFall(i, j) || judgeIsFallCenter(i, j))
                     {
-                        len = calD.addIndexList(len, i);
+                        columns = calD.addIndexList(columns, i);
                         break;
                     }
 
                 }
             }
         }
-        return len;
+        return columns;
     }
 
     bool judgeIsRefreshing()
