@@ -2637,8 +2637,8 @@ public partial class CalControl : MonoBehaviour
 
     bool canRefresh()
     {
-        int[] arr = new int[7];
-        int count = 0;
+        int[] count_tag = new int[7];
+        int count_spet = 0;
 
         for (int i = 0; i < M; i++)
         {
@@ -2654,8 +2654,8 @@ public partial class CalControl : MonoBehaviour
                 {
                     if (elements_self[i, j].CompareTag(spdi.elements_6_tag[k]))
                     {
-                        arr[k]++;
-                        if (arr[k] >= 3)
+                        count_tag[k]++;
+                        if (count_tag[k] >= 3)
                         {
                             break;
                         }
@@ -2665,17 +2665,17 @@ public partial class CalControl : MonoBehaviour
                 if (cs.effect == Effect.ExplodeElement || cs.effect == Effect.ReMoveElementH || cs.effect == Effect.ReMoveElementV
                     || cs.effect == Effect.RemoveOnekindElement)
                 {
-                    count++;
+                    count_spet++;
                 }
 
-                if (count >= 2)
+                if (count_spet >= 2)
                 {
                     break;
                 }
             }
         }
 
-        if (count >= 2)
+        if (count_spet >= 2)
         {
             if (judgeTwoSpetNotNull())
             {
@@ -2689,7 +2689,7 @@ public partial class CalControl : MonoBehaviour
 
         for (int i = 1; i < 7; i++)
         {
-            if (arr[i] >= 3)
+            if (count_tag[i] >= 3)
             {
                 if (judgeThreeNotNull())
                 {
@@ -2899,8 +2899,8 @@ public partial class CalControl : MonoBehaviour
 
         yield return new WaitForSeconds(1);
 
-        int teN = N;
-        N = teN - n;
+        int old_N = N;
+        N = old_N - n;
         if (start_N - n >= 0)
         {
             start_N = start_N - n;
@@ -2912,11 +2912,11 @@ public partial class CalControl : MonoBehaviour
 
         for (int i = 0; i < M; i++)
         {
-            for (int j = 0; j < teN; j++)
+            for (int j = 0; j < old_N; j++)
             {
                 if (j < N)
                 {
-                    if (j >= (teN - standard_N - n))
+                    if (j >= (old_N - standard_N - n))
                     {
                         if (elements_self[i, j] == null)
                         {
@@ -2928,7 +2928,7 @@ public partial class CalControl : MonoBehaviour
                         }
                     }
                 }
-                else if (j >= (teN - n))
+                else if (j >= (old_N - n))
                 {
                     pool.inIt(elements_self[i, j]);
                     elements_self[i, j] = null;
