@@ -26,7 +26,7 @@ public class UseTools : MonoBehaviour {
 	private string[] keys_tool = {"shuaxin_","chuizi_","jiaohuan_","hengshu_","jewel"};
 	private string[] openLevel = {"9","9","15","13","18"};
 	public bool isInfiniteTools ;
-	private int exchangeElement;
+	private int selectedCount;
 
 	#region hv 
 	private int M,N;
@@ -265,9 +265,9 @@ public class UseTools : MonoBehaviour {
 						toolsType = ToolsType.NULL;
 						break;
 					case ToolsType.EXCHANGE_TWO://交换 相邻
-						if(exchangeElement==0)
+						if(selectedCount==0)
 						{ 
-							exchangeElement++;
+							selectedCount++;
 							exchangeVec2[0] = new ParameterVector2(i,j);
 							selectOne();   
 						}else
@@ -330,7 +330,7 @@ public class UseTools : MonoBehaviour {
 		//点击第二次后改变
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO , false);
 		toolsType = ToolsType.NULL;
-		exchangeElement = 0;
+		selectedCount = 0;
 		gdu.changeIntData(KeyType.TOOLS_JIAOHUAN,-1);
 		Umeng_tools(KeyType.TOOLS_JIAOHUAN,1);
 		refreshToolsUI();
@@ -345,7 +345,7 @@ public class UseTools : MonoBehaviour {
 			if(eff_exchangeState_two[i]!=null)
 				eff_exchangeState_two[i].SetActive(false);
 		}
-		exchangeElement = 0;
+		selectedCount = 0;
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO,false);
 	}
 	//选择 锤子工具，使得 障碍物 消失
