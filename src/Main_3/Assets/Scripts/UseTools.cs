@@ -26,7 +26,7 @@ public class UseTools : MonoBehaviour {
 	private string[] keys_tool = {"shuaxin_","chuizi_","jiaohuan_","hengshu_","jewel"};
 	private string[] openLevel = {"9","9","15","13","18"};
 	public bool isInfiniteTools ;
-	private int exchangeElement;
+	private int selectedCount;
 
 	#region hv 
 	private int M,N;
@@ -265,9 +265,9 @@ public class UseTools : MonoBehaviour {
 						toolsType = ToolsType.NULL;
 						break;
 					case ToolsType.EXCHANGE_TWO://交换 相邻
-						if(exchangeElement==0)
+						if(selectedCount==0)
 						{ 
-							exchangeElement++;
+							selectedCount++;
 							exchangeVec2[0] = new ParameterVector2(i,j);
 							selectOne();   
 						}else
@@ -330,7 +330,7 @@ public class UseTools : MonoBehaviour {
 		//点击第二次后改变
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO , false);
 		toolsType = ToolsType.NULL;
-		exchangeElement = 0;
+		selectedCount = 0;
 		gdu.changeIntData(KeyType.TOOLS_JIAOHUAN,-1);
 		Umeng_tools(KeyType.TOOLS_JIAOHUAN,1);
 		refreshToolsUI();
@@ -345,7 +345,7 @@ public class UseTools : MonoBehaviour {
 			if(eff_exchangeState_two[i]!=null)
 				eff_exchangeState_two[i].SetActive(false);
 		}
-		exchangeElement = 0;
+		selectedCount = 0;
 		calS.gameUICtrl.changeTheStateOfUseTools((int)ToolsType.EXCHANGE_TWO,false);
 	}
 	//选择 锤子工具，使得 障碍物 消失
@@ -543,11 +543,11 @@ public class UseTools : MonoBehaviour {
 			Debug.Log("tools is infinite !");
 			return true;
 		}
-		int kkt = (int)kt;
-		if(tools_CanUsed[kkt]<0)
+		int index = (int)kt;
+		if(tools_CanUsed[index]<0)
 		{
 			return true;
-		}else if(tools_Used[kkt]>=tools_CanUsed[kkt])
+		}else if(tools_Used[index]>=tools_CanUsed[index])
 		{
 			return false;
 		}else
@@ -573,9 +573,9 @@ public class UseTools : MonoBehaviour {
 	/// </summary>
 	public void setToolsExplain(KeyType kt)
 	{
-		int i = 50;
-		if((int)kt != 0)	i = 51;
-		string str = CSVDataInfo.GetInstance.TextInfosLanguage[i];
+		int textIndex = 50;
+		if((int)kt != 0)	textIndex = 51;
+		string str = CSVDataInfo.GetInstance.TextInfosLanguage[textIndex];
 		Debug.Log("orgin Old : "+str);
 		str = str.Replace("a",tools_CanUsed[(int)kt].ToString());
 		str = str.Replace("b",tools_Used[(int)kt].ToString());
@@ -601,13 +601,13 @@ public class UseTools : MonoBehaviour {
 	public string getToolsLimitExplain(KeyType kt)
 	{
 		string str = CSVDataInfo.GetInstance.TextInfosLanguage[103];
-		int ii = (int)kt;
-		if(gdu.hasKey(keys_tool[ii]))
+		int index = (int)kt;
+		if(gdu.hasKey(keys_tool[index]))
 		{
 			str = string.Empty;
 		}else
 		{
-			str = str.Replace("x",openLevel[ii]);
+			str = str.Replace("x",openLevel[index]);
 		}
 		return str;
 	}
