@@ -64,11 +64,11 @@ public class SelfChange : MonoBehaviour {
 				which = which+1;
 				which = which>= tags_index.Count?0:which;
 
-				int temp = tags_index[which];
-				calSelf.index_element = temp;
-				calSelf.myRenderer.material =calControl.pool.resourcesMats[temp];
+				int elementIndex = tags_index[which];
+				calSelf.index_element = elementIndex;
+				calSelf.myRenderer.material =calControl.pool.resourcesMats[elementIndex];
 				
-				calControl.elements_self [i, j].tag =spet.elements_6_tag[temp];
+				calControl.elements_self [i, j].tag =spet.elements_6_tag[elementIndex];
 
 				yield return null;
 
@@ -93,16 +93,16 @@ public class SelfChange : MonoBehaviour {
 			}
 		}
 
-		int[] d_b_c = calScore.task_changeSelf_int;
+		int[] changeSelfTask = calScore.task_changeSelf_int;
 
-		int count = UnityEngine.Random.Range(d_b_c[0],d_b_c[1]+1);
+		int count = UnityEngine.Random.Range(changeSelfTask[0],changeSelfTask[1]+1);
 		
 		for (int i=0;i<count-1;i++) {
-			int temp = calData.setRandomNumber(calControl.level);
-			while(tags_index.Contains(temp)){
-				temp = calData.setRandomNumber(calControl.level);
+			int elementIndex = calData.setRandomNumber(calControl.level);
+			while(tags_index.Contains(elementIndex)){
+				elementIndex = calData.setRandomNumber(calControl.level);
 			}
-			tags_index.Add(temp);
+			tags_index.Add(elementIndex);
 		}
 
 

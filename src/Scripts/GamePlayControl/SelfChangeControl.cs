@@ -12,7 +12,7 @@ public class SelfChangeControl : MonoBehaviour {
 	int produceCount = 0;
 
 	int haveProducedCount = 0;
-	int tempCount = 0;
+	int moveCount = 0;
 
 
 	public List<SelfChange> changeSelf_List = new List<SelfChange>();
@@ -23,20 +23,20 @@ public class SelfChangeControl : MonoBehaviour {
 		isProduce = false;
 		changeSelf_List.Clear ();
 		
-		int[] d_b_c = calScore.task_changeSelf_int;
+		int[] changeSelfTask = calScore.task_changeSelf_int;
 
-		countOfFrame = d_b_c [2];
-		produceCount = d_b_c [3];
+		countOfFrame = changeSelfTask [2];
+		produceCount = changeSelfTask [3];
 	}
 
 	public void cutDownCount(){
 
-		tempCount++;
+		moveCount++;
 
-		if (tempCount >= countOfFrame) {
+		if (moveCount >= countOfFrame) {
 
 			haveProducedCount = 0;
-			tempCount = 0;
+			moveCount = 0;
 			isProduce = true;
 		}
 	}
