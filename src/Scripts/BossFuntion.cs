@@ -165,7 +165,7 @@ public class BossFuntion : MonoBehaviour {
                 }
                 if (isIce)
                 {
-                    bool isFrozen = calS.bossParmsList[index].index != 36 && calS.bossParmsList[index].index != 37;
+                    bool isFrozen = calS.bossParmsList[index].index != spdi.map_Fro_index_1 && calS.bossParmsList[index].index != spdi.map_Fro_index_2;
                     if (isFrozen) { findIceMapIndex(false); }
                     else { findNoneIceMap(); }
                     int length = index_vec2.Count;
@@ -288,7 +288,7 @@ public class BossFuntion : MonoBehaviour {
         obj.flyToTwoFromOne(bossAction.point.position, calS.calControl.elementPos[i, j], t);
         yield return new WaitForSeconds(t);
         //如果是雪花，判断是否过关
-        if (type == 36 || type == 37)
+        if (type == spdi.map_Fro_index_1 || type == spdi.map_Fro_index_2)
         {
             if (calS.task_key_list.Count == 0)
             {
@@ -299,7 +299,7 @@ public class BossFuntion : MonoBehaviour {
         if (!calS.calControl.isActives[i,j]||calS.calControl.isObstacles[i,j]) { yield break; }
         Instantiate(changeEffect, calS.calControl.elementPos[i, j]-new Vector3(0,.25f,2), changeEffect.transform.rotation);
         calS.calControl.calProcedure.changeStateBoss(i, j, type);
-        if (type == 36 || type == 37)
+        if (type == spdi.map_Fro_index_1 || type == spdi.map_Fro_index_2)
         {
             calS.HashAdd(calS.taskHashNew, calS.key_bingkuai, 1);
         }
