@@ -121,12 +121,12 @@ public class BossFuntion : MonoBehaviour {
                 }
                 else
                 {
-                    int[] tls = new int[type_list.Count];
-                    for (int i = 0; i < tls.Length; i++)
+                    int[] types = new int[type_list.Count];
+                    for (int i = 0; i < types.Length; i++)
                     {
-                        tls[i] = type_list[i];
+                        types[i] = type_list[i];
                     }
-                    findMapIndex(1, tls);
+                    findMapIndex(1, types);
                     int length = index_vec2.Count;
                     for (int i = 0; i < calS.bossParmsList[index].count; i++)
                     {
@@ -198,12 +198,12 @@ public class BossFuntion : MonoBehaviour {
                     if (type == spdi.earth_index) { findEarthMapIndex(); }
                     else
                     {
-                        int[] tls = new int[type_list.Count];
-                        for (int i = 0; i < tls.Length; i++)
+                        int[] types = new int[type_list.Count];
+                        for (int i = 0; i < types.Length; i++)
                         {
-                            tls[i] = type_list[i];
+                            types[i] = type_list[i];
                         }
-                        findMapIndex(0, tls);
+                        findMapIndex(0, types);
                     }
 
                     int length = index_vec2.Count;
@@ -284,8 +284,8 @@ public class BossFuntion : MonoBehaviour {
         }
         index_vec2.RemoveAt(index_v);
         if (!calS.calControl.isActives[i,j]||calS.calControl.isObstacles[i,j]) { yield break; }
-        var obj = (FlyToTarget)Instantiate(flyTT);
-        obj.flyToTwoFromOne(bossAction.point.position, calS.calControl.elementPos[i, j], t);
+        var fly = (FlyToTarget)Instantiate(flyTT);
+        fly.flyToTwoFromOne(bossAction.point.position, calS.calControl.elementPos[i, j], t);
         yield return new WaitForSeconds(t);
         //如果是雪花，判断是否过关
         if (type == spdi.map_Fro_index_1 || type == spdi.map_Fro_index_2)
@@ -306,11 +306,11 @@ public class BossFuntion : MonoBehaviour {
         yield return null;
         calS.calControl.judgeRemoveElementAll(i, j);
     }
-    bool judgeIsCanRandom(bool[] isS)
+    bool judgeIsCanRandom(bool[] isSpecial)
     {
-        for (int i = 0; i < isS.Length; i++)
+        for (int i = 0; i < isSpecial.Length; i++)
         {
-            if (!isS[i]) { return true; }
+            if (!isSpecial[i]) { return true; }
         }
         return false;
     }
@@ -346,10 +346,10 @@ public class BossFuntion : MonoBehaviour {
                 //判断是否需要去重判断
                 if (types != null)
                 {
-                    int tmp = cs.index_map;
+                    int mapIndex = cs.index_map;
                     for (int a = 0; a < types.Length; a++)
                     {
-                        if (types[a] == tmp)
+                        if (types[a] == mapIndex)
                         {
                             if (task == 0) { isContain = false; }
                             break;
