@@ -89,23 +89,23 @@ public class PoolManger : MonoBehaviour
         isLoaded = true;
 
         resourcesMats = new Material[matCount];
-        string temp_1 = "Materials_element/element/";
+        string elementFolder = "Materials_element/element/";
 
-        string temp_2 = string.Empty;
+        string path = string.Empty;
 
         for (int i = 0; i < matCount; i++)
         {
-            temp_2 = temp_1 + i;
-            resourcesMats[i] = Resources.Load(temp_2) as Material;
+            path = elementFolder + i;
+            resourcesMats[i] = Resources.Load(path) as Material;
         }
 
-		string temp_3 = "Materials_element/element_select/";
+		string selectFolder = "Materials_element/element_select/";
 		
 		selectMats = new Material[selectCount];
 		
 		for (int i = 0; i < selectCount; i++) {
-			temp_2 = temp_3 + i;
-            selectMats[i] =  Resources.Load(temp_2) as Material;
+			path = selectFolder + i;
+            selectMats[i] =  Resources.Load(path) as Material;
 			
 		}
 
@@ -219,11 +219,11 @@ public class PoolManger : MonoBehaviour
 
     public void inIt_bg_enter_out() {
 
-        float temp_0 = calS.calControl.elementPos[0, calS.calControl.N - 1].y + 0.5f;
+        float topY = calS.calControl.elementPos[0, calS.calControl.N - 1].y + 0.5f;
 
         for (int i = 0; i < count_bg; i++)
         {
-            if (bg_small_list[i].transform.position.y > temp_0)
+            if (bg_small_list[i].transform.position.y > topY)
             {
                 bg_small_list[i].SetActive(false);
             }
@@ -232,7 +232,7 @@ public class PoolManger : MonoBehaviour
 
         for (int i = 0; i < count_udlr; i++)
         {
-            if (wall_list[i].transform.position.y > temp_0)
+            if (wall_list[i].transform.position.y > topY)
             {
                 wall_list[i].SetActive(false);
             }
@@ -241,7 +241,7 @@ public class PoolManger : MonoBehaviour
 
         for (int i = 0; i < count_enter_logo; i++)
         {
-            if (enter_list[i].transform.position.y > temp_0)
+            if (enter_list[i].transform.position.y > topY)
             {
                 enter_list[i].SetActive(false);
             }
@@ -249,7 +249,7 @@ public class PoolManger : MonoBehaviour
 
         for (int i = 0; i < count_out_logo; i++)
         {
-            if (out_list[i].transform.position.y > temp_0)
+            if (out_list[i].transform.position.y > topY)
             {
                 out_list[i].SetActive(false);
             }
@@ -434,16 +434,16 @@ public class PoolManger : MonoBehaviour
 
         if (index == spdi.rand_H_index || index == spdi.rand_V_index || index == spdi.rand_Exp_index)
         {
-            int temp = calS.calControl.setRandElement(calD.i, calD.j);
+            int color = calS.calControl.setRandElement(calD.i, calD.j);
 
 
-            index = calD.setRandomHVExp(index, temp);
+            index = calD.setRandomHVExp(index, color);
         }
         else if (index == spdi.passWordDoor_index)
         {
-            int temp = calS.calControl.setRandElement(calD.i, calD.j);
+            int color = calS.calControl.setRandElement(calD.i, calD.j);
 
-            index = calD.setRandomPassWordDoor(temp);
+            index = calD.setRandomPassWordDoor(color);
         }
 
         index_map = index;
@@ -936,14 +936,12 @@ public class PoolManger : MonoBehaviour
 
         boy_girl_Low[count_boy_girl].name = name_;
 
-        string[] temp = name_.Split(new char[] { ',' });
+        string[] cell = name_.Split(new char[] { ',' });
 
-        int temp_1 = int.Parse(temp[0]);
-        int temp_2 = int.Parse(temp[1]);
+        int i = int.Parse(cell[0]);
+        int j = int.Parse(cell[1]);
 
-        Vector2 temp_3 = new Vector2(temp_1, temp_2);
-
-        boy_low_indexs.Add(temp_3);
+        boy_low_indexs.Add(new Vector2(i, j));
 
         count_boy_girl++;
 		
