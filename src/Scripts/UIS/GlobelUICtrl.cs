@@ -120,7 +120,7 @@ public class GlobelUICtrl : MonoBehaviour
 		ctrlTheButton(false);
 		mGoDa.GloUICtrl=this.gameObject;
 		mGoDa.UICtrl=this;	
-		cavDataInfo.inIt();
+		chinese.inIt();
 		mGoDa.clearMyDictionary();
 		setTheSmallLevelState(false);
 
@@ -419,7 +419,6 @@ public class GlobelUICtrl : MonoBehaviour
 	
 	CalScore mCaSC= CalScore.GetInstance;
 	GlobeData_UI mGoDa=GlobeData_UI.GetInstance;
-	CSVDataInfo cavDataInfo=CSVDataInfo.GetInstance;
 	public int myMaxOwnLevelNum=15;
 	public int myCircleRaduis=9;
 	public void showTheUIData()
