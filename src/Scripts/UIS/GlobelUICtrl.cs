@@ -949,7 +949,7 @@ public class GlobelUICtrl : MonoBehaviour
 	}
 	
 	string mykey;
-	string name;
+	string levelButtonName;
 	/// <summary>
 	/// 防止一开始显示的大关卡是第一个
 	/// 就是过关时候
@@ -966,8 +966,8 @@ public class GlobelUICtrl : MonoBehaviour
 			{
 				EventDelegate.Execute(mGoDa.myMapButton[curLevel].GetComponent<UIButton>().onClick);
 				yield return new WaitForSeconds(0.3f);
-				name=mCaSC.MaxLevel.ToString();
-				EventDelegate.Execute(levelButtonPar.FindChild(name).GetComponent<UIButton>().onClick);
+				levelButtonName=mCaSC.MaxLevel.ToString();
+				EventDelegate.Execute(levelButtonPar.FindChild(levelButtonName).GetComponent<UIButton>().onClick);
 				mGoDa.setString(mykey,mCaSC.MaxLevel.ToString());
 			}
 		}
@@ -1911,14 +1911,14 @@ public class GlobelUICtrl : MonoBehaviour
 
 	bool isStarsRewardState=false;
 	bool canNow;
-	GameObject mT;
+	GameObject starsRewardTip;
 	public UILabel labelSuccse;
 	public GameObject getObjs;
 	void canShowTheTipsOfStarsReward()
 	{
-		if(mT==null)
+		if(starsRewardTip==null)
 		{
-			mT=numsCanGetStarsReard.transform.GetChild(0).gameObject;
+			starsRewardTip=numsCanGetStarsReard.transform.GetChild(0).gameObject;
 		}
 
 
@@ -1927,18 +1927,18 @@ public class GlobelUICtrl : MonoBehaviour
 		{
 			if(mGoDa.StarsReward[mGoDa.StarsRewardTimeClick].starsNumbers<=mGoDa.getAllTheStars())
 			{
-				mT.SetActive(true);
+				starsRewardTip.SetActive(true);
 			}
 			else
 			{
-				mT.SetActive(false);
+				starsRewardTip.SetActive(false);
 			}
 
 			
 		}
 		else
 		{
-			mT.SetActive(false);
+			starsRewardTip.SetActive(false);
 		}
 	}
 	#region 星星奖励
