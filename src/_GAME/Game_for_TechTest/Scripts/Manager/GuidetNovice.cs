@@ -224,9 +224,9 @@ public class GuidetNovice : MonoBehaviour {
 		}
 	}
 	
-	public void init(bool b) {
-		this.enabled = b;
-		GuidetNovice.isLeading = b;
+	public void init(bool isLead) {
+		this.enabled = isLead;
+		GuidetNovice.isLeading = isLead;
 		isLeadingText = false;
 	}
 	
@@ -585,10 +585,10 @@ public class GuidetNovice : MonoBehaviour {
 		if (leadCount >= plp_list[index_level].Count) return false;
 		
 		if (plp_list[index_level][leadCount].light_list.Count == 0) return false;
-		Vector2[] ok = plp_list[index_level][leadCount].light_list[0];
-		int count = ok.Length;
+		Vector2[] lights = plp_list[index_level][leadCount].light_list[0];
+		int count = lights.Length;
 		for (int x = 0; x < count; ++x) {
-			if (ok[x] == istj) {
+			if (lights[x] == istj) {
 				return true;
 			}
 		}
