@@ -696,32 +696,32 @@ public class SetTheShopDataInItems : MonoBehaviour {
                 }
         }
 
-        void changeTheNumOfReward(string gName_0,int add){
-                if(gName_0 == string.Empty)
+        void changeTheNumOfReward(string rewardName,int add){
+                if(rewardName == string.Empty)
                         return;
 
-                if(gName_0 == "shuaxin" || gName_0 == "daoju_1"){
+                if(rewardName == "shuaxin" || rewardName == "daoju_1"){
                 mGoDa.changeIntData(KeyType.TOOLS_SHUAXIN, add);
 					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_SHUAXIN),add);
                 }
 
-                if(gName_0 == "chuizi" || gName_0 == "daoju_2"){
+                if(rewardName == "chuizi" || rewardName == "daoju_2"){
                 mGoDa.changeIntData(KeyType.TOOLS_CHUIZI, add);	
 					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_CHUIZI), add);
                 }
 
-                if(gName_0 == "enegry" ){
+                if(rewardName == "enegry" ){
                     mGoDa.changeIntData(KeyType.ENERGY, add);	
                     DontDestroyObj.ddo.toCheckInternetTime();
                     UmengStatistics.getTools(UmengStatistics.tools_TiLi_5, add / 5);
                 }
 
-                if(gName_0 == "hengshu" || gName_0 == "daoju_3"){
+                if(rewardName == "hengshu" || rewardName == "daoju_3"){
                 mGoDa.changeIntData(KeyType.TOOLS_HENGSHU, add);	
 					UmengStatistics.getTools(mGoDa.setTheKeyOfTools(KeyType.TOOLS_HENGSHU), add);
                 } 
 
-                if(gName_0 == "tou_miaobi_zu2" ){
+                if(rewardName == "tou_miaobi_zu2" ){
 					UmengStatistics.sendCoin("七日任务奖励喵币："+add,add,mGoDa.pullIntData(KeyType.MONEY));
                     mGoDa.changeIntData(KeyType.MONEY, add);	
                 }
