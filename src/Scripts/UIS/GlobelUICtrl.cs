@@ -338,7 +338,7 @@ public class GlobelUICtrl : MonoBehaviour
 		lastCameraPos=mCamera.transform.localPosition;
 		lastCameraSize= mCamera.orthographicSize;
 
-		Vector3 mpos=buttonsObjs[4].localPosition;
+		Vector3 mWeekTaskButtonPos=buttonsObjs[4].localPosition;
 		buttonsObjs[4].gameObject.SetActive(true);
 		buttonsObjs[4].position=GuidetNoviceMap.gNM.guidetG.transform.position;
 
@@ -349,7 +349,7 @@ public class GlobelUICtrl : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
 
-		iTween.MoveTo(buttonsObjs[4].gameObject,iTween.Hash("position",mpos,"time",0.5f,"islocal",true));
+		iTween.MoveTo(buttonsObjs[4].gameObject,iTween.Hash("position",mWeekTaskButtonPos,"time",0.5f,"islocal",true));
 		iTween.MoveTo(buttonsObjs[3].gameObject,iTween.Hash("position",mStarButtonPos,"time",0.7f,"islocal",true));
 
 	}
