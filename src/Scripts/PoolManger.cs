@@ -685,7 +685,7 @@ public class PoolManger : MonoBehaviour
 
         }
 
-        if (index != 0)
+        if (index != spdi.empty_index)
         {
             clone.gameObject.SetActive(true);
         }
