@@ -120,7 +120,7 @@ public class GlobelUICtrl : MonoBehaviour
 		ctrlTheButton(false);
 		mGoDa.GloUICtrl=this.gameObject;
 		mGoDa.UICtrl=this;	
-		cavDataInfo.inIt();
+		chinese.inIt();
 		mGoDa.clearMyDictionary();
 		setTheSmallLevelState(false);
 
@@ -338,7 +338,7 @@ public class GlobelUICtrl : MonoBehaviour
 		lastCameraPos=mCamera.transform.localPosition;
 		lastCameraSize= mCamera.orthographicSize;
 
-		Vector3 mpos=buttonsObjs[4].localPosition;
+		Vector3 mWeekTaskButtonPos=buttonsObjs[4].localPosition;
 		buttonsObjs[4].gameObject.SetActive(true);
 		buttonsObjs[4].position=GuidetNoviceMap.gNM.guidetG.transform.position;
 
@@ -349,7 +349,7 @@ public class GlobelUICtrl : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
 
-		iTween.MoveTo(buttonsObjs[4].gameObject,iTween.Hash("position",mpos,"time",0.5f,"islocal",true));
+		iTween.MoveTo(buttonsObjs[4].gameObject,iTween.Hash("position",mWeekTaskButtonPos,"time",0.5f,"islocal",true));
 		iTween.MoveTo(buttonsObjs[3].gameObject,iTween.Hash("position",mStarButtonPos,"time",0.7f,"islocal",true));
 
 	}
@@ -419,7 +419,6 @@ public class GlobelUICtrl : MonoBehaviour
 	
 	CalScore mCaSC= CalScore.GetInstance;
 	GlobeData_UI mGoDa=GlobeData_UI.GetInstance;
-	CSVDataInfo cavDataInfo=CSVDataInfo.GetInstance;
 	public int myMaxOwnLevelNum=15;
 	public int myCircleRaduis=9;
 	public void showTheUIData()
@@ -950,7 +949,7 @@ public class GlobelUICtrl : MonoBehaviour
 	}
 	
 	string mykey;
-	string name;
+	string levelButtonName;
 	/// <summary>
 	/// 防止一开始显示的大关卡是第一个
 	/// 就是过关时候
@@ -967,8 +966,8 @@ public class GlobelUICtrl : MonoBehaviour
 			{
 				EventDelegate.Execute(mGoDa.myMapButton[curLevel].GetComponent<UIButton>().onClick);
 				yield return new WaitForSeconds(0.3f);
-				name=mCaSC.MaxLevel.ToString();
-				EventDelegate.Execute(levelButtonPar.FindChild(name).GetComponent<UIButton>().onClick);
+				levelButtonName=mCaSC.MaxLevel.ToString();
+				EventDelegate.Execute(levelButtonPar.FindChild(levelButtonName).GetComponent<UIButton>().onClick);
 				mGoDa.setString(mykey,mCaSC.MaxLevel.ToString());
 			}
 		}
@@ -1912,14 +1911,14 @@ public class GlobelUICtrl : MonoBehaviour
 
 	bool isStarsRewardState=false;
 	bool canNow;
-	GameObject mT;
+	GameObject starsRewardTip;
 	public UILabel labelSuccse;
 	public GameObject getObjs;
 	void canShowTheTipsOfStarsReward()
 	{
-		if(mT==null)
+		if(starsRewardTip==null)
 		{
-			mT=numsCanGetStarsReard.transform.GetChild(0).gameObject;
+			starsRewardTip=numsCanGetStarsReard.transform.GetChild(0).gameObject;
 		}
 
 
@@ -1928,18 +1927,18 @@ public class GlobelUICtrl : MonoBehaviour
 		{
 			if(mGoDa.StarsReward[mGoDa.StarsRewardTimeClick].starsNumbers<=mGoDa.getAllTheStars())
 			{
-				mT.SetActive(true);
+				starsRewardTip.SetActive(true);
 			}
 			else
 			{
-				mT.SetActive(false);
+				starsRewardTip.SetActive(false);
 			}
 
 			
 		}
 		else
 		{
-			mT.SetActive(false);
+			starsRewardTip.SetActive(false);
 		}
 	}
 	#region 星星奖励
