@@ -351,86 +351,86 @@ public static class Scenes
 		set(pool, "bgG", prefab(pool.gameObject, obj("bgG", null, "MeshRenderer")));
 		set(pool, "bgLG", prefab(pool.gameObject, obj("bgLG", null, "MeshRenderer")));
 
-		Component ui_ = add(obj("GameUICtrl", ui), "GameUICtrl");
-		add(ui_.gameObject, "ShareCtrl");
-		set(ui_, "mCamera", cam.gameObject);
-		set(ui_, "mUiCamera", uiCamera);
-		set(ui_, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
+		Component gameUI = add(obj("GameUICtrl", ui), "GameUICtrl");
+		add(gameUI.gameObject, "ShareCtrl");
+		set(gameUI, "mCamera", cam.gameObject);
+		set(gameUI, "mUiCamera", uiCamera);
+		set(gameUI, "centerParentPanel", obj("centerParentPanel", ui, "UIPanel").transform);
 		// the marks of a chosen tool, indexed by ToolsType (up to EXCHANGE_TWO = 6)
-		set(ui_, "myToolsTexture", new GameObject[7]);
-		GameObject cash = grid(ui_, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
-		GameObject shop = grid(ui_, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
-		GameObject box = grid(ui_, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
+		set(gameUI, "myToolsTexture", new GameObject[7]);
+		GameObject cash = grid(gameUI, "itemsListCashGrid", "SetTheShopDataInItems", "UITable");
+		GameObject shop = grid(gameUI, "itemsListShopGrid", "SetTheShopDataInItems", "UITable");
+		GameObject box = grid(gameUI, "itemsListBoxGrid", "SetTheShopDataInItems", "UITable");
 		Component guide = add(obj("GuidetNovice", ui), "GuidetNovice");
 		Component free = add(obj("GuidetNoviceFreeContinue", ui), "GuidetNoviceFreeContinue");
-		toggle(ui_, "myMusic", "changTheMusic");
-		toggle(ui_, "mySound", "changTheSound");
+		toggle(gameUI, "myMusic", "changTheMusic");
+		toggle(gameUI, "mySound", "changTheSound");
 		fillAll();
 
 		items(shop, box, cash);
 		// GameUICtrl copies these windows from prefabs and reaches into them by child index
-		child(field(ui_, "cashObjs"), "0/0/0/0/0");
-		child(field(ui_, "cashObjs"), "0/0/0/1");
-		child(field(ui_, "cashObjs"), "0/0/0/2");
-		child(field(ui_, "winOrLose"), "0/0/0/0/0");
-		child(field(ui_, "goStartGameTab"), "0/0/0/0");
-		add(field(ui_, "winOrLose"), "UIPanel");
-		add(field(ui_, "goStartGameTab"), "UIPanel");
-		child(field(ui_, "curLevel"), "0");
-		add(child(field(ui_, "thisTimeScore"), "Sprite"), "UISprite");
+		child(field(gameUI, "cashObjs"), "0/0/0/0/0");
+		child(field(gameUI, "cashObjs"), "0/0/0/1");
+		child(field(gameUI, "cashObjs"), "0/0/0/2");
+		child(field(gameUI, "winOrLose"), "0/0/0/0/0");
+		child(field(gameUI, "goStartGameTab"), "0/0/0/0");
+		add(field(gameUI, "winOrLose"), "UIPanel");
+		add(field(gameUI, "goStartGameTab"), "UIPanel");
+		child(field(gameUI, "curLevel"), "0");
+		add(child(field(gameUI, "thisTimeScore"), "Sprite"), "UISprite");
 		foreach (string f in new string[] { "starsObjs", "starsBackObjs", "stars_GoNextGame", "star_Effects", "stars_SmallEffect", "winEffect" }) {
 			for (int i = 0; i < 3; i++) {
-				add(child(field(ui_, f), i.ToString()), "UISprite");
+				add(child(field(gameUI, f), i.ToString()), "UISprite");
 			}
 		}
-		send(obj("shareWithFriends", field(ui_, "winButton")), "shareWithFriends");
-		prefabs(ui_, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
+		send(obj("shareWithFriends", field(gameUI, "winButton")), "shareWithFriends");
+		prefabs(gameUI, "cashObjs", "itemsListCashGrid", "black_Cash", "cashListItems", "winOrLose", "win", "winEffect", "winButton", "lose", "loseButton",
 			"starsObjs", "starsBackObjs", "black_WinOrLose", "star_Effects", "stars_SmallEffect", "curLevel", "lastScore_Text", "thisTimeScore",
 			"goStartGameTab", "myLevel", "black_GoToNextGame", "stars_GoNextGame", "myLastScore");
-		child(field(ui_, "task_GoNextGameObjs"), "BossLevelObjs");
-		field(ui_, "task_GoNextGameObjs").SetActive(false);
-		into(shop, field(ui_, "shopObjs"));
-		into(box, field(ui_, "boxObjs"));
+		child(field(gameUI, "task_GoNextGameObjs"), "BossLevelObjs");
+		field(gameUI, "task_GoNextGameObjs").SetActive(false);
+		into(shop, field(gameUI, "shopObjs"));
+		into(box, field(gameUI, "boxObjs"));
 		foreach (string f in new string[] { "enegryObjs", "notEnoughMoneyObjs", "purchseToolsObjs", "stopTabObjs", "shopAllObjs", "getObjs", "purchseBefor" }) {
-			popup(field(ui_, f));
+			popup(field(gameUI, f));
 		}
-		inside(ui_, "stopTabObjs", "black_StopTab nameOfMusic_0 nameOfMusic_1 nameOfSound_0 nameOfSound_1 musicSprite soundSprite myMusic mySound speedToggle");
-		inside(ui_, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
+		inside(gameUI, "stopTabObjs", "black_StopTab nameOfMusic_0 nameOfMusic_1 nameOfSound_0 nameOfSound_1 musicSprite soundSprite myMusic mySound speedToggle");
+		inside(gameUI, "purchseToolsObjs", "black_ToolsPurchse numsNeedToBuy goodsOfToolsDescription priceOfToos goodsOfTooolsPurchse sureButtonOnToolsPurch");
 		// the tool window's quantity is held up or down; its confirm pays with coins (0) or through the carrier (1)
 		foreach (string f in new string[] { "add", "cut" }) {
-			set(add(obj(f, field(ui_, "purchseToolsObjs"), "BoxCollider", "UIButton"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
+			set(add(obj(f, field(gameUI, "purchseToolsObjs"), "BoxCollider", "UIButton"), "OnPressDoSomeThingAlways"), "isAdd", f == "add");
 		}
-		GameObject[] sure = (GameObject[])get(ui_, "sureButtonOnToolsPurch");
+		GameObject[] sure = (GameObject[])get(gameUI, "sureButtonOnToolsPurch");
 		send(sure[0], "sureToPayForTheTools");
 		send(sure[1], "payForMyToolsNow");
-		GameObject[] again = (GameObject[])get(ui_, "sureButtonOnLosePurch");
+		GameObject[] again = (GameObject[])get(gameUI, "sureButtonOnLosePurch");
 		send(again[0], "continueMyGame");
 		send(again[1], "PayForLoseGetContinue");
-		inside(ui_, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
-		inside(ui_, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
-		inside(ui_, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
-		inside(ui_, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
-		inside(ui_, "notEnoughMoneyObjs", "black_TipsNotEnoughMoney");
-		foreach (UnityEngine.Object o in (Array)get(ui_, "starsLight")) {
+		inside(gameUI, "enegryObjs", "black_Enegry enegryNums_0 enegryNums_1 enegryPrice_0 enegryPrice_1 enegryLabel_Description nameEnegryForEver nameEnegryLimit");
+		inside(gameUI, "purchseBefor", "black_LosePurchse addStepObjs addTimeObjs addStepOfBoomObjs addStepOrTimeDes timeOrStepMoneyLabel timeLastNumbersLabel nameOfAddStep nameOfAddTime sureButtonOnLosePurch");
+		inside(gameUI, "taskTipsObj", "nameOfTaskTips taskTip taskTipsAll tipsStartBackObjs");
+		inside(gameUI, "getObjs", "myGetRewards labelSuccse enegryFive enegryEnough");
+		inside(gameUI, "notEnoughMoneyObjs", "black_TipsNotEnoughMoney");
+		foreach (UnityEngine.Object o in (Array)get(gameUI, "starsLight")) {
 			child(((Component)o).gameObject, "light");
 		}
-		foreach (UnityEngine.Object o in (Array)get(ui_, "taskTips")) {
+		foreach (UnityEngine.Object o in (Array)get(gameUI, "taskTips")) {
 			child(((Component)o).gameObject, "0");
 		}
-		add(child(field(ui_, "timeLastNumbersLabel"), "0"), "UISprite");
-		Collider[] tools = (Collider[])get(ui_, "toolsCollider");
+		add(child(field(gameUI, "timeLastNumbersLabel"), "0"), "UISprite");
+		Collider[] tools = (Collider[])get(gameUI, "toolsCollider");
 		int[] tool = { 1, 3, 4, 2, 5 };
 		for (int i = 0; i < tools.Length; i++) {
 			send(tools[i].gameObject, "useMyTools_" + tool[i]);
 			tools[i].gameObject.AddComponent<UnityEngine.Animation>(); // the tool hint bobs it (eff_qipao)
 		}
-		into(field(ui_, "shopObjs"), field(ui_, "shopAllObjs"));
-		into(field(ui_, "boxObjs"), field(ui_, "shopAllObjs"));
+		into(field(gameUI, "shopObjs"), field(gameUI, "shopAllObjs"));
+		into(field(gameUI, "boxObjs"), field(gameUI, "shopAllObjs"));
 		// the shop's tabs, in its window, light their own sprite when chosen
 		foreach (string f in new string[] { "shopToggle", "boxToggle" }) {
-			set(get(ui_, f), "activeSprite", add(child(field(ui_, f), "activeSprite"), "UISprite"));
+			set(get(gameUI, f), "activeSprite", add(child(field(gameUI, f), "activeSprite"), "UISprite"));
 		}
-		inside(ui_, "shopAllObjs", "shopToggle boxToggle");
+		inside(gameUI, "shopAllObjs", "shopToggle boxToggle");
 		add(field(guide, "bg"), "UITexture");
 		button(field(guide, "skipButton"), guide, "skipLead");
 		foreach (string f in new string[] { "skipButton", "label_guidet", "bg", "bg_2" }) {
@@ -450,7 +450,7 @@ public static class Scenes
 			field(guide, f).SetActive(false);
 		}
 		hand.gameObject.SetActive(false);
-		add(field(ui_, "taskTipsObj"), "BoxCollider");
+		add(field(gameUI, "taskTipsObj"), "BoxCollider");
 		add(field(cal, "tex_rewardTime"), "UITexture");
 		field(cal, "tex_rewardTime").SetActive(false);
 		field(cal, "tex_refresh").SetActive(false);
@@ -461,7 +461,7 @@ public static class Scenes
 		((AudioSource)get(sound, "audioSourceBG")).loop = true;
 		((AudioSource)get(sound, "audioSourceBGLimit")).clip = new AudioClip { name = "bg_Limit" };
 		// the time (0) and moves (1) labels pulse when few are left
-		set(get(comp(game.transform.Find("CalLimitCondition").gameObject, "CalLimitCondition"), "animS"), "uilabels", new UILabel[] { (UILabel)get(ui_, "myTime"), (UILabel)get(ui_, "myStep") });
+		set(get(comp(game.transform.Find("CalLimitCondition").gameObject, "CalLimitCondition"), "animS"), "uilabels", new UILabel[] { (UILabel)get(gameUI, "myTime"), (UILabel)get(gameUI, "myStep") });
 		Component use = comp(game.transform.Find("UseTools").gameObject, "UseTools");
 		prefabs(use, "eff_exchangeState", "chuiZi_Script");
 		// the tools' use counts show only when told (TweenAlpha from 0)
@@ -480,17 +480,17 @@ public static class Scenes
 		Component jewel = comp(game.transform.Find("JewelFuntion").gameObject, "JewelFuntion");
 		prefabs(jewel, "angel_pre", "spr_pre");
 		// the level's own buttons, and those of each window
-		buttons(ui_, child(ui_.gameObject, "buttons"), "stopTheGame stopTheGameOnNewMethod setDataOfTheShopList setDataOfTheCashList showToolsInformations_1 showToolsInformations_2 showToolsInformations_3 showToolsInformations_4 showToolsInformations_5");
-		windows(ui_, "stopTabObjs endStopTheGame againThisLevel endGame", "purchseBefor loseTheGame", "purchseToolsObjs closeTheToolsPurchse",
+		buttons(gameUI, child(gameUI.gameObject, "buttons"), "stopTheGame stopTheGameOnNewMethod setDataOfTheShopList setDataOfTheCashList showToolsInformations_1 showToolsInformations_2 showToolsInformations_3 showToolsInformations_4 showToolsInformations_5");
+		windows(gameUI, "stopTabObjs endStopTheGame againThisLevel endGame", "purchseBefor loseTheGame", "purchseToolsObjs closeTheToolsPurchse",
 			"shopAllObjs setDataOfTheShopList_InShopLayer setDataOfTheBoxList closeTheShopAllObjs", "cashObjs closeTheCashObjs", "enegryObjs purchseEnegry_1 purchseEnegry_2 closeTheEnegryObjs",
 			"notEnoughMoneyObjs closeTheNotEnoughMoneyObjs showTheCashObjsForGetMoney", "getObjs closeTheGetObjs", "goStartGameTab startGame backTheStarAlpha",
 			"taskTipsObj backTheTaskTipsNow", "winButton goNextLevel againThisLevel endGame", "loseButton againThisLevel endGame");
 		// the pause window's speeds are radio buttons; closing it puts the chosen speed back
-		foreach (Component t in (Array)get(ui_, "speedToggle")) {
+		foreach (Component t in (Array)get(gameUI, "speedToggle")) {
 			set(t, "group", 1);
 			send(t.gameObject, "changeTheGameSpeed_" + t.name.Substring(t.name.Length - 1));
 		}
-		button(field(ui_, "stopTabObjs").transform.Find("endStopTheGame").gameObject, ui_, "changeTheGameSpeedStates");
+		button(field(gameUI, "stopTabObjs").transform.Find("endStopTheGame").gameObject, gameUI, "changeTheGameSpeedStates");
 		fillAll();
 	}
 
