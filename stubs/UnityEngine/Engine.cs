@@ -382,9 +382,9 @@ namespace UnityEngine
                 if (p.Key is Component) CopyFields(p.Key, p.Value, map, p.Key.GetType().Assembly == typeof(Engine).Assembly);
             clone.m_name = srcGo.m_name + "(Clone)";
             Transform ct = clone.transform;
-            ct.lp = position.HasValue ? position.Value : srcGo.transform.position;
-            ct.lr = rotation.HasValue ? rotation.Value : srcGo.transform.rotation;
-            ct.ls = srcGo.transform.localScale;
+            ct.m_localPosition = position.HasValue ? position.Value : srcGo.transform.position;
+            ct.m_localRotation = rotation.HasValue ? rotation.Value : srcGo.transform.rotation;
+            ct.m_localScale = srcGo.transform.localScale;
             clone.dontDestroy = false;
             if (!building && clone.activeInHierarchy) AwakeTree(clone);
             return original is GameObject ? (Object)clone : (Object)map[original];

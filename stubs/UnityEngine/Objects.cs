@@ -226,44 +226,44 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal Vector3 lp, ls = Vector3.one;
-        internal Quaternion lr = Quaternion.identity;
+        internal Vector3 m_localPosition, m_localScale = Vector3.one;
+        internal Quaternion m_localRotation = Quaternion.identity;
         internal Transform m_parent;
         internal List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
-        public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+        public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
+        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
+        public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
+        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
         public Vector3 position
         {
-            get { return m_parent == null ? lp : m_parent.TransformPoint(lp); }
-            set { lp = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+            get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
+            set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
         public Quaternion rotation
         {
-            get { return m_parent == null ? lr : m_parent.rotation * lr; }
-            set { lr = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+            get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
+            set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return m_parent == null ? ls : Vector3.Scale(m_parent.lossyScale, ls); } }
+        public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 q = lp + lr * Vector3.Scale(ls, p);
+            Vector3 q = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, p);
             return m_parent == null ? q : m_parent.TransformPoint(q);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 q = m_parent == null ? p : m_parent.InverseTransformPoint(p);
-            q = Quaternion.Inverse(lr) * (q - lp);
-            return new Vector3(Div(q.x, ls.x), Div(q.y, ls.y), Div(q.z, ls.z));
+            q = Quaternion.Inverse(m_localRotation) * (q - m_localPosition);
+            return new Vector3(Div(q.x, m_localScale.x), Div(q.y, m_localScale.y), Div(q.z, m_localScale.z));
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         // Turns about the axis in its own space.
-        public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
+        public void Rotate(Vector3 axis, float angle) { m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
 
         // A new parent keeps the world position, rotation and scale.
         public Transform parent
@@ -282,7 +282,7 @@ namespace UnityEngine
                 rotation = wr;
                 position = wp;
                 Vector3 ps = m_parent == null ? Vector3.one : m_parent.lossyScale;
-                ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+                m_localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
                 bool now = m_gameObject.activeInHierarchy;
                 if (was != now) Engine.ActivationChanged(m_gameObject, now);
             }
