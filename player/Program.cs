@@ -514,8 +514,8 @@ public static class Program
 	{
 		string tag = t.tag;
 		Effect e = t.effect;
-		if (t.index_map == 60 || t.index_map == 61) {
-			return t.index_map == 60 ? "@" : "$";
+		if (t.index_map == SpecialDataInfo.GetInstance.find_index_start || t.index_map == SpecialDataInfo.GetInstance.find_index_end) {
+			return t.index_map == SpecialDataInfo.GetInstance.find_index_start ? "@" : "$";
 		}
 		if (t.name == CalScore.GetInstance.key_earth || e == Effect.Viruses || e == Effect.PassWordDoorBody) {
 			return e == Effect.Viruses ? "V" : e == Effect.PassWordDoorBody ? "D" : "E";
