@@ -34,7 +34,7 @@ public static class Build
 	};
 
 	// references the scene left empty (the code tests them for null)
-	static HashSet<string> none = new HashSet<string> { "CalSelf.eff_boomG", "CalSelf.eff_changeG" };
+	static HashSet<string> leftEmpty = new HashSet<string> { "CalSelf.eff_boomG", "CalSelf.eff_changeG" };
 
 	public static void begin()
 	{
@@ -223,7 +223,7 @@ public static class Build
 				}
 				Type ft = f.FieldType;
 				object v = f.GetValue(c);
-				if (none.Contains(k.Name + "." + f.Name)) {
+				if (leftEmpty.Contains(k.Name + "." + f.Name)) {
 					continue;
 				}
 				if (ft == typeof(string)) {
