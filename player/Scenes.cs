@@ -419,9 +419,9 @@ public static class Scenes
 		}
 		add(child(field(gameUI, "timeLastNumbersLabel"), "0"), "UISprite");
 		Collider[] tools = (Collider[])get(gameUI, "toolsCollider");
-		int[] tool = { 1, 3, 4, 2, 5 };
+		int[] toolNumbers = { 1, 3, 4, 2, 5 };
 		for (int i = 0; i < tools.Length; i++) {
-			send(tools[i].gameObject, "useMyTools_" + tool[i]);
+			send(tools[i].gameObject, "useMyTools_" + toolNumbers[i]);
 			tools[i].gameObject.AddComponent<UnityEngine.Animation>(); // the tool hint bobs it (eff_qipao)
 		}
 		into(field(gameUI, "shopObjs"), field(gameUI, "shopAllObjs"));
