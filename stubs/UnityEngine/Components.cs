@@ -228,10 +228,10 @@ namespace UnityEngine
                 if (len > 0f) t = s.Mode == WrapMode.Loop ? Mathf.Repeat(t, len) : s.Mode == WrapMode.PingPong ? Mathf.PingPong(t, len) : Mathf.Min(t, len);
                 foreach (KeyValuePair<string, AnimationCurve> c in s.clip.curves)
                 {
-                    string[] pp = c.Key.Split('|');
-                    Transform tr = pp[0].Length == 0 ? transform : transform.Find(pp[0]);
+                    string[] pathAndProperty = c.Key.Split('|');
+                    Transform tr = pathAndProperty[0].Length == 0 ? transform : transform.Find(pathAndProperty[0]);
                     if (tr == null) continue;
-                    string[] prop = pp[1].Split('.');
+                    string[] prop = pathAndProperty[1].Split('.');
                     int axis = prop.Length > 1 ? "xyz".IndexOf(prop[1][0]) : -1;
                     if (axis < 0) continue;
                     float v = c.Value.Evaluate(t);
