@@ -480,7 +480,7 @@ public class GameUICtrl : MonoBehaviour {
 
 	public IEnumerator setDataOfCashInGameSence(){
 		cashObjs = Instantiate (cashObjs) as GameObject;
-		cashObjs.transform.parent = base.transform.root.GetChild (0);
+		cashObjs.transform.parent = transform.root.GetChild (0);
 		cashObjs.transform.localPosition = Vector3.zero;
 		cashObjs.transform.localScale = new Vector3(1, 1, 1) * GlobelUICtrl.deleta_X * 0.8f;
 
